@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class cCMGovernment : MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class cCMMagic : MonoBehaviour
+{
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class cOrdealWarList
+{
+	public int iMobID;
+
+	public int iWinLose;
+}

@@ -1,0 +1,29 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// One load request: the path, the expected type, callbacks for completion and progress, and an
+/// argument passed through.
+/// </summary>
+[Serializable]
+public class cResElement
+{
+    public string szPath;
+
+    public Type type;
+
+    public CompilerGenerated.al OnLoadEnd;
+
+    public CompilerGenerated.au OnLoadEnd2;
+
+    public CompilerGenerated.av OnLoadProgress;
+
+    public int iType;
+
+    public object Arg;
+
+    public cResElement()
+    {
+    }
+}
