@@ -1,1 +1,66 @@
-class Program { static void Main() {} }
+// The engine's part: starts the game's `main` script on a GameObject, runs frames, and takes
+// input on standard input, one command a line:
+//   tap X Y | type TEXT | key NAME | wait N | screen | quit
+// Usage: dotnet run --project host [-- DATADIR]   (DATADIR is persistentDataPath; default ./hostdata)
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	// Frames run after each command, so coroutines and sockets move on.
+	const int FramesPerCommand = 5;
+
+	static void Main(string[] args)
+	{
+		FrameLoop.DataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "hostdata");
+		// Keeps the sockets and downloads on this machine unless the folder says otherwise.
+		WriteIfMissing("config.txt", "127.0.0.1\n4700\n");
+		WriteIfMissing("LoadPath.txt", "http://127.0.0.1:4701/\n");
+
+		new GameObject("main").AddComponent<main>();
+		Run(FramesPerCommand);
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] word = line.Trim().Split(' ', 2);
+			string arg = word.Length > 1 ? word[1] : "";
+			switch (word[0])
+			{
+				case "tap":
+					string[] xy = arg.Split(' ');
+					FrameLoop.Tap(float.Parse(xy[0]), float.Parse(xy[1]));
+					break;
+				case "type": FrameLoop.Type(arg); break;
+				case "key": FrameLoop.Key(Enum.Parse<KeyCode>(arg, true)); break;
+				case "wait": Run(int.Parse(arg)); break;
+				case "screen":
+					foreach (var item in FrameLoop.LastFrame)
+						Console.WriteLine("{0} {1},{2},{3},{4} {5}", item.Kind, item.Rect.x, item.Rect.y,
+							item.Rect.width, item.Rect.height, (item.Text ?? "").Replace("\n", "\\n"));
+					break;
+				case "quit": return;
+				case "": break;
+				default: Console.WriteLine("? " + line); break;
+			}
+			Run(FramesPerCommand);
+		}
+	}
+
+	static void Run(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			FrameLoop.Step();
+			Thread.Sleep((int)(FrameLoop.DeltaTime * 1000));
+		}
+	}
+
+	static void WriteIfMissing(string name, string text)
+	{
+		string path = Path.Combine(FrameLoop.DataPath, name);
+		if (!File.Exists(path)) File.WriteAllText(path, text);
+	}
+}

@@ -46,7 +46,7 @@ public class CT_CPlayerInfo : NetPacketClient
 		cFormCommonTabRank cFormCommonTabRank2 = null;
 		// Form and rank tab are not null-checked.
 		cFormCommon cFormCommon2 = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormCommon)) as cFormCommon;
-		cFormCommonTabRank2 = cFormCommon2.GetTab(eFormCommonTab.eTabRank) as cFormCommonTabRank;
+		cFormCommonTabRank2 = cFormCommon2.GetTab(eFormCommonTab.eTabRanking) as cFormCommonTabRank;
 		// Everything except arena is passed as a string, with name first, though name is decoded
 		// sixth.
 		cFormCommonTabRank2.setPlayerInfoData(szName, value.ToString(), value2.ToString(), alliance.ToString(), value3.ToString(), value4.ToString(), value5);

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using UnityEngine;
-using yk;
 using Boo;
 using System.Reflection.Emit;
 

@@ -43,7 +43,7 @@ public class DesktopGame : cGUIDesktop
         RegistForm(new cFormMask(), "cFormMask", false, false);
     }
 
-    public override void OnInit2()
+    public virtual void OnInit2()
     {
         // These forms are registered by type only, without an instance being created here.
         RegistFormNotNew(typeof(cFormAskSpend), "cFormAskSpend", false, false);
@@ -228,7 +228,7 @@ public class DesktopGame : cGUIDesktop
         } 
     }
 	
-	public override void OnMultiUse(int btn) {
+	public virtual void OnMultiUse(int btn) {
 		if (btn == 0) {
 			TcpSocket.MudServerMgr.SInput.SendData("quit");
 			// The cast of 1.5f to int truncates, so the quit fires up to a second early: Time.time
@@ -242,7 +242,7 @@ public class DesktopGame : cGUIDesktop
 		}
 	}
 	
-    public override void ReloadForms() {
+    public virtual void ReloadForms() {
         // Disabled first so Update does nothing while forms are torn down and rebuilt.
         m_bEnabled = false;
         CleanAllForms();

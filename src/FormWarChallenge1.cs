@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormWarChallenge1 : cGUIForm
@@ -160,7 +160,7 @@ public class cFormWarChallenge1 : cGUIForm
 	/// Button 0 asks for a refresh ("challenge 2"). Button 1 sends "challenge 4" with the selected
 	/// player's ID.
 	/// </summary>
-	public override void OnMouseClick (cGUIButton obj)
+	public virtual void OnMouseClick (cGUIButton obj)
 	{
 		switch (obj.m_iTag)
 		{

@@ -42,7 +42,7 @@ public class ItemCommon : MonoBehaviour
     [NonSerialized]
     public static int ITEM_ORDEALTOKEN = (ITEM_BASE + 28);
         
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

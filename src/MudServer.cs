@@ -13,7 +13,7 @@ public class MudServer
     protected int mud_SLoginFuncIdxBase  ;
     protected int mud_ServerFuncIdxBase  ;
 
-    [System.NonSerialized] public static object SEND_FUNC ;
+    [System.NonSerialized] public static System.Action<byte[], int> SEND_FUNC ;
 
     public MudServer(){
         m_NetStructList = new UnityScript.Lang.Array();

@@ -2,6 +2,7 @@ using System;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using UnityEngine;
+using Array = System.Array;
 
 [Serializable]
 public class TcpSocket : MonoBehaviour

@@ -20,7 +20,7 @@ public class XMLBoardLoader {
 
     public virtual void LoadXMLAnnounce(string path)
     {
-        main.g_ResourcesMgr.LoadXMLAnnounce(path, new cGUIBase.OponHttpRequest(OnLoadEnd));
+        main.g_ResourcesMgr.LoadXMLAnnounce(path, new OnLoadResEnd_(OnLoadEnd));
     }
 
     public virtual void OnLoadEnd(object Obj)

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using TcpSocket;
+using static TcpSocket;
 
 [System.Serializable]
 public class c2DMapClickBase 

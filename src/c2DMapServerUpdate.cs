@@ -38,7 +38,7 @@ public class c2DMapServerUpdate {
 		// Both index and type come from the same area ID, so the current map and the label below
 		// always describe the same page.
 		int		uiPos  = cMapHelper.CVT_2DMapIndexByAreaID( inAreaID );
-		int		uiType = cMapHelper.CVT_2DMapTypeByAreaID( inAreaID );
+		int		uiType = (int)cMapHelper.CVT_2DMapTypeByAreaID( inAreaID );
 		ms_pManager.SetCurrentMap( uiType, uiPos );
 		// A false return from the map update skips the label, so the label only changes when the
 		// map accepted the update.

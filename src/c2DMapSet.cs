@@ -717,6 +717,8 @@ public class c2DMapSet
 		ICONSIZE_H = 192,
 		FAILED_AREAID = 0,
 		FAILED_BASEAREA = 0,
+		UIGROUP_UPPER = 0,
+		UIGROUP_CENTER = 1,
 	};
 	
 	public c2DMapSet( int inMapType, int inPointCount, int inBGIconListSize, int inWPIconListSize)

@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using System.Diagnostics;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using Boo.Lang.Runtime;
 
 [Serializable]
@@ -102,7 +103,7 @@ public class cAllianceBattleDamageBoard : c3DBoardLayout
     /// back to 1.0; from 0.35 to 1.0 s it drifts up at 50 per second, 32.5 in all. Returns true at
     /// 1.35 s so the manager can destroy the board.
     /// </summary>
-    public override bool Update(float fDeltaTime)
+    public virtual bool Update(float fDeltaTime)
     {
         m_fTimePass = m_fTimePass + fDeltaTime;
 
@@ -249,10 +250,30 @@ public class cBattleCharacter : cBattlePrefab
     public static string m_szLoadingName = string.Empty;
 
     /// <summary>
+    /// Loads the mob model and creates the HP bar. The load callback is set after the base pose is
+    /// stored, and runs at once if the model was already there.
+    /// </summary>
+    public cBattleCharacter(string szMobName, int iTeamIndex, int iPositionIndex, Vector3 v3Pos, Vector3 v3Rot)
+        : base("BattleScene/Mob/" + szMobName, null)
+    {
+        m_szMobName = szMobName;
+        m_iTeam = iTeamIndex;
+        m_iPositionIndex = iPositionIndex;
+        m_v3BasePosition = v3Pos;
+        m_v3BaseRotate = v3Rot;
+        m_a_BuffStateAnimation = new ArrayList();
+        IniCharacter();
+        m_HPBar = new cBattleCharacterHPBar(this);
+        m_fLoadEndCallBack = OnLoadEnd;
+        if (IsReady())
+            OnLoadEnd(this);
+    }
+
+    /// <summary>
     /// Runs when the model has loaded. It applies the stored base pose and collects the skinned
     /// renderers. SetVisible then reapplies any visibility requested before the load finished.
     /// </summary>
-    public override void OnLoadEnd(cBattlePrefab obj)
+    public virtual void OnLoadEnd(cBattlePrefab obj)
     {
         GetObject().transform.position = m_v3BasePosition;
         Quaternion qRot = GetObject().transform.rotation;

@@ -107,7 +107,7 @@ public class cBattleEventAleAtk : cBattleAnimationEvent
                 {
                     // Events tagged with the attacker's index count as "M" totals. Every other
                     // team index counts as "E".
-                    if ((pInfo.aBattleEvent[i] as cBattleRoundEvent).iTeam == pTeamAtk.GetIndex())
+                    if ((int)(pInfo.aBattleEvent[i] as cBattleRoundEvent).iTeam == pTeamAtk.GetIndex())
                     {
                         if (m_iAllDamageM < 0)
                             m_iAllDamageM = 0;
@@ -130,7 +130,7 @@ public class cBattleEventAleAtk : cBattleAnimationEvent
                 }
                 else if ((pInfo.aBattleEvent[i] as cBattleRoundEvent).iEventID == eBattleRoundEventType.eHeal)
                 {
-                    if ((pInfo.aBattleEvent[i] as cBattleRoundEvent).iTeam == pTeamAtk.GetIndex())
+                    if ((int)(pInfo.aBattleEvent[i] as cBattleRoundEvent).iTeam == pTeamAtk.GetIndex())
                     {
                         if (m_iAllHealM < 0)
                             m_iAllHealM = 0;

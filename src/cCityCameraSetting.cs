@@ -14,6 +14,13 @@ public class cCityCameraSetting
 		TOOGLE_ZOOM
 	}
 
+	[Serializable]
+	public enum eInput
+	{
+		GESTURE_MOVE = (int)e.TOGGLE_MOVE,
+		GESTURE_ZOOM = (int)e.TOOGLE_ZOOM
+	}
+
 	[NonSerialized]
 	private static Camera ms_Camera;
 

@@ -72,7 +72,7 @@ public class cCityTerrainSet
 			ppDynamicList[dynamicIndex] = new cCityObjSet();
 			dynamicIndex++;
 		}
-		this.m_LgtmapManager = new cCityLgtMapManager(32, (int)cCityTerrainSet.e.CLEAR_DEFAULT);
+		this.m_LgtmapManager = new cCityLgtMapManager(32, (int)cCityTerrainSet.e.CLEAR_DEFAULT != 0);
 		// Area ID and base area both start at 0, the same value as FAILED_AREAID and
 		// FAILED_BASEAREA.
 		this.SetLandID(0, 0);

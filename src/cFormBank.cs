@@ -1,7 +1,7 @@
 using System;
 using UnityScript.Lang;
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormBank : cFormCommonTab

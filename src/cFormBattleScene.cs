@@ -454,7 +454,7 @@ public class cFormBattleScene : cGUIForm
 		this.m_bShowLeft=true;
 		this.m_pBtnChange.SetIcon("Assets/Resources/Interface/Texture/Btn081.tga");
 		this.m_pBtnChange.SetHoverIcon(null);
-		this.m_pEffTeam=new cBattlePrefab("BattleScene/Effect/90504010", new cBattlePrefab.cBattleLoadCallback(this.OnEffTeamLoad));
+		this.m_pEffTeam=new cBattlePrefab("BattleScene/Effect/90504010", new cBattlePrefabLoadCallBack(this.OnEffTeamLoad));
 	}
 	public virtual void ChangeToRight()
 	{
@@ -468,7 +468,7 @@ public class cFormBattleScene : cGUIForm
 		this.m_bShowLeft=false;
 		this.m_pBtnChange.SetIcon("Assets/Resources/Interface/Texture/Btn082.tga");
 		this.m_pBtnChange.SetHoverIcon(null);
-		this.m_pEffTeam=new cBattlePrefab("BattleScene/Effect/90504011", new cBattlePrefab.cBattleLoadCallback(this.OnEffTeamLoad));
+		this.m_pEffTeam=new cBattlePrefab("BattleScene/Effect/90504011", new cBattlePrefabLoadCallBack(this.OnEffTeamLoad));
 	}
 	/// <summary>
 	/// Places the loaded effect at team position 4 of the side shown now, then restarts the

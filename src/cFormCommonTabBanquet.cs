@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
-using TcpSocket;
+using static TcpSocket;
 using UnityEngine;
 [Serializable]
 public class cFormCommonTabBanquet : cFormCommonTab

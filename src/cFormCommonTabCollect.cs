@@ -383,7 +383,7 @@ public class cFormCommonTabCollect : cFormCommonTab
      m_fDisStep = m_fDis / 4;   
  }
 
- public override void OnHide(cFormCommon pFormCommon)
+ public override void OnHide()
  {
 
  }
@@ -546,7 +546,7 @@ public class cFormCommonTabCollect : cFormCommonTab
      if (pdData.m_pCompositeList[obj.m_iTag].m_iType != 3)
      {
          cEquipItem pItem = new cEquipItem(UnityScript.Lang.UnityBuiltins.parseInt(pdData.m_pCompositeList[obj.m_iTag].m_szID));
-         pForm.ShowInfo(pItem, cFormEquipInfo.eShowEquipInfoFrom.eShowFrom_None);
+         pForm.ShowInfo(pItem, (int)cFormEquipInfo.EquipInfoType.eChat);
      }
      else
          pForm.ShowMateril(pdData.m_pCompositeList[obj.m_iTag].m_szID);

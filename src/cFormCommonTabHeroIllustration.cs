@@ -374,7 +374,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
         SetFirstHero();
     }
 
-    public override void OnHide(cFormCommon pFormCommon)
+    public override void OnHide()
     {
     }
 

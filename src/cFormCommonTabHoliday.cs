@@ -79,7 +79,7 @@ public class cFormCommonTabHoliday : cFormCommonTab
 		m_fNowTime = Time.realtimeSinceStartup;
 		m_fPassTime = 0;
 	}
-	public override void OnHide(cFormCommon pFormCommon)
+	public override void OnHide()
 	{
 		m_fNowTime = 0;
 	}

@@ -576,7 +576,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 				}
 				(cGUIForm as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.EnsureImpart);
 				(cGUIForm as cFormMultiUse).SetContent(main.g_StringTable.GetMessage("UIImpart_015"), message);
-				cGUIForm.Popup();
+				(cGUIForm as cFormMultiUse).Popup();
 			}
 		}
 		return;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Boo.Lang;
 using UnityScript.Lang;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormCommonTabMailBox : cFormCommonTab

@@ -127,11 +127,11 @@ public class cFormCommonTabMedal : cFormCommonTab
 		}
 		this.m_WearBox[obj.m_iTag].Show();
 		this.last_wearchoose = obj.m_iTag;
-		bool flag2 = this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag] != 0L;
+		bool flag2 = main.g_PlayerProp.NUM_WearMedal[obj.m_iTag] != 0L;
 		if (flag2)
 		{
-			this.showInfo(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]), 0, 1);
-			this.Click_PutOff = RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]);
+			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]), 0, 1);
+			this.Click_PutOff = RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]);
 			this.m_Btn[1].m_bEnabled = true;
 		}
 		else
@@ -154,7 +154,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					bool flag3 = this.main.g_PlayerProp.NUM_WearMedal[i] == 0L;
+					bool flag3 = main.g_PlayerProp.NUM_WearMedal[i] == 0L;
 					if (flag3)
 					{
 						num = i;
@@ -168,7 +168,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 			}
 			// Without a selected wear slot, the first empty slot is used. If every slot is full,
 			// num stays 0 and slot 1 is requested. Slot numbers sent to the server are 1-based.
-			TcpSocket.MudServerMgr.SInput.SendData("medal 1 " + this.main.g_PlayerProp.NUM_GetMedal[this.last_getchoose] + " " + (num + 1));
+			TcpSocket.MudServerMgr.SInput.SendData("medal 1 " + main.g_PlayerProp.NUM_GetMedal[this.last_getchoose] + " " + (num + 1));
 		}
 		else
 		{
@@ -179,7 +179,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 				{
 					// The loop does not break, so every slot holding Click_PutOff gets its own
 					// remove request.
-					bool condition = this.main.g_PlayerProp.NUM_WearMedal[j] == this.Click_PutOff;
+					bool condition = main.g_PlayerProp.NUM_WearMedal[j] == this.Click_PutOff;
 					bool flag5 = condition;
 					if (flag5)
 					{
@@ -208,15 +208,15 @@ public class cFormCommonTabMedal : cFormCommonTab
 		bool flag4 = obj.m_iTag < this.flag;
 		if (flag4)
 		{
-			this.showInfo(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]), 0, 1);
+			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]), 0, 1);
 			this.m_Btn[0].m_bEnabled = true;
 			this.Click_PutOff = 0;
-			for (int i = 0; i < this.main.g_PlayerProp.C_WearMedal; i++)
+			for (int i = 0; i < main.g_PlayerProp.C_WearMedal; i++)
 			{
-				bool flag5 = RuntimeServices.EqualityOperator(this.main.g_PlayerProp.NUM_GetMedal[obj.m_iTag], this.main.g_PlayerProp.NUM_WearMedal[i]);
+				bool flag5 = RuntimeServices.EqualityOperator(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag], main.g_PlayerProp.NUM_WearMedal[i]);
 				if (flag5)
 				{
-					this.Click_PutOff = RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]);
+					this.Click_PutOff = RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]);
 					break;
 				}
 			}
@@ -232,7 +232,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 		}
 		else
 		{
-			this.showInfo(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_NotGetMedal[obj.m_iTag - this.flag]), RuntimeServices.UnboxInt32(this.main.g_PlayerProp.VALUE_NotGetMedal[obj.m_iTag - this.flag]), 0);
+			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_NotGetMedal[obj.m_iTag - this.flag]), RuntimeServices.UnboxInt32(main.g_PlayerProp.VALUE_NotGetMedal[obj.m_iTag - this.flag]), 0);
 			this.m_Btn[0].m_bEnabled = false;
 			this.m_Btn[1].m_bEnabled = false;
 		}
@@ -259,26 +259,26 @@ public class cFormCommonTabMedal : cFormCommonTab
 	/// </summary>
 	public virtual void showInfo(int num, int leftvalue, int status)
 	{
-		this.m_InfoName.SetCaption(this.main.g_StringTable.GetString(num.ToString(), "medal_name"));
+		this.m_InfoName.SetCaption(main.g_StringTable.GetString(num.ToString(), "medal_name"));
 		this.m_InfoInfo.ClearAll();
-		this.m_InfoInfo.ParseMsg(this.main.g_StringTable.GetString(num.ToString(), "medal_content"));
-		this.m_InfoAchieveTitle.SetCaption(this.main.g_StringTable.GetMessage("UIMedal_001"));
-		this.m_InfoObtainTitle.SetCaption(this.main.g_StringTable.GetMessage("UIMedal_002"));
+		this.m_InfoInfo.ParseMsg(main.g_StringTable.GetString(num.ToString(), "medal_content"));
+		this.m_InfoAchieveTitle.SetCaption(main.g_StringTable.GetMessage("UIMedal_001"));
+		this.m_InfoObtainTitle.SetCaption(main.g_StringTable.GetMessage("UIMedal_002"));
 		this.m_InfoObtainLayout.ClearAll();
-		this.m_InfoObtainLayout.ParseMsg(this.main.g_StringTable.GetString(num.ToString(), "medal_manual"));
+		this.m_InfoObtainLayout.ParseMsg(main.g_StringTable.GetString(num.ToString(), "medal_manual"));
 		bool flag = status != 0;
 		string text;
 		string text2;
 		if (flag)
 		{
-			text = this.main.g_StringTable.GetString(num.ToString(), "medal_icon");
+			text = main.g_StringTable.GetString(num.ToString(), "medal_icon");
 			text2 = "Assets/Resources/Interface/Texture/" + text;
 			this.m_InfoImage.SetIcon(text2);
 			this.m_InfoImage.Show();
-			this.m_InfoAchieveLabel.SetCaption(this.main.g_StringTable.GetMessage("UIMedal_000"));
+			this.m_InfoAchieveLabel.SetCaption(main.g_StringTable.GetMessage("UIMedal_000"));
 			this.m_InfoAchieveTitle.Hide();
 			this.m_InfoAchieveLabel.Hide();
-			bool flag2 = this.main.g_StringTable.GetInt(num.ToString(), "next_id") == 0;
+			bool flag2 = main.g_StringTable.GetInt(num.ToString(), "next_id") == 0;
 			if (flag2)
 			{
 				this.m_GrowBasePanel.Hide();
@@ -290,18 +290,18 @@ public class cFormCommonTabMedal : cFormCommonTab
 				this.m_InfoObtainTitle.Hide();
 				this.m_GrowBasePanel.Show();
 				float num2 = 0f;
-				int @int = this.main.g_StringTable.GetInt(num.ToString(), "medal_star");
+				int @int = main.g_StringTable.GetInt(num.ToString(), "medal_star");
 				// The growth target is looked up by star level, using the key "MedalExp_000"
 				// followed by the star number.
-				int int2 = this.main.g_StringTable.GetInt("MedalExp_000" + @int, "value");
+				int int2 = main.g_StringTable.GetInt("MedalExp_000" + @int, "value");
 				num2 = int2;
 				float num3 = -1f;
-				for (int i = 0; i < this.main.g_PlayerProp.EXP_Medal.Count; i++)
+				for (int i = 0; i < main.g_PlayerProp.EXP_Medal.Count; i++)
 				{
-					bool flag3 = num == (this.main.g_PlayerProp.EXP_Medal[i] as medalexp).medal;
+					bool flag3 = num == (main.g_PlayerProp.EXP_Medal[i] as medalexp).medal;
 					if (flag3)
 					{
-						num3 = (this.main.g_PlayerProp.EXP_Medal[i] as medalexp).exp;
+						num3 = (main.g_PlayerProp.EXP_Medal[i] as medalexp).exp;
 					}
 				}
 				// A medal with no stored exp entry is treated as remaining exp equal to the
@@ -330,20 +330,20 @@ public class cFormCommonTabMedal : cFormCommonTab
 			this.m_InfoAchieveTitle.Show();
 			this.m_InfoAchieveLabel.Show();
 			this.m_InfoObtainTitle.Show();
-			text = this.main.g_StringTable.GetString(num.ToString(), "medal_icon");
+			text = main.g_StringTable.GetString(num.ToString(), "medal_icon");
 			text2 = "Assets/Resources/Interface/Texture/" + (int.Parse(text) + 300);
 			this.m_InfoImage.SetIcon(text2);
 			this.m_InfoImage.Show();
 			// medal_show set to nonzero displays numeric progress; 0 displays a fixed message
 			// instead. This value must parse as an integer.
-			bool flag6 = int.Parse(this.main.g_StringTable.GetString(num.ToString(), "medal_show")) != 0;
+			bool flag6 = int.Parse(main.g_StringTable.GetString(num.ToString(), "medal_show")) != 0;
 			if (flag6)
 			{
-				this.m_InfoAchieveLabel.SetCaption(leftvalue + "/" + this.main.g_StringTable.GetString(num.ToString(), "medal_demand"));
+				this.m_InfoAchieveLabel.SetCaption(leftvalue + "/" + main.g_StringTable.GetString(num.ToString(), "medal_demand"));
 			}
 			else
 			{
-				this.m_InfoAchieveLabel.SetCaption(this.main.g_StringTable.GetMessage("UIMedal_005"));
+				this.m_InfoAchieveLabel.SetCaption(main.g_StringTable.GetMessage("UIMedal_005"));
 			}
 			this.m_GrowBasePanel.Hide();
 		}
@@ -356,13 +356,13 @@ public class cFormCommonTabMedal : cFormCommonTab
 
 	public override void OnLanguage()
 	{
-		this.m_Btn[0].SetCaption(this.main.g_StringTable.GetMessage("UIMedal_003"));
-		this.m_Btn[1].SetCaption(this.main.g_StringTable.GetMessage("UIMedal_004"));
+		this.m_Btn[0].SetCaption(main.g_StringTable.GetMessage("UIMedal_003"));
+		this.m_Btn[1].SetCaption(main.g_StringTable.GetMessage("UIMedal_004"));
 		this.m_DragPanel.SetIgnoreMouse(true);
 		this.m_DragPanel.Hide();
-		this.m_GrowTitle.SetCaption(this.main.g_StringTable.GetMessage("UIMedal_006"));
+		this.m_GrowTitle.SetCaption(main.g_StringTable.GetMessage("UIMedal_006"));
 		this.m_GrowLayout.ClearAll();
-		this.m_GrowLayout.ParseMsg(this.main.g_StringTable.GetMessage("UIMedal_007"));
+		this.m_GrowLayout.ParseMsg(main.g_StringTable.GetMessage("UIMedal_007"));
 	}
 
 	public virtual void InitialListMedal()
@@ -372,7 +372,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 		this.m_ListIcon.Clear();
 		this.m_ListName.Clear();
 		this.m_ListHook.Clear();
-		for (int i = 0; i < this.main.g_PlayerProp.C_GetMedal + this.main.g_PlayerProp.C_NotGetMedal; i++)
+		for (int i = 0; i < main.g_PlayerProp.C_GetMedal + main.g_PlayerProp.C_NotGetMedal; i++)
 		{
 			cGUIPanel panel = new cGUIPanel();
 			panel.m_GUIStyle = new GUIStyle();
@@ -663,12 +663,12 @@ public class cFormCommonTabMedal : cFormCommonTab
 			bool flag2 = this.DragWearPreMedal != 0;
 			if (flag2)
 			{
-				bool flag3 = this.main.g_PlayerProp.NUM_WearMedal[index] != 0L;
+				bool flag3 = main.g_PlayerProp.NUM_WearMedal[index] != 0L;
 				if (flag3)
 				{
 					// This request must go before the second one so the displaced medal is placed
 					// into the source slot before the dragged medal claims the target slot.
-					TcpSocket.MudServerMgr.SInput.SendData("medal 1 " + this.main.g_PlayerProp.NUM_WearMedal[index] + " " + (this.DragWearPreMedalPosition + 1));
+					TcpSocket.MudServerMgr.SInput.SendData("medal 1 " + main.g_PlayerProp.NUM_WearMedal[index] + " " + (this.DragWearPreMedalPosition + 1));
 				}
 				TcpSocket.MudServerMgr.SInput.SendData("medal 1 " + this.DragWearPreMedal + " " + (index + 1));
 				this.m_DragPanel.Hide();
@@ -681,13 +681,13 @@ public class cFormCommonTabMedal : cFormCommonTab
 	public virtual void OnWearMouseLongDown(cGUIBase obj)
 	{
 		Debug.Log("wear mouse long down!!!");
-		bool flag = this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag] != 0L;
+		bool flag = main.g_PlayerProp.NUM_WearMedal[obj.m_iTag] != 0L;
 		if (flag)
 		{
 			this.DragWearMedalPosition = obj.m_iTag;
 			string iconName = null;
-			string value = this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag].ToString(), "medal_icon");
-			this.DragWearMedal = RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]);
+			string value = main.g_StringTable.GetString(main.g_PlayerProp.NUM_WearMedal[obj.m_iTag].ToString(), "medal_icon");
+			this.DragWearMedal = RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[obj.m_iTag]);
 			iconName = "Assets/Resources/Interface/Texture/" + value;
 			this.m_DragPanel.SetIcon(iconName);
 			iconName = "Assets/Resources/Interface/Texture/Icon019.tga";
@@ -713,12 +713,12 @@ public class cFormCommonTabMedal : cFormCommonTab
 	public virtual void OnListMedalLongDown(cGUIBase obj)
 	{
 		Debug.Log("OnListMedalLongDown");
-		bool flag = obj.m_iTag < this.main.g_PlayerProp.C_GetMedal;
+		bool flag = obj.m_iTag < main.g_PlayerProp.C_GetMedal;
 		if (flag)
 		{
 			string iconName = null;
-			string value = this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_GetMedal[obj.m_iTag].ToString(), "medal_icon");
-			this.DragListMedal = RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]);
+			string value = main.g_StringTable.GetString(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag].ToString(), "medal_icon");
+			this.DragListMedal = RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]);
 			iconName = "Assets/Resources/Interface/Texture/" + value;
 			this.m_DragPanel.SetIcon(iconName);
 			Vector2 g_LastMousePos = cGUIDesktop.g_LastMousePos;
@@ -735,25 +735,25 @@ public class cFormCommonTabMedal : cFormCommonTab
 
 	public virtual void ShowListMedal()
 	{
-		for (int i = this.main.g_PlayerProp.C_GetMedal - 1; i >= 0; i--)
+		for (int i = main.g_PlayerProp.C_GetMedal - 1; i >= 0; i--)
 		{
-			string text = this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_GetMedal[i].ToString(), "medal_icon");
+			string text = main.g_StringTable.GetString(main.g_PlayerProp.NUM_GetMedal[i].ToString(), "medal_icon");
 			string iconName = "Assets/Resources/Interface/Texture/" + text;
 			(this.m_ListIcon[i] as cGUIPanel).SetIcon(iconName);
-			((cGUILabel)this.m_ListName[i]).SetCaption(this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_GetMedal[i].ToString(), "medal_name"));
+			((cGUILabel)this.m_ListName[i]).SetCaption(main.g_StringTable.GetString(main.g_PlayerProp.NUM_GetMedal[i].ToString(), "medal_name"));
 		}
 		// this.flag holds the number of earned medals. List indexes below it are earned medals;
 		// indexes from it upward are unearned medals at offset index - flag. OnListMedalClick
 		// relies on this split.
-		this.flag = this.main.g_PlayerProp.C_GetMedal;
-		for (int j = this.main.g_PlayerProp.C_NotGetMedal - 1; j >= 0; j--)
+		this.flag = main.g_PlayerProp.C_GetMedal;
+		for (int j = main.g_PlayerProp.C_NotGetMedal - 1; j >= 0; j--)
 		{
-			string text2 = this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_icon");
+			string text2 = main.g_StringTable.GetString(main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_icon");
 			// Unearned medals use a separate texture whose name is the numeric medal_icon plus
 			// 300. int.Parse throws if medal_icon is not a plain number.
 			string iconName = "Assets/Resources/Interface/Texture/" + (int.Parse(text2) + 300);
 			(this.m_ListIcon[j + this.flag] as cGUIPanel).SetIcon(iconName);
-			((cGUILabel)this.m_ListName[j + this.flag]).SetCaption(this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_name"));
+			((cGUILabel)this.m_ListName[j + this.flag]).SetCaption(main.g_StringTable.GetString(main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_name"));
 		}
 	}
 
@@ -769,10 +769,10 @@ public class cFormCommonTabMedal : cFormCommonTab
 	{
 		for (int i = 0; i < 5; i++)
 		{
-			bool flag = this.main.g_PlayerProp.NUM_WearMedal[i] != 0L;
+			bool flag = main.g_PlayerProp.NUM_WearMedal[i] != 0L;
 			if (flag)
 			{
-				string text = this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_WearMedal[i].ToString(), "medal_icon");
+				string text = main.g_StringTable.GetString(main.g_PlayerProp.NUM_WearMedal[i].ToString(), "medal_icon");
 				string text2 = "Assets/Resources/Interface/Texture/" + text;
 				this.m_WearMedal[i].SetIcon(text2);
 			}
@@ -789,19 +789,19 @@ public class cFormCommonTabMedal : cFormCommonTab
 		this.m_SumLayout.ClearAll();
 		for (int i = 0; i < 5; i++)
 		{
-			bool flag = this.main.g_PlayerProp.NUM_WearMedal[i] != 0L;
+			bool flag = main.g_PlayerProp.NUM_WearMedal[i] != 0L;
 			if (flag)
 			{
-				this.m_SumLayout.ParseMsg(this.main.g_StringTable.GetString(this.main.g_PlayerProp.NUM_WearMedal[i].ToString(), "medal_content"));
+				this.m_SumLayout.ParseMsg(main.g_StringTable.GetString(main.g_PlayerProp.NUM_WearMedal[i].ToString(), "medal_content"));
 			}
 		}
 	}
 
 	public virtual void showHook(int wear_ID, bool status)
 	{
-		for (int i = 0; i < this.main.g_PlayerProp.C_GetMedal; i++)
+		for (int i = 0; i < main.g_PlayerProp.C_GetMedal; i++)
 		{
-			bool flag = RuntimeServices.EqualityOperator(wear_ID, this.main.g_PlayerProp.NUM_GetMedal[i]);
+			bool flag = RuntimeServices.EqualityOperator(wear_ID, main.g_PlayerProp.NUM_GetMedal[i]);
 			if (flag)
 			{
 				bool flag2 = status;
@@ -830,12 +830,12 @@ public class cFormCommonTabMedal : cFormCommonTab
 		TcpSocket.MudServerMgr.SInput.SendData("medal 3");
 		this.InitialListMedal();
 		this.ShowListMedal();
-		for (int i = 0; i < this.main.g_PlayerProp.C_WearMedal; i++)
+		for (int i = 0; i < main.g_PlayerProp.C_WearMedal; i++)
 		{
-			bool flag = this.main.g_PlayerProp.NUM_WearMedal[i] != 0L;
+			bool flag = main.g_PlayerProp.NUM_WearMedal[i] != 0L;
 			if (flag)
 			{
-				this.showHook(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[i]), true);
+				this.showHook(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[i]), true);
 			}
 		}
 		// Hooks mark worn medals in the list, so they can only be applied after InitialListMedal
@@ -852,7 +852,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 		pFormCommon.AddTab(eFormCommonTab.eTabHeroIllustration);
 		pFormCommon.AddTab(eFormCommonTab.eTabMedal);
 		// The rank tab is only added for players at level 22 or above.
-		bool flag = this.main.g_PlayerProp.iLevel >= 22;
+		bool flag = main.g_PlayerProp.iLevel >= 22;
 		if (flag)
 		{
 			pFormCommon.AddTab(eFormCommonTab.eTabNewRank);
@@ -866,7 +866,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 	/// </summary>
 	public virtual void f_RemoveMedal(int Medal_ID, int Medal_Position)
 	{
-		this.main.g_PlayerProp.NUM_WearMedal[Medal_Position] = 0L;
+		main.g_PlayerProp.NUM_WearMedal[Medal_Position] = 0L;
 		this.m_Btn[1].m_bEnabled = false;
 		this.showHook(Medal_ID, false);
 		this.Click_PutOff = 0;
@@ -877,7 +877,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 
 	public virtual void f_WearMedal(int Medal_ID, int Medal_Position)
 	{
-		this.main.g_PlayerProp.NUM_WearMedal[Medal_Position] = Medal_ID;
+		main.g_PlayerProp.NUM_WearMedal[Medal_Position] = Medal_ID;
 		this.Click_PutOff = Medal_ID;
 		this.m_Btn[1].m_bEnabled = true;
 		this.showHook(Medal_ID, true);
@@ -888,12 +888,12 @@ public class cFormCommonTabMedal : cFormCommonTab
 
 	public virtual void f_UpdateMedal(int Medal_ID, int Medal_Value)
 	{
-		for (int i = 0; i < this.main.g_PlayerProp.C_NotGetMedal; i++)
+		for (int i = 0; i < main.g_PlayerProp.C_NotGetMedal; i++)
 		{
-			bool flag = RuntimeServices.EqualityOperator(Medal_ID, this.main.g_PlayerProp.NUM_NotGetMedal[i]);
+			bool flag = RuntimeServices.EqualityOperator(Medal_ID, main.g_PlayerProp.NUM_NotGetMedal[i]);
 			if (flag)
 			{
-				this.main.g_PlayerProp.VALUE_NotGetMedal[i] = Medal_Value;
+				main.g_PlayerProp.VALUE_NotGetMedal[i] = Medal_Value;
 			}
 		}
 	}
@@ -904,14 +904,14 @@ public class cFormCommonTabMedal : cFormCommonTab
 	/// </summary>
 	public virtual void f_SwapMedal(int position_1, int position_2)
 	{
-		long num = this.main.g_PlayerProp.NUM_WearMedal[position_1];
-		this.main.g_PlayerProp.NUM_WearMedal[position_1] = this.main.g_PlayerProp.NUM_WearMedal[position_2];
-		this.main.g_PlayerProp.NUM_WearMedal[position_2] = num;
-		this.Click_PutOff = RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[position_2]);
+		long num = main.g_PlayerProp.NUM_WearMedal[position_1];
+		main.g_PlayerProp.NUM_WearMedal[position_1] = main.g_PlayerProp.NUM_WearMedal[position_2];
+		main.g_PlayerProp.NUM_WearMedal[position_2] = num;
+		this.Click_PutOff = RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[position_2]);
 		this.m_Btn[1].m_bEnabled = true;
 		this.ShowWearMedal();
 		this.ShowSumMedal();
-		this.showInfo(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[position_2]), 0, 1);
+		this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[position_2]), 0, 1);
 	}
 
 	/// <summary>
@@ -921,24 +921,24 @@ public class cFormCommonTabMedal : cFormCommonTab
 	public virtual void f_ExpUpdateMedal(int Medal_ID, int UpdateExp)
 	{
 		int i = 0;
-		while (i < this.main.g_PlayerProp.EXP_Medal.Count)
+		while (i < main.g_PlayerProp.EXP_Medal.Count)
 		{
-			bool flag = Medal_ID == (this.main.g_PlayerProp.EXP_Medal[i] as medalexp).medal;
+			bool flag = Medal_ID == (main.g_PlayerProp.EXP_Medal[i] as medalexp).medal;
 			if (flag)
 			{
 				Debug.Log("update  exp " + i + "th medal");
-				(this.main.g_PlayerProp.EXP_Medal[i] as medalexp).exp = (float)UpdateExp;
+				(main.g_PlayerProp.EXP_Medal[i] as medalexp).exp = UpdateExp;
 				break;
 			}
 			i++;
 		}
-		bool flag2 = i == this.main.g_PlayerProp.EXP_Medal.Count;
+		bool flag2 = i == main.g_PlayerProp.EXP_Medal.Count;
 		if (flag2)
 		{
 			medalexp medalexp = new medalexp();
 			medalexp.medal = Medal_ID;
-			medalexp.exp = (float)UpdateExp;
-			this.main.g_PlayerProp.EXP_Medal.Add(medalexp);
+			medalexp.exp = UpdateExp;
+			main.g_PlayerProp.EXP_Medal.Add(medalexp);
 		}
 	}
 
@@ -949,16 +949,16 @@ public class cFormCommonTabMedal : cFormCommonTab
 	public virtual void f_DeleteMedal(int Medal_ID)
 	{
 		bool removed = false;
-		for (int i = 0; i < this.main.g_PlayerProp.NUM_GetMedal.Count; i++)
+		for (int i = 0; i < main.g_PlayerProp.NUM_GetMedal.Count; i++)
 		{
-			bool flag = RuntimeServices.EqualityOperator(Medal_ID, this.main.g_PlayerProp.NUM_GetMedal[i]);
+			bool flag = RuntimeServices.EqualityOperator(Medal_ID, main.g_PlayerProp.NUM_GetMedal[i]);
 			if (flag)
 			{
 				Debug.Log("remove " + i + "th medal");
 				// C_GetMedal and NUM_GetMedal must shrink together, because the list loops use
 				// C_GetMedal as the bound on NUM_GetMedal.
-				this.main.g_PlayerProp.C_GetMedal--;
-				this.main.g_PlayerProp.NUM_GetMedal.RemoveAt(i);
+				main.g_PlayerProp.C_GetMedal--;
+				main.g_PlayerProp.NUM_GetMedal.RemoveAt(i);
 				removed = true;
 				break;
 			}
@@ -970,24 +970,24 @@ public class cFormCommonTabMedal : cFormCommonTab
 		}
 		else
 		{
-			for (int j = 0; j < this.main.g_PlayerProp.EXP_Medal.Count; j++)
+			for (int j = 0; j < main.g_PlayerProp.EXP_Medal.Count; j++)
 			{
-				bool flag3 = Medal_ID == (this.main.g_PlayerProp.EXP_Medal[j] as medalexp).medal;
+				bool flag3 = Medal_ID == (main.g_PlayerProp.EXP_Medal[j] as medalexp).medal;
 				if (flag3)
 				{
 					Debug.Log("remove  exp " + j + "th medal");
-					this.main.g_PlayerProp.EXP_Medal.RemoveAt(j);
+					main.g_PlayerProp.EXP_Medal.RemoveAt(j);
 					break;
 				}
 			}
 			this.InitialListMedal();
 			this.ShowListMedal();
-			for (int k = 0; k < this.main.g_PlayerProp.C_WearMedal; k++)
+			for (int k = 0; k < main.g_PlayerProp.C_WearMedal; k++)
 			{
-				bool flag4 = this.main.g_PlayerProp.NUM_WearMedal[k] != 0L;
+				bool flag4 = main.g_PlayerProp.NUM_WearMedal[k] != 0L;
 				if (flag4)
 				{
-					this.showHook(RuntimeServices.UnboxInt32(this.main.g_PlayerProp.NUM_WearMedal[k]), true);
+					this.showHook(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_WearMedal[k]), true);
 				}
 			}
 		}
@@ -1028,7 +1028,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 							// being dragged and OnWearMouseUp did not turn it into a drop on a
 							// slot, so the drag counts as pulling the medal off. The server gets
 							// "medal 2 <id> <slot>", with the slot numbered from 1.
-							TcpSocket.MudServerMgr.SInput.SendData("medal 2 " + this.main.g_PlayerProp.NUM_WearMedal[this.DragWearMedalPosition] + " " + (this.DragWearMedalPosition + 1));
+							TcpSocket.MudServerMgr.SInput.SendData("medal 2 " + main.g_PlayerProp.NUM_WearMedal[this.DragWearMedalPosition] + " " + (this.DragWearMedalPosition + 1));
 							this.m_DragPanel.Hide();
 							this.DragWearMedal = 0;
 							this.DragWearMedalPosition = -1;
@@ -1038,7 +1038,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 				else
 				{
 					Vector2 g_LastMousePos = cGUIDesktop.g_LastMousePos;
-					cFormCommon formCommon = ((cGUIDesktop)this.main.g_DesktopGame).GetForm(typeof(cFormCommon)) as cFormCommon;
+					cFormCommon formCommon = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormCommon)) as cFormCommon;
 					// The drag panel is placed relative to the tab's base panel, and the base
 					// panel is placed relative to the common form's tab. Each parent origin and
 					// the clip rect are subtracted so that the icon stays centred under the

@@ -1,7 +1,6 @@
 using UnityScript.Lang;
 using System;
 using UnityEngine;
-using cMsgControl;
 [System.Serializable]
 public class cDoItem  
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WLib;
 
 using System;
 using System.Text;

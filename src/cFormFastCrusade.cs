@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Boo.Lang.Runtime;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormFastCrusade : cGUIForm

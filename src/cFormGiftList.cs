@@ -2,6 +2,7 @@ using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class GiftData

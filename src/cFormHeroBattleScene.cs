@@ -219,33 +219,33 @@ public class cFormHeroBattleScene : cGUIForm
 		else if (m_ID == "start")
 		{
 			m_pPanStart = obj as cGUIPanel;
-			m_pPanStart.SetIgnoreMouse(_bv: true);
+			m_pPanStart.SetIgnoreMouse(true);
 			m_pPanStart.SetVisible(_v: false);
 		}
 		else if (m_ID == "talkbar")
 		{
 			m_pPanelTalkBar = obj as cGUIPanel;
-			obj.SetIgnoreMouse(_bv: true);
+			obj.SetIgnoreMouse(true);
 		}
 		else if (m_ID == "tbHeroIcon")
 		{
 			m_pPanelTBHIcon[obj.m_iTag] = obj as cGUIPanel;
-			obj.SetIgnoreMouse(_bv: true);
+			obj.SetIgnoreMouse(true);
 		}
 		else if (m_ID == "panels")
 		{
 			m_pHeroPanels[num2] = obj as cGUIPanel;
-			obj.SetIgnoreMouse(_bv: true);
+			obj.SetIgnoreMouse(true);
 		}
 		else if (m_ID == "labels")
 		{
 			m_pHeroLabels[num, num2] = obj as cGUILabel;
-			obj.SetIgnoreMouse(_bv: true);
+			obj.SetIgnoreMouse(true);
 		}
 		else if (m_ID == "vs")
 		{
 			m_pVsPanels[obj.m_iTag] = obj as cGUIPanel;
-			obj.SetIgnoreMouse(_bv: true);
+			obj.SetIgnoreMouse(true);
 		}
 		else if (m_ID == "prog")
 		{
@@ -263,7 +263,7 @@ public class cFormHeroBattleScene : cGUIForm
 
 	public override void OnReady()
 	{
-		SetIgnoreMouse(_bv: true);
+		SetIgnoreMouse(true);
 		m_iNowShowType = 0;
 		m_fShowWiner = m_fShowWinerLiveTime;
 	}

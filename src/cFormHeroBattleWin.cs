@@ -71,11 +71,11 @@ public class cFormHeroBattleWin : cGUIForm
 	{
 		if (m_iRusult == 0)
 		{
-			m_sound = main.g_BattleSceneManager.GetSoundMgr().Play2DEffectSound("90999006", is_looping: true);
+			m_sound = main.g_BattleSceneManager.GetSoundMgr().Play2DEffectSound("90999006", true);
 		}
 		else
 		{
-			m_sound = main.g_BattleSceneManager.GetSoundMgr().Play2DEffectSound("90999007", is_looping: true);
+			m_sound = main.g_BattleSceneManager.GetSoundMgr().Play2DEffectSound("90999007", true);
 		}
 		m_pPanWiner.SetVisible(_v: false);
 	}

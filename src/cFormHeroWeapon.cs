@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 using UnityScript.Lang;
 using Boo.Lang.Runtime;
 

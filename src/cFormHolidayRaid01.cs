@@ -81,7 +81,7 @@ public class cFormHolidayRaid01 : cGUIForm
 				// The group 4 controls are hidden templates: AddPanel copies their rects and
 				// styles for every real icon.
 				m_SampleIcon.m_basePanel = obj as cGUIPanel;
-				m_SampleIcon.m_basePanel.m_OnMouseClick = OnBtnClick;
+				m_SampleIcon.m_basePanel.m_OnMouseClick = o => OnBtnClick((cGUIPanel)o);
 				((cGUIBase)m_SampleIcon.m_basePanel).SetVisible(false);
 			}
 			else if (index == 1)
@@ -193,7 +193,7 @@ public class cFormHolidayRaid01 : cGUIForm
 		sampleIcon icon = new sampleIcon();
 		icon.m_basePanel = new cGUIPanel();
 		icon.m_basePanel.m_Rect = new Rect(m_SampleIcon.m_basePanel.m_Rect);
-		icon.m_basePanel.m_OnMouseClick = OnBtnClick;
+		icon.m_basePanel.m_OnMouseClick = o => OnBtnClick((cGUIPanel)o);
 		icon.m_basePanel.m_GUIStyle = new GUIStyle(m_SampleIcon.m_basePanel.m_GUIStyle);
 		icon.m_basePanel.m_ChildList = new Array();
 		icon.m_icon = new cGUIPanel();

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
-using ZNetwork;
 using Array = UnityScript.Lang.Array;
 
 /// <summary>
@@ -86,14 +85,14 @@ public class cFormHolidayRaid02 : cGUIForm
 		else if (group == 2)
 		{
 			m_btn = obj as cGUIButton;
-			m_btn.m_OnMouseClick = OnBtnClick;
+			m_btn.m_OnMouseClick = o => OnBtnClick((cGUIButton)o);
 		}
 		else if (group == 4)
 		{
 			if (index == 0)
 			{
 				m_SampleIcon.m_basePanel = obj as cGUIPanel;
-				m_SampleIcon.m_basePanel.m_OnMouseClick = OnIconClick;
+				m_SampleIcon.m_basePanel.m_OnMouseClick = o => OnIconClick((cGUIPanel)o);
 			}
 			else if (index == 1)
 			{
@@ -119,7 +118,7 @@ public class cFormHolidayRaid02 : cGUIForm
 		else if (group == 6)
 		{
 			m_clearPanel = obj as cGUIPanel;
-			obj.m_OnMouseClick = OnClearClick;
+			obj.m_OnMouseClick = o => OnClearClick((cGUIPanel)o);
 		}
 		else if (group == 7)
 		{
@@ -242,7 +241,7 @@ public class cFormHolidayRaid02 : cGUIForm
 		string inStr = null;
 		newIcon.m_basePanel = new cGUIPanel();
 		newIcon.m_basePanel.m_Rect = new Rect(inX, inY, rect.width, rect.height);
-		newIcon.m_basePanel.m_OnMouseClick = OnIconClick;
+		newIcon.m_basePanel.m_OnMouseClick = o => OnIconClick((cGUIPanel)o);
 		newIcon.m_basePanel.m_GUIStyle = new GUIStyle();
 		newIcon.m_basePanel.m_ChildList = new Array();
 		newIcon.m_IconPanel = new cGUIPanel();

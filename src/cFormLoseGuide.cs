@@ -1,5 +1,5 @@
 using System;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormLoseGuide : cGUIForm

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using cpr.GameObjectPool;
 
 [System.Serializable]
 public class cFormNoobScript:cGUIForm
@@ -879,7 +878,7 @@ public class cFormNoobScript:cGUIForm
                     panPortrait.m_Rect.x = 10;
                     // EndX is the scaled target x. The rect is scaled again at the end, so BeginX
                     // and EndX are both screen positions during the slide.
-                    Rect tmpRect = cGUIDesktop.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
+                    Rect tmpRect = main.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
                     iPortrait_EndX = (int)tmpRect.x;
                     panPortrait.m_Rect.x = iPortrait_BeginX;
                     panPortrait.m_v2Scale = new Vector2 (-1, 1);
@@ -887,7 +886,7 @@ public class cFormNoobScript:cGUIForm
                 } else if (portraitType == 2) {
                     iPortrait_BeginX = 779;
                     panPortrait.m_Rect.x = 438;
-                    Rect tmpRect = cGUIDesktop.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
+                    Rect tmpRect = main.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
                     iPortrait_EndX = (int)tmpRect.x;
                     panPortrait.m_Rect.x = iPortrait_BeginX;
                     panPortrait.m_v2Scale = new Vector2 (1, 1);
@@ -901,7 +900,7 @@ public class cFormNoobScript:cGUIForm
                     panPortrait.m_v2Scale = new Vector2 (1, 1);
                     fPortraitTime = 0f;
                 }
-                panPortrait.m_Rect = cGUIDesktop.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
+                panPortrait.m_Rect = main.g_DesktopGame.GetScaleRect (panPortrait.m_Rect);
                 panPortrait.Show ();
             }
         }
@@ -1013,7 +1012,7 @@ public class cFormNoobScript:cGUIForm
             panBox.m_Rect.width+=32;
             panBox.m_Rect.height+=32;
         }
-        panBox.m_Rect=cGUIDesktop.g_DesktopGame.GetScaleRect(panBox.m_Rect);
+        panBox.m_Rect=main.g_DesktopGame.GetScaleRect(panBox.m_Rect);
         // Coordinates are truncated to whole pixels after scaling. The dimming strips are built
         // from these values, so this keeps them aligned with the box.
         panBox.m_Rect.x=(int)panBox.m_Rect.x;

@@ -49,12 +49,12 @@ public class cFormOfficialRank : cFormCommonTab
 		else if (id == "BtnFunc")
 		{
 			m_BtnPay = obj as cGUIButton;
-			m_BtnPay.m_OnMouseClick = MouseClick;
+			m_BtnPay.m_OnMouseClick = o => MouseClick((cGUIButton)o);
 		}
 		else if (id == "describe")
 		{
 			m_BtnRankList = obj as cGUIButton;
-			m_BtnRankList.m_OnMouseClick = OnRankList;
+			m_BtnRankList.m_OnMouseClick = o => OnRankList((cGUIButton)o);
 		}
 		else if (id == "layoutInfo")
 		{

@@ -1,5 +1,4 @@
 using System;
-using Engine;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;

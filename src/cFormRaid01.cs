@@ -93,7 +93,7 @@ public class cFormRaid01 : cGUIForm
 			// real icon.
 			case 0:
 				m_SampleIcon.m_basePanel = obj as cGUIPanel;
-				m_SampleIcon.m_basePanel.m_OnMouseClick = OnBtnClick;
+				m_SampleIcon.m_basePanel.m_OnMouseClick = o => OnBtnClick((cGUIPanel)o);
 				m_SampleIcon.m_basePanel.SetVisible(false);
 				break;
 				
@@ -258,7 +258,7 @@ public class cFormRaid01 : cGUIForm
 		cFormRaid01.sampleIcon sample = new cFormRaid01.sampleIcon();
 		sample.m_basePanel = new cGUIPanel();
 		sample.m_basePanel.m_Rect = new Rect(m_SampleIcon.m_basePanel.m_Rect);
-		sample.m_basePanel.m_OnMouseClick = OnBtnClick;
+		sample.m_basePanel.m_OnMouseClick = o => OnBtnClick((cGUIPanel)o);
 		sample.m_basePanel.m_GUIStyle = new GUIStyle(m_SampleIcon.m_basePanel.m_GUIStyle);
 		sample.m_basePanel.m_ChildList = new UnityScript.Lang.Array();
 		sample.m_icon = new cGUIPanel();

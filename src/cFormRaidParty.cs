@@ -49,19 +49,19 @@ public class cFormRaidParty : cGUIForm
         if (stringTemp == "BtnFunc")
         {
             m_BtnFunc[obj.m_iTag] = obj as cGUIButton;
-			m_BtnFunc[obj.m_iTag].m_OnMouseClick = OnBtnFuncClick;		
+			m_BtnFunc[obj.m_iTag].m_OnMouseClick = o => OnBtnFuncClick((cGUIButton)o);		
         }
         else if (stringTemp == "panelInfo")
         {
             m_panelInfo[obj.m_iTag] = obj as cGUIPanel;
-            m_panelInfo[obj.m_iTag].m_OnMouseClick = OnPanelInfoClick;
+            m_panelInfo[obj.m_iTag].m_OnMouseClick = o => OnPanelInfoClick((cGUIPanel)o);
         }
         else if (stringTemp == "labelCaption")
             m_labelTitle = obj as cGUILabel;
         else if(stringTemp == "BtnExit")
         {
             m_btnExit = obj as cGUIButton;
-            m_btnExit.m_OnMouseClick = OnBtnExitClick;
+            m_btnExit.m_OnMouseClick = o => OnBtnExitClick((cGUIButton)o);
         }
         else if (stringTemp == "labMember")
             m_labelMember = obj as cGUILabel;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormTabOrdeal : cFormCommonTab
@@ -54,11 +54,11 @@ public class cFormTabOrdeal : cFormCommonTab
 			break;
 		case "btnGuide":
 			m_btnGuide= obj as cGUIButton;
-			m_btnGuide.m_OnMouseClick = OnbtnGuideClick;
+			m_btnGuide.m_OnMouseClick = o => OnbtnGuideClick((cGUIButton)o);
 			break;
 		case "btnFight":
 			m_btnFight= obj as cGUIButton;
-			m_btnFight.m_OnMouseClick = OnbtnFightClick;
+			m_btnFight.m_OnMouseClick = o => OnbtnFightClick((cGUIButton)o);
 			break;
 		case "labelCaption":
 			if( main.__define_eng__ )
@@ -171,7 +171,7 @@ public class cFormTabOrdeal : cFormCommonTab
 			TempButton.m_GUIStyle.border.bottom = 10;
 			TempButton.m_GUIStyle.border.left = 10;
 			TempButton.m_GUIStyle.border.right = 10;
-			TempButton.m_OnMouseClick = OrdealMouseClick;
+			TempButton.m_OnMouseClick = o => OrdealMouseClick((cGUIPanel)o);
 			TempButton.m_GUIStyle.fontSize = 24;
 			TempButton.SetTextColor( cGUIDesktop.g_GUIColor["90701008"] );
 			TempButton.m_GUIStyle.alignment = TextAnchor.MiddleCenter;

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 
 [Serializable]
 public class cFormTabOrdealHero : cFormCommonTab
@@ -60,7 +60,7 @@ public class cFormTabOrdealHero : cFormCommonTab
 			break;
 		case "reborn":
 			m_BtnSummon = obj as cGUIButton;
-			m_BtnSummon.m_OnMouseClick = OnBtnSummon;
+			m_BtnSummon.m_OnMouseClick = o => OnBtnSummon((cGUIButton)o);
 			break;
 		case "StuntTitle":
 			// The stunt labels are fixed to index 6, which is why both arrays hold seven entries.

@@ -1,6 +1,5 @@
 using System.Collections;
 using System;
-using __Enum;
 using UnityEngine;
 
 [Serializable]

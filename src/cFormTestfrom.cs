@@ -1,5 +1,5 @@
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 [System.Serializable]
 public class cFormTestfrom : cGUIForm
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityScript.Lang;
-using TcpSocket;
+using static TcpSocket;
 [System.Serializable]
 public class cFormVIM : cGUIForm
 {

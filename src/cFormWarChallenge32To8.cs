@@ -146,7 +146,7 @@ public class cFormWarChallenge32To8 : cGUIForm
 		Hide();
 	}
 	
-	public override void  OnMouseClick(cGUIButton obj)
+	public virtual void  OnMouseClick(cGUIButton obj)
 	{
 		int iTag = obj.m_iTag;
 		if (iTag == 0)

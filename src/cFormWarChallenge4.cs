@@ -196,7 +196,7 @@ public class cFormWarChallenge4 : cGUIForm
 		Hide();
 	}
 	
-	public override void  OnMouseClick(cGUIButton obj)
+	public virtual void  OnMouseClick(cGUIButton obj)
 	{
 		// Uses Unity's overloaded bool conversion, so a destroyed desktop also leads to an early
 		// return.

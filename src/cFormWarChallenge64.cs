@@ -294,7 +294,7 @@ public class cFormWarChallenge64 : cGUIForm
 	/// Tag 0 opens the hero function list; tag 1 sends challenge 5 in state -1, challenge 6 in
 	/// state 0, and nothing in other states.
 	/// </summary>
-	public override void OnMouseClick(cGUIButton obj)
+	public virtual void OnMouseClick(cGUIButton obj)
 	{
 		int itagchk = obj.m_iTag;
 		if (itagchk != 0)

@@ -224,7 +224,7 @@ public class cFormWarChallengeInfo : cGUIForm
 		this.m_SP.OnReady();
 	}
 	
-	public override void OnMouseClick(cGUIButton obj)
+	public virtual void OnMouseClick(cGUIButton obj)
 	{
 		TcpSocket.MudServerMgr.SInput.SendData("challenge 1");
 	}

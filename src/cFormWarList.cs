@@ -1,5 +1,5 @@
 using Boo.Lang.Runtime;
-using TcpSocket;
+using static TcpSocket;
 using UnityScript.Lang;
 using UnityEngine;
 

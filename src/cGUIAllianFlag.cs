@@ -35,9 +35,9 @@ public class cGUIAllianFlag
 		{
 			m_FlagPanel.m_GUIStyle.normal.background = null;
 			m_texPattern = null;
-			szPattern = string.Empty;
-			szFlagColor = string.Empty;
-			szLogoColor = string.Empty;
+			this.szPattern = string.Empty;
+			this.szFlagColor = string.Empty;
+			this.szLogoColor = string.Empty;
 			return;
 		}
 		

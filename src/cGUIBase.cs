@@ -6,7 +6,7 @@ using Boo.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
-public  class cGUIBase
+public partial class cGUIBase
 {
 	[NonSerialized]
 	public  static  Font m_AndroidFont;
@@ -432,9 +432,9 @@ public  class cGUIBase
 	{
 		return m_bVisible;
 	}
-	public virtual  void SetVisible(bool visible)
+	public virtual  void SetVisible(bool _v)
 	{
-		if(visible)
+		if(_v)
 		{
 			Show();
 		}

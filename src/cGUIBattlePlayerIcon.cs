@@ -140,7 +140,7 @@ public class cGUIBattlePlayerIcon : cGUIPanel {
         /// Children use rate for x and y too, because their offsets are relative to the card rather
         /// than to the screen.
         /// </summary>
-        public override void CalcSize(cGUIBase obj, UnityEngine.Vector2 scale, float rate) {
+        public virtual void CalcSize(cGUIBase obj, UnityEngine.Vector2 scale, float rate) {
                     obj.m_Rect.x = obj.m_Rect.x * rate;
                     obj.m_Rect.y = obj.m_Rect.y * rate;
                     obj.m_Rect.width = obj.m_Rect.width * rate;

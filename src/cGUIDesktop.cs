@@ -297,7 +297,7 @@ public class cGUIDesktop : MonoBehaviour
         }
         if (form.IsDialogVisible())
         {
-            if (g_Focus!=null && g_Focus.m_Value==99) g_Focus.OnMouseClick(g_Focus);
+            if (g_Focus!=null && object.Equals(g_Focus.m_Value, 99)) g_Focus.OnMouseClick(g_Focus);
             return false;
         }
         if (g_Focus==form) return false;

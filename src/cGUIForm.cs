@@ -191,7 +191,7 @@ private bool m_BringToFront;
         this.m_fFadeTime = 0;
     }
 
-    public override void Toggle()
+    public virtual void Toggle()
     {
         if (base.m_bVisible) {
             this.Hide();

@@ -142,7 +142,7 @@ public cGUIHeroCard()
     /// Children are scaled by rate alone on every axis, since their positions are relative to the
     /// card.
     /// </summary>
-    public override void CalcSize(cGUIBase obj, UnityEngine.Vector2 scale, float rate)
+    public virtual void CalcSize(cGUIBase obj, UnityEngine.Vector2 scale, float rate)
     {
         obj.m_Rect.x *= rate;
         obj.m_Rect.y *= rate;

@@ -14,7 +14,7 @@ public class cGUIList : cGUIBase {
 	public int m_iItemIndex = -1 ; // item index
 	public int m_iItemHeight = 24 ; // item text height
 	public CompilerGenerated.aj m_OnItemClick ; // item 클릭시 
-	public CompilerGenerated.ao m_OnDrawItemEvent ;
+	public ScrollViewDrawItemHandler m_OnDrawItemEvent ;
 
 	public int m_iLimitCount ;
 	public bool m_IsChatMode ;

@@ -38,7 +38,7 @@ public class cGUIPanelGrid : cGUIBase
 	
 	public override cGUIBase getFocus(Vector2 pos) 
 	{
-		if ( m_bVisible && m_Rect.Contains(pos) && m_ScrollView != null && m_bIgnoreMouse == false )
+		if ( m_bVisible && m_Rect.Contains(pos) && m_ScrollView != null && m_bIgnoreMouse == 0 )
 		{
 			// Converts to coordinates local to the grid before passing to the scroll view.
 			return m_ScrollView.getFocus(new Vector2(pos.x - m_Rect.x, pos.y - m_Rect.y)) ;

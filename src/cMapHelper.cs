@@ -8,7 +8,7 @@ using UnityScript.Lang;
 /// Area IDs encode the map type as ID/1000 and a one-based index as ID%1000.
 /// </summary>
 [Serializable]
-public class cMapHelper
+public partial class cMapHelper
 {
     #region Static Functions
     public static int CVT_ServerCityTypeByAreaID( int inAreaID )

@@ -38,6 +38,8 @@ public class cMapKOGDKey_2DMapBGUnityRes : cMapKOGDKeyBase
 		NAMEKEY_BASE = NAME1,
 		NAMEKEY_COUNT = KEY_COUNT - NAMEKEY_BASE
 	}
+	public const int QUERY_COUNT = (int)e.NUM, MAP_STARTPOINT_X = (int)e.START_X, MAP_STARTPOINT_Y = (int)e.START_Y, MAP_DRAG = (int)e.CAN_DRAG, MAP_ALIGN_CENTER = (int)e.ALIGN_CENTER;
+	public const int MAP_TEXTURE_W = (int)e.MAP_W, MAP_TEXTURE_H = (int)e.MAP_H, MAP_ICON_W = (int)e.ICON_W, MAP_ICON_H = (int)e.ICON_H, MAP_ICON_PAGE_W = (int)e.PAGE_W, MAP_ICON_PAGE_H = (int)e.PAGE_H;
 	/// <summary>
 	/// The SetKey indexes must track the enum. Adding a layout column shifts every res_name index.
 	/// </summary>

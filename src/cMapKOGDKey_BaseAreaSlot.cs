@@ -23,6 +23,7 @@ public class cMapKOGDKey_BaseAreaSlot : cMapKOGDKeyBase
 		
 		KEY_COUNT
 	}
+	public const int POS_X = (int)e.POS_X, POS_Y = (int)e.POS_Y;
 	
 	/// <summary>
 	/// KEY_COUNT gives 11 slots, and each is filled at the index matching its enum member.

@@ -18,6 +18,7 @@ public class cMapKOGDKey_GlobalAnimTrunk : cMapKOGDKeyBase
 		
 		KEY_COUNT
 	}
+	public const int WIDTH = (int)e.SIZE_W, HEIGHT = (int)e.SIZE_H, FRAME_COUNT = (int)e.FRAME, FPS = (int)e.FPS, PLAY_MODE = (int)e.MODE, RES_PREFIX = (int)e.PREFIX;
 	
 	public cMapKOGDKey_GlobalAnimTrunk() : base((int)e.KEY_COUNT)
 	{

@@ -45,6 +45,7 @@ public class cMapUICtrlBase
 		GLIST_ALLMAPCLICK = 0,
 		GLIST_COUNT = 1
 	}
+	public const int UICTRL_ENABLE = (int)e.ACT_CHECK_SHOW_ALL, UICTRL_DISABLE = (int)e.ACT_CHECK_HIDE_ALL, UICTRL_IS_CLICK_ALLOW = (int)e.ACT_CHECK_MOUSE_WITHIN_VISIBLE;
 
 	private delegate void cActionFunc(UnityScript.Lang.Array inList, cArgument inArgs, cResult outResult);
 

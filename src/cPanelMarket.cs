@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using TcpSocket;
+using static TcpSocket;
 using Boo.Lang;
 
 [Serializable]

@@ -9,6 +9,19 @@ public class cPetCharacter : cBattlePrefab
 	private Vector3 m_v3BasePosition;
 	private Vector3 m_v3BaseRotate;
 	/// <summary>
+	/// The spirit preview: placed at x = -200, in front of cPetCamera, apart from the scene.
+	/// </summary>
+	public cPetCharacter(string szMobName) : base("BattleScene/Mob/" + szMobName, null)
+	{
+		m_szMobName = szMobName;
+		m_v3BasePosition = new Vector3(-200f, 0f, 0f);
+		m_fLoadEndCallBack = OnLoadEnd;
+		if (IsReady())
+		{
+			OnLoadEnd(this);
+		}
+	}
+	/// <summary>
 	/// Places the loaded pet at its base position, adds the base rotation to the current Euler
 	/// angles, and makes its animation loop.
 	/// </summary>

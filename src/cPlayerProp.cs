@@ -7,7 +7,7 @@ using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
-public class cPlayerProp
+public partial class cPlayerProp
 {
 	[Serializable]
 	public enum e
@@ -26,6 +26,23 @@ public class cPlayerProp
 		AREA_Holiday01 = 10,
 		AREA_Holiday02 = 11,
 		AREA_COUNT = 12,
+		eAreaTypeField = AREA_RES,
+		eAreaTypeWorldRaid = AREA_Raid01,
+		eAreaTypeMultiWorldRaid = AREA_Raid02,
+		eAreaTypeCity = AREA_CITY,
+		eAreaTypeRaidParty = AREA_RaidBoss,
+		eAreaTypeKingWar = AREA_PK,
+		eAreaTypeByIndex = AREA_Ordeal,
+		eAreaTypeHolidayWorldRaid = AREA_Holiday01,
+		eAreaTypeHolidayMultiWorldRaid = AREA_Holiday02,
+		PVE_RAID_01 = AREA_Raid01,
+		PVE_RAID_02 = AREA_Raid02,
+		TYPE_UNKNOWN = AREA_UNKNOWN,
+		TYPE_WORLD = AREA_WORLD,
+		TYPE_REGION = AREA_REGION,
+		TYPE_FIELD = AREA_RES,
+		TYPE_RESAREA = AREA_Raid01,
+		TYPE_CITY = AREA_CITY,
 		CD_BUILDING_00 = 0,
 		CD_BUILDING_01 = 1,
 		CD_BUILDING_02 = 2,

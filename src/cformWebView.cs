@@ -34,7 +34,7 @@ public class cformWebView : cGUIForm
                 if (ID == "Exit")
                 {
                     m_Exit = (obj as cGUIButton);
-                    m_Exit.m_OnMouseClick = new cGUIBase.MouseClick(OnExit);
+                    m_Exit.m_OnMouseClick = new OnMouseClick(OnExit);
                 }
     }
 

@@ -1,1 +1,490 @@
-class Program { static void Main() {} }
+// Stand-in for the game's servers (login server, game server, HTTP file server), on 127.0.0.1 only.
+// Speaks the client's wire format with its own small codec: the autokey cipher and version tag
+// (client: Encrypt), frames of int16 length/type/fid (MudClient, NetPacketServer), big-endian fields
+// and NUL-ended big5 strings (NetPacketClient), and the mixed array/mapping layout of
+// src/MudDataMixedArray.cs. Accounts, characters and replies come from DATADIR/server.txt.
+// usage: GameServer PORT [DATADIR]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+class Program
+{
+	static void Main(string[] args)
+	{
+		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		int port = int.Parse(args[0]);
+		string dir = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "data");
+		Data data = Data.Load(Path.Combine(dir, "server.txt"), port);
+		Listen(port, c => new LoginSession(c, data).Run(), "login");
+		Listen(data.GamePort, c => new GameSession(c, data).Run(), "game");
+		ServeFiles(Path.GetFullPath(Path.Combine(dir, data.Files)), data.HttpPort);
+		Thread.Sleep(Timeout.Infinite);
+	}
+
+	static void Listen(int port, Action<TcpClient> run, string name)
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, port);
+		l.Start();
+		Console.WriteLine(name + " server on 127.0.0.1:" + port);
+		new Thread(() => {
+			while (true) {
+				TcpClient c = l.AcceptTcpClient();
+				new Thread(() => { try { run(c); } catch (Exception e) { Console.WriteLine(name + ": " + e.Message); } c.Close(); }) { IsBackground = true }.Start();
+			}
+		}) { IsBackground = true }.Start();
+	}
+
+	static void ServeFiles(string root, int port)
+	{
+		HttpListener h = new HttpListener();
+		h.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		h.Start();
+		Console.WriteLine("file server on http://127.0.0.1:" + port + "/ from " + root);
+		new Thread(() => {
+			while (true) {
+				HttpListenerContext ctx = h.GetContext();
+				string path = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/')));
+				if (path.StartsWith(root) && File.Exists(path)) {
+					byte[] b = File.ReadAllBytes(path);
+					ctx.Response.ContentLength64 = b.Length;
+					ctx.Response.OutputStream.Write(b, 0, b.Length);
+				}
+				else
+					ctx.Response.StatusCode = 404;
+				ctx.Response.Close();
+			}
+		}) { IsBackground = true }.Start();
+	}
+}
+
+// The plain data file: see data/server.txt for the format.
+class Data
+{
+	public int GamePort, HttpPort, Env;
+	public string Files = "files";
+	public Dictionary<string, int> Ids = new Dictionary<string, int>();
+	public Dictionary<string, int> Codes = new Dictionary<string, int>();
+	public Dictionary<string, string> Accounts = new Dictionary<string, string>();
+	public List<string[]> Chars = new List<string[]>(); // account, server, name, level
+	public List<string> Servers = new List<string>();   // "en|display|alias|status"
+	public List<string> Banned = new List<string>();
+	public Dictionary<string, List<string>> Sections = new Dictionary<string, List<string>>();
+	public Dictionary<string, string[]> Tickets = new Dictionary<string, string[]>(); // ticket -> account, server, name
+
+	public static Data Load(string file, int port)
+	{
+		Data d = new Data { HttpPort = port + 1, GamePort = port + 2 };
+		List<string> section = null;
+		foreach (string raw in File.ReadAllLines(file)) {
+			string line = raw.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			if (line.StartsWith("[")) {
+				section = new List<string>();
+				d.Sections[line.Trim('[', ']').Trim()] = section;
+				continue;
+			}
+			if (section != null) {
+				section.Add(line);
+				continue;
+			}
+			string[] w = line.Split(new[] { ' ' }, 2);
+			string v = w.Length > 1 ? w[1].Trim() : "";
+			string[] p = v.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			switch (w[0]) {
+			case "gameport": d.GamePort = int.Parse(v); break;
+			case "httpport": d.HttpPort = int.Parse(v); break;
+			case "files": d.Files = v; break;
+			case "env": d.Env = int.Parse(v); break;
+			case "id": d.Ids[p[0]] = int.Parse(p[1]); break;
+			case "code": d.Codes[p[0]] = int.Parse(p[1]); break;
+			case "account": d.Accounts[p[0]] = p[1]; break;
+			case "char": d.Chars.Add(p); break;
+			case "server": d.Servers.Add(v); break;
+			case "banned": d.Banned.Add(v); break;
+			default: throw new Exception("server.txt: unknown line: " + line);
+			}
+		}
+		return d;
+	}
+
+	public List<string[]> CharsOf(string account)
+	{
+		return Chars.FindAll(c => c[0] == account);
+	}
+}
+
+// One connection: cipher both ways, version tag on the first packet each way, frames.
+class Conn
+{
+	NetworkStream m_Stream;
+	bool m_EncStarted, m_DecStarted, m_TagSent, m_TagRead;
+	byte m_EncKey, m_DecKey;
+	List<byte> m_In = new List<byte>();
+	public string Name;
+
+	public Conn(TcpClient c, string name)
+	{
+		m_Stream = c.GetStream();
+		Name = name;
+	}
+
+	static bool Xor(byte k) { return (k & (1 << (k % 8))) != 0; }
+	static bool Add(byte k) { return (k & (1 << (k % 4))) != 0; }
+
+	// Encrypt.ev: the first byte of a connection goes plain and seeds the key; each output byte is the next key.
+	byte[] Encode(byte[] b)
+	{
+		byte[] o = new byte[b.Length];
+		for (int i = 0; i < b.Length; i++) {
+			if (!m_EncStarted) { o[i] = b[i]; m_EncStarted = true; }
+			else o[i] = Xor(m_EncKey) ? (byte)(b[i] ^ m_EncKey) : Add(m_EncKey) ? (byte)(b[i] + m_EncKey) : (byte)(b[i] - m_EncKey);
+			m_EncKey = o[i];
+		}
+		return o;
+	}
+
+	void Decode(byte[] b, int n)
+	{
+		for (int i = 0; i < n; i++) {
+			byte e = b[i];
+			if (!m_DecStarted) { m_In.Add(e); m_DecStarted = true; }
+			else m_In.Add(Xor(m_DecKey) ? (byte)(e ^ m_DecKey) : Add(m_DecKey) ? (byte)(e - m_DecKey) : (byte)(e + m_DecKey));
+			m_DecKey = e;
+		}
+	}
+
+	// Encrypt.ComposeVersionTagPacket: 32 random bytes, int16 size (8 + padding), 0x1200, 0x00030000, padding.
+	static byte[] VersionTag()
+	{
+		Random r = new Random();
+		int pad = r.Next(10, 23);
+		Pack p = new Pack();
+		byte[] head = new byte[32];
+		r.NextBytes(head);
+		p.Bytes(head).W(8 + pad).W(0x1200).L(0x00030000);
+		byte[] tail = new byte[pad];
+		r.NextBytes(tail);
+		return p.Bytes(tail).ToArray();
+	}
+
+	// Sends the frames in one write (the client must see the whole version tag in its first read).
+	public void Send(List<byte[]> frames)
+	{
+		List<byte> all = new List<byte>();
+		if (!m_TagSent) { all.AddRange(VersionTag()); m_TagSent = true; }
+		foreach (byte[] f in frames)
+			all.AddRange(f);
+		byte[] e = Encode(all.ToArray());
+		m_Stream.Write(e, 0, e.Length);
+	}
+
+	// Next client frame: fid and payload, or null when the connection ends.
+	public Tuple<int, byte[]> Read()
+	{
+		byte[] buf = new byte[16384];
+		while (true) {
+			if (!m_TagRead && m_In.Count >= 34) {
+				int size = (m_In[32] << 8) | m_In[33];
+				if (m_In.Count >= 32 + size) {
+					int ver = (m_In[34] << 8) | m_In[35];
+					if (ver != 0x1200)
+						throw new Exception("bad version tag " + ver);
+					m_In.RemoveRange(0, 32 + size);
+					m_TagRead = true;
+				}
+			}
+			if (m_TagRead && m_In.Count >= 6) {
+				int len = (m_In[0] << 8) | m_In[1];
+				if (m_In.Count >= len) {
+					int fid = (m_In[4] << 8) | m_In[5];
+					byte[] payload = m_In.GetRange(6, len - 6).ToArray();
+					m_In.RemoveRange(0, len);
+					return Tuple.Create(fid, payload);
+				}
+			}
+			int n = m_Stream.Read(buf, 0, buf.Length);
+			if (n <= 0)
+				return null;
+			Decode(buf, n);
+		}
+	}
+}
+
+// Writes fields as the client's NetPacketClient reads them.
+class Pack
+{
+	List<byte> m_B = new List<byte>();
+	static Encoding Big5 = Encoding.GetEncoding("big5");
+
+	public Pack Bytes(byte[] b) { m_B.AddRange(b); return this; }
+	public Pack B(int v) { m_B.Add((byte)v); return this; }
+	public Pack W(int v) { m_B.Add((byte)(v >> 8)); m_B.Add((byte)v); return this; }
+	public Pack L(int v) { W(v >> 16); return W(v); }
+	public Pack S(string s) { m_B.AddRange(Big5.GetBytes(s)); m_B.Add(0); return this; }
+	public byte[] ToArray() { return m_B.ToArray(); }
+
+	// A frame as MudClient.ResolvePacket reads it: int16 length (with the 6 header bytes), type 1, fid.
+	public static byte[] Frame(int fid, byte[] payload)
+	{
+		return new Pack().W(payload.Length + 6).W(1).W(fid).Bytes(payload).ToArray();
+	}
+}
+
+// Reads fields of the client's packets (NetPacketServer's encodings).
+class Unpack
+{
+	byte[] m_B;
+	int m_Pos;
+	static Encoding Big5 = Encoding.GetEncoding("big5");
+
+	public Unpack(byte[] b) { m_B = b; }
+	public int W() { int v = (short)((m_B[m_Pos] << 8) | m_B[m_Pos + 1]); m_Pos += 2; return v; }
+	public string S()
+	{
+		int end = Array.IndexOf(m_B, (byte)0, m_Pos);
+		string s = Big5.GetString(m_B, m_Pos, end - m_Pos);
+		m_Pos = end + 1;
+		return s;
+	}
+}
+
+// Parses one message line of server.txt into a frame: NAME then fields, each written in order:
+//   b:N byte, w:N short, l:N long, "text" string, la:N,N long array, wa:N,N short array,
+//   ba:N,N byte array/buffer (ba: alone is count 0), [ ... ] mixed array, { key value ... } mixed
+//   mapping; inside mixed data an item is an integer, "text", [ ... ] or { ... }.
+class MsgParser
+{
+	string m_S;
+	int m_P;
+
+	public static byte[] Parse(string line, Data data)
+	{
+		MsgParser m = new MsgParser { m_S = line };
+		string name = m.Word();
+		int fid;
+		if (!data.Ids.TryGetValue(name, out fid) && !int.TryParse(name, out fid))
+			throw new Exception("server.txt: unknown message " + name);
+		Pack p = new Pack();
+		while (m.Skip())
+			m.Field(p);
+		return Pack.Frame(fid, p.ToArray());
+	}
+
+	bool Skip()
+	{
+		while (m_P < m_S.Length && char.IsWhiteSpace(m_S[m_P]))
+			m_P++;
+		return m_P < m_S.Length;
+	}
+
+	string Word()
+	{
+		Skip();
+		int st = m_P;
+		while (m_P < m_S.Length && !char.IsWhiteSpace(m_S[m_P]) && "[]{}\"".IndexOf(m_S[m_P]) < 0)
+			m_P++;
+		return m_S.Substring(st, m_P - st);
+	}
+
+	string Quoted()
+	{
+		int end = m_S.IndexOf('"', m_P + 1);
+		string s = m_S.Substring(m_P + 1, end - m_P - 1);
+		m_P = end + 1;
+		return s;
+	}
+
+	void Field(Pack p)
+	{
+		char c = m_S[m_P];
+		if (c == '"') { p.S(Quoted()); return; }
+		if (c == '[' || c == '{') { Mixed(p); return; }
+		string w = Word();
+		int colon = w.IndexOf(':');
+		string kind = w.Substring(0, colon), v = w.Substring(colon + 1);
+		string[] items = v.Split(',', StringSplitOptions.RemoveEmptyEntries);
+		switch (kind) {
+		case "b": p.B(int.Parse(v)); break;
+		case "w": p.W(int.Parse(v)); break;
+		case "l": p.L(int.Parse(v)); break;
+		case "la": p.W(items.Length); foreach (string i in items) p.L(int.Parse(i)); break;
+		case "wa": p.W(items.Length); foreach (string i in items) p.W(int.Parse(i)); break;
+		case "ba": p.W(items.Length); foreach (string i in items) p.B(int.Parse(i)); break;
+		default: throw new Exception("server.txt: unknown field " + w);
+		}
+	}
+
+	// Mixed layout (src/MudDataMixedArray.cs): int16 count, then items of a type byte
+	// (1 int, 2 string, 3 array, 4 mapping) and a value; a mapping has count key/value pairs.
+	void Mixed(Pack p)
+	{
+		bool map = m_S[m_P] == '{';
+		char close = map ? '}' : ']';
+		m_P++;
+		Pack body = new Pack();
+		int n = 0;
+		while (Skip() && m_S[m_P] != close) {
+			Item(body);
+			n++;
+		}
+		m_P++;
+		p.W(map ? n / 2 : n).Bytes(body.ToArray());
+	}
+
+	void Item(Pack p)
+	{
+		char c = m_S[m_P];
+		if (c == '"') p.B(2).S(Quoted());
+		else if (c == '[') { p.B(3); Mixed(p); }
+		else if (c == '{') { p.B(4); Mixed(p); }
+		else p.B(1).L(int.Parse(Word()));
+	}
+}
+
+// The login server: version, login, world and character lists, check name, create, delete, play.
+class LoginSession
+{
+	Conn m_C;
+	Data m_D;
+	string m_Account;
+
+	public LoginSession(TcpClient c, Data d) { m_C = new Conn(c, "login"); m_D = d; }
+
+	void Send(params string[] lines)
+	{
+		List<byte[]> f = new List<byte[]>();
+		foreach (string l in lines)
+			f.Add(MsgParser.Parse(l, m_D));
+		m_C.Send(f);
+	}
+
+	int Code(string key) { return m_D.Codes.TryGetValue(key, out int v) ? v : 1; }
+
+	string CharList()
+	{
+		List<string[]> cs = m_D.CharsOf(m_Account);
+		StringBuilder sb = new StringBuilder();
+		for (int i = 0; i < cs.Count; i++)
+			sb.Append((i > 0 ? "\n" : "") + (i + 1) + "#" + i + "#" + cs[i][2] + "#" + cs[i][3] + "#" + cs[i][1] + "#0");
+		return "MT_CList w:" + cs.Count + " \"" + sb + "\"";
+	}
+
+	public void Run()
+	{
+		Send("MT_CVersion w:" + m_D.Env);
+		Tuple<int, byte[]> f;
+		while ((f = m_C.Read()) != null) {
+			Unpack u = new Unpack(f.Item2);
+			lock (m_D) {
+				switch (f.Item1) {
+				case 4096: // MT_LVersion
+					Send("MT_CLogin l:1");
+					break;
+				case 4097: { // MT_LLogin: account, password, type
+					string acc = u.S(), pw = u.S();
+					Console.WriteLine("login: " + acc);
+					if (!m_D.Accounts.ContainsKey(acc))
+						m_D.Accounts[acc] = pw; // a new account is made on first login
+					if (m_D.Accounts[acc] != pw) {
+						Send("MT_CConnect w:" + Code("wrong_password"));
+						break;
+					}
+					m_Account = acc;
+					string servers = string.Join("\n", m_D.Servers.ConvertAll(s => s.Replace('|', '\n')));
+					Send("MT_CRealAcc \"" + acc + "\"", "MT_CWorldList w:" + m_D.Servers.Count + " \"" + servers + "\" \"\"", CharList());
+					break;
+				}
+				case 4101: { // MT_LCheckName: server, name
+					u.S();
+					string name = u.S().Trim();
+					int ret = name.Length == 0 ? Code("name_empty")
+						: m_D.Chars.Exists(c => c[2] == name) ? Code("name_taken")
+						: m_D.Banned.Exists(b => name.Contains(b)) ? Code("name_banned") : 0;
+					Send("MT_CRoleRet \"" + name + "\" w:0 w:" + ret);
+					break;
+				}
+				case 4102: { // MT_LNewChar: server, name, pos, hero
+					string server = u.S(), name = u.S().Trim();
+					bool ok = name.Length > 0 && !m_D.Chars.Exists(c => c[2] == name);
+					if (ok)
+						m_D.Chars.Add(new[] { m_Account, server, name, "1" });
+					Send("MT_CRoleRet \"" + name + "\" w:1 w:" + (ok ? 0 : Code("name_taken")));
+					break;
+				}
+				case 4103: { // MT_LDelChar: server, name
+					u.S();
+					string name = u.S();
+					int n = m_D.Chars.RemoveAll(c => c[0] == m_Account && c[2] == name);
+					Send("MT_CRoleRet \"" + name + "\" w:2 w:" + (n > 0 ? 0 : 2), CharList());
+					break;
+				}
+				case 4104: { // MT_LMud: server, name
+					string server = u.S(), name = u.S();
+					string ticket = Guid.NewGuid().ToString("N");
+					m_D.Tickets[ticket] = new[] { m_Account, server, name };
+					Send("MT_CTicket \"" + ticket + "\" \"127.0.0.1#" + m_D.GamePort + "\"");
+					break;
+				}
+				default:
+					Console.WriteLine("login: ignored fid " + f.Item1);
+					break;
+				}
+			}
+		}
+	}
+}
+
+// The game server: ticket login, then the [enter] messages; ST_Input commands get their [cmd PREFIX] replies.
+class GameSession
+{
+	Conn m_C;
+	Data m_D;
+	string[] m_Who;
+
+	public GameSession(TcpClient c, Data d) { m_C = new Conn(c, "game"); m_D = d; }
+
+	void SendSection(string key, string args)
+	{
+		List<byte[]> f = new List<byte[]>();
+		string level = m_D.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
+		foreach (string l in m_D.Sections[key])
+			f.Add(MsgParser.Parse(l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
+				.Replace("$level", level).Replace("$args", args), m_D));
+		m_C.Send(f);
+	}
+
+	public void Run()
+	{
+		Tuple<int, byte[]> f;
+		while ((f = m_C.Read()) != null) {
+			Unpack u = new Unpack(f.Item2);
+			lock (m_D) {
+				if (f.Item1 == 4352) { // MT_SLLOGIN: account, ticket
+					u.S();
+					if (!m_D.Tickets.TryGetValue(u.S(), out m_Who))
+						return;
+					Console.WriteLine("game: " + m_Who[2] + " enters");
+					SendSection("enter", "");
+				}
+				else if (f.Item1 == 32771 && m_Who != null) { // ST_Input: a text command
+					string cmd = u.S();
+					string best = null;
+					foreach (string k in m_D.Sections.Keys)
+						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))
+							best = k;
+					Console.WriteLine("game: " + cmd + (best == null ? " (no reply)" : ""));
+					if (best != null)
+						SendSection(best, cmd.Substring(Math.Min(cmd.Length, best.Length - 3)).Trim());
+				}
+				else
+					Console.WriteLine("game: ignored fid " + f.Item1);
+			}
+		}
+	}
+}

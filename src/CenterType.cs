@@ -1,0 +1,5 @@
+public enum CenterType
+{
+	Normal,
+	X,
+}

@@ -1,0 +1,5 @@
+public enum ESLIDER_TYPE
+{
+	eHorizontal,
+	eVertical,
+}

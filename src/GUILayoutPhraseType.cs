@@ -1,0 +1,6 @@
+public enum GUILayoutPhraseType
+{
+	MSG,
+	LINK,
+	IMAGE,
+}

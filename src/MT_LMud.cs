@@ -1,0 +1,24 @@
+using System;
+
+[Serializable]
+public class MT_LMud : NetPacketServer
+{
+	public DATA_STRING server_name;
+	public DATA_STRING id;
+
+	/// <summary>
+	/// Outgoing request to play a character on a server. The reply is MT_CTicket.
+	/// </summary>
+	public MT_LMud( int id, object send_func ) : base(id, send_func )
+	{
+		server_name	= new DATA_STRING(args);
+		this.id		= new DATA_STRING(args);
+	}
+	
+	public virtual void SendData(string ServerName, string ID)
+	{	
+		server_name.Value	= ServerName;
+		this.id.Value	= ID;
+		SendToServer();
+	}
+}

@@ -1,0 +1,9 @@
+public partial class cGUIEdit
+{
+	public enum EEDIT_TYPE
+	{
+		eNormal,
+		eMultiLine,
+		ePasswd,
+	}
+}

@@ -1,0 +1,5 @@
+public enum eAllianceType
+{
+	Bulletin,
+	Board,
+}

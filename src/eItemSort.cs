@@ -1,0 +1,9 @@
+/// <summary>
+/// Reward kinds of an achievement (m_iRewardType).
+/// </summary>
+public enum eItemSort
+{
+	emTypeEquip,
+	emTypeMoney,
+	emTypeDiamond,
+}

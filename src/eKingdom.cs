@@ -1,0 +1,4 @@
+public enum eKingdom
+{
+	eKingdom_None,
+}

@@ -1,0 +1,6 @@
+public enum eTableLoad
+{
+	GAMEDATA,
+	LANGUAGE,
+	MESSAGE,
+}

@@ -1,0 +1,6 @@
+public enum eTicketEvent
+{
+	None,
+	CheckWait,
+	BeginWait,
+}

@@ -1,0 +1,225 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The program's start script: holds the globals the rest of the code reads, creates the managers,
+/// the sockets and the desktop in the order they need one another, and pumps the Update of the
+/// plain classes each frame.
+/// </summary>
+[System.Serializable]
+public class main : MonoBehaviour
+{
+	// Build flags. Every platform branch of Brirovo.SetAndroidEnviroment clears qa, so a build
+	// that sets none of them is the QA build.
+	[System.NonSerialized] public static bool __define_qa__ = true;
+	[System.NonSerialized] public static bool __define_gb__;
+	[System.NonSerialized] public static bool __define_gbcb__;
+	[System.NonSerialized] public static bool __define_eng__;
+	[System.NonSerialized] public static bool __define_Brirovo__;
+	[System.NonSerialized] public static bool __define_BrirovoTest__;
+	[System.NonSerialized] public static bool __define_ralvilor__;
+	[System.NonSerialized] public static bool __define_ralvilor_cb__;
+	[System.NonSerialized] public static bool __define_91__;
+	[System.NonSerialized] public static bool __define_uc__;
+	[System.NonSerialized] public static bool __define_wan__;
+	[System.NonSerialized] public static bool __define_360__;
+	[System.NonSerialized] public static bool __define_yyh__;
+	[System.NonSerialized] public static bool __define_lenovo__;
+	[System.NonSerialized] public static bool __define_xia__;
+	[System.NonSerialized] public static bool __define_lt__;
+	[System.NonSerialized] public static bool __define_oppo__;
+	[System.NonSerialized] public static bool __define_duoku__;
+	[System.NonSerialized] public static bool __define_huawei__;
+	[System.NonSerialized] public static bool __define_wanpu__;
+	[System.NonSerialized] public static bool __define_pp__;
+	[System.NonSerialized] public static bool __define_ky__;
+	[System.NonSerialized] public static bool __define_apple__;
+	[System.NonSerialized] public static bool __define_IAP__;
+	[System.NonSerialized] public static bool __define_selecthero__;
+	[System.NonSerialized] public static bool __define_master_login__;
+	[System.NonSerialized] public static bool __version_check__;
+	[System.NonSerialized] public static bool is_master_debug;
+	[System.NonSerialized] public static bool m_ShowLogin;
+
+	// Versions: the label on the login form, the bundle number the server may check (config.txt
+	// can replace it) and the APK number UpdateVersion compares.
+	[System.NonSerialized] public static string g_szVersion = "1";
+	[System.NonSerialized] public static string g_szBundle = "1.0.0";
+	[System.NonSerialized] public static float g_iBundle = 1.0f;
+	[System.NonSerialized] public static string g_szAndroidVersion = "1";
+	[System.NonSerialized] public static string g_BuyListFileName = "BuyList.txt";
+	[System.NonSerialized] public static string g_BuyAndroidFileName = "BuyAndroid.txt";
+
+	[System.NonSerialized] public static cStringTable g_StringTable;
+	[System.NonSerialized] public static cPlayerProp g_PlayerProp;
+	[System.NonSerialized] public static DesktopGame g_DesktopGame;
+	[System.NonSerialized] public static cGUIDesktop g_DesktopLogin;
+	[System.NonSerialized] public static ResourcesManager g_ResourcesMgr;
+	[System.NonSerialized] public static ResourceDownload g_ResourceDownload;
+	[System.NonSerialized] public static AssetBundle kogdasset;
+	[System.NonSerialized] public static TcpSocket g_NetMgr;
+	[System.NonSerialized] public static TcpSocket g_NetSlave;
+	[System.NonSerialized] public static cSoundManager g_SoundManger;
+	[System.NonSerialized] public static cCityManager g_CityManager;
+	[System.NonSerialized] public static c2DMapManager g_2DMapManager;
+	[System.NonSerialized] public static cMapAnimManager g_MapAnimManager;
+	[System.NonSerialized] public static cBattleSceneManager g_BattleSceneManager;
+	[System.NonSerialized] public static cBattleCharacterPool g_BattleCharacterPool;
+	[System.NonSerialized] public static cPetCamera g_PetCamera;
+	[System.NonSerialized] public static cShowFormControlA g_ShowFormControlA;
+	[System.NonSerialized] public static ArrayList g_MsgFilter = new ArrayList();
+	[System.NonSerialized] public static Brirovo g_Brirovo;
+	[System.NonSerialized] public static ralvilorPlatform g_ralvilorPlatform;
+	[System.NonSerialized] public static AndroidIAB g_AndroidIAB;
+	[System.NonSerialized] public static LoadAPKManager g_LoadAPKManager;
+
+	/// <summary>
+	/// The login socket, which g_NetMgr returns to after a reset.
+	/// </summary>
+	[System.NonSerialized] private static TcpSocket g_NetMaster;
+
+	public virtual void Awake()
+	{
+#if UNITY_ANDROID
+		Brirovo.SetAndroidEnviroment();
+#endif
+		if (__define_Brirovo__) g_Brirovo = gameObject.AddComponent<Brirovo>();
+		if (__define_ralvilor__) g_ralvilorPlatform = gameObject.AddComponent<ralvilorPlatform>();
+		g_AndroidIAB = GetComponent<AndroidIAB>();
+		g_LoadAPKManager = GetComponent<LoadAPKManager>();
+
+		// Every texture a layout names is loaded through the resources manager, so it comes before
+		// any form. persistentDataPath/LoadPath.txt, like config.txt for the socket, can point its
+		// downloads at another server.
+		g_ResourcesMgr = gameObject.AddComponent<ResourcesManager>();
+		string loadPath = cStringTable.IsFileExists("LoadPath.txt");
+		if (loadPath != null) g_ResourcesMgr.m_LoadPath = File.ReadAllText(loadPath).Trim();
+		g_ResourceDownload = gameObject.AddComponent<ResourceDownload>();
+		g_ResourceDownload.InitDownload();
+
+		// The language chosen on cFormLanguage takes effect here, on the next start.
+		g_StringTable = new cStringTable();
+		string language = cStringTable.IsFileExists(g_StringTable.FILE_NAME);
+		if (language != null)
+		{
+			eLanguage lang = (eLanguage)int.Parse(File.ReadAllText(language).Trim());
+			if (lang != g_StringTable.m_iLanguage)
+			{
+				g_StringTable.m_iLanguage = lang;
+				g_StringTable.LoadSetting(1);
+			}
+		}
+		g_PlayerProp = new cPlayerProp();
+
+		g_SoundManger = new cSoundManager();
+		g_CityManager = new cCityManager((int)cCityManager.e.TERSET_COUNT, (int)cCityManager.e.LANDOBJ_COUNT, (int)cCityManager.e.DYOBJ_COUNT);
+		cMapDataInit.DefaultCityManagerSetting();
+		g_2DMapManager = new c2DMapManager();
+		// Up to five animations for each waypoint of the largest map page.
+		g_MapAnimManager = new cMapAnimManager((int)c2DMapManager.e.MAP_WORLD_WPCOUNT * 5);
+		cMapDataInit.Default2DMapManagerSetting();
+		cMapDataInit.DefaultMapAnimSetting();
+		g_BattleSceneManager = new cBattleSceneManager();
+		g_BattleCharacterPool = new cBattleCharacterPool();
+		g_PetCamera = new cPetCamera();
+		g_ShowFormControlA = new cShowFormControlA();
+
+		// Packets capture MudServer.SEND_FUNC when they are built, so Init runs once, on the login
+		// socket; the game socket only connects with the ticket.
+		g_NetMaster = gameObject.AddComponent<TcpSocket>();
+		g_NetMaster.Init();
+		g_NetSlave = gameObject.AddComponent<TcpSocket>();
+		g_NetMgr = g_NetMaster;
+		TcpSocket.SetNetCallback(OnNetEvent);
+
+		// The forms load their layouts in the desktop's Awake; the login form is the one shown.
+		// The desktop adds its colours to this static table, so a start in the same process begins empty.
+		cGUIDesktop.g_GUIColor = null;
+		g_DesktopGame = gameObject.AddComponent<DesktopGame>();
+		g_DesktopLogin = g_DesktopGame;
+		cMapUIInit.DefaultCityUI();
+		cMapUIInit.Default2DMapUI();
+		cMapDataInit.DefaultCityUpgradeCompEvent();
+	}
+
+	public virtual void Start()
+	{
+		g_ResourcesMgr.StartCoroutine(g_ResourcesMgr.ResourcesCheck(OnResourcesChecked));
+	}
+
+	public virtual void OnResourcesChecked()
+	{
+		g_ResourcesMgr.StartCoroutine(g_ResourcesMgr.UpdateList(OnUpdateListEnd));
+	}
+
+	public virtual void OnUpdateListEnd()
+	{
+		// The tables were read from Resources at start; tables loaded later come from this bundle.
+		g_ResourcesMgr.StartCoroutine(g_ResourcesMgr.UpdateKOGD(null));
+	}
+
+	public virtual void Update()
+	{
+		g_PlayerProp.Update();
+		g_SoundManger.Update();
+		g_ShowFormControlA.Update();
+	}
+
+	/// <summary>
+	/// 0 connected, -1 connect failed, 1 disconnected. TcpSocket itself shows the errors.
+	/// </summary>
+	public static void OnNetEvent(int iEvent)
+	{
+		Debug.Log("net event " + iEvent);
+	}
+
+	/// <summary>
+	/// An SDK call clears Brirovo.m_NeedPause first, so the pause it causes does not pause the game.
+	/// </summary>
+	public virtual void OnApplicationPause(bool pause)
+	{
+		if (!pause) Brirovo.m_NeedPause = true;
+		else if (Brirovo.m_NeedPause && g_Brirovo) g_Brirovo.CallPause();
+	}
+
+	/// <summary>
+	/// The game socket has connected: it carries everything from now on.
+	/// </summary>
+	public static void SwitchToNetSlave()
+	{
+		if (g_NetMgr != g_NetSlave) g_NetMgr.Close();
+		g_NetMgr = g_NetSlave;
+	}
+
+	/// <summary>
+	/// Back to the login form with both sockets closed and the player data cleared.
+	/// </summary>
+	public static void ResetToDefault()
+	{
+		g_NetSlave.Close();
+		g_NetMaster.Close();
+		g_NetMgr = g_NetMaster;
+		g_PlayerProp.ResetAll();
+		g_DesktopGame.SetModal(null);
+		g_DesktopGame.HideAllForms();
+		g_DesktopGame.GetForm(typeof(cFormLogin)).ShowToFront();
+	}
+
+	// Analytics events: no service is reached here, they are only logged.
+	public static void SendUmengMessage(string szEvent)
+	{
+		Debug.Log("Umeng " + szEvent);
+	}
+
+	public static void SendEcoolMessage(string szEvent)
+	{
+		Debug.Log("Ecool " + szEvent);
+	}
+
+	public static void SendCysanexMessage(string szEvent)
+	{
+		Debug.Log("Cysanex " + szEvent);
+	}
+}
