@@ -20,7 +20,8 @@ static class Program
 		WriteIfMissing("LoadPath.txt", "http://127.0.0.1:4701/\n");
 
 		new GameObject("main").AddComponent<main>();
-		Run(FramesPerCommand);
+		// The first second: controls ignore clicks 0.3 s after the last one, counted from time 0.
+		Run(30);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -90,7 +90,7 @@ public class BundleLoader
 		}
 	}
 
-	public virtual string GetLocalPath(string url)
+	private string GetLocalPath(string url)
 	{
 		Uri uri;
 		string rel = Uri.TryCreate(url, UriKind.Absolute, out uri) ? uri.AbsolutePath : url;

@@ -17,7 +17,8 @@ public partial class cPlayerProp
 		BUILD_CAMP9 = e.CD_BUILDING_08,
 		COMBAT_CD_TYPE = e.CD_BATTLE,
 		RESOURCE_LEVY = e.CD_MINE,
-		MANAFLOW_LEVY = e.CD_MAGIC,
+		// Slot 13 is where the fountain (cCityUpgradeEventFountain) and cFormDoList read the mana levy.
+		MANAFLOW_LEVY = e.CD_GATHER,
 		EXP_FLY = e.CD_TRAIN,
 		MOVE_CD_TYPE = e.CD_MOVE,
 		RAVEN_CD_TYPE = e.CD_ROB,

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -165,6 +164,12 @@ public class main : MonoBehaviour
 		g_PlayerProp.Update();
 		g_SoundManger.Update();
 		g_ShowFormControlA.Update();
+		g_BattleSceneManager.Update();
+	}
+
+	public virtual void OnGUI()
+	{
+		g_BattleSceneManager.OnGUI();
 	}
 
 	/// <summary>

@@ -23,6 +23,10 @@ class Program
 		Listen(port, c => new LoginSession(c, data).Run(), "login");
 		Listen(data.GamePort, c => new GameSession(c, data).Run(), "game");
 		ServeFiles(Path.GetFullPath(Path.Combine(dir, data.Files)), data.HttpPort);
+		// Each line on standard input is one message (server.txt syntax) sent to the last game client now.
+		for (string line; (line = Console.ReadLine()) != null; )
+			if (line.Trim().Length > 0 && GameSession.Last != null)
+				GameSession.Last.SendLine(line.Trim());
 		Thread.Sleep(Timeout.Infinite);
 	}
 
@@ -85,11 +89,11 @@ class Data
 			if (line.Length == 0 || line.StartsWith("#"))
 				continue;
 			if (line.StartsWith("[")) {
-				section = new List<string>();
-				d.Sections[line.Trim('[', ']').Trim()] = section;
+				if (!d.Sections.TryGetValue(line.Trim('[', ']').Trim(), out section))
+					d.Sections[line.Trim('[', ']').Trim()] = section = new List<string>();
 				continue;
 			}
-			if (section != null) {
+			if (section != null && char.IsUpper(line[0])) {
 				section.Add(line);
 				continue;
 			}
@@ -447,7 +451,14 @@ class GameSession
 	Data m_D;
 	string[] m_Who;
 
-	public GameSession(TcpClient c, Data d) { m_C = new Conn(c, "game"); m_D = d; }
+	public static GameSession Last;
+
+	public GameSession(TcpClient c, Data d) { m_C = new Conn(c, "game"); m_D = d; Last = this; }
+
+	public void SendLine(string line)
+	{
+		lock (m_D) m_C.Send(new List<byte[]> { MsgParser.Parse(line, m_D) });
+	}
 
 	void SendSection(string key, string args)
 	{

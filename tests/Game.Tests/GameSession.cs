@@ -1,0 +1,184 @@
+// One game for the whole test run (the game's statics allow one): the server stand-in runs as a child
+// process on free loopback ports, `main` runs in-process through the engine stand-in's frame loop, and
+// the session logs in as a player would and enters the city. Tests share it, one at a time.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class GameSession
+{
+	static GameSession s_Session;
+	Process m_Server;
+	List<cGUIForm> m_Hud = new List<cGUIForm>();
+	public readonly List<string> Sent = new List<string>();
+	public int Port;
+
+	public static GameSession Started()
+	{
+		if (s_Session == null) {
+			s_Session = new GameSession();
+			s_Session.Start();
+		}
+		return s_Session;
+	}
+
+	public static GameSession InCity()
+	{
+		GameSession s = Started();
+		if (s.m_Hud.Count == 0)
+			s.EnterCity();
+		s.Home();
+		return s;
+	}
+
+	void Start()
+	{
+		Port = FreePorts();
+		string dir = Path.Combine(AppContext.BaseDirectory, "data");
+		m_Server = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "GameServer.dll")}\" {Port} \"{dir}\"") {
+			RedirectStandardOutput = true, RedirectStandardInput = true, UseShellExecute = false });
+		m_Server.OutputDataReceived += (o, e) => {
+			if (e.Data != null && e.Data.StartsWith("game: "))
+				lock (Sent) Sent.Add(e.Data.Substring(6));
+		};
+		m_Server.BeginOutputReadLine();
+		AppDomain.CurrentDomain.ProcessExit += (o, e) => { try { m_Server.Kill(); } catch { } };
+		WaitPort(Port);
+		FrameLoop.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Port);
+		Directory.CreateDirectory(FrameLoop.DataPath);
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "config.txt"), $"127.0.0.1\n{Port}\n");
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "LoadPath.txt"), $"http://127.0.0.1:{Port + 1}/\n");
+		new GameObject("main").AddComponent<main>();
+		Step(5);
+		if (!WaitFor(() => Desktop.GetForm(typeof(cFormLogin)).IsVisible()))
+			throw new Exception("the login form did not show");
+	}
+
+	/// <summary>Logs in as demo, plays the first character, and waits for the city's top bar.</summary>
+	void EnterCity()
+	{
+		cFormLogin login = Form<cFormLogin>();
+		Tap(Find(login, "Edit", 0)); Type("demo");
+		Tap(Find(login, "Edit", 1)); Type("demo1234");
+		Tap(Find(login, "Button", 0));
+		cFormSelectHero select = Form<cFormSelectHero>();
+		if (!WaitFor(() => select.IsVisible()))
+			throw new Exception("no character list");
+		Tap(Find(select, "DefaultPlay"));
+		if (!WaitFor(() => Form<cFormMainTop>().IsVisible() && Form<cFormMainBottom>().IsVisible(), 600))
+			throw new Exception("did not enter the city");
+		Step(30);
+		foreach (Type t in new[] { typeof(cFormMainTop), typeof(cFormMainBottom), typeof(cFormMainBubble), typeof(cFormQuestList) })
+			if (Desktop.GetForm(t) is cGUIForm f && f.IsVisible()) m_Hud.Add(f);
+	}
+
+	/// <summary>Back to the city with only the HUD up.</summary>
+	void Home()
+	{
+		Desktop.SetModal(null);
+		Desktop.SetLockButton(false);
+		Desktop.HideAllForms();
+		foreach (cGUIForm f in m_Hud) f.Show();
+		Step(5);
+		lock (Sent) Sent.Clear();
+	}
+
+	public static DesktopGame Desktop { get { return main.g_DesktopGame; } }
+
+	public T Form<T>() where T : cGUIForm { return (T)Desktop.GetForm(typeof(T)); }
+
+	public void Step(int frames = 5)
+	{
+		for (int i = 0; i < frames; i++) {
+			FrameLoop.Step();
+			Thread.Sleep(2);
+		}
+	}
+
+	public bool WaitFor(Func<bool> cond, int maxFrames = 300)
+	{
+		for (int i = 0; i < maxFrames; i++) {
+			if (cond()) return true;
+			Step(1);
+			Thread.Sleep(5);
+		}
+		return cond();
+	}
+
+	/// <summary>The first control under root with this ID (and tag, unless -1).</summary>
+	public static cGUIBase Find(cGUIBase root, string id, int tag = -1)
+	{
+		if (root.m_ID == id && (tag < 0 || root.m_iTag == tag)) return root;
+		if (root.m_ChildList != null)
+			for (int i = 0; i < root.m_ChildList.length; i++)
+				if (root.m_ChildList[i] is cGUIBase c && Find(c, id, tag) is cGUIBase hit) return hit;
+		if (root is cGUITabControl tab)
+			for (int p = 0; p < tab.m_TabChildList.length; p++)
+				if (tab.m_TabChildList[p] is UnityScript.Lang.Array page)
+					for (int i = 0; i < page.length; i++)
+						if (page[i] is cGUIBase c && Find(c, id, tag) is cGUIBase hit) return hit;
+		return null;
+	}
+
+	/// <summary>Taps the centre of a control where the screen shows it.</summary>
+	public void Tap(cGUIBase control)
+	{
+		if (control == null) throw new ArgumentNullException(nameof(control));
+		Vector2 p = new Vector2(control.m_Rect.width / 2, control.m_Rect.height / 2);
+		for (cGUIBase c = control; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		Rect r = Desktop.GetScaleRect(new Rect(p.x, p.y, 0, 0));
+		Tap(r.x, r.y);
+	}
+
+	public void Tap(float x, float y)
+	{
+		FrameLoop.Tap(x, y);
+		Step(12);
+	}
+
+	public void Type(string text) { FrameLoop.Type(text); Step(3); }
+
+	public void Key(KeyCode key) { FrameLoop.Key(key); Step(3); }
+
+	public string ScreenText() { return string.Join("\n", FrameLoop.LastFrame.Select(d => d.Text).Where(t => !string.IsNullOrEmpty(t))); }
+
+	/// <summary>Waits until the server stand-in has received a command starting with prefix.</summary>
+	public bool WaitSent(string prefix, int maxFrames = 300)
+	{
+		return WaitFor(() => { lock (Sent) return Sent.Any(c => c.StartsWith(prefix)); }, maxFrames);
+	}
+
+	/// <summary>The server stand-in sends one message line (server.txt syntax) to the game client now.</summary>
+	public void Reply(string line)
+	{
+		m_Server.StandardInput.WriteLine(line);
+		m_Server.StandardInput.Flush();
+		Step(10);
+	}
+
+	static int FreePorts()
+	{
+		for (int p = 20000 + Environment.ProcessId % 20000; ; p += 3) {
+			try {
+				foreach (int q in new[] { p, p + 1, p + 2 }) { TcpListener l = new TcpListener(IPAddress.Loopback, q); l.Start(); l.Stop(); }
+				return p;
+			} catch (SocketException) { }
+		}
+	}
+
+	static void WaitPort(int port)
+	{
+		for (int i = 0; i < 200; i++) {
+			try { using (new TcpClient("127.0.0.1", port)) return; } catch (SocketException) { Thread.Sleep(50); }
+		}
+		throw new Exception("the server stand-in did not start");
+	}
+}
