@@ -218,7 +218,7 @@ public class cBattleSceneManager
 			Type[] aForm = { typeof(cFormLoading), typeof(cFormBattleScene), typeof(cFormHeroBattleScene), typeof(cFormAleBattleScene), typeof(cFormBattleTalk) };
 			for (int i = 0; i < aForm.Length; i++)
 			{
-				cGUIForm pForm = ((cGUIDesktop)main.g_DesktopGame).GetForm(aForm[i]);
+				cGUIForm pForm = ((cGUIDesktop)main.g_DesktopGame).GetForm(aForm[i].ToString());
 				if (pForm != null)
 					pForm.Hide();
 			}

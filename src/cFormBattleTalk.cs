@@ -153,8 +153,8 @@ public class cFormBattleTalk : cGUIForm
 	}
 	/// <summary>
 	/// Called once per step with the elapsed time. Returns false and hides the form once the queue
-	/// is empty. A line's time is checked before it is added to, so a line lasts one step past its
-	/// duration.
+	/// is empty and the last line's time is up. A line's time is checked before it is added to, so
+	/// a line lasts one step past its duration.
 	/// </summary>
 	public virtual bool Talk(float fdeltaTime)
 	{
@@ -164,9 +164,8 @@ public class cFormBattleTalk : cGUIForm
 			this.ShowToFront();
 			this.m_bOpen=false;
 		}
-		// Checked before the current line expires, so the last dequeued line ends the dialogue as
-		// soon as it is shown.
-		bool flag=this.GetCount()==0;
+		// The dialogue ends once no line is queued and the last one has had its time.
+		bool flag=this.GetCount()==0 && (this.m_pTalk==null || this.m_fTimer >= this.m_pTalk.m_fTime);
 		bool result;
 		if (flag)
 		{

@@ -215,6 +215,7 @@ public class cGUILayout : cGUIBase {
    
    public virtual String GetText() {
       String str = String.Empty;
+      if (m_Phrases == null) return str;
       foreach (cLayoutPhrase phrase in m_Phrases) {
          if (phrase.type == GUILayoutPhraseType.MSG) {
             str = str + phrase.content;

@@ -673,6 +673,9 @@ public partial class cPlayerProp
 				dailyBoardURL = "http://203.0.113.20/bass_announce_test/announce_daily.xml";
 			}
 		}
+		// persistentDataPath/AnnouncePath.txt, like LoadPath.txt for downloads, can point both boards at another server.
+		string announcePath = cStringTable.IsFileExists("AnnouncePath.txt");
+		if (announcePath != null) { boardURL = System.IO.File.ReadAllText(announcePath).Trim() + "announce_board.xml"; dailyBoardURL = System.IO.File.ReadAllText(announcePath).Trim() + "announce_daily.xml"; }
 		Debug.Log(RuntimeServices.op_Addition("boardURL : ", boardURL));
 		Debug.Log(RuntimeServices.op_Addition("Daily boardURL : ", dailyBoardURL));
 		// Both boards start loading as soon as the player state is built.

@@ -151,7 +151,9 @@ public class cStringTable
     public virtual void InitMessage()
     {
         string filename = "KOGD/Message/" + GetLanguageStr() + "Message";
-        LoadFileData(filename, eTableLoad.MESSAGE);
+        // Like the tables, a language without its own messages falls back to TWN.
+        if (!LoadFileData(filename, eTableLoad.MESSAGE))
+            LoadFileData("KOGD/Message/TWN/Message", eTableLoad.MESSAGE);
     }
 
     //******

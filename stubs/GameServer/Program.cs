@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (login server, game server, HTTP file server), on 127.0.0.1 only.
+// Stand-in for the game's servers (login server, game server, HTTP file server and account registration), on 127.0.0.1 only.
 // Speaks the client's wire format with its own small codec: the autokey cipher and version tag
 // (client: Encrypt), frames of int16 length/type/fid (MudClient, NetPacketServer), big-endian fields
 // and NUL-ended big5 strings (NetPacketClient), and the mixed array/mapping layout of
@@ -22,7 +22,7 @@ class Program
 		Data data = Data.Load(Path.Combine(dir, "server.txt"), port);
 		Listen(port, c => new LoginSession(c, data).Run(), "login");
 		Listen(data.GamePort, c => new GameSession(c, data).Run(), "game");
-		ServeFiles(Path.GetFullPath(Path.Combine(dir, data.Files)), data.HttpPort);
+		ServeFiles(Path.GetFullPath(Path.Combine(dir, data.Files)), data.HttpPort, data);
 		// Each line on standard input is one message (server.txt syntax) sent to the last game client now.
 		for (string line; (line = Console.ReadLine()) != null; )
 			if (line.Trim().Length > 0 && GameSession.Last != null)
@@ -43,7 +43,7 @@ class Program
 		}) { IsBackground = true }.Start();
 	}
 
-	static void ServeFiles(string root, int port)
+	static void ServeFiles(string root, int port, Data data)
 	{
 		HttpListener h = new HttpListener();
 		h.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -53,7 +53,14 @@ class Program
 			while (true) {
 				HttpListenerContext ctx = h.GetContext();
 				string path = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/')));
-				if (path.StartsWith(root) && File.Exists(path)) {
+				string acc = ctx.Request.QueryString["gameacc"];
+				if (ctx.Request.Url.AbsolutePath.StartsWith("/game/register_bass") && acc != null) {
+					// cFormAccount's registration: the account is kept with its MD5-crypt password for the login server.
+					byte[] b;
+					lock (data) b = Encoding.ASCII.GetBytes(data.Accounts.TryAdd(acc, ctx.Request.QueryString["password"]) ? "ok" : "fail:-1");
+					ctx.Response.OutputStream.Write(b, 0, b.Length);
+				}
+				else if (path.StartsWith(root) && File.Exists(path)) {
 					byte[] b = File.ReadAllBytes(path);
 					ctx.Response.ContentLength64 = b.Length;
 					ctx.Response.OutputStream.Write(b, 0, b.Length);
@@ -249,6 +256,7 @@ class Unpack
 
 	public Unpack(byte[] b) { m_B = b; }
 	public int W() { int v = (short)((m_B[m_Pos] << 8) | m_B[m_Pos + 1]); m_Pos += 2; return v; }
+	public int L() { int v = (W() << 16) | (W() & 0xffff); return v; }
 	public string S()
 	{
 		int end = Array.IndexOf(m_B, (byte)0, m_Pos);
@@ -390,12 +398,12 @@ class LoginSession
 				case 4096: // MT_LVersion
 					Send("MT_CLogin l:1");
 					break;
-				case 4097: { // MT_LLogin: account, password, type
+				case 4097: case 4110: { // MT_LLogin: account, password, type (MT_LLogin2: uid, sign, type, timestamp)
 					string acc = u.S(), pw = u.S();
 					Console.WriteLine("login: " + acc);
 					if (!m_D.Accounts.ContainsKey(acc))
 						m_D.Accounts[acc] = pw; // a new account is made on first login
-					if (m_D.Accounts[acc] != pw) {
+					if (m_D.Accounts[acc] != pw && m_D.Accounts[acc] != PasswordSharp.CryptUtils.Crypt(pw, m_D.Accounts[acc])) {
 						Send("MT_CConnect w:" + Code("wrong_password"));
 						break;
 					}
@@ -483,8 +491,8 @@ class GameSession
 					Console.WriteLine("game: " + m_Who[2] + " enters");
 					SendSection("enter", "");
 				}
-				else if (f.Item1 == 32771 && m_Who != null) { // ST_Input: a text command
-					string cmd = u.S();
+				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775) && m_Who != null) { // ST_Input: a text command; ST_Recall, ST_Look as "recall TYPE ID PAGE", "look GUID"
+					string cmd = f.Item1 == 32770 ? "recall " + u.L() + " " + u.L() + " " + u.W() : f.Item1 == 32775 ? "look " + u.S() : u.S();
 					string best = null;
 					foreach (string k in m_D.Sections.Keys)
 						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))

@@ -27,6 +27,11 @@ public sealed class GameSession
 			s_Session = new GameSession();
 			s_Session.Start();
 		}
+		else if (!(bool)main.g_DesktopGame) {
+			// Another test ran a game of its own meanwhile: start ours again.
+			s_Session.m_Hud.Clear();
+			s_Session.StartGame();
+		}
 		return s_Session;
 	}
 
@@ -52,10 +57,21 @@ public sealed class GameSession
 		m_Server.BeginOutputReadLine();
 		AppDomain.CurrentDomain.ProcessExit += (o, e) => { try { m_Server.Kill(); } catch { } };
 		WaitPort(Port);
+		StartGame();
+	}
+
+	void StartGame()
+	{
 		FrameLoop.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Port);
 		Directory.CreateDirectory(FrameLoop.DataPath);
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "config.txt"), $"127.0.0.1\n{Port}\n");
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "LoadPath.txt"), $"http://127.0.0.1:{Port + 1}/\n");
+		// Other tests may have run a game of their own in this process before.
+		FrameLoop.Reset();
+		cGUIDesktop.g_GUIColor = null;
+		// The game sets these once per process ("the first manager wins"): point them at the new game's.
+		foreach (Type t in new[] { typeof(cCityServerUpdate), typeof(c2DMapServerUpdate), typeof(cCityUpgradeEventBase) })
+			t.GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		new GameObject("main").AddComponent<main>();
 		Step(5);
 		if (!WaitFor(() => Desktop.GetForm(typeof(cFormLogin)).IsVisible()))
@@ -83,12 +99,39 @@ public sealed class GameSession
 	/// <summary>Back to the city with only the HUD up.</summary>
 	void Home()
 	{
+		// A test may have left a battle or a map: back to the city as on entering.
+		if (main.g_PlayerProp.m_bBattling)
+			main.g_BattleSceneManager.UnloadScene();
+		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
+		if (!main.g_PlayerProp.m_bInCityMap || city == null || city.GetDynamicObjectGeoBase(0) == null)
+			foreach (string line in EnterLines())
+				Reply(line);
+		// A message whose handler throws stays at the head of the queue and blocks all later ones (the
+		// game's own behaviour): one that a failed test left there must not take the later tests down.
+		UnityScript.Lang.Array queue = (UnityScript.Lang.Array)typeof(MudClient).GetField("m_NetCommandList",
+			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TcpSocket.MudClientMgr);
+		object head = queue.length > 0 ? queue[0] : null;
+		Step(3);
+		if (head != null && queue.length > 0 && queue[0] == head) {
+			Console.Error.WriteLine("GameSession: dropping a message whose handler keeps failing");
+			TcpSocket.MudClientMgr.Reset();
+		}
 		Desktop.SetModal(null);
 		Desktop.SetLockButton(false);
 		Desktop.HideAllForms();
 		foreach (cGUIForm f in m_Hud) f.Show();
 		Step(5);
 		lock (Sent) Sent.Clear();
+	}
+
+	/// <summary>The city's lines of server.txt's [enter] sections: the map and its buildings.</summary>
+	static IEnumerable<string> EnterLines()
+	{
+		bool enter = false;
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "server.txt"))) {
+			if (line.StartsWith("[")) enter = line.Trim() == "[enter]";
+			else if (enter && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow "))) yield return line;
+		}
 	}
 
 	public static DesktopGame Desktop { get { return main.g_DesktopGame; } }

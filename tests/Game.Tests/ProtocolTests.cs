@@ -237,6 +237,9 @@ public class LoginFlowTests : IDisposable
 	{
 		FrameLoop.Reset();
 		FrameLoop.DataPath = Path.Combine(Path.GetTempPath(), "protocol-tests-" + Guid.NewGuid().ToString("N"));
+		// Sockets and downloads stay on loopback (nothing listens on port 1).
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "config.txt"), "127.0.0.1\n1\n");
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "LoadPath.txt"), "http://127.0.0.1:1/\n");
 		new GameObject("main").AddComponent<main>();
 		Steps(5);
 		MudServer.SEND_FUNC = (b, n) => { byte[] c = new byte[n]; System.Array.Copy(b, c, n); m_Sent.Add(c); };
@@ -287,10 +290,10 @@ public class LoginFlowTests : IDisposable
 	[Fact]
 	public void VersionIsAnsweredWithATaggedVersion()
 	{
-		Receive(8193, new Wire().W(2));
+		Receive(8193, new Wire().W(0));
 		Sent(4096, W, W, W, W, S, S, S, S, S, S);
 		Assert.True(Encrypt.ResolveVersionTagPacket((byte[])m_Sent[0].Clone(), m_Sent[0].Length, new int[1]) > 0);
-		Assert.True(main.is_master_debug);
+		Assert.False(main.is_master_debug);
 	}
 
 	[Fact]
@@ -407,6 +410,7 @@ public class LoginFlowTests : IDisposable
 			items[i] = 0;
 		items[0] = "G1"; items[1] = "demo"; items[2] = "Arthur"; items[6] = 5000; items[22] = "";
 		items[5] = Wire.Array(1, 2, 3, 4, 5, 6);
+		items[13] = 0x010101; // raid progress: chapter 1, section 1, mob 1
 		Receive(6, new Wire().Items(items));
 		Assert.Equal(("Arthur", 5000, 6), (main.g_PlayerProp.PlayerName, main.g_PlayerProp.iResGold, main.g_PlayerProp.iFreeToken05));
 	}

@@ -1,0 +1,200 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The login form's side jobs: registration, language, platform sign-in, version check, extra downloads.
+public class AccountTests
+{
+	// The login form on top (over the city too: these jobs need only the desktop and the file server).
+	static cFormLogin Login(GameSession s)
+	{
+		cFormLogin login = s.Form<cFormLogin>();
+		login.ShowToFront();
+		s.Step(3);
+		return login;
+	}
+
+	// A new start of the shared game (sockets closed first, so nothing queued carries over).
+	static GameSession Restart()
+	{
+		main.ResetToDefault();
+		FrameLoop.Reset();
+		return GameSession.Started();
+	}
+
+	static cFormAccount OpenRegister(GameSession s)
+	{
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "HttpHost.txt"), "http://127.0.0.1:" + (s.Port + 1) + "\n");
+		s.Tap(Login(s).button[1]);
+		cFormAccount form = s.Form<cFormAccount>();
+		Assert.True(form.IsVisible());
+		return form;
+	}
+
+	static void Fill(GameSession s, cFormAccount form, string name, string pw, string again)
+	{
+		s.Tap(form.edit[0]); s.Type(name);
+		s.Tap(form.edit[1]); s.Type(pw);
+		s.Tap(form.edit[2]); s.Type(again);
+		s.Tap(form.button);
+	}
+
+	[Fact]
+	public void RegisterAnAccountOnTheFileServer()
+	{
+		GameSession s = GameSession.Started();
+		cFormAccount form = OpenRegister(s);
+		Assert.Contains("確認密碼", s.ScreenText());
+		string name = "new" + s.Port;
+		Fill(s, form, name, "secret123", "secret123");
+		cFormMultiUse pop = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => pop.IsVisible() && s.ScreenText().Contains("註冊成功。")));
+		Assert.False(form.IsVisible());
+		// The account is kept: registering it again gets the server's "fail:-1", the code's message 26.
+		s.Tap(pop.button[2]);
+		form = OpenRegister(s);
+		Fill(s, form, name, "secret123", "secret123");
+		Assert.True(s.WaitFor(() => pop.IsVisible() && s.ScreenText().Contains("此帳號已被註冊。")));
+		s.Tap(pop.button[2]);
+		form.Hide();
+	}
+
+	[Fact]
+	public void RegisterChecksThePasswords()
+	{
+		GameSession s = GameSession.Started();
+		cFormAccount form = OpenRegister(s);
+		cFormMultiUse pop = s.Form<cFormMultiUse>();
+		Fill(s, form, "newuser", "short", "short");
+		Assert.True(pop.IsVisible());
+		Assert.Contains("密碼需為8到14個英文字母或數字。", s.ScreenText());
+		s.Tap(pop.button[2]);
+		Fill(s, form, "newuser", "secret123", "secret124");
+		Assert.True(pop.IsVisible());
+		Assert.Contains("兩次輸入的密碼不一致。", s.ScreenText());
+		s.Tap(pop.button[2]);
+		form.Hide();
+	}
+
+	[Fact]
+	public void LanguageIsSavedAndReadAtTheNextStart()
+	{
+		GameSession s = GameSession.Started();
+		string saved = Path.Combine(FrameLoop.DataPath, "language.txt");
+		try {
+			s.Tap(Login(s).button[2]);
+			cFormLanguage form = s.Form<cFormLanguage>();
+			Assert.True(form.IsVisible());
+			Assert.Contains("English", s.ScreenText());
+			s.Tap(form.button[2]);
+			cFormMultiUse pop = s.Form<cFormMultiUse>();
+			Assert.Contains("變更語言後將關閉遊戲，下次啟動時生效。", s.ScreenText());
+			s.Tap(pop.button[0]);
+			Assert.Equal("3", File.ReadAllText(saved).Trim());
+			// The next start reads it back; English has no tables, layouts or messages of its own: TWN's show.
+			s = Restart();
+			Assert.Equal(eLanguage.English, main.g_StringTable.m_iLanguage);
+			Assert.Equal("ENG/", main.g_StringTable.GetLanguageStr());
+			Assert.Equal("帳號", s.Form<cFormLogin>().label[0].GetCaption());
+			Assert.Equal("255", main.g_StringTable.GetString("90701001", "R"));
+		}
+		finally {
+			File.Delete(saved);
+			Restart();
+		}
+	}
+
+	[Fact]
+	public void PlatformSignInReachesTheLoginServer()
+	{
+		// The flags Brirovo.SetAndroidEnviroment sets for the "yunQA" channel; main adds Brirovo at start.
+		main.__define_gb__ = main.__define_Brirovo__ = true;
+		main.__define_qa__ = false;
+		try {
+			GameSession s = Restart();
+			cFormLogin login = s.Form<cFormLogin>();
+			Assert.True((bool)main.g_Brirovo);
+			Assert.False(login.panel.IsVisible());
+			Assert.Contains("平台登入", s.ScreenText());
+			s.Tap(login.button[3]);
+			// The Java side answers with the user id, ticket and channel, one a line.
+			main.g_Brirovo.OnBrirovoResult("yun" + s.Port + "\nticket9\nch7");
+			cFormSelectHero select = s.Form<cFormSelectHero>();
+			Assert.True(s.WaitFor(() => select.IsVisible()));
+			Assert.Equal("yun" + s.Port, login.edit[0].GetText());
+			Assert.Equal("#ch7", login.m_szPrompt);
+		}
+		finally {
+			main.__define_gb__ = main.__define_Brirovo__ = false;
+			main.__define_qa__ = true;
+			File.Delete(Path.Combine(FrameLoop.DataPath, "PromptValue.txt"));
+			Restart();
+		}
+	}
+
+	[Fact]
+	public void NewerVersionOnTheFileServerDownloadsTheUpdate()
+	{
+		// Builds other than QA check the version when the login form shows.
+		string served = Path.Combine(System.AppContext.BaseDirectory, "data", "files", "TWN", "UpdateVersion.txt");
+		main.__define_qa__ = false;
+		File.WriteAllText(served, "2");
+		try {
+			GameSession s = Restart();
+			cFormLoadAPK form = s.Form<cFormLoadAPK>();
+			Assert.True(s.WaitFor(() => form.IsVisible() && s.ScreenText().Contains("發現新版本，是否下載更新？")));
+			s.Step(10); // a control takes no click in its first 0.3 s (cGUIBase.OnMouseClick)
+			File.WriteAllText(Path.Combine(FrameLoop.DataPath, "HttpHost.txt"), "http://127.0.0.1:" + (s.Port + 1) + "\n");
+			string apk = Path.Combine(FrameLoop.DataPath, "TWNBassUpdate", "BassUpdate2.apk");
+			if (File.Exists(apk)) File.Delete(apk);
+			s.Tap(form.m_UpdateBtn[1]);
+			Assert.True(s.WaitFor(() => File.Exists(apk)));
+			Assert.Equal("update package stand-in\n", File.ReadAllText(apk));
+		}
+		finally {
+			File.WriteAllText(served, "1");
+			main.__define_qa__ = true;
+			// Application.Quit only logs here: the "quit" sent on the way out is dropped with the sockets.
+			Restart();
+		}
+	}
+
+	// The [enter] CharScore of server.txt with the player's castle (item 27).
+	static string CharScore(int castle)
+	{
+		return "CT_CharScore [ \"G-Arthur\" \"demo\" \"Arthur\" 1 100 [0 0 0 0 0 0] 5000 3000 1000 200 50 10 0 65793 0 0 0 0 0 60 2 5 \"\" 0 0 [] 0 "
+			+ castle + " 99 0 0 0 0 0 0 0 0 0 3 99 0 0 0 0 99 0 ]";
+	}
+
+	[Fact]
+	public void SecondPackDownloadsOnEntryThenGivesTheReward()
+	{
+		GameSession s = GameSession.InCity();
+		string pack = Path.Combine(FrameLoop.DataPath, "bundles", "Download", "2nd.unity3d");
+		if (File.Exists(pack)) File.Delete(pack);
+		main.g_PlayerProp.m_bDownloadReward = false;
+		try {
+			// Entering with a castle of level 60: the character data queues the 2nd pack, and the server's
+			// signal 1 starts the start-up pop-up chain (as at a fresh entry).
+			main.g_ShowFormControlA.MainShow = -1;
+			s.Reply(CharScore(10604004));
+			s.Reply("CT_Signal w:1");
+			cFormCheckDownload form = s.Form<cFormCheckDownload>();
+			Assert.True(s.WaitFor(() => form.m_BtnGet.IsVisible()));
+			Assert.True(File.Exists(pack));
+			Assert.Equal("下載中…... 1KB/1KB (100%)", form.m_content.GetCaption());
+			Assert.Contains("下載完成，請領取獎勵。", s.ScreenText());
+			s.Tap(form.m_BtnGet);
+			Assert.True(s.WaitSent("dl_split 502"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bDownloadReward && s.ScreenText().Contains("已領取下載獎勵。")));
+			Assert.False(form.IsVisible());
+			// Stored packs are not fetched again, and with the reward taken the window stays closed.
+			s.Reply(CharScore(10604004));
+			Assert.Empty(main.g_ResourceDownload.m_DownloadTemp);
+			Assert.False(main.g_ShowFormControlA.ShowForm[0] || form.IsVisible());
+		}
+		finally {
+			s.Reply(CharScore(99));
+		}
+	}
+}

@@ -1,0 +1,507 @@
+// Battle jobs (issue 10): campaign raids, battle playback and rewards, party raids, hero duel, arena,
+// ordeal tower, world boss and hunt. Server replies: stubs/GameServer/data/server.txt ("Battle jobs");
+// skill scripts: src/Resources/KOGD/SkillDefine.txt; tables: KOGD/GameData/TWN/Raid*, Hunt, Ordeal*, WorldBoss.
+using System;
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	// A fight as CT_CombatInit sends it: Arthur's hero (300 HP) in slot 1 against a 50 HP foe in slot 10.
+	const string Init = "CT_CombatInit \"T1\" \"Arthur\" l:65 \"黃巾賊兵\" l:1 l:10706004 [0 [\"<10101001>\" 65 10301001 300 300] 0 0 0 0 0 0 0 0 [\"<10101003>\" 1 10301002 50 50] 0 0 0 0 0 0 0 0] l:0 l:50 b:5 la:89901022,25 b:1 la:0,0,0,0";
+	// Round 1: slot 1 hits slot 10 for 30, slot 10 hits slot 1 for 20; round 2: slot 1 hits slot 10 (critical) for 30.
+	const string Rounds = "CT_CombatData \"T1\" b:1 [[[1 10401001 0 20 1 [10 30]] [10 10401001 0 10 1 [1 20]]] [[1 10401001 1 20 1 [10 30]]]]";
+	// The formations of the login (server.txt [enter]), and the same with no hero in the one in use.
+	const string Hero = "CT_FormInit b:1 [2 [9 0 10101001 -1 0 0 -1 0 0 -1] [9 -1 0 -1 0 10101001 0 -1 0 -1]]";
+	const string NoHero = "CT_FormInit b:1 [2 [9 0 0 -1 0 0 -1 0 0 -1] [9 -1 0 -1 0 10101001 0 -1 0 -1]]";
+
+	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
+
+	/// <summary>The city, with no battle left over from an earlier test.</summary>
+	static GameSession City()
+	{
+		GameSession s = GameSession.InCity();
+		if (main.g_BattleSceneManager.GetFlow() != null)
+			main.g_BattleSceneManager.UnloadSceneTo2DMap();
+		Time.timeScale = 1f;
+		BackInTheCity(s);
+		return s;
+	}
+
+	/// <summary>A hero duel clears the city's buildings (CT_PlayHeroPK); the server puts the player
+	/// back in the city as on entering.</summary>
+	static void BackInTheCity(GameSession s)
+	{
+		if (main.g_CityManager.GetCurrectTerrain()?.GetDynamicObjectGeoBase(0) != null)
+			return;
+		string section = "";
+		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "server.txt"))) {
+			if (line.StartsWith("["))
+				section = line;
+			else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ")))
+				s.Reply(line);
+		}
+	}
+
+	static bool Sent(GameSession s, string cmd) { return s.WaitSent(cmd, 60); }
+
+	/// <summary>Waits until the form shows, and for a frame to draw it.</summary>
+	static bool Shown(GameSession s, cGUIForm form, int maxFrames = 300)
+	{
+		bool shown = s.WaitFor(() => form.IsVisible(), maxFrames);
+		s.Step(2);
+		return shown;
+	}
+
+	/// <summary>Plays the fight to its end and leaves it with the reward form's exit button.</summary>
+	static cFormBattleReward PlayToReward(GameSession s)
+	{
+		cFormBattleReward reward = s.Form<cFormBattleReward>();
+		Assert.True(Shown(s, reward, 3000));
+		return reward;
+	}
+
+	static void Leave(GameSession s)
+	{
+		s.Tap(s.Form<cFormBattleReward>().m_pBtnExit);
+		Assert.True(s.WaitFor(() => !main.g_PlayerProp.m_bBattling && !s.Form<cFormBattleScene>().IsVisible(), 300));
+	}
+
+	/// <summary>From level 16 the code asks first when the formation's heroes lack troops; go on anyway.</summary>
+	static void GoOnWithoutTroops(GameSession s)
+	{
+		cFormMultiUse ask = s.Form<cFormMultiUse>();
+		if (ask.IsVisible() && s.ScreenText().Contains(Msg("raid03_0004")))
+			s.Tap(GameSession.Find(ask, "Button", 0));
+	}
+
+	static cGUIPanel BottomButton(GameSession s, int tag)
+	{
+		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
+	}
+
+	static void TapBuilding(GameSession s, int slot)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		s.Tap(p.x, Screen.height - p.y);
+	}
+
+	// Job 40: bottom bar → chapter → section → stage (the server's mob data) → attack → the fight.
+	[Fact]
+	public void CampaignRaidFromTheBottomBar()
+	{
+		GameSession s = City();
+		s.Reply(Hero);
+		s.Tap(BottomButton(s, 3));
+		cFormRaid01 chapter = s.Form<cFormRaid01>();
+		Assert.True(chapter.IsVisible());
+		Assert.Contains("黃巾之亂", s.ScreenText());
+		Assert.Contains("涿郡", s.ScreenText());
+
+		cGUIPanel section = (chapter.m_IconList[0] as cFormRaid01.sampleIcon).m_basePanel;
+		s.Tap(section);	// selects the section; a second tap enters it
+		s.Tap(section);
+		cFormRaid02 stages = s.Form<cFormRaid02>();
+		Assert.True(stages.IsVisible());
+		Assert.Contains("1 - 1  涿郡", s.ScreenText());
+
+		s.Tap((stages.m_IconList[0] as cFormRaid02.sampleIcon).m_basePanel);
+		Assert.True(Sent(s, "raid 4 13501101"));
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		Assert.True(Shown(s, mob));
+		Assert.Contains("黃巾賊兵", s.ScreenText());
+		Assert.Contains("20-30", s.ScreenText());	// the soul reward of the mob's reward row
+
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
+		GoOnWithoutTroops(s);
+		Assert.True(Sent(s, "raid 1 13501101"));
+		cFormBattleTalk talk = s.Form<cFormBattleTalk>();
+		Assert.True(Shown(s, talk, 600));	// the mob's line before the fight
+		Assert.Contains("官軍來了，弟兄們上！", s.ScreenText());
+		PlayToReward(s);
+		Leave(s);
+	}
+
+	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it.
+	[Fact]
+	public void RaidHelperPick()
+	{
+		GameSession s = City();
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.GUILD]);
+		Assert.True(Sent(s, "raid 3 13501101"));
+		cFormGuideSelect guide = s.Form<cFormGuideSelect>();
+		Assert.True(Shown(s, guide));
+		Assert.Contains("劉備", s.ScreenText());
+		Assert.Contains(Msg("UIFirstRaid_0002"), s.ScreenText());	// nobody has cleared it first
+		s.Tap(guide.m_BtnSelect[0]);
+		Assert.True(Sent(s, "raid 6 13501101 G-Liu"));
+		s.Tap(guide.m_BtnExit);
+		main.g_PlayerProp.m_bGuide = false;	// set until the next raid action; it hides a fight's rewards
+	}
+
+	// Job 40: attacking with no hero in the formation shows the code's own message and sends nothing.
+	[Fact]
+	public void RaidAttackWithoutAHeroIsRefused()
+	{
+		GameSession s = City();
+		s.Reply(NoHero);
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
+		Assert.True(mob.IsVisible());
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
+		Assert.True(s.Form<cFormMultiUse>().IsVisible());
+		Assert.Contains(Msg("formationhero_0003"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("raid 1"));
+		s.Reply(Hero);
+	}
+
+	// Job 41: the server's rounds play out on the battle scene; damage reaches the heroes' HP and the fight ends.
+	[Fact]
+	public void BattlePlaysTheServersRounds()
+	{
+		GameSession s = City();
+		s.Reply(Init);
+		s.Reply(Rounds);
+		cFormBattleScene scene = s.Form<cFormBattleScene>();
+		Assert.True(Shown(s, scene, 600));
+		Assert.Contains("LV.65 Arthur", s.ScreenText());
+		Assert.Contains("LV.1 黃巾賊兵", s.ScreenText());
+		cBattleCharacter hero = main.g_BattleSceneManager.GetBattleCharacter(0, 0);
+		cBattleCharacter foe = main.g_BattleSceneManager.GetBattleCharacter(1, 0);
+		Assert.Equal("英雄甲", hero.m_szName);
+
+		Assert.True(s.WaitFor(() => scene.m_pLblRoundCount.GetCaption() == "2", 3000));
+		PlayToReward(s);
+		Assert.Equal(280, hero.m_iHP);
+		Assert.True(foe.IsDead());
+		Leave(s);
+	}
+
+	// Job 41: the speed button sets the battle speed and the end button skips to the result.
+	[Fact]
+	public void SpeedAndSkipButtons()
+	{
+		GameSession s = City();
+		s.Reply(Init);
+		s.Reply(Rounds);
+		cFormBattleScene scene = s.Form<cFormBattleScene>();
+		Assert.True(Shown(s, scene, 600));
+		s.Tap(scene.m_pBtnSpeedUp);
+		Assert.Equal(3f, Time.timeScale);
+		s.Tap(scene.m_pBtnSpeedDown);
+		Assert.Equal(1.5f, Time.timeScale);
+		s.Tap(scene.m_pBtnSpeedEnd);
+		Assert.True(s.Form<cFormBattleReward>().IsVisible());
+		Leave(s);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	// Job 41 rule: heal events raise HP, damage events lower it (event codes 3 and 1).
+	[Fact]
+	public void HealAndDamageReachHp()
+	{
+		GameSession s = City();
+		s.Reply(Init);
+		s.Reply("CT_CombatData \"T1\" b:1 [[[10 10401002 0 0 1 [1 40] 3 [10 15]]]]");
+		PlayToReward(s);
+		Assert.Equal(260, main.g_BattleSceneManager.GetBattleCharacter(0, 0).m_iHP);
+		Assert.Equal(65, main.g_BattleSceneManager.GetBattleCharacter(1, 0).m_iHP);
+		Leave(s);
+	}
+
+	// Job 41 rule: a round's server events become the skill script's event groups; what the script
+	// does not show is left for the closing group.
+	[Fact]
+	public void RoundEventsBecomeEventGroups()
+	{
+		GameSession s = City();
+		s.Reply(Init);
+		s.Reply("CT_CombatData \"T1\" b:1 []");
+		Assert.True(s.WaitFor(() => main.g_BattleSceneManager.GetBattleCharacter(1, 0) != null, 600));
+		cBattleTeam left = main.g_BattleSceneManager.GetFlow().GetTeam(0);
+		cBattleTeam right = main.g_BattleSceneManager.GetFlow().GetTeam(1);
+		Func<string, cBattleAnimationParser> parser = skill => {
+			cBattleAnimationInfo info = new cBattleAnimationInfo { szSkillID = skill, pMyTeam = left, pEnemyTeam = right, pAtker = left.GetCharacter(0), iAddSP = 20 };
+			info.aBattleEvent.Add(new cBattleRoundEvent { iEventID = eBattleRoundEventType.eDamage, iTeam = eTeamPosition.eRightTeam, iPosition = 0, iValue = 30 });
+			info.aBattleEvent.Add(new cBattleRoundEvent { iEventID = eBattleRoundEventType.eGetState, iTeam = eTeamPosition.eRightTeam, iPosition = 0, iValue = 10501001 });
+			return new cBattleAnimationParser(info);
+		};
+		Func<ArrayList, Type, int> count = (groups, t) => groups.Cast<cBatleEventGroup>().Sum(g => g.m_aDoEvent.Cast<object>().Count(e => e.GetType() == t));
+
+		cBattleAnimationParser attack = parser("10401001");	// shows its damage, state and SP itself
+		ArrayList groups = attack.LoadSkill();
+		Assert.Single(groups);
+		Assert.Equal(1, count(groups, typeof(cBattleEventDamageBoard)));
+		Assert.Equal(1, count(groups, typeof(cBattleEventState)));
+		Assert.Equal(1, count(groups, typeof(cBattleEventAddSP)));
+		Assert.Equal(0, count(attack.LoadNullRound(), typeof(cBattleEventDamageBoard)));
+
+		cBattleAnimationParser bare = parser("MPFULL");	// shows none of them
+		Assert.Equal(0, count(bare.LoadSkill(), typeof(cBattleEventDamageBoard)));
+		ArrayList rest = bare.LoadNullRound();
+		Assert.Equal(1, count(rest, typeof(cBattleEventDamageBoard)));
+		Assert.Equal(1, count(rest, typeof(cBattleEventState)));
+		Assert.Equal(1, count(rest, typeof(cBattleEventAddSP)));
+		s.Tap(s.Form<cFormBattleScene>().m_pBtnSpeedEnd);
+		Leave(s);
+	}
+
+	// Job 42: at the end of a fight the reward form lists the server's rewards and result; repeat
+	// replays the fight, exit goes back to the city.
+	[Fact]
+	public void BattleRewardsRepeatAndExit()
+	{
+		GameSession s = City();
+		s.Reply(Init);
+		s.Reply(Rounds);
+		cFormBattleReward reward = PlayToReward(s);
+		string text = s.ScreenText();
+		Assert.Contains(Msg("battlereward_0008").Replace("<ITEM>", Msg("playerprop0007")) + "    25", text);
+		Assert.Contains(Msg("battlereward_0014"), text);	// rank 5
+		Assert.Contains(Msg("battlereward_0004"), text);
+		Assert.Equal("50", reward.m_pLblDeferLost.GetCaption());
+
+		s.Tap(reward.m_pBtnRepeat);
+		Assert.False(reward.IsVisible());
+		Assert.True(Shown(s, s.Form<cFormBattleScene>(), 600));
+		PlayToReward(s);
+		Leave(s);
+		Assert.True(s.Form<cFormMainTop>().IsVisible());
+	}
+
+	// Job 42: a sweep's result (CT_CCombatReward) shows on the reward form with its own buttons.
+	[Fact]
+	public void SweepResultShowsOnTheRewardForm()
+	{
+		GameSession s = City();
+		s.Reply("CT_CCombatReward [0 50 5 3 89901022 25]");
+		cFormBattleReward reward = s.Form<cFormBattleReward>();
+		Assert.True(reward.IsVisible());
+		Assert.Contains(Msg("battlereward_0021"), s.ScreenText());
+		Assert.Contains(Msg("playerprop0007"), s.ScreenText());
+		s.Tap(reward.m_exitBTN);
+	}
+
+	// Job 43: the quick crusade list → boss → party list → create a party → start the raid with two.
+	[Fact]
+	public void PartyRaidFromTheQuickCrusade()
+	{
+		GameSession s = City();
+		s.Reply(NoHero);
+		s.Tap(s.Form<cFormMainTop>().m_BtnFastBoss);	// also bottom-bar slot 4, shown when the lord is 21 at the bar's first show
+		Assert.True(Sent(s, "party 11"));
+		cFormFastCrusade list = s.Form<cFormFastCrusade>();
+		Assert.True(s.WaitFor(() => list.m_SP.m_ChildList.length == 1));
+		s.Step(2);
+		Assert.Contains("Lv.10 黃巾力士", s.ScreenText());
+
+		s.Tap(list.m_SP.m_ChildList[0] as cGUIBase);
+		Assert.True(Sent(s, "party 9 13501901"));
+		cFormRaidPartyList parties = s.Form<cFormRaidPartyList>();
+		Assert.True(Shown(s, parties));
+		Assert.Contains("曹操", s.ScreenText());
+
+		// No hero in the formation: the code's own message, and no party is made.
+		s.Tap(parties.m_BynFunc[0]);
+		Assert.Contains(Msg("formationhero_0003"), s.ScreenText());
+		s.Form<cFormMultiUse>().Hide();
+		s.Reply(Hero);
+
+		s.Tap(parties.m_BynFunc[0]);
+		GoOnWithoutTroops(s);
+		cFormRaidCreateParty create = s.Form<cFormRaidCreateParty>();
+		Assert.True(create.IsVisible());
+		s.Tap(create.m_BynFunc[0]);
+		Assert.True(Sent(s, "party 1 13501901 0 0"));
+		cFormRaidParty party = s.Form<cFormRaidParty>();
+		Assert.True(Shown(s, party));
+		Assert.Contains("1    Arthur      5", s.ScreenText());
+		Assert.False(party.m_BtnFunc[0].m_bEnabled);	// start needs the raid's rd_base (2) members
+
+		s.Reply("CT_PartyUI b:4 l:13501901 [\"曹操\" 30]");
+		Assert.Contains("2    曹操      30", s.ScreenText());
+		Assert.True(party.m_BtnFunc[0].m_bEnabled);
+		s.Tap(party.m_BtnFunc[0]);
+		Assert.True(Sent(s, "party 4 13501901 Arthur"));
+		PlayToReward(s);
+		Leave(s);
+	}
+
+	// Job 44: a hero duel (CT_PlayHeroPK) plays its rounds between the two heroes and names the winner.
+	[Fact]
+	public void HeroDuelPlaysAndNamesTheWinner()
+	{
+		GameSession s = City();
+		s.Reply("CT_PlayHeroPK \"Arthur\" w:65 [10101001 5200 300] \"孫權\" w:40 [10101002 3900 250] b:1 [[0 100] [1 80] [2 120] [0 90]] b:0");
+		cFormHeroBattleScene scene = s.Form<cFormHeroBattleScene>();
+		Assert.True(Shown(s, scene, 600));
+		Assert.Contains("英雄甲", s.ScreenText());
+		Assert.Contains("英雄乙", s.ScreenText());
+		cFormHeroBattleWin win = s.Form<cFormHeroBattleWin>();
+		Assert.True(Shown(s, win, 3000));
+		Assert.Contains(Msg("herobattle_0020") + "Arthur", s.ScreenText());
+		Assert.Contains("130 / 300", s.ScreenText());	// 300 - 80 - 90
+		Assert.Contains("30 / 250", s.ScreenText());	// 250 - 100 - 120
+		s.Tap(win.m_pBtnExit);
+		Assert.False(scene.IsVisible());
+		BackInTheCity(s);
+	}
+
+	// Job 45: the arena bubble → the server's ranking and opponents → a challenge → the fight; a chest.
+	[Fact]
+	public void ArenaFromTheBubble()
+	{
+		GameSession s = City();
+		s.Reply("CT_Arena b:7 [3]");
+		cFormMainBubble bubbles = s.Form<cFormMainBubble>();
+		BubbleNode arena = bubbles.m_Bubble.Cast<BubbleNode>().First(b => b.m_iTag == (int)cFormMainBubble.eBubble.eArena);
+		// The bubble bar scrolls: the desktop's click on the arena bubble, as a tap on it gives.
+		arena.m_Panel.OnMouseClick(arena.m_Panel);
+		s.Step(5);
+		Assert.True(Sent(s, "war_battle 2 15703002"));
+		cFormArena form = s.Form<cFormArena>();
+		Assert.True(Shown(s, form));
+		string text = s.ScreenText();
+		Assert.Contains(Msg("UIArena_0004") + " 12 " + Msg("UIArena_0008"), text);
+		Assert.Contains("孫權", text);
+		Assert.Contains("7 " + Msg("UIArena_0008"), text);	// opponents ranked just above: 6, 7, 8
+
+		s.Tap(form.m_BtnReward[2]);	// the 10-win chest (state 1: ready)
+		Assert.True(Sent(s, "arena 4 1"));
+
+		s.Tap(form.m_BtnSelect[1]);
+		Assert.True(Sent(s, "arena 2 7"));
+		PlayToReward(s);
+		Leave(s);
+	}
+
+	// Job 45: at rank 1 there is nobody to challenge: the code's own notice instead of opponents.
+	[Fact]
+	public void ArenaAtRankOneHasNoOpponents()
+	{
+		GameSession s = City();
+		s.Reply("CT_Arena b:1 [1 5200 4 5 0 [0 0 0] []]");
+		cFormArena form = s.Form<cFormArena>();
+		Assert.True(form.IsVisible());
+		Assert.Contains(Msg("UIArena_0012"), s.ScreenText());
+		Assert.All(form.m_BtnSelect, b => Assert.False(b.IsVisible()));
+		s.Tap(form.m_BtnExit);
+	}
+
+	// Job 46: the tower → the stage list → fight → the ten-step ladder → a win; leaving early asks first.
+	[Fact]
+	public void OrdealTowerLadder()
+	{
+		GameSession s = City();
+		TapBuilding(s, 15);
+		cGUIBase solo = GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 1);
+		Assert.False(solo.IsVisible());	// the ordeal needs lord level 75
+		s.Form<cFormCityUpgrade>().Hide();
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:75");
+		TapBuilding(s, 15);
+		s.Tap(solo);
+		Assert.True(Sent(s, "ordeal 10"));
+		cFormCommon common = s.Form<cFormCommon>();
+		cFormTabOrdeal stages = common.GetTab(eFormCommonTab.eTabOrdeal) as cFormTabOrdeal;
+		Assert.True(s.WaitFor(() => stages.m_SP.m_ChildList.length == 2));
+		s.Step(2);
+		Assert.Contains("試煉第2層", s.ScreenText());
+
+		s.Tap(stages.m_btnFight);
+		Assert.True(Sent(s, "ordeal 1 15001002"));
+		cFormOrdeal ladder = s.Form<cFormOrdeal>();
+		Assert.True(Shown(s, ladder));
+
+		s.Tap(ladder.m_pMobIcon[0]);
+		Assert.True(s.WaitSent("ordeal 3 15001002 0 0", 300));
+		Assert.True(s.WaitFor(() => ladder.m_labMessage.GetCaption() == "Arthur擊敗了守關者2-1"));
+		s.Tap(ladder.m_btnFunc[2]);	// the fights so far
+		Assert.True(Shown(s, s.Form<cFormOrdealWarList>()));
+		Assert.Contains("守關者2-1", s.ScreenText());
+		s.Tap(GameSession.Find(s.Form<cFormOrdealWarList>(), "BtnExit"));
+
+		s.Tap(GameSession.Find(ladder, "BtnExit"));
+		Assert.Contains(Msg("Ordeal_0015"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("ordeal 7"));
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+	}
+
+	// Job 47: the boss form from the server's boss state; join and the ranked rewards; clearing the
+	// cooldown; no hero refused.
+	[Fact]
+	public void WorldBossJoinAndRewards()
+	{
+		GameSession s = City();
+		s.Reply("CT_WorldBoss b:2 [600 16901001 0 0 35 10 20 5]");
+		cFormWorldBoss boss = s.Form<cFormWorldBoss>();
+		Assert.True(boss.IsVisible());
+		Assert.Contains("董卓" + Msg("UIWorldBoss_0007") + "35%", s.ScreenText());
+
+		s.Reply(NoHero);
+		s.Tap(boss.m_BtnStart);
+		Assert.Contains(Msg("formationhero_0003"), s.ScreenText());
+		s.Form<cFormMultiUse>().Hide();
+		s.Reply(Hero);
+		s.Step(40);
+
+		s.Tap(boss.m_BtnStart);
+		GoOnWithoutTroops(s);
+		Assert.True(Sent(s, "world_boss 2"));
+		Assert.True(Shown(s, s.Form<cFormBossWarReward>(), 600));
+		Assert.Contains(Msg("UIWorldBoss_0020"), s.ScreenText());
+		Assert.Contains(Msg("playerprop0003") + "*20", s.ScreenText());
+		s.Tap(GameSession.Find(s.Form<cFormBossWarReward>(), "ExitBtn"));
+
+		// A cooldown after the fight: the start button counts it down, and pressing it offers to clear it.
+		s.Reply("CT_CoolDown w:22 l:120 w:1 w:0 w:0");
+		Assert.True(s.WaitFor(() => boss.m_bCDing, 90));
+		s.Tap(boss.m_BtnStart);
+		GoOnWithoutTroops(s);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(ask.IsVisible());
+		Assert.Contains(Msg("dolist_0700"), s.ScreenText());
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(Sent(s, "world_boss 7"));
+		Assert.True(s.WaitFor(() => !boss.m_bCDing, 90));
+		s.Tap(boss.m_BtnExit);
+		Assert.True(Sent(s, "world_boss 3"));
+	}
+
+	// Job 48: the vault's hunt button → the hunt board → a paid roll; too little gold shows the code's message.
+	[Fact]
+	public void HuntFromTheVault()
+	{
+		GameSession s = City();
+		TapBuilding(s, 8);
+		s.Tap(GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 2));
+		Assert.True(Sent(s, "hunt 1"));
+		cFormHuntReward hunt = s.Form<cFormHuntReward>();
+		Assert.True(s.WaitFor(() => hunt.m_Btn[3].IsVisible()));
+		s.Step(2);
+		Assert.Contains(Msg("UIHuntReward_002"), s.ScreenText());
+		Assert.Contains(main.g_PlayerProp.iResGold + "/10", s.ScreenText());
+
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_PropLong w:13 l:5");	// 5 gold: the first stage costs 10
+		s.Tap(hunt.m_Btn[3]);
+		Assert.Contains(Msg("UIHuntReward_060"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("hunt 4"));
+		s.Form<cFormMultiUse>().Hide();
+		s.Reply("CT_PropLong w:13 l:" + gold);
+
+		s.Tap(hunt.m_Btn[3]);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(ask.IsVisible());
+		Assert.Contains(Msg("UIHuntReward_061").Replace("<NUM>", "10"), s.ScreenText());
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(Sent(s, "hunt 4"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("第1層獲得" + Msg("UIHuntReward_050")), 600));
+		Assert.True(Sent(s, "hunt 5"));
+		s.Tap(hunt.m_Btn[0]);
+	}
+}

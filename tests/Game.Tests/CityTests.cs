@@ -1,0 +1,411 @@
+// City jobs (issue 8): the 3D city, building menus and upgrades, the build queue, levy and mana, the
+// market, official ranks and retainers. The buildings come from the server's CT_BuildingShow on entering
+// (stubs/GameServer/data/server.txt) and KOGD/GameData CityBuilding, CityRes and CitySlot.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CityTests
+{
+	// Slots (position - 1) of CityBuilding.txt's buildings.
+	const int CityHall = 0, House = 1, Fountain = 6, Market = 7, Mine = 9, Tower = 15;
+
+	/// <summary>The city with its buildings: a test elsewhere may have left it, and the server then puts
+	/// the player back as on entering.</summary>
+	static GameSession City()
+	{
+		GameSession s = GameSession.InCity();
+		// The server messages reach the first city manager ever set (a static the game sets once); a game
+		// started earlier in this test process would keep it from this one's.
+		var first = typeof(cCityServerUpdate).GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		if (first.GetValue(null) != main.g_CityManager)
+			first.SetValue(null, main.g_CityManager);
+		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
+		if (city == null || city.GetDynamicObjectGeoBase(0) == null)
+			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt")))
+				if (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow \"CB"))
+					s.Reply(line);
+		return s;
+	}
+
+	/// <summary>Taps the screen where the building in this slot stands.</summary>
+	static void TapBuilding(GameSession s, int slot)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		s.Tap(p.x, Screen.height - p.y);
+	}
+
+	static cGUIButton Btn(cFormCityUpgrade f, int tag) { return (cGUIButton)GameSession.Find(f, "btn", tag); }
+
+	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
+
+	// Job 29: the server's buildings stand in the city, and a tap where one stands picks it.
+	[Fact]
+	public void TapOnABuildingOpensItsMenu()
+	{
+		GameSession s = City();
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		Assert.Equal(16, Enumerable.Range(0, 16).Count(i => main.g_CityManager.GetCurrectTerrain().GetDynamicObjectCollider(i) != null));
+		Assert.Contains("市場 6", s.ScreenText());
+
+		s.Tap(480, 320);	// open ground between the buildings
+		Assert.False(upg.IsVisible());
+
+		TapBuilding(s, Market);
+		Assert.True(upg.IsVisible());
+		Assert.Equal(Market, upg.GetSelectedSlotIndex());
+		Assert.Contains("市場", s.ScreenText());
+		Assert.Contains(Msg("cityupd_0001") + " 06", s.ScreenText());
+	}
+
+	// Job 30: each kind of building opens the menu with its own buttons (those the lord's level 30 allows).
+	[Theory]
+	[InlineData(CityHall, "城堡", "徵收({0})|每日獎勵|官職|門客")]
+	[InlineData(House, "民居", "")]
+	[InlineData(2, "英雄殿", "訓練|轉蛋")]
+	[InlineData(3, "祭壇", "徵兵|募兵({1})|戰魂")]
+	[InlineData(4, "鐵匠鋪", "個人商店|強化|探索")]
+	[InlineData(5, "書院", "科技")]
+	[InlineData(Fountain, "魔法泉", "汲取魔力")]
+	[InlineData(Market, "市場", "交易")]
+	[InlineData(8, "金庫", "金庫{3}")]
+	[InlineData(Mine, "礦場", "")]
+	[InlineData(10, "工坊", "")]
+	[InlineData(11, "熔爐", "")]
+	[InlineData(12, "煉金房", "{2}")]
+	[InlineData(13, "商會", "")]
+	[InlineData(14, "魔法陣", "")]
+	[InlineData(Tower, "箭塔", "")]
+	public void EachBuildingOpensItsOwnMenu(int slot, string name, string buttons)
+	{
+		GameSession s = City();
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		TapBuilding(s, slot);
+		Assert.True(upg.IsVisible());
+		Assert.Equal(name, ((cGUILabel)GameSession.Find(upg, "title")).GetCaption());
+		Assert.Equal(Msg("cityupd_0002"), Btn(upg, 0).GetCaption());
+		string shown = string.Join("|", Enumerable.Range(1, 4).Select(i => Btn(upg, i)).Where(b => b.IsVisible()).Select(b => b.GetCaption()));
+		// Levy and enlist buttons show how many are left (cooldowns 10 and 19); gathering and hunting
+		// open at the levels ClientValue gives.
+		int lv = main.g_PlayerProp.iLevel;
+		Assert.Equal(string.Format(buttons, main.g_PlayerProp.GetCD(10).iCount, main.g_PlayerProp.GetCD(19).iCount,
+			lv >= main.g_StringTable.GetInt("CollectMaterialLv", "value") ? "採集" : "",
+			lv >= main.g_StringTable.GetInt("TreasureLv", "value") ? "|狩獵" : ""), shown);
+	}
+
+	// Job 30: an upgrade sends the building's GUID; the server's answer raises it, takes the crystals and
+	// fills a build queue.
+	[Fact]
+	public void UpgradeSendsLevelupAndTheAnswerShows()
+	{
+		GameSession s = City();
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		TapBuilding(s, House);
+		cCityObjData house = new cCityObjData();
+		main.g_CityManager.GetBuildingData(House, house);
+		Assert.Contains(cCityKOGD.QueryUpgradeCostCrystal(house.iBuildingID, house.iLevel).ToString(), s.ScreenText());
+		s.Tap(Btn(upg, 0));
+		Assert.True(s.WaitSent("levelup CB02"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResCrystal == 2928));
+		s.Step(5);
+		Assert.Contains(Msg("cityupd_0001") + " 04", s.ScreenText());
+		Assert.Equal(cPlayerProp.cCDown.FLAG_EXPIRED, main.g_PlayerProp.GetCD(0).iFlag);
+	}
+
+	// Job 30: too few crystals: nothing is sent and the code asks to levy instead.
+	[Fact]
+	public void UpgradeWithoutCrystalsAsksToLevy()
+	{
+		GameSession s = City();
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		TapBuilding(s, Tower);
+		Assert.True(cCityKOGD.QueryUpgradeCostCrystal(10601016, 20) > main.g_PlayerProp.iResCrystal);
+		s.Tap(Btn(upg, 0));
+		Assert.False(upg.IsVisible());
+		Assert.True(s.Form<cFormMultiUse>().IsVisible());
+		Assert.Contains(Msg("commontab_mining_0022"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
+	}
+
+	// Job 30: a building may not pass the lord's level (the castle's).
+	[Fact]
+	public void UpgradeAboveTheLordsLevelIsRefused()
+	{
+		GameSession s = City();
+		s.Reply("CT_BuildingShow \"CB10\" w:10 l:10601010 w:30");
+		TapBuilding(s, Mine);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
+		Assert.Contains(main.g_StringTable.GetString("12720002", "string_content"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
+	}
+
+	// Job 30: the price and time of the next level grow with the level (CityBuilding.txt's base and rate).
+	[Fact]
+	public void UpgradeCostAndTimeFollowTheLevel()
+	{
+		City();
+		Assert.Equal(50 + 25 * 3 * 3 / 10, cCityKOGD.QueryUpgradeCostCrystal(10601002, 3));
+		Assert.Equal(50 + 33 * 3 * 4 / 10, cCityKOGD.QueryUpgradeCostCrystal(10601002, 4));
+		Assert.Equal(60 + 30 * 3, cCityKOGD.QueryUpgradeTime(10601002, 3));
+		Assert.Equal(-1, cCityKOGD.QueryUpgradeCostCrystal(10601002, 0));
+	}
+
+	static string RowTime(cFormDoList f, int row) { return ((cGUILabel)GameSession.Find(GameSession.Find(f, "item", row), "cdtime")).GetCaption(); }
+
+	// Job 31: from the top bar's queue button; an upgrade fills a queue, which counts down, and paying
+	// finishes it.
+	[Fact]
+	public void BuildQueueCountsDownAndPayingFinishesIt()
+	{
+		GameSession s = City();
+		TapBuilding(s, House);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
+		Assert.True(s.WaitSent("levelup CB02"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetCD(0).iTime > 0));
+
+		cFormDoList list = s.Form<cFormDoList>();
+		s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
+		Assert.True(list.IsVisible());
+		string before = RowTime(list, 0);
+		s.Step(70);	// over two seconds
+		Assert.True(string.CompareOrdinal(RowTime(list, 0), before) < 0, before + " -> " + RowTime(list, 0));
+		Assert.Equal(Msg("dolist_0201"), RowTime(list, 1));	// queue 2 is free
+
+		s.Tap(GameSession.Find(list, "item", 0));
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(ask.IsVisible());
+		Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "3"), s.ScreenText());	// 150 s at 60 s a gold
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(s.WaitSent("clean_cd 1"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResGold == 4997));
+		s.Step(40);
+		Assert.Equal(Msg("dolist_0201"), RowTime(list, 0));
+	}
+
+	// Job 31: with every build queue busy an upgrade is not sent; the code offers the queue list instead.
+	[Fact]
+	public void UpgradeWithNoFreeQueueOffersTheQueueList()
+	{
+		GameSession s = City();
+		int[] free = Enumerable.Range(1, 9).Where(q => main.g_PlayerProp.GetCD(q - 1).iFlag == cPlayerProp.cCDown.FLAG_OK).ToArray();
+		foreach (int q in free) s.Reply("CT_CoolDown w:" + q + " l:100 w:1 w:0 w:0");
+		TapBuilding(s, House);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
+		Assert.Contains(Msg("dolist_0600"), s.ScreenText());
+		s.Tap(GameSession.Find(s.Form<cFormMultiUse>(), "Button", 0));
+		Assert.True(s.Form<cFormDoList>().IsVisible());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
+		foreach (int q in free) s.Reply("CT_CoolDown w:" + q + " l:0 w:0 w:0 w:0");
+	}
+
+	// Job 31: a locked queue is for sale at 50 gold more for each queue beyond the first two.
+	[Fact]
+	public void LockedBuildQueueIsBought()
+	{
+		GameSession s = City();
+		cFormDoList list = s.Form<cFormDoList>();
+		s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
+		Assert.Equal(Msg("dolist_0300"), RowTime(list, 2));
+		s.Tap(GameSession.Find(list, "item", 2));
+		Assert.Contains(Msg("dolist_0500").Replace("<NUM>", "50"), s.ScreenText());
+		s.Tap(GameSession.Find(s.Form<cFormMultiUse>(), "Button", 0));
+		Assert.True(s.WaitSent("buy_bcd"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetCD(2).iFlag == cPlayerProp.cCDown.FLAG_OK));
+		s.Step(40);
+		Assert.Equal(Msg("dolist_0201"), RowTime(list, 2));
+	}
+
+	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)s.Form<cFormCommon>().GetTab(tab); }
+
+	// Job 32: the city hall's first button asks for the levy tab (CT_LevyUI fills it); collecting sends
+	// the levy and the crystals and the levy's wait come back.
+	[Fact]
+	public void LevyFromTheCityHall()
+	{
+		GameSession s = City();
+		TapBuilding(s, CityHall);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
+		Assert.True(s.WaitSent("levy CB01 3"));
+		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMining)));
+		s.Step(5);
+		cFormCommonTabMining levy = Tab<cFormCommonTabMining>(s, eFormCommonTab.eTabMining);
+		Assert.Equal("250", levy.m_LblInfoValue[0].GetCaption());
+		Assert.Contains(Msg("commontab_mining_0003").Replace("<GOLD>", "20"), s.ScreenText());
+		Assert.Equal(Msg("commontab_mining_0006") + "(5)", levy.m_Btn[1].GetCaption());
+
+		s.Tap(levy.m_Btn[1]);
+		Assert.True(s.WaitSent("levy CB01 1"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResCrystal == 3250));
+		s.Step(35);
+		Assert.Matches("^(10:00|09:[0-5][0-9])$", levy.m_LblCD.GetCaption());	// ten minutes, counting down
+		Assert.False(levy.m_Btn[1].m_bEnabled);
+	}
+
+	// Job 32: the fountain draws mana once per wait; a second try while it waits shows the code's message.
+	[Fact]
+	public void ManaFromTheFountain()
+	{
+		GameSession s = City();
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		TapBuilding(s, Fountain);
+		Assert.Contains("3/3", s.ScreenText());
+		s.Tap(Btn(upg, 1));
+		Assert.True(s.WaitSent("levy_mana CB07"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetCD(13).iCount == 2));
+
+		s.Sent.Clear();
+		TapBuilding(s, Fountain);
+		Assert.Contains("2/3", s.ScreenText());
+		s.Tap(Btn(upg, 1));
+		Assert.Contains(Msg("cityupd_1711"), s.ScreenText());
+		Assert.Empty(s.Sent);
+	}
+
+	// Job 32: crystals that would pass the vault's cap are not collected.
+	[Fact]
+	public void LevyPastTheCrystalCapIsRefused()
+	{
+		GameSession s = City();
+		Assert.Equal(10000 + 4 * 1000, main.g_PlayerProp.iResCrystalMax);	// vault level 4
+		s.Reply("CT_PropLong w:14 l:13900");
+		TapBuilding(s, CityHall);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
+		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMining)));
+		s.Step(5);
+		s.Tap(Tab<cFormCommonTabMining>(s, eFormCommonTab.eTabMining).m_Btn[0]);
+		Assert.Contains(main.g_StringTable.GetString("12701004", "string_content"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levy CB01 2"));
+		s.Reply("CT_PropLong w:14 l:3000");
+	}
+
+	static cFormCommonTabMarketing OpenMarket(GameSession s)
+	{
+		TapBuilding(s, Market);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
+		Assert.True(s.WaitSent("deal CB08 1"));
+		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMarketing)));
+		s.Step(10);
+		return Tab<cFormCommonTabMarketing>(s, eFormCommonTab.eTabMarketing);
+	}
+
+	// Job 33: the market building opens the market with the server's price (CT_DealUI); buying and
+	// selling send the amounts chosen, and the answer shows.
+	[Fact]
+	public void MarketBuysAndSellsMana()
+	{
+		GameSession s = City();
+		cFormCommonTabMarketing market = OpenMarket(s);
+		Assert.Equal("1.50", market.m_LblPrice[0].GetCaption());
+		Assert.Equal("6000/6000", market.m_LblPrice[2].GetCaption());
+
+		s.Tap(market.m_PanelMarket[0].m_BtnMax);
+		int buy = (int)market.m_PanelMarket[0].m_Slider.m_fValue;
+		Assert.True(buy > 0);
+		Assert.Equal(Mathf.RoundToInt(buy * 1.5f).ToString(), market.m_PanelMarket[0].m_Count.GetCaption());
+		s.Tap(market.m_BtnMarket[0]);
+		Assert.True(s.WaitSent("deal CB08 3 " + buy));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResMagic == 1400));
+		s.Step(10);
+		Assert.Equal("5600/6000", market.m_LblPrice[2].GetCaption());
+
+		s.Tap(market.m_PanelMarket[1].m_BtnMax);
+		int sell = (int)market.m_PanelMarket[1].m_Slider.m_fValue;
+		Assert.True(sell > 0);
+		s.Tap(market.m_BtnMarket[1]);
+		Assert.True(s.WaitSent("deal CB08 2 " + sell));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResCrystal == 3150));
+		s.Step(10);
+		Assert.Equal("5500/6000", market.m_LblPrice[2].GetCaption());
+	}
+
+	// Job 33: the day's quota is MarketMax for each market level, the black market costs twice as much,
+	// and a deal of nothing is not sent.
+	[Fact]
+	public void MarketQuotaAndEmptyDeal()
+	{
+		GameSession s = City();
+		cFormCommonTabMarketing market = OpenMarket(s);
+		Assert.Equal(main.g_StringTable.GetInt("MarketMax", "value") * 6, market.m_iMaxCount);
+		Assert.Equal("3.00", market.m_LblPrice[1].GetCaption());
+		s.Tap(market.m_PanelMarket[2].m_BtnMin);
+		s.Tap(market.m_BtnMarket[2]);
+		Assert.False(market.m_BtnMarket[2].m_bEnabled);
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("deal CB08 4"));
+	}
+
+	// Job 34: the city hall's third button asks for the official rank (CT_Officer); the salary, raised a
+	// fifth for each retainer, is taken once a day.
+	[Fact]
+	public void OfficialRankFromTheCityHall()
+	{
+		GameSession s = City();
+		TapBuilding(s, CityHall);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
+		Assert.True(s.WaitSent("officer 1 0"));
+		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabOfficialRank)));
+		cFormOfficialRank rank = Tab<cFormOfficialRank>(s, eFormCommonTab.eTabOfficialRank);
+		Assert.True(s.WaitFor(() => rank.m_pLblInfo[4].GetCaption() == (300 * 1.4f).ToString()));	// 2 retainers
+		Assert.Equal("七品", rank.m_pLblInfo[0].GetCaption());
+		Assert.Equal("1200", rank.m_pLblInfo[1].GetCaption());
+		Assert.Equal("六品", rank.m_pLblInfo[5].GetCaption());
+		Assert.Contains("六品", s.ScreenText());
+
+		s.Sent.Clear();
+		s.Tap(rank.m_BtnPay);
+		Assert.True(s.WaitSent("officer 2 0"));
+		Assert.True(s.WaitFor(() => !rank.m_BtnPay.m_bEnabled));
+		Assert.Equal(Msg("UIOfficalRank_0011"), rank.m_BtnPay.GetCaption());
+		s.Sent.Clear();
+		s.Tap(rank.m_BtnPay);	// taken already: nothing more is asked
+		s.Step(10);
+		Assert.DoesNotContain(s.Sent, c => c == "officer 2 0");
+
+		s.Tap(rank.m_BtnRankList);
+		cFormRankList list = s.Form<cFormRankList>();
+		Assert.True(list.IsVisible());
+		Assert.Equal("七品", list.m_pLbRankName.GetCaption());
+	}
+
+	// Job 34: the city hall's fourth button shows the retainers; the first one's details come with the
+	// list, and one can be let go.
+	[Fact]
+	public void RetainersFromTheCityHall()
+	{
+		GameSession s = City();
+		TapBuilding(s, CityHall);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 4));
+		Assert.True(s.WaitSent("region_area 2 0"));
+		Assert.True(s.WaitSent("region_area 15 Bob"));
+		cFormRetainer ret = Tab<cFormRetainer>(s, eFormCommonTab.eTabRetainer);
+		Assert.True(s.WaitFor(() => ret.m_pLblName.GetCaption() == "Bob"));
+		s.Step(5);
+		Assert.Equal("2/5", ret.m_pLblInfo[5].GetCaption());
+		Assert.Equal("八品", ret.m_pLblInfo[0].GetCaption());
+		Assert.Contains("Carol", s.ScreenText());
+
+		s.Tap(ret.m_btnGiveup);
+		Assert.Contains(string.Format(Msg("UIRetainer_0010"), "Bob"), s.ScreenText());
+		s.Tap(GameSession.Find(s.Form<cFormMultiUse>(), "Button", 0));
+		Assert.True(s.WaitSent("region_area 16 Bob"));
+		Assert.True(s.WaitFor(() => ret.m_pLblInfo[5].GetCaption() == "1/5"));
+		Assert.Single(ret.m_PlayerList);
+	}
+
+	// Job 34: no rank, no salary to take.
+	[Fact]
+	public void NoRankHasNoSalary()
+	{
+		GameSession s = City();
+		TapBuilding(s, CityHall);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
+		cFormOfficialRank rank = Tab<cFormOfficialRank>(s, eFormCommonTab.eTabOfficialRank);
+		Assert.True(s.WaitSent("region_area 2 0"));	// the tab's own requests, answered before ours
+		s.Step(30);
+		s.Reply("CT_Officer b:1 [0 0 0]");
+		Assert.False(rank.m_BtnPay.IsVisible());
+		Assert.Equal("庶民", rank.m_pLblInfo[0].GetCaption());
+		s.Reply("CT_Officer b:1 [3 1200 1]");
+		Assert.True(rank.m_BtnPay.IsVisible());
+	}
+}
