@@ -18,8 +18,13 @@ static class Program
 		// Keeps the sockets and downloads on this machine unless the folder says otherwise.
 		WriteIfMissing("config.txt", "127.0.0.1\n4700\n");
 		WriteIfMissing("LoadPath.txt", "http://127.0.0.1:4701/\n");
+		WriteIfMissing("HttpHost.txt", "http://127.0.0.1:4701\n");
 
-		new GameObject("main").AddComponent<main>();
+		// The scene's object: the billing and APK components sit beside main, which looks them up.
+		GameObject root = new GameObject("main");
+		root.AddComponent<AndroidIAB>();
+		root.AddComponent<LoadAPKManager>();
+		root.AddComponent<main>();
 		// The first second: controls ignore clicks 0.3 s after the last one, counted from time 0.
 		Run(30);
 

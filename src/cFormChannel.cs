@@ -57,7 +57,7 @@ public class cFormChannel : cGUIForm
     public UnityScript.Lang.Array m_TellStringList;
     public UnityScript.Lang.Array m_SystemStringList;
     /// <summary>
-    /// Lines read by LoadFile are stored here. FilterMsg uses main.g_MsgFilter instead.
+    /// Not filled: LoadFile puts its lines into main.g_MsgFilter, which FilterMsg reads.
     /// </summary>
     public ArrayList m_FliterArray;
     public bool m_IsCommon;
@@ -132,6 +132,7 @@ public class cFormChannel : cGUIForm
 
     public override void OnReady()
     {
+        LoadFile();
         this.Hide();
         // The speak type is appended as a number to "channelType_000", so type 2 gives the key
         // "channelType_0002"; the same scheme is used in SetChannel and ServerSandMsg.
@@ -215,7 +216,7 @@ public class cFormChannel : cGUIForm
                     {
                         break;
                     }
-                    m_FliterArray.Add(line);
+                    main.g_MsgFilter.Add(line);
                 }
                 sr.Close();
             }

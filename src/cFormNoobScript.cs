@@ -1341,11 +1341,11 @@ public class cFormNoobScript:cGUIForm
     }
 
     /// <summary>
-    /// The skip button is hidden whenever the dialog is toggled.
+    /// The skip button shows and hides with the dialog.
     /// </summary>
     public virtual void ToggleDialog(bool visible) {
         panDialog.SetVisible(visible);
-        btnSkip.SetVisible(false);
+        btnSkip.SetVisible(visible);
         if( !visible )
             panPortrait.SetVisible(visible);
     }

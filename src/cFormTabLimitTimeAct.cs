@@ -68,9 +68,7 @@ public class cFormTabLimitTimeAct : cFormCommonTab
 			pFormCommon.AddTab(eFormCommonTab.eTabHoliday);
 		pFormCommon.SetCurrentTab(eFormCommonTab.eTabLimitTimeAct);
 
-		System.Console.Error.WriteLine("DBG onshow " + m_SP.m_ChildList.Count);
 		CreateListItem();
-		System.Console.Error.WriteLine("DBG listed " + m_SP.m_ChildList.Count);
 		// Rewards are drawn for the previously selected activity, if any, before the first row is
 		// clicked and redraws them.
 		CreateRewardListItem();

@@ -26,7 +26,8 @@ class Program
 		// Each line on standard input is one message (server.txt syntax) sent to the last game client now.
 		for (string line; (line = Console.ReadLine()) != null; )
 			if (line.Trim().Length > 0 && GameSession.Last != null)
-				GameSession.Last.SendLine(line.Trim());
+				try { GameSession.Last.SendLine(line.Trim()); }
+				catch (Exception e) { Console.WriteLine("stdin: " + e.Message + ": " + line); }
 		Thread.Sleep(Timeout.Infinite);
 	}
 

@@ -17,7 +17,7 @@ public class AccountTests
 	// A new start of the shared game (sockets closed first, so nothing queued carries over).
 	static GameSession Restart()
 	{
-		main.ResetToDefault();
+		if ((bool)main.g_DesktopGame) main.ResetToDefault();
 		FrameLoop.Reset();
 		return GameSession.Started();
 	}

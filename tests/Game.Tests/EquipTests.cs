@@ -67,10 +67,15 @@ public class EquipTests
 		Assert.True(s.WaitSent("levy_army CB04 2 300"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResTroop == 500 && main.g_PlayerProp.iResMagic == 925));
 		Assert.True(s.WaitFor(() => tab.m_LblMaxCount.GetCaption() == "0/0"));
-		// No free enlist is left today (cooldown 19 has none): the code's own message, nothing sent.
+		// The free enlist: 3 of 3 left at login, the answer leaves none; a second one gets the code's own message.
+		Assert.Equal("3/3", tab.m_LblRemainCount.GetCaption());
+		s.Tap(tab.m_BtnEnlist[1]);
+		Assert.True(s.WaitSent("levy_army CB04 1"));
+		Assert.True(s.WaitFor(() => tab.m_LblRemainCount.GetCaption() == "0/3" && main.g_PlayerProp.iResTroop == 2300));
 		s.Tap(tab.m_BtnEnlist[1]);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("今日免費徵兵次數已用完")));
-		Assert.DoesNotContain("levy_army CB04 1", s.Sent);
+		Assert.Single(s.Sent, "levy_army CB04 1");
+		s.Reply("CT_CoolDown w:12 l:0 w:0 w:3 w:3");
 		s.Reply("CT_PropLong w:21 l:200");
 		s.Reply("CT_PropLong w:20 l:1000");
 	}
@@ -311,18 +316,15 @@ public class EquipTests
 		Assert.DoesNotContain("explore 2 4 0 0", s.Sent);
 	}
 
-	// Job 26: gems. The house of alchemy's menu hides its gem buttons (3 and 4, cCityUpgradeEventAlchemy.cs),
-	// so the menu's own dispatch for button 4 opens the gem tab; set the gem bag's ruby into the armour's socket.
+	// Job 26: gems. At level 35 the house of alchemy's button 4 opens the gem tab; set the gem bag's ruby into
+	// the armour's socket.
 	[Fact]
 	public void GemGoesIntoASocket()
 	{
 		GameSession s = GameSession.InCity();
-		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(Alchemy);
-		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
-		s.Tap(p.x, Screen.height - p.y);
-		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		Assert.True(s.WaitFor(() => upg.IsVisible()));
-		upg.OnOtherBtnClick(4);
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:35");
+		try { BuildingButton(s, Alchemy, 4); }
+		finally { s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30"); }
 		cFormGem tab = Opened<cFormGem>(s, eFormCommonTab.eTabGem);
 		Assert.Contains("紅寶石", s.ScreenText());   // the gem bag's first gem
 		s.Tap(tab.m_btnShowBank);

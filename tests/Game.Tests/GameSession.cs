@@ -66,13 +66,18 @@ public sealed class GameSession
 		Directory.CreateDirectory(FrameLoop.DataPath);
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "config.txt"), $"127.0.0.1\n{Port}\n");
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "LoadPath.txt"), $"http://127.0.0.1:{Port + 1}/\n");
+		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "HttpHost.txt"), $"http://127.0.0.1:{Port + 1}\n");
 		// Other tests may have run a game of their own in this process before.
+		if ((bool)main.g_DesktopGame) main.ResetToDefault();
 		FrameLoop.Reset();
 		cGUIDesktop.g_GUIColor = null;
 		// The game sets these once per process ("the first manager wins"): point them at the new game's.
 		foreach (Type t in new[] { typeof(cCityServerUpdate), typeof(c2DMapServerUpdate), typeof(cCityUpgradeEventBase) })
 			t.GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		new GameObject("main").AddComponent<main>();
+		GameObject root = new GameObject("main");
+		root.AddComponent<AndroidIAB>();
+		root.AddComponent<LoadAPKManager>();
+		root.AddComponent<main>();
 		Step(5);
 		if (!WaitFor(() => Desktop.GetForm(typeof(cFormLogin)).IsVisible()))
 			throw new Exception("the login form did not show");
@@ -103,9 +108,14 @@ public sealed class GameSession
 		if (main.g_PlayerProp.m_bBattling)
 			main.g_BattleSceneManager.UnloadScene();
 		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
-		if (!main.g_PlayerProp.m_bInCityMap || city == null || city.GetDynamicObjectGeoBase(0) == null)
+		// Buildings stand in slots position - 1 (the first short of CT_BuildingShow).
+		int buildings = EnterLines().Where(l => l.StartsWith("CT_BuildingShow ")).Select(l => l.Split(' ')[2]).Distinct().Count();
+		if (!main.g_PlayerProp.m_bInCityMap || city == null || Enumerable.Range(0, buildings).Any(i => city.GetDynamicObjectGeoBase(i) == null))
 			foreach (string line in EnterLines())
 				Reply(line);
+		// Tests set formations of their own: the one the player enters with comes back.
+		foreach (string line in EnterLines("CT_FormInit "))
+			Reply(line);
 		// A message whose handler throws stays at the head of the queue and blocks all later ones (the
 		// game's own behaviour): one that a failed test left there must not take the later tests down.
 		UnityScript.Lang.Array queue = (UnityScript.Lang.Array)typeof(MudClient).GetField("m_NetCommandList",
@@ -124,13 +134,14 @@ public sealed class GameSession
 		lock (Sent) Sent.Clear();
 	}
 
-	/// <summary>The city's lines of server.txt's [enter] sections: the map and its buildings.</summary>
-	static IEnumerable<string> EnterLines()
+	/// <summary>Lines of server.txt's [enter] sections: the map and its buildings, or those of one message.</summary>
+	static IEnumerable<string> EnterLines(string message = null)
 	{
 		bool enter = false;
 		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "server.txt"))) {
 			if (line.StartsWith("[")) enter = line.Trim() == "[enter]";
-			else if (enter && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow "))) yield return line;
+			else if (line.Contains("$")) continue;   // the server fills these in for the player only
+			else if (enter && (message == null ? line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ") : line.StartsWith(message))) yield return line;
 		}
 	}
 

@@ -1,0 +1,491 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Hero jobs (issue 6): each starts in the city as a player would and goes through the game's own forms.
+// Heroes at login (server.txt [enter]): 10101001 英雄甲 level 65 (main hero), 10101002 英雄乙 level 20.
+public class HeroTests
+{
+	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
+
+	static cGUIBase Ctl(cFormCommonTab tab, string id, int tag = -1)
+	{
+		foreach (object o in tab.m_ChildList)
+			if (GameSession.Find((cGUIBase)o, id, tag) is cGUIBase c) return c;
+		return null;
+	}
+
+	// Taps a hero in a hero list where the screen shows it: the first drawn text that is its name.
+	static void TapHero(GameSession s, string name)
+	{
+		FrameLoop.DrawnItem d = FrameLoop.LastFrame.First(i => i.Text == name);
+		s.Tap(d.Rect.center.x, d.Rect.center.y);
+	}
+
+	static T OpenTab<T>(GameSession s, eFormCommonTab slot) where T : cFormCommonTab
+	{
+		s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[1]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHero)));
+		if (slot != eFormCommonTab.eTabHero) {
+			int i = Common(s).m_Tab.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(slot);
+			Assert.True(i >= 0);
+			cGUITabControl t = Common(s).m_Tab;   // the strip's i-th tab, on screen
+			s.Tap(Common(s).m_Rect.x + t.m_Rect.x + t.m_TabRect.x + t.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + t.m_Rect.y + t.m_TabRect.y + t.m_TabRect.height / 2);
+			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(slot)));
+		}
+		s.Step(5);
+		return (T)Common(s).GetTab(slot);
+	}
+
+	// Taps the screen where the building in this city slot (position - 1) stands, then its menu button.
+	static void BuildingButton(GameSession s, int slot, int button)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		s.Tap(p.x, Screen.height - p.y);
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		Assert.True(s.WaitFor(() => upg.IsVisible()));
+		s.Tap(GameSession.Find(upg, "btn", button));
+	}
+
+	const int HeroHall = 2, Altar = 3, Merchant = 13;
+
+	static void Confirm(GameSession s)
+	{
+		cFormMultiUse m = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => m.IsVisible()));
+		s.Tap(m.button[0]);
+	}
+
+	// Job 9: the bottom bar's hero button opens the roster; choose a hero, make it the main hero, see its details.
+	[Fact]
+	public void RosterShowsHeroesAndSetsMainHero()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHero tab = OpenTab<cFormCommonTabHero>(s, eFormCommonTab.eTabHero);
+		Assert.Contains("英雄甲", s.ScreenText());
+		TapHero(s, "英雄乙");
+		Assert.Equal("英雄乙", tab.m_pHeroName.GetCaption());
+		Assert.Equal("90", tab.m_LblAbility[2].GetCaption());   // hero_attr_int 9000 shown /100
+		s.Tap(tab.m_BtnMain);
+		Assert.True(s.WaitSent("hero 8 10101002"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iMainHeroID == 10101002));
+		s.Tap(tab.m_BtnInfo);
+		cFormHeroInfo info = s.Form<cFormHeroInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("謀士", info.m_pLblClass.GetCaption());
+		Assert.Contains("弓兵 / 騎兵", s.ScreenText());
+		s.Reply("CT_HeroSetMain l:10101001");
+	}
+
+	[Fact]
+	public void DismissAsksFirstThenRemovesTheHero()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101003 {101 5 104 100 105 [10301001 10301002] 114 0}");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) != null));
+		cFormCommonTabHero tab = OpenTab<cFormCommonTabHero>(s, eFormCommonTab.eTabHero);
+		TapHero(s, "英雄丙");
+		s.Tap(tab.m_BtnDismiss);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要解僱此武將嗎？")));
+		Confirm(s);
+		Assert.True(s.WaitSent("hero 2 10101003"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) == null));
+		Assert.Equal(main.g_PlayerProp.m_Hero.Count, tab.m_PanHeroList.m_BtnHeroArray.length);
+	}
+
+	// Rebirth opens at level 60 plus 5 a rebirth: the level-20 hero can't, the level-65 one can.
+	[Fact]
+	public void RebirthNeedsLevelSixty()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHero tab = OpenTab<cFormCommonTabHero>(s, eFormCommonTab.eTabHero);
+		TapHero(s, "英雄乙");
+		Assert.False(tab.m_BtnReborn.m_bEnabled);
+		Assert.Equal("轉生需要等級 60", tab.m_pLblTurnNeed.GetCaption());
+		TapHero(s, "英雄甲");
+		Assert.True(tab.m_BtnReborn.m_bEnabled);
+	}
+
+	// Job 10: the recruit tab asks for the idle heroes, shows one, and hires it.
+	[Fact]
+	public void RecruitHiresAnIdleHero()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHeroRecruit tab = OpenTab<cFormCommonTabHeroRecruit>(s, eFormCommonTab.eTabHeroRecruit);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄丙")));
+		TapHero(s, "英雄丙");
+		Assert.True(s.WaitSent("hero 7 10101003"));
+		Assert.True(s.WaitFor(() => tab.m_pHeroPrice.GetCaption() == "500"));
+		Assert.Equal("英雄丙", tab.m_pHeroName.GetCaption());
+		s.Tap(tab.m_BtnMain);
+		Assert.True(s.WaitSent("hero 1 10101003"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) != null && main.g_PlayerProp.GetIdleHero(10101003) == null));
+	}
+
+	// A hero dearer than the crystal in store: the code offers the levy instead of sending.
+	[Fact]
+	public void RecruitWithoutEnoughCrystalOffersTheLevy()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHeroRecruit tab = OpenTab<cFormCommonTabHeroRecruit>(s, eFormCommonTab.eTabHeroRecruit);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄丁")));
+		TapHero(s, "英雄丁");
+		Assert.True(s.WaitFor(() => tab.m_pHeroPrice.GetCaption() == "9000"));
+		s.Tap(tab.m_BtnMain);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶不足，是否前往徵收？")));
+		Assert.DoesNotContain("hero 1 10101004", s.Sent);
+	}
+
+	// Job 14: the troop tab shows the hero's two troop types; a reroll shows two new ones and replacing takes them.
+	[Fact]
+	public void TroopTypesRerollAndReplace()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHeroArmy tab = OpenTab<cFormCommonTabHeroArmy>(s, eFormCommonTab.eTabHeroArmy);
+		TapHero(s, "英雄甲");
+		Assert.Equal("槍兵", tab.m_LblArmyTitle[0].GetCaption());
+		Assert.Equal("B(1.50)", tab.m_LblAbility[0].GetCaption());   // army_la 150: rank B at 150 and above
+		s.Tap(tab.m_BtnRefresh);
+		cFormArmyRefresh form = s.Form<cFormArmyRefresh>();
+		Assert.True(s.WaitFor(() => form.IsVisible()));
+		s.Tap(form.m_BtnReplace);   // nothing rerolled yet: the code's own message
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("請先重置兵種。")));
+		s.Tap(form.m_BtnRefresh);
+		Assert.True(s.WaitSent("hero 10 10101001"));
+		// The new types spin (cRandomSystem, buttons locked) and stop on the server's ones.
+		Assert.True(s.WaitFor(() => form.m_LblArmyTitle[2].GetCaption() == "重槍兵" && form.m_LblArmyTitle[3].GetCaption() == "獵弓兵"));
+		s.Step(5);
+		s.Tap(form.m_BtnReplace);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要替換為重槍兵與獵弓兵嗎？")));
+		Confirm(s);
+		Assert.True(s.WaitSent("hero 11 10101001"));
+		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[0].GetCaption() == "重槍兵"));
+	}
+
+	// Job 13: the hero hall's first button opens training; a hero above the lord's level can't train,
+	// a lower one trains for an hour and the training can be ended early.
+	[Fact]
+	public void TrainingStartsAndEnds()
+	{
+		GameSession s = GameSession.InCity();
+		BuildingButton(s, HeroHall, 1);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHeroTrain)));
+		cFormCommonTabHeroTrainNew tab = (cFormCommonTabHeroTrainNew)Common(s).GetTab(eFormCommonTab.eTabHeroTrain);
+		s.Step(5);
+		TapHero(s, "英雄甲");   // level 65, the lord is level 30
+		s.Tap(tab.m_BtnTrain);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("武將等級不能超過主公等級。")));
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("hero 3 "));
+		TapHero(s, "英雄乙");
+		s.Tap(tab.m_BtnTrain);
+		Assert.True(s.WaitSent("hero 3 10101002 1 1"));
+		Assert.True(s.WaitFor(() => tab.m_BtnEnd.IsVisible() && tab.m_LblTrainCD.GetCaption().StartsWith("59:")));
+		s.Tap(tab.m_BtnEnd);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要提前結束訓練嗎？")));
+		Confirm(s);
+		Assert.True(s.WaitSent("hero 14 10101002"));
+		Assert.True(s.WaitFor(() => tab.m_LblTrainCD.GetCaption() == "未訓練" && tab.m_BtnTrain.IsVisible()));
+	}
+
+	// Rebirth from the roster: the form shows the gain, and the hero comes back reborn at level 1.
+	[Fact]
+	public void RebirthShowsTheGainAndResetsTheLevel()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHero tab = OpenTab<cFormCommonTabHero>(s, eFormCommonTab.eTabHero);
+		TapHero(s, "英雄甲");
+		s.Tap(tab.m_BtnReborn);
+		cFormRebornInfo form = s.Form<cFormRebornInfo>();
+		Assert.True(s.WaitFor(() => form.IsVisible()));
+		Assert.Equal("80", form.m_RebornInfoOrigin[0].GetCaption());   // leadership 8000 + 200 a rebirth
+		Assert.Equal("82", form.m_RebornInfoAfter[0].GetCaption());
+		s.Tap(form.m_Btn);
+		Assert.True(s.WaitSent("hero 5 10101001"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iReBirth == 1 && main.g_PlayerProp.GetHero(10101001).m_iLevel == 1));
+		s.Reply("CT_HeroData l:10101001 {101 65 102 0}");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iLevel == 65));
+	}
+
+	// Job 12: the hero hall's second button opens the wheel; a paid spin asks first, turns to the server's
+	// prize and then claims it.
+	[Fact]
+	public void LotterySpinsToThePrize()
+	{
+		GameSession s = GameSession.InCity();
+		BuildingButton(s, HeroHall, 2);
+		cFormLottery form = s.Form<cFormLottery>();
+		Assert.True(s.WaitFor(() => form.IsVisible() && form.m_DataList.Count == 10));
+		Assert.Equal("10", form.m_LblSpend.GetCaption());   // LotteryValue1 + LotteryValue2 * 0 refreshes
+		Assert.Equal(main.g_PlayerProp.iResGold + "/20", form.m_LblText[2].GetCaption());   // gold / LotteryOpValue1
+		s.Tap(form.m_BtnStart);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("轉動一次需要20金幣，確定嗎？")));
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(s.WaitSent("lottery 7"));
+		Assert.True(s.WaitFor(() => form.m_iStage == 1));
+		Assert.True(s.WaitSent("lottery 6", 600));   // the wheel stops, then the prize is claimed
+		Assert.Equal(3, form.m_iLastIndex);
+		Assert.False(form.m_bPlaying);
+	}
+
+	// Job 17: the altar's third button opens the war spirit; food costs more magic than there is, so that
+	// training is off; the gold training asks first and levels the spirit.
+	[Fact]
+	public void WarSpiritTrainsWithGold()
+	{
+		GameSession s = GameSession.InCity();
+		BuildingButton(s, Altar, 3);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
+		cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)Common(s).GetTab(eFormCommonTab.eTabWarSpirit);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
+		Assert.Contains("1轉2級", s.ScreenText());
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("51430")));   // (4999 + 12 * 12) * 10 magic, and there are 1000
+		Assert.False(((cGUIBase)Ctl(tab, "BtnTrain")).m_bEnabled);
+		s.Tap(Ctl(tab, "Select"));
+		cFormSpiritSelect sel = s.Form<cFormSpiritSelect>();
+		Assert.True(s.WaitFor(() => sel.IsVisible()));
+		s.Tap(GameSession.Find(sel, "Button", 2));
+		Assert.True(((cGUIBase)Ctl(tab, "BtnTrain")).m_bEnabled);
+		s.Tap(Ctl(tab, "BtnTrain"));
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("培養需要10金幣，確定嗎？")));
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(s.WaitSent("pet 4"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("1轉3級")));
+	}
+
+	// Job 11: the top bar's draw button; the free draw goes straight out and reveals the card, a paid one asks first.
+	[Fact]
+	public void CardDrawRevealsTheHero()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "BtnDrawCard"));
+		cFormDrawCard form = s.Form<cFormDrawCard>();
+		Assert.True(s.WaitSent("draw_card 1"));
+		Assert.True(s.WaitFor(() => form.IsVisible() && form.m_labelprogress.GetCaption() == "30/100"));
+		Assert.Equal("1", form.m_labelTimes[0].GetCaption());
+		s.Step(35);   // the buttons wait a second after opening
+		s.Tap(form.m_btnDraw[0]);   // a free draw is left: no question
+		Assert.True(s.WaitSent("draw_card 2 1"));
+		cFormHeroCardDraw reveal = s.Form<cFormHeroCardDraw>();
+		Assert.True(s.WaitFor(() => reveal.IsVisible() && reveal.m_iHeroID == 10101005));
+		Assert.NotNull(main.g_PlayerProp.GetIdleHero(10101005));
+		reveal.Hide();
+		s.Step(35);
+		s.Tap(form.m_btnDraw[1]);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("抽卡需要100金幣，確定嗎？")));
+		Assert.DoesNotContain("draw_card 2 2", s.Sent);
+	}
+
+	// Job 15: the merchant's buttons show from lord level 40; the expedition sends a hero, a trip dearer than
+	// the crystal in store offers the levy instead.
+	[Fact]
+	public void ExpeditionSendsAHero()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40));
+		try {
+			BuildingButton(s, Merchant, 1);
+			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabExpedition)));
+			cFormCommonTabExpedition tab = (cFormCommonTabExpedition)Common(s).GetTab(eFormCommonTab.eTabExpedition);
+			s.Step(5);
+			TapHero(s, "英雄乙");
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("可派遣： 3/3")));
+			s.Tap(tab.m_TypeBase[2] as cGUIBase);   // 5000 crystal, more than the 3000 or so in store
+			Assert.Equal("蠻荒探險", tab.m_ExpeditionTitle.GetCaption());
+			s.Tap(tab.m_Btn0[1]);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶不足，是否前往徵收？")));
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("hero 20"));
+			s.Tap(s.Form<cFormMultiUse>().button[1]);
+			s.Tap(tab.m_TypeBase[0] as cGUIBase);
+			s.Tap(tab.m_Btn0[1]);
+			Assert.True(s.WaitSent("hero 20 10101002 1"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101002).m_iExpeditionRemainTime > 0 && s.ScreenText().Contains("近郊巡邏")));
+			s.Tap(tab.m_StuntLock);   // lock the hero's skill
+			Assert.True(s.WaitSent("hero 26 10101002 1"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101002).m_iStuntLock));
+			s.Reply("CT_HeroData l:10101002 {114 0 115 0 116 0}");
+		} finally {
+			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+		}
+	}
+
+	// Job 16: the merchant's second button; pick the hero to raise and the one giving its skill (a hero without
+	// one can't be picked: the code's own caption), then intensify.
+	[Fact]
+	public void SpecialSkillIntensify()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1}");
+		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2}");
+		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 114 0}");
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
+		try {
+			BuildingButton(s, Merchant, 2);
+			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabIntensify)));
+			cFormCommonTabIntensify tab = (cFormCommonTabIntensify)Common(s).GetTab(eFormCommonTab.eTabIntensify);
+			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
+			s.Tap(tab.m_IntensifyHeroCard[0]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄戊");
+			Assert.Equal("無特技", pick.m_BtnSubmit.GetCaption());
+			Assert.False(pick.m_BtnSubmit.m_bEnabled);
+			TapHero(s, "英雄甲");
+			s.Tap(pick.m_BtnSubmit);
+			s.Tap(tab.m_IntensifyHeroCard[1]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄乙");
+			s.Tap(pick.m_BtnSubmit);
+			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));
+			s.Tap(tab.m_Btn);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄乙的")));
+			Confirm(s);
+			Assert.True(s.WaitSent("hero 22 10101002 10101001 1"));
+			Assert.True(s.WaitFor(() => tab.m_iFlagSuccess == 1 && main.g_PlayerProp.GetHero(10101001).m_iStuntLevel == 2));
+		} finally {
+			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+		}
+	}
+
+	// Job 18: the formation tab shows the formations researched (technology), their grid with the heroes
+	// placed (CT_FormInit); the one in use can't be chosen again, another one can.
+	[Fact]
+	public void FormationChoosesTheOneInUse()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_TechProp w:1 w:1");
+		s.Reply("CT_TechProp w:2 w:1");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetTech(10801002) != null && main.g_PlayerProp.GetTech(10801002).m_TechnologyLV == 1));
+		cFormCommonTabNewFormation tab = OpenTab<cFormCommonTabNewFormation>(s, eFormCommonTab.eTabNewFormation);
+		Assert.Equal("鋒矢陣", tab.m_FormationLabel.GetCaption());
+		Assert.Equal(10101001, main.g_PlayerProp.m_Formation[0].m_iCondition[1]);
+		Assert.Contains("英雄甲", s.ScreenText());
+		Assert.False(tab.m_Btn[0].m_bEnabled);   // already in use
+		s.Tap(tab.m_FormationIcon[1]);
+		Assert.Equal("方圓陣", tab.m_FormationLabel.GetCaption());
+		Assert.True(tab.m_Btn[0].m_bEnabled);
+		s.Tap(tab.m_Btn[0]);
+		Assert.True(s.WaitSent("form 3 2"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iCurrentFormation == 1 && !tab.m_Btn[0].m_bEnabled));
+		s.Reply("CT_FormProp b:0 b:1 l:0");
+		s.Reply("CT_TechProp w:1 w:0");
+		s.Reply("CT_TechProp w:2 w:0");
+	}
+
+	// Job 19: the illustrations (achievement group): a set whose heroes are all owned can be claimed, one
+	// missing a hero can't.
+	[Fact]
+	public void IllustrationClaimsACompleteSet()
+	{
+		GameSession s = GameSession.InCity();
+		Common(s).ShowTab(eFormCommonTab.eTabHeroIllustration);   // as the achievement group's strip does
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHeroIllustration)));
+		cFormCommonTabHeroIllustration tab = (cFormCommonTabHeroIllustration)Common(s).GetTab(eFormCommonTab.eTabHeroIllustration);
+		s.Step(5);
+		Assert.Contains("三英", s.ScreenText());
+		TapHero(s, "三英");   // 英雄己 is missing
+		Assert.Equal("尚未集齊", tab.m_BtnGet.GetCaption());
+		Assert.False(tab.m_BtnGet.m_bEnabled);
+		TapHero(s, "雙傑");
+		Assert.Equal("領取獎勵", tab.m_BtnGet.GetCaption());
+		s.Tap(tab.m_BtnGet);
+		Assert.True(s.WaitSent("hero 16 14101001"));
+		Assert.True(s.WaitFor(() => s.Form<cFormHeroCardGet>().IsVisible() && !tab.m_BtnGet.m_bEnabled));
+	}
+
+	// The troop tab's promotion: the form lists the next rank and its conditions, and sends the transfer.
+	[Fact]
+	public void TroopTypesTransferToTheNextRank()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101002 {101 20 105 [10301101 10302101] 106 0}");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101002).m_iArmyType[0] == 10301101));
+		cFormCommonTabHeroArmy tab = OpenTab<cFormCommonTabHeroArmy>(s, eFormCommonTab.eTabHeroArmy);
+		TapHero(s, "英雄乙");
+		s.Tap(tab.m_BtnPromotion);
+		cFormArmyTransfer form = s.Form<cFormArmyTransfer>();
+		Assert.True(s.WaitFor(() => form.IsVisible()));
+		Assert.Equal("民兵", form.m_LastArmyTypeLabel[0].GetCaption());
+		Assert.Equal("二階", form.m_NextArmyTypeTitleLevel[0].GetCaption());
+		Assert.Equal("武將等級20", form.m_RestrictLabel[0].GetCaption());
+		Assert.True(form.m_RestrictCheckBox[0].m_bDown);   // level 20 reached
+		s.Tap(form.m_Btn[1]);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要讓兩個兵種都升一階嗎？")));
+		Confirm(s);
+		Assert.True(s.WaitSent("hero 9 10101002"));
+		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[1].GetCaption() == "長弓兵"));
+	}
+
+	// The merchant's third button: a skill passes only between heroes of one class (the code's own caption).
+	[Fact]
+	public void SpecialSkillImpart()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1 114 0}");
+		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2 114 0}");
+		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 111 0 112 0 113 0 114 0}");
+		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
+		try {
+			BuildingButton(s, Merchant, 3);
+			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabImpart)));
+			cFormCommonTabImpart tab = (cFormCommonTabImpart)Common(s).GetTab(eFormCommonTab.eTabImpart);
+			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
+			s.Tap(tab.m_ImpartHeroCard[0]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄戊");
+			s.Tap(pick.m_BtnSubmit);
+			s.Tap(tab.m_ImpartHeroCard[1]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄乙");
+			Assert.Equal("職業不同", pick.m_BtnSubmit.GetCaption());
+			Assert.False(pick.m_BtnSubmit.m_bEnabled);
+			TapHero(s, "英雄甲");
+			s.Tap(pick.m_BtnSubmit);
+			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));
+			s.Tap(tab.m_Btn);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要把英雄甲的")));
+			Confirm(s);
+			Assert.True(s.WaitSent("hero 23 10101001 10101005 1"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101005).m_iStunt == 10501001));
+		} finally {
+			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+		}
+	}
+
+	// Rules the hero forms rest on: troop ranks by attack/defence thresholds, and a hero's troops
+	// (200 + level x class growth, more with tech 10802007).
+	[Fact]
+	public void TroopRankAndTroopCount()
+	{
+		GameSession.InCity();
+		Assert.Equal("S", cFormCommonTabHeroArmy.GetArmyRankAtk(200));
+		Assert.Equal("A", cFormCommonTabHeroArmy.GetArmyRankAtk(199));
+		Assert.Equal("E", cFormCommonTabHeroArmy.GetArmyRankAtk(99));
+		Assert.Equal("B", cFormCommonTabHeroArmy.GetArmyRankDef(50));
+		Assert.Equal("C", cFormCommonTabHeroArmy.GetArmyRankDef(49));
+		cHero h = new cHero { m_iID = 10101002, m_iLevel = 10 };
+		h.UpdateAbility();   // class 10201002: class_hp_add 10
+		int tech = main.g_PlayerProp.GetTech(10802007) is cTechnology t ? System.Math.Max(t.m_TechnologyLV, 0) * 20 : 0;
+		Assert.Equal(200 + 10 * 10 + tech, h.CalcTotalTroop(false));
+	}
+
+	// The catalogue (job 9's last tab): every hero of a category, owned or not; an icon shows that hero's
+	// details at level 1 with its class's troop types.
+	[Fact]
+	public void CatalogueShowsAHeroNotOwned()
+	{
+		GameSession s = GameSession.InCity();
+		OpenTab<cFormCommonTabHeroDictionary>(s, eFormCommonTab.eTabHeroDictionary);
+		Assert.Contains("已收集", s.ScreenText());
+		FrameLoop.DrawnItem d = FrameLoop.LastFrame.First(i => i.Text == "英雄丁");   // the name under the icon
+		s.Tap(d.Rect.center.x, d.Rect.y - 40);
+		cFormHeroInfo info = s.Form<cFormHeroInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("獵弓兵 / 民兵", info.m_pLblArmy.GetCaption());   // 謀士: class_army1 2, class_army2 1
+		Assert.Equal("210", info.m_pLblAbility[3].GetCaption());   // 200 + class growth 10
+	}
+}

@@ -1,0 +1,291 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Chat, mail, events and the parts that run by themselves (issue 14), from the city as a player reaches them.
+public class SocialTests
+{
+	static cGUIPanel BottomButton(GameSession s, int tag)
+	{
+		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
+	}
+
+	// Taps a control that a scroll panel draws: rows copied from a template keep the template's parent,
+	// so the position is the scroll panel's plus the row's (and the control's inside the row).
+	static void TapIn(GameSession s, cGUIBase scroll, params cGUIBase[] path)
+	{
+		Vector2 p = Vector2.zero;
+		for (cGUIBase c = scroll; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		foreach (cGUIBase c in path) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		cGUIBase last = path[path.Length - 1];
+		Rect r = GameSession.Desktop.GetScaleRect(new Rect(p.x + last.m_Rect.width / 2, p.y + last.m_Rect.height / 2, 0, 0));
+		s.Tap(r.x, r.y);
+	}
+
+	// Job 64: the bottom bar's chat button opens the channel window; a line goes out as ST_Channel and the
+	// server's echo shows in the window.
+	[Fact]
+	public void ChatButtonSendsLineAndShowsEcho()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(BottomButton(s, 7));
+		cFormChannel chat = s.Form<cFormChannel>();
+		Assert.True(s.WaitFor(() => chat.IsVisible()));
+		s.Tap(chat.m_CompInput); s.Type("hello all");
+		s.Tap(chat.m_CompSend);
+		Assert.True(s.WaitSent("ignored fid 32779"));   // ST_Channel 2 "0" "hello all"
+		s.Reply("CT_Channel b:2 \"Arthur\" \"hello all\" ba: b:0 {}");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("hello all")));
+	}
+
+	// A whisper needs a target name: without one the window shows the code's own hint and sends nothing.
+	[Fact]
+	public void WhisperWithoutNameIsNotSent()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(BottomButton(s, 7));
+		cFormChannel chat = s.Form<cFormChannel>();
+		Assert.True(s.WaitFor(() => chat.IsVisible()));
+		s.Tap(chat.btnSelectChannel);
+		cFormChannelSelect sel = s.Form<cFormChannelSelect>();
+		Assert.True(sel.IsVisible());
+		s.Tap(sel.m_btnFunc[0]);                           // whisper
+		s.Tap(chat.m_CompInput); s.Type("psst");
+		s.Tap(chat.m_CompSend);
+		Assert.Contains("請輸入私聊對象的名稱。", s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.Contains("32779"));
+		s.Tap(chat.btnSelectChannel);
+		s.Tap(sel.m_btnFunc[1]);                           // back to the area channel
+	}
+
+	// The word filter: the chat form reads the downloaded Filter.txt into main.g_MsgFilter, and each listed
+	// word is masked in a chat line from the server.
+	[Fact]
+	public void FilterMasksListedWords()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(BottomButton(s, 7));
+		string dir = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "Resources/KOGD/Message/GB");
+		System.IO.Directory.CreateDirectory(dir);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "Filter.txt"), "darn\n");
+		s.Form<cFormChannel>().LoadFile();
+		try {
+			s.Reply("CT_Channel b:5 \"Bob\" \"oh darn it, darn again\" ba: b:0 {}");
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("oh *** it, *** again")));
+		}
+		finally { main.g_MsgFilter.Remove("darn"); }
+	}
+
+	static cFormCommonTabMailBox OpenMail(GameSession s)
+	{
+		s.Tap(BottomButton(s, 6));
+		cFormBtnSet menu = s.Form<cFormBtnSet>();
+		Assert.True(menu.IsVisible());
+		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnMail]);
+		cFormCommon common = s.Form<cFormCommon>();
+		Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabSysMail)));
+		return (cFormCommonTabMailBox)common.GetTab(eFormCommonTab.eTabSysMail);
+	}
+
+	// Job 65: the function menu's mail button lists system mail from "mailbox 1 1"; a row reads it
+	// ("mailbox 2 1 M1") and the read page's delete button sends "mailbox 4 1 M1".
+	[Fact]
+	public void MailButtonListsReadsAndDeletesMail()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabMailBox mail = OpenMail(s);
+		Assert.True(s.WaitFor(() => mail.NodeList.length == 1));
+		s.Step(5);
+		Assert.Contains("Welcome", s.ScreenText());
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[0]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 1 M1"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("Welcome to the city, Arthur.")));
+		s.Tap(mail.readBtn);
+		Assert.True(s.WaitSent("mailbox 4 1 M1"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("沒有郵件")));
+	}
+
+	// Writing a mail with no addressee shows the code's own hint and sends nothing.
+	[Fact]
+	public void MailWithoutAddresseeIsNotSent()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabMailBox mail = OpenMail(s);
+		s.Tap(mail.m_btn[0]);                              // write
+		s.Step(100);                                       // the code's three-second send wait
+		s.Tap(mail.m_btn[0]);                              // send
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("請輸入收件人。")));
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("mailbox 3"));
+	}
+
+	// Job 66: the bottom bar's activity button opens the time-limited activities sent at login
+	// (CT_CActiveData, CT_CActiveReward); a reward's claim button sends "active ID STEP" and the answer
+	// leaves nothing to claim.
+	[Fact]
+	public void ActivityButtonShowsActivityAndClaimsReward()
+	{
+		GameSession s = GameSession.InCity();
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_LimitTimeActManger.GetCount() > 0));	// sent at login
+		s.Tap(BottomButton(s, 5));
+		cFormCommon common = s.Form<cFormCommon>();
+		Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabLimitTimeAct)));
+		cFormTabLimitTimeAct tab = (cFormTabLimitTimeAct)common.GetTab(eFormCommonTab.eTabLimitTimeAct);
+		s.Step(5);
+		string screen = s.ScreenText();
+		Assert.Contains("累積登入", screen);
+		Assert.Contains("已累積登入2天", screen);
+		Assert.Contains("領取(1)", screen);
+		cGUIButton claim = (cGUIButton)tab.m_RewardButton[0];
+		TapIn(s, tab.m_SPReward, claim.m_Parent, claim);
+		Assert.True(s.WaitSent("active 18201001 1"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("領取(0)")));
+		Assert.False(((cGUIButton)tab.m_RewardButton[0]).IsEnabled());
+		s.Reply("CT_CActiveReward {18201001 [[1 0 1]]}");
+	}
+
+	// The activity bubble (CT_CAnimateReward 25) opens the activity ranking from "animate 8 "; its claim
+	// button sends "animate 9 " and the answer (22) turns the button off.
+	[Fact]
+	public void ActivityBubbleShowsRankingAndClaims()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_CAnimateReward b:25 [1]");
+		cFormMainBubble bubbles = s.Form<cFormMainBubble>();
+		if (!bubbles.b_ShowBubble) s.Tap(bubbles.m_HideBtn);	// the collapsed bar opens first
+		BubbleNode node = null;
+		Assert.True(s.WaitFor(() => (node = bubbles.m_Bubble.Cast<BubbleNode>().FirstOrDefault(b => b.m_iTag == (int)cFormMainBubble.eBubble.eActivity)) != null && node.m_Panel.m_Rect.x > 0));
+		TapIn(s, bubbles.m_BubbleScrollBar, node.m_Panel);
+		Assert.True(s.WaitSent("animate 8"));
+		cFormCommon common = s.Form<cFormCommon>();
+		cFormCommonTabActivity tab = (cFormCommonTabActivity)common.GetTab(eFormCommonTab.eTabActivity);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("活躍大比拼")));
+		Assert.Contains("Bob", s.ScreenText());
+		s.Tap(tab.m_ActivityBtn);
+		Assert.True(s.WaitSent("animate 9"));
+		Assert.True(s.WaitFor(() => !tab.m_ActivityBtn.IsEnabled()));
+		s.Reply("CT_CAnimateReward b:25 [0]");
+		if (bubbles.b_ShowBubble) s.Tap(bubbles.m_BubbleOrientPanel);	// the bar folds again
+	}
+
+	// A holiday sent at login (CT_Holiday 1) adds its tab beside the activities; the tab asks "holiday 1"
+	// and shows the holiday's perks; its exchange button sends "holiday 2".
+	[Fact]
+	public void HolidayTabShowsPerksAndExchanges()
+	{
+		GameSession s = GameSession.InCity();
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bHoliday && main.g_PlayerProp.m_LimitTimeActManger.GetCount() > 0));
+		s.Tap(BottomButton(s, 5));
+		cFormCommon common = s.Form<cFormCommon>();
+		Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabLimitTimeAct)));
+		s.Step(3);
+		FrameLoop.DrawnItem tab = FrameLoop.LastFrame.Last(d => d.Text == "節日活動");
+		s.Tap(tab.Rect.center.x, tab.Rect.center.y);
+		Assert.True(s.WaitSent("holiday 1"));
+		cFormCommonTabHoliday holiday = (cFormCommonTabHoliday)common.GetTab(eFormCommonTab.eTabHoliday);
+		Assert.True(s.WaitFor(() => holiday.m_Btn[0].IsEnabled()));
+		string screen = s.ScreenText();
+		Assert.Contains("新春慶典", screen);
+		Assert.Contains("1.探索花費減半", screen);
+		s.Tap(holiday.m_Btn[0]);
+		Assert.True(s.WaitSent("holiday 2"));
+		Assert.True(s.WaitFor(() => !holiday.m_Btn[0].IsEnabled()));
+	}
+
+	// Job 68, tutorial: with no tutorial flag set (CT_PropLong 38), the game's start signal (CT_Signal 1)
+	// runs the first type-6 script of KOGD/noob; a tap ends it and the flags go to the server.
+	[Fact]
+	public void TutorialRunsFromStartSignal()
+	{
+		GameSession s = GameSession.InCity();
+		int shown = main.g_ShowFormControlA.MainShow;	// the signal also counts the start-up pop-ups
+		s.Reply("CT_PropLong w:38 l:0");
+		s.Reply("CT_Signal w:1");
+		cFormNoobScript noob = s.Form<cFormNoobScript>();
+		Assert.True(s.WaitFor(() => noob.IsVisible()));
+		Assert.Contains("主公，歡迎來到您的城池！", s.ScreenText());
+		s.Tap(noob.layTalk);
+		Assert.True(s.WaitSent("newbie_teach 1 99 99"));
+		Assert.False(noob.IsVisible());
+		s.Reply("CT_PropLong w:38 l:99");
+		main.g_ShowFormControlA.MainShow = shown;
+	}
+
+	// Job 68: the tutorial's dialog offers Skip; confirming it tells the server which step was skipped.
+	[Fact]
+	public void TutorialCanBeSkipped()
+	{
+		GameSession s = GameSession.InCity();
+		int shown = main.g_ShowFormControlA.MainShow;
+		s.Reply("CT_PropLong w:38 l:0");
+		s.Reply("CT_Signal w:1");
+		cFormNoobScript noob = s.Form<cFormNoobScript>();
+		Assert.True(s.WaitFor(() => noob.IsVisible() && noob.btnSkip.IsVisible()));
+		s.Tap(noob.btnSkip);
+		cFormMultiUse ask = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => ask.IsVisible()));
+		s.Tap(GameSession.Find(ask, "Button", 0));
+		Assert.True(s.WaitSent("newbie_skip 1"));
+		s.Reply("CT_PropLong w:38 l:99");
+		main.g_ShowFormControlA.MainShow = shown;
+	}
+
+	// Job 68, main screen: the top bar shows the player from CT_CharScore and follows CT_PropLong (gold).
+	[Fact]
+	public void TopBarFollowsPlayerProperties()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		Assert.Equal("Arthur", main.g_PlayerProp.PlayerName);
+		Assert.Contains("Arthur", s.ScreenText());
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_PropLong w:13 l:" + (gold + 1234));
+		Assert.True(s.WaitFor(() => top.m_LblResource[0].GetCaption() == (gold + 1234).ToString()));
+		s.Reply("CT_PropLong w:13 l:" + gold);
+	}
+
+	// The debug console (F1, qa build) sends a typed line as a command and shows the server's plain and
+	// translated messages (CT_DefaultMsg, CT_TranslateMsg).
+	[Fact]
+	public void DebugConsoleSendsCommandsAndShowsMessages()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.Form<cFormMainTop>().m_LabelName);		// F1 is ignored while an edit box has focus
+		s.Key(KeyCode.F1);
+		cFormChat console = s.Form<cFormChat>();
+		Assert.True(console.IsVisible());
+		s.Tap(GameSession.Find(console, "2")); s.Type("say hello");
+		s.Tap(GameSession.Find(console, "3"));
+		Assert.True(s.WaitSent("say hello"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains(main.g_PlayerProp.PlayerName + ": hello")));
+		s.Reply("CT_TranslateMsg \"got <10201101>\"");
+		Assert.Contains("got 青銅劍", s.ScreenText());
+	}
+
+	// CT_MsgUI asks a question whose buttons carry the server's commands; CT_VIMMsg shows a notice.
+	[Fact]
+	public void ServerQuestionAndNoticeShow()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_MsgUI b:1 \"提示\\nsay yes\\n0\\n要出發嗎？\" {}");
+		cFormMultiUse ask = s.Form<cFormMultiUse>();
+		Assert.True(ask.IsVisible());
+		Assert.Contains("要出發嗎？", s.ScreenText());
+		s.Tap(ask.button[0]);
+		Assert.True(s.WaitSent("say yes"));
+		s.Reply("CT_VIMMsg w:0 \"城池已升級\" {}");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("城池已升級")));
+	}
+
+	// Issue 16: the top bar's test button (qa build) opens the test area; its info button toggles the console.
+	[Fact]
+	public void TestButtonOpensTestArea()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.Form<cFormMainTop>().m_BtnTest);
+		cFormTestfrom test = s.Form<cFormTestfrom>();
+		Assert.True(test.IsVisible());
+		Assert.Contains("測試區", s.ScreenText());
+		s.Tap(GameSession.Find(test, "info"));
+		Assert.True(s.Form<cFormChat>().IsVisible());
+	}
+}
