@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine: Touch and TouchPhase, one finger on the screen (bottom-left origin).
+// Stand-in for the UnityEngine engine: Touch and TouchPhase, a finger on the screen (bottom-left origin).
 namespace UnityEngine
 {
 	public enum TouchPhase

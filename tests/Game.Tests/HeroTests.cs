@@ -375,6 +375,28 @@ public class HeroTests
 		s.Reply("CT_TechProp w:2 w:0");
 	}
 
+	// Job 18: a long press on a hero in the list, dragged onto an empty grid slot, puts the hero there.
+	[Fact]
+	public void FormationDragPutsAHeroIntoTheGrid()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_FormProp b:0 b:1 l:0");
+		cFormCommonTabNewFormation tab = OpenTab<cFormCommonTabNewFormation>(s, eFormCommonTab.eTabNewFormation);
+		Assert.Equal(0, main.g_PlayerProp.m_Formation[0].m_iCondition[0]);
+		FrameLoop.DrawnItem hero = FrameLoop.LastFrame.First(i => i.Text == "英雄乙");   // in the list
+		Vector2 p = new Vector2(tab.m_HeroPanel[0].m_Rect.width / 2, tab.m_HeroPanel[0].m_Rect.height / 2);
+		for (cGUIBase c = tab.m_HeroPanel[0]; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		Rect slot = GameSession.Desktop.GetScaleRect(new Rect(p.x, p.y, 0, 0));
+		try {
+			FrameLoop.Drag(hero.Rect.center.x, hero.Rect.center.y, slot.x, slot.y, 10, 8);
+			Assert.True(s.WaitSent("form 1 1 1 10101002"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.m_Formation[0].m_iCondition[0] == 10101002));
+		} finally {
+			s.Reply("CT_FormProp b:1 b:1 l:0");
+			main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();   // the drag panned the city too
+		}
+	}
+
 	// Job 19: the illustrations (achievement group): a set whose heroes are all owned can be claimed, one
 	// missing a hero can't.
 	[Fact]

@@ -97,6 +97,28 @@ public class MapTests
 		}
 	}
 
+	// Job 35: two fingers pinching on the world map zoom it by 0.0005 a pixel of their distance's change,
+	// within the desktop's zoom limits (0.24 to 0.53).
+	[Fact]
+	public void PinchZoomsTheWorldMap()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			OpenMap(s, eBtnSet.eBtnWorld);
+			c2DMapDrawInterface map = main.g_2DMapManager.GetCurrentMap().m_pDrawHandle;
+			Assert.Equal(0.53f, map.GetScale(), 3);
+			FrameLoop.Pinch(480, 320, 400, 200, 10);   // 20 px closer a frame
+			s.Step(14);
+			Assert.Equal(0.43f, map.GetScale(), 3);
+			FrameLoop.Pinch(480, 320, 200, 800, 10);
+			s.Step(14);
+			Assert.Equal(0.53f, map.GetScale(), 3);
+		} finally {
+			Home(s);
+			main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
+		}
+	}
+
 	// Job 35: a typed page number must be a number (the code's own message), and is kept within the pages.
 	[Fact]
 	public void PageInputRefusesTextAndKeepsWithinThePages()

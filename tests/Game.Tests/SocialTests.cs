@@ -241,6 +241,42 @@ public class SocialTests
 		s.Reply("CT_PropLong w:13 l:" + (gold + 1234));
 		Assert.True(s.WaitFor(() => top.m_LblResource[0].GetCaption() == (gold + 1234).ToString()));
 		s.Reply("CT_PropLong w:13 l:" + gold);
+		int rep = main.g_PlayerProp.iResRep;		// CT_PropShort 23: reputation
+		s.Reply("CT_PropShort w:23 w:" + (rep + 12));
+		Assert.True(s.WaitFor(() => top.m_LblResource[3].GetCaption() == (rep + 12).ToString()));
+		s.Reply("CT_PropShort w:23 w:" + rep);
+	}
+
+	// Job 68: with the equipment upgrade free (CT_CoolDown 16) the bubble bar shows the enhance bubble, and
+	// CT_EnforceRate puts its success rate (90 and over) on it.
+	[Fact]
+	public void EnhanceBubbleShowsTheServersRate()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainBubble bubbles = s.Form<cFormMainBubble>();
+		if (!bubbles.b_ShowBubble) s.Tap(bubbles.m_HideBtn);
+		s.Reply("CT_CoolDown w:16 l:0 w:0 w:0 w:0");
+		s.Reply("CT_EnforceRate b:0 w:95");
+		Assert.True(s.WaitFor(() => bubbles.m_Bubble.Cast<BubbleNode>().Any(b => b.m_iTag == (int)cFormMainBubble.eBubble.eEnhance && b.m_iValue == 95)));
+		s.Step(3);
+		Assert.Contains("95%", s.ScreenText());
+		s.Reply("CT_CoolDown w:16 l:0 w:1 w:0 w:0");
+		Assert.True(s.WaitFor(() => !bubbles.m_Bubble.Cast<BubbleNode>().Any(b => b.m_iTag == (int)cFormMainBubble.eBubble.eEnhance)));
+		if (bubbles.b_ShowBubble) s.Tap(bubbles.m_BubbleOrientPanel);
+	}
+
+	// Job 68: each area plays its own music (its area_bgm row): back in the city, the city's track loops.
+	[Fact]
+	public void CityPlaysItsAreaMusic()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
+		var field = typeof(cBGMManager).GetField("m_pBGM", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		c3DSound bgm = null;
+		Assert.True(s.WaitFor(() => (bgm = (c3DSound)field.GetValue(main.g_SoundManger.m_BGMManager)) != null && bgm.m_szFile == "Audio/90999001"));
+		Assert.Equal("90999001", bgm.GetSound().clip.name);
+		Assert.True(bgm.GetSound().isPlaying);
+		GameSession.InCity();
 	}
 
 	// The debug console (F1, qa build) sends a typed line as a command and shows the server's plain and

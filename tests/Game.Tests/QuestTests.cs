@@ -1,0 +1,358 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Quest and reward jobs (issue 12), each from the city as a player reaches it.
+// Quests at login (server.txt [enter]): 14001001 初出茅廬 done, 14001002 招兵買馬 open.
+public class QuestTests
+{
+	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
+
+	/// <summary>The city, with no battle or raid map left over from an earlier test (the server's city
+	/// messages of [enter] bring it back).</summary>
+	static GameSession City()
+	{
+		GameSession s = GameSession.InCity();
+		if (main.g_BattleSceneManager.GetFlow() != null)
+			main.g_BattleSceneManager.UnloadSceneTo2DMap();
+		Time.timeScale = 1f;
+		if (main.g_CityManager.GetCurrectTerrain()?.GetDynamicObjectGeoBase(0) == null) {
+			string section = "";
+			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt"))) {
+				if (line.StartsWith("["))
+					section = line;
+				else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ")))
+					s.Reply(line);
+			}
+		}
+		return s;
+	}
+
+	// Job 52: the HUD tracker lists done quests first; its row opens the quest tab; turning in sends ST_QuestLog.
+	[Fact]
+	public void QuestTrackerOpensQuestAndTurnsItIn()
+	{
+		GameSession s = GameSession.InCity();
+		cFormQuestList ql = s.Form<cFormQuestList>();
+		Assert.Equal("初出茅廬", ql.m_LabelMain[0].GetCaption());
+		Assert.Equal("招兵買馬", ql.m_LabelMain[1].GetCaption());
+		s.Tap(ql.m_LabelMain[0]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		s.Step(5);
+		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		Assert.Equal("初出茅廬", tab.qTitle.GetCaption());
+		Assert.Contains("水晶 100", s.ScreenText());
+		s.Tap(tab.qBtnQuest);
+		Assert.True(s.WaitSent("ignored fid 32782"));   // ST_QuestLog 2 14001001
+		s.Reply("CT_QuestShow b:1 [[14001001 3]]");
+		s.Reply("CT_QuestShow b:3 [[1 100]]");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶100")));
+		Assert.Equal("招兵買馬", ql.m_LabelMain[0].GetCaption());
+		s.Reply("CT_QuestShow b:1 [[14001001 1]]");
+	}
+
+	// An open quest cannot be turned in: its button is disabled.
+	[Fact]
+	public void OpenQuestCannotBeTurnedIn()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.Form<cFormQuestList>().m_LabelMain[1]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		Assert.Equal("招兵買馬", tab.qTitle.GetCaption());
+		Assert.False(tab.qBtnQuest.IsEnabled());
+	}
+
+	static cGUIPanel BottomButton(GameSession s, int tag)
+	{
+		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
+	}
+
+	// The campaign's achievement icon opens the achievement tab group.
+	static void OpenAchievements(GameSession s)
+	{
+		s.Tap(BottomButton(s, 3));
+		cFormRaid01 raid = s.Form<cFormRaid01>();
+		Assert.True(s.WaitFor(() => raid.IsVisible()));
+		s.Tap(raid.m_panelAchIcon);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+	}
+
+	static void BackToCity(GameSession s)
+	{
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");   // the server's answer to a recall: back in the city
+	}
+
+	// Job 53: the campaign's achievement icon opens the achievement list, filled from "achieve 1".
+	[Fact]
+	public void CampaignAchievementIconListsAchievements()
+	{
+		GameSession s = GameSession.InCity();
+		OpenAchievements(s);
+		Assert.True(s.WaitSent("achieve 1"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("討伐董卓")));
+		Assert.Contains("第1章", s.ScreenText());
+		cFormAchievement tab = (cFormAchievement)Common(s).GetTab(eFormCommonTab.eTabAchievement);
+		Assert.Equal(new[] { 30, 1 }, tab.getAchievementScore(1));   // score 30: tiers 111, received 001
+		Assert.Equal(new[] { 0, 0 }, tab.getAchievementScore(2));
+		BackToCity(s);
+	}
+
+	// Job 56: the top bar's gift button opens the reward window; the ready offline reward is claimed.
+	[Fact]
+	public void GiftButtonClaimsOfflineReward()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		Assert.True(top.m_GiftBtn[0].IsVisible());
+		Assert.Equal("1", top.m_TxtRewardValue.GetCaption());
+		s.Tap(top.m_GiftBtn[0]);
+		cFormAllReward all = s.Form<cFormAllReward>();
+		Assert.True(s.WaitFor(() => all.IsVisible()));
+		Assert.True(s.WaitSent("special_reward get_reward_info"));
+		s.Step(10);
+		Assert.Contains("離線獎勵", s.ScreenText());
+		FrameLoop.DrawnItem name = FrameLoop.LastFrame.First(d => d.Text == "離線獎勵");
+		s.Tap(name.Rect.x - 50, name.Rect.y + 30);   // the reward's icon, left of its name
+		Assert.True(s.WaitSent("special_reward get_offline_reward"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("獲得離線獎勵：水晶 100")));
+		Assert.False(all.IsVisible());
+		Assert.Empty(all.RewardType);
+		s.Reply("CT_CSpecialReward b:2 l:0 l:0");
+		s.Reply("CT_CSpecialReward b:0 l:1 l:0");
+	}
+
+	// Taps the screen where the building in this city slot stands, then its menu button.
+	static void BuildingButton(GameSession s, int slot, int button)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		s.Tap(p.x, Screen.height - p.y);
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		Assert.True(s.WaitFor(() => upg.IsVisible()));
+		s.Tap(GameSession.Find(upg, "btn", button));
+	}
+
+	// Job 57: the city hall's daily-reward button shows the login calendar from "animate 10".
+	[Fact]
+	public void CityHallShowsLoginCalendar()
+	{
+		GameSession s = City();
+		BuildingButton(s, 0, 2);
+		Assert.True(s.WaitSent("animate 10"));
+		cFormPermanentReward cal = s.Form<cFormPermanentReward>();
+		Assert.True(s.WaitFor(() => cal.IsVisible()));
+		Assert.Equal("水晶20", cal.m_BaseName[0].GetCaption());   // level 30: the second reward column
+		Assert.Equal("令牌60", cal.m_BaseName[2].GetCaption());
+		Assert.Contains("今日登入獎勵：令牌 x60", s.ScreenText());
+		Assert.True(cal.m_BaseReceive[1].IsVisible());    // days before today count as claimed
+		Assert.False(cal.m_BaseReceive[2].IsVisible());
+		s.Reply("CT_LoginReward w:2 b:3");                // the server refuses a second claim
+		cFormMultiUse m = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => m.IsVisible()));
+		Assert.Contains("今日的登入獎勵已領取過了。", s.ScreenText());
+		s.Tap(m.button[2]);
+		Assert.False(cal.IsVisible());
+	}
+
+	// Job 57: the notices come from the file server's XML: the daily one at start, the board from the top bar.
+	[Fact]
+	public void NoticesComeFromTheAnnouncementXml()
+	{
+		GameSession s = GameSession.InCity();
+		Assert.Equal(3, main.g_ShowFormControlA.MainShow);        // the start-up chain has run
+		string daily = s.Form<cFormDailyBoard>().Data;
+		Assert.Contains("君主", daily);
+		s.Tap(s.Form<cFormMainTop>().m_MailBtn[0]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabBoard)));
+		s.Step(5);
+		Assert.Contains("伺服器維護公告", s.ScreenText());
+		Assert.Contains("今日凌晨維護完成", s.ScreenText());
+	}
+
+	static void CloseMessage(GameSession s, string text)
+	{
+		cFormMultiUse m = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => m.IsVisible() && s.ScreenText().Contains(text)));
+		s.Tap(m.button[2]);
+	}
+
+	// Job 58: the shop menu's gift-code button: a wrong code is refused, a good one puts a gift in the
+	// gift list, which the reward window opens; claiming it sends "emporium 3".
+	[Fact]
+	public void GiftCodeFillsGiftListAndGiftIsClaimed()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		s.Tap(top.m_BtnShop);
+		cFormBtnSet menu = s.Form<cFormBtnSet>();
+		Assert.True(s.WaitFor(() => menu.IsVisible()));
+		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnEmporium]);
+		cFormEmporium emp = s.Form<cFormEmporium>();
+		Assert.True(s.WaitFor(() => emp.IsVisible()));
+		Assert.Contains("輸入兌換碼即可領取禮包。", s.ScreenText());
+		s.Tap(emp.m_Btn[1]);                                  // nothing typed
+		Assert.True(s.WaitSent("emporium 1"));
+		CloseMessage(s, "兌換碼錯誤或已使用過。");
+		s.Tap(emp.m_EmporiumEdit);
+		s.Type("GIFT2026");
+		s.Tap(emp.m_Btn[1]);
+		Assert.True(s.WaitSent("emporium 1 GIFT2026"));
+		CloseMessage(s, "兌換成功！禮包已放入七日禮物。");
+		s.Tap(emp.m_Btn[0]);
+		Assert.False(emp.IsVisible());
+
+		s.Tap(top.m_GiftBtn[0]);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("七日禮物")));
+		FrameLoop.DrawnItem name = FrameLoop.LastFrame.First(d => d.Text == "七日禮物");
+		s.Tap(name.Rect.x - 50, name.Rect.y + 30);
+		cFormGiftList list = s.Form<cFormGiftList>();
+		Assert.True(s.WaitFor(() => list.IsVisible()));
+		Assert.Contains("新手禮包", s.ScreenText());
+		Assert.Contains("期限： 2026/12/31", s.ScreenText());
+		s.Tap(list.m_Btn);
+		Assert.True(s.WaitSent("emporium 3 13710001"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("獲得：水晶 x100、令牌 x2")));
+		Assert.Empty(list.m_GiftList);
+		s.Tap(list.m_Exit);                                   // gives the city camera back
+	}
+
+	// Job 53: the function menu's sign-in entry shows the daily points from "animate 1": done rows add
+	// their score, a milestone reached is claimed, one not reached shows what it gives; signing in
+	// ("animate 4") makes the day's reward claimable ("animate 5 1").
+	[Fact]
+	public void SignInPointsAndRewards()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(BottomButton(s, 6));
+		cFormBtnSet menu = s.Form<cFormBtnSet>();
+		Assert.True(s.WaitFor(() => menu.IsVisible()));
+		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnAchieve]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAnimateReward)));
+		Assert.True(s.WaitSent("animate 1"));
+		cFormCommonTabAnimateReward tab = (cFormCommonTabAnimateReward)Common(s).GetTab(eFormCommonTab.eTabAnimateReward);
+		Assert.True(s.WaitFor(() => tab.m_iTotalScore == 40));      // two of three rows done, 20 each
+		Assert.Contains("出征三次", s.ScreenText());
+		Assert.Equal("40", tab.NewLabelItemScore[2].GetCaption());   // level 40 needed for the third row
+		s.Tap(tab.PanelScore[0]);
+		Assert.True(s.WaitSent("animate 2 1"));
+		Assert.True(s.WaitFor(() => tab.IsAnimate[0] == 1));
+		s.Tap(tab.PanelScore[2]);                                     // 60 points: not reached
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("積分達到60可領取")));
+		Assert.DoesNotContain("animate 2 3", s.Sent);
+		cFormMultiCastleInfo tip = s.Form<cFormMultiCastleInfo>();
+		s.Tap(tip.m_mask);                                            // a tap anywhere closes the note
+		Assert.False(tip.IsVisible());
+
+		s.Tap(tab.BtnSign);
+		Assert.True(s.WaitSent("animate 4"));
+		Assert.True(s.WaitFor(() => tab.IsSignUp[0] == 0));
+		s.Tap(tab.PanelSign[0]);
+		Assert.True(s.WaitSent("animate 5 1"));
+		Assert.True(s.WaitFor(() => tab.IsSignUp[0] == 1));
+	}
+
+	// Job 55: the rank tab of the achievement group lists the server's ranking, the player's own row
+	// marked; another category asks for its own list, whose top three open a player's profile.
+	[Fact]
+	public void RankingsListTheServersRanks()
+	{
+		GameSession s = GameSession.InCity();
+		OpenAchievements(s);
+		cGUITabControl strip = Common(s).m_Tab;
+		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabNewRank);
+		Assert.True(i >= 0);                                          // shown from level 22
+		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabNewRank)));
+		Assert.True(s.WaitSent("animate 7 1 0"));
+		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)Common(s).GetTab(eFormCommonTab.eTabNewRank);
+		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 3));
+		Assert.Contains("攻擊排行", s.ScreenText());
+		Assert.Contains("蜀國領地", s.ScreenText());
+		Assert.Equal(cGUIDesktop.g_GUIColor["90701011"], ((cGUILabel)tab.m_NameLabelArray[1]).m_GUIStyle.normal.textColor);   // Arthur, the player
+		FrameLoop.DrawnItem strength = FrameLoop.LastFrame.First(d => d.Text == "戰力");
+		s.Tap(strength.Rect.center.x, strength.Rect.center.y);
+		Assert.True(s.WaitSent("animate 7 2 0"));
+		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 4));
+		Assert.Contains("52000", s.ScreenText());
+		FrameLoop.DrawnItem top = FrameLoop.LastFrame.First(d => d.Text == "52000");
+		s.Tap(top.Rect.x + 130, top.Rect.center.y);                   // the first player's profile button
+		Assert.True(s.WaitSent("user_status 1 1"));
+		cFormPlayerInfo info = s.Form<cFormPlayerInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("52000", info.m_LblStrength.GetCaption());
+		Assert.Equal("鋒矢陣   Lv. 3", info.m_LblFormation.GetCaption());
+		Assert.Equal("初陣勳章", info.m_LblMedal[0].GetCaption());
+		Assert.Contains("前排攻擊提升8%", s.ScreenText());
+		Assert.Contains("沒有戰靈", s.ScreenText());
+		Assert.False(((cGUIButton)tab.m_ScoreBtnArray[3]).IsVisible());   // only the top three have a profile
+		s.Tap(info.m_Tab.m_Rect.x + info.m_Rect.x + info.m_Tab.m_TabRect.x + info.m_Tab.m_TabRect.width * 1.5f, info.m_Rect.y + info.m_Tab.m_TabRect.y + 20);
+		Assert.Contains("青銅劍", s.ScreenText());                    // the hero's equipment
+		BackToCity(s);
+	}
+
+	static void TapText(GameSession s, string text)
+	{
+		FrameLoop.DrawnItem d = FrameLoop.LastFrame.First(i => i.Text == text);
+		s.Tap(d.Rect.center.x, d.Rect.center.y);
+	}
+
+	// Job 54: a medal won pops up (CT_CMedalChange 3); its button opens the medal tab, where an earned
+	// medal is worn ("medal 1 ID SLOT") and a worn one taken off ("medal 2 ID SLOT"); a medal not yet
+	// earned shows its progress and cannot be worn.
+	[Fact]
+	public void MedalWonIsShownAndMedalsAreWorn()
+	{
+		GameSession s = GameSession.InCity();
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[0] == 13801001L));                  // CT_CMedal at login
+		s.Reply("CT_CMedalChange b:3 l:13801003 l:0");
+		cFormMedalObtain won = s.Form<cFormMedalObtain>();
+		Assert.True(s.WaitFor(() => won.IsVisible()));
+		Assert.Contains("征服者勳章", s.ScreenText());
+		s.Tap(won.m_OpenMedal);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabMedal)));
+		Assert.True(s.WaitSent("medal 3"));
+		s.Step(5);
+		cFormCommonTabMedal tab = (cFormCommonTabMedal)Common(s).GetTab(eFormCommonTab.eTabMedal);
+		Assert.Contains("傳奇勳章", s.ScreenText());
+
+		TapText(s, "百戰勳章");
+		Assert.True(tab.m_Btn[0].m_bEnabled);
+		s.Tap(tab.m_Btn[0]);                                          // wear it in the first free slot
+		Assert.True(s.WaitSent("medal 1 13801002 2"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[1] == 13801002L));
+
+		TapText(s, "傳奇勳章");                                        // not earned yet
+		Assert.Equal("0/5", tab.m_InfoAchieveLabel.GetCaption());
+		Assert.False(tab.m_Btn[0].m_bEnabled);
+
+		s.Tap(tab.m_WearMedal[0]);
+		Assert.True(tab.m_Btn[1].m_bEnabled);
+		s.Tap(tab.m_Btn[1]);                                          // take it off
+		Assert.True(s.WaitSent("medal 2 13801001 1"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[0] == 0L));
+	}
+
+	// Job 52: the daily quest tab (from level 25) asks for the day's quest (ST_QuestLog 8); the server's
+	// CT_QuestShow 2 fills it and the HUD tracker's daily line.
+	[Fact]
+	public void DailyQuestShowsTheServersQuest()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.Form<cFormQuestList>().m_LabelMain[0]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		cGUITabControl strip = Common(s).m_Tab;
+		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabQuestDaily);
+		Assert.True(i >= 0);                                          // level 30
+		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
+		s.Reply("CT_QuestShow b:2 [3600 3 0 14002001 2]");          // the answer to ST_QuestLog 8
+		cFormQuestCommDaily tab = (cFormQuestCommDaily)Common(s).GetTab(eFormCommonTab.eTabQuestDaily);
+		Assert.True(s.WaitFor(() => tab.qQuestName.GetCaption() == "每日討伐"));
+		Assert.Equal("3/5", tab.qQuestSchedule.GetCaption());
+		Assert.Equal("3/6", tab.qQuestFreeTime.GetCaption());
+		Assert.Equal("(每日)每日討伐 3/5", s.Form<cFormQuestList>().m_LabelDaily.GetCaption());
+		s.Reply("CT_QuestShow b:2 [0 3 0 14002001 2]");             // the day is over: the tracker line goes
+		Assert.False(s.Form<cFormQuestList>().m_LabelDaily.IsVisible());
+	}
+}

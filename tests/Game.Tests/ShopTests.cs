@@ -1,0 +1,280 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Shop, purchase and settings jobs (issue 13), each from the city as a player reaches it.
+// The player has 5000 gold and 3000 crystal (server.txt [enter]).
+public class ShopTests
+{
+	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
+
+	/// <summary>The city, with no battle or raid map left over from an earlier test (the server's city
+	/// messages of [enter] bring it back).</summary>
+	static GameSession City()
+	{
+		GameSession s = GameSession.InCity();
+		if (main.g_BattleSceneManager.GetFlow() != null)
+			main.g_BattleSceneManager.UnloadSceneTo2DMap();
+		Time.timeScale = 1f;
+		if (main.g_CityManager.GetCurrectTerrain()?.GetDynamicObjectGeoBase(0) == null) {
+			string section = "";
+			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt"))) {
+				if (line.StartsWith("["))
+					section = line;
+				else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ")))
+					s.Reply(line);
+			}
+		}
+		return s;
+	}
+
+	// Taps the screen where the building in this city slot stands, then its menu button.
+	static void BuildingButton(GameSession s, int slot, int button)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		s.Tap(p.x, Screen.height - p.y);
+		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
+		Assert.True(s.WaitFor(() => upg.IsVisible()));
+		s.Tap(GameSession.Find(upg, "btn", button));
+	}
+
+	static void Confirm(GameSession s, int button)
+	{
+		cFormMultiUse m = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => m.IsVisible()));
+		s.Tap(m.button[button]);
+	}
+
+	const int Smithy = 4;
+
+	// Job 59: the smithy's first button opens the limited shop with the server's stock; buying sends
+	// "shop 2 ITEM"; an item dearer than the gold is refused with the code's message.
+	[Fact]
+	public void SmithyShopBuysAndRefusesWithoutGold()
+	{
+		GameSession s = City();
+		BuildingButton(s, Smithy, 1);
+		Assert.True(s.WaitSent("shop 1 3"));
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabPersonShop)));
+		cFormPersonShop shop = (cFormPersonShop)Common(s).GetTab(eFormCommonTab.eTabPersonShop);
+		Assert.True(s.WaitFor(() => shop.m_ShopList.Count == 2 && s.ScreenText().Contains("青銅劍")));
+		Assert.Equal("300", shop.m_pLblMoney.GetCaption());
+		Assert.Equal("剩餘數量：5", shop.m_pLblItemNum.GetCaption());
+		s.Tap(shop.m_btnUpgrade);
+		Confirm(s, 0);
+		Assert.True(s.WaitSent("shop 2 10201101"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("購買成功")));
+		Assert.Equal("剩餘數量：4", shop.m_pLblItemNum.GetCaption());
+
+		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);      // the second item: 9000 gold
+		Assert.Equal("9000", shop.m_pLblMoney.GetCaption());
+		s.Tap(shop.m_btnUpgrade);
+		Confirm(s, 0);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("金幣不足")));
+		Assert.DoesNotContain("shop 2 10204101", s.Sent);
+	}
+
+	// Job 61: the top bar's VIP button shows the player's VIP level, the experience to the next one and
+	// the benefits page by page.
+	[Fact]
+	public void VipShowsLevelAndBenefits()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		s.Tap(top.m_VIPBtn);
+		cFormVIP vip = s.Form<cFormVIP>();
+		Assert.True(s.WaitFor(() => vip.IsVisible()));
+		Assert.Contains("VIP等級：0", s.ScreenText());
+		Assert.Contains("再累積100點VIP經驗即可成為VIP1", s.ScreenText());
+		Assert.Equal("0/100", vip.m_LabelBar.GetCaption());
+		Assert.False(vip.m_BtnLast.IsVisible());              // no page below VIP0
+		Assert.False(vip.m_BtnVip.IsVisible());               // no top-up without billing
+		s.Tap(vip.m_BtnNext);
+		Assert.Contains("每日徵收次數+1，每日免費令牌+1。", s.ScreenText());
+		Assert.True(vip.m_BtnLast.IsVisible());
+		s.Tap(vip.m_BtnExit);
+		Assert.False(vip.IsVisible());
+	}
+
+	// Job 62: the top bar's token count buys a token for gold; the spend is asked first, and once
+	// "don't ask again" is ticked it goes straight through. Without 5 gold the code offers the store.
+	[Fact]
+	public void TokenBuyAsksFirstUnlessToldNotTo()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		main.g_PlayerProp.m_bSpendFlag[4] = false;
+		s.Tap(top.m_LblToken);
+		Assert.True(s.WaitFor(() => ask.IsVisible()));
+		Assert.Contains("是否花費5金幣購買1個令牌？", s.ScreenText());
+		Assert.Contains("不再提示", s.ScreenText());
+		s.Tap(ask.button[0]);
+		Assert.True(s.WaitSent("buy_token 2"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iToken == 101));
+		Assert.False(main.g_PlayerProp.m_bSpendFlag[4]);
+
+		s.Tap(top.m_LblToken);
+		Assert.True(s.WaitFor(() => ask.IsVisible()));
+		s.Tap(ask.m_CheckBox);                                // don't ask again
+		s.Tap(ask.button[0]);
+		Assert.True(main.g_PlayerProp.m_bSpendFlag[4]);
+		s.Step(20);
+		lock (s.Sent) s.Sent.Clear();
+		s.Tap(top.m_LblToken);
+		Assert.False(ask.IsVisible());
+		Assert.True(s.WaitSent("buy_token 2"));
+
+		s.Reply("CT_PropLong w:13 l:3");
+		s.Tap(top.m_LblToken);
+		cFormMultiUse m = s.Form<cFormMultiUse>();
+		Assert.True(s.WaitFor(() => m.IsVisible()));
+		Assert.Contains("金幣不足，是否前往儲值？", s.ScreenText());
+		s.Tap(m.button[1]);
+		s.Reply("CT_PropLong w:13 l:5000");
+		main.g_PlayerProp.m_bSpendFlag[4] = false;
+	}
+
+	static void ShopMenu(GameSession s, eBtnSet entry)
+	{
+		s.Tap(s.Form<cFormMainTop>().m_BtnShop);
+		cFormBtnSet menu = s.Form<cFormBtnSet>();
+		Assert.True(s.WaitFor(() => menu.IsVisible()));
+		s.Tap(menu.m_BtnIcon[(int)entry]);
+	}
+
+	// Job 63: the shop menu's promotion entry (switched on by PromotionCodeOn) opens the web view on
+	// the promotion page for this account, server and character; closing it hides the view.
+	[Fact]
+	public void PromotionOpensWebViewForThePlayer()
+	{
+		GameSession s = GameSession.InCity();
+		ShopMenu(s, eBtnSet.eBtnPromotion);
+		cformWebView web = s.Form<cformWebView>();
+		Assert.True(s.WaitFor(() => web.IsVisible()));
+		Assert.Equal("http://promo.example/promote/index.html?userid=demo&serverCode=s1&roleid=Arthur", web.m_Url);
+		Assert.True(WebMediator.IsVisible());
+		s.Tap(web.m_Exit);
+		Assert.False(web.IsVisible());
+		Assert.False(WebMediator.IsVisible());
+	}
+
+	static string[] SavedSettings()
+	{
+		return System.IO.File.ReadAllLines(System.IO.Path.Combine(Application.persistentDataPath, "GameSetting.txt")).Take(7).ToArray();
+	}
+
+	// Job 67: the top bar's settings button: switching off the building labels hides them in the city
+	// and is saved to GameSetting.txt, which a new start (or a language change) loads back; the spend
+	// page sets the "don't ask again" flags.
+	[Fact]
+	public void SettingsApplyAndAreSaved()
+	{
+		GameSession s = GameSession.InCity();
+		cFormGameSettings set = s.Form<cFormGameSettings>();
+		s.Tap(s.Form<cFormMainTop>().m_SettingBtn);
+		Assert.True(s.WaitFor(() => set.IsVisible()));
+		Assert.Contains("設定", s.ScreenText());
+		Assert.True(set.m_BtnCheck[2].m_bDown);
+		s.Tap(set.m_BtnCheck[2]);                             // building labels off
+		Assert.False(main.g_PlayerProp.bBuildingLabel);
+
+		s.Tap(set.m_Btn[1]);                                  // the spend page
+		Assert.True(set.m_PanelSpend.IsVisible());
+		Assert.Contains("購買令牌不再詢問", s.ScreenText());
+		s.Tap(130 + 20 + 10 + 30 + 16, 60 + 120 + 90 + 5 + 4 * 50 + 4 + 16);   // row 5: token purchase
+		Assert.True(main.g_PlayerProp.m_bSpendFlag[4]);
+		s.Tap(130 + 20 + 10 + 30 + 16, 60 + 120 + 90 + 5 + 4 * 50 + 4 + 16);
+		Assert.False(main.g_PlayerProp.m_bSpendFlag[4]);
+
+		s.Tap(set.m_BtnExit);
+		Assert.False(set.IsVisible());
+		Assert.Equal(new[] { "1", "1", "0", "1", "1", "0", "1" }, SavedSettings());
+		set.m_BtnCheck[2].m_bDown = true;                     // what a new start has before it loads the file
+		set.OnLanguage();
+		Assert.False(set.m_BtnCheck[2].m_bDown);
+
+		s.Tap(s.Form<cFormMainTop>().m_SettingBtn);
+		Assert.True(s.WaitFor(() => set.IsVisible()));
+		s.Tap(set.m_BtnCheck[2]);                             // and back on
+		Assert.True(main.g_PlayerProp.bBuildingLabel);
+		s.Tap(set.m_BtnExit);
+		Assert.Equal("1", SavedSettings()[2]);
+	}
+
+	// Job 60: in a store (IAP) build the shop menu's purchase entry opens the gem store with the
+	// billing service's products; the billing stand-in pays nothing, so a purchase attempt ends unpaid:
+	// no receipt is kept and the store is free for the next attempt.
+	[Fact]
+	public void GemPurchaseEndsUnpaid()
+	{
+		GameSession s = GameSession.InCity();
+		main.__define_IAP__ = true;                           // a store build, with the billing component in its scene
+		main.g_AndroidIAB = main.g_DesktopGame.gameObject.GetComponent<AndroidIAB>() ?? main.g_DesktopGame.gameObject.AddComponent<AndroidIAB>();
+		try {
+			main.g_AndroidIAB.TestSetBilling(new[] { "gem_60", "gem_300" }, new[] { "寶石 60", "寶石 300" }, new[] { "NT$30", "NT$150" }, null, null);
+			s.Reply("CT_CBuyGemUI b:7 [\"KEY\"]");
+			s.Reply("CT_CBuyGemUI b:6 [[\"gem_60\" 1] [\"gem_300\" 1]]");
+			ShopMenu(s, eBtnSet.eBtnPurchase);
+			cFormStoreAndroid store = s.Form<cFormStoreAndroid>();
+			Assert.True(s.WaitFor(() => store.IsVisible()));
+			Assert.Contains("寶石 300", s.ScreenText());
+			Assert.Contains("NT$150", s.ScreenText());
+			int crystal = main.g_PlayerProp.iResCrystal;
+			s.Tap(180 + 20 + 10 + 130, 100 + 100 + 10 + 40);   // the first product
+			Assert.Equal("gem_60", store.IntentPurchaseProductID);
+			s.Reply("CT_CBuyGemUI b:5 []");                   // the server lets the purchase start
+			Assert.True(s.WaitFor(() => !store.pendingbtnpurchase));
+			Assert.False(System.IO.File.Exists(cStringTable.ParseFilePath(main.g_BuyAndroidFileName)));
+			s.Reply("CT_CBuyGemUI b:2 []");                   // and hears it failed
+			Assert.False(store.pendingbtnbill);
+			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
+			s.Tap(store.m_ExitBtn);
+		}
+		finally {
+			main.__define_IAP__ = false;
+		}
+	}
+
+	// Job 59: the shop menu's store entry opens the mall with the server's stock ("shop 1 2"); an item
+	// in stock is bought, one sold out is refused with the code's message; in the crystal shop beside
+	// it an item dearer than the crystal is refused.
+	[Fact]
+	public void MallBuysAndRefusesWhenSoldOut()
+	{
+		GameSession s = GameSession.InCity();
+		ShopMenu(s, eBtnSet.eBtnStore);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabItemMall)));
+		Assert.True(s.WaitSent("shop 1 2"));
+		cFormItemMall mall = (cFormItemMall)Common(s).GetTab(eFormCommonTab.eTabItemMall);
+		s.Tap(80 + 20 + 20 + 50, 40 + 60 + 20 + 50);          // the first item
+		Assert.True(s.WaitFor(() => mall.m_pLblItemNum.GetCaption() == "6/10"));
+		Assert.Equal("500", mall.m_pLblMoney.GetCaption());
+		Assert.Contains("皮盔", s.ScreenText());
+		s.Tap(mall.m_btnUpgrade);
+		Confirm(s, 0);
+		Assert.True(s.WaitSent("shop 2 10202101"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("購買成功")));
+
+		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);         // the second: sold out today
+		Assert.Equal("0/5", mall.m_pLblItemNum.GetCaption());
+		s.Tap(mall.m_btnUpgrade);
+		Confirm(s, 0);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("商品已售完")));
+		Assert.DoesNotContain("shop 2 10201101", s.Sent);
+
+		cGUITabControl strip = Common(s).m_Tab;                      // the crystal shop beside it
+		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabShop);
+		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabShop)));
+		Assert.True(s.WaitSent("shop 1 1"));
+		cFormShop crystal = (cFormShop)Common(s).GetTab(eFormCommonTab.eTabShop);
+		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);         // 9999 crystal: more than the player has
+		Assert.Equal("9999", crystal.m_pLblMoney.GetCaption());
+		s.Tap(crystal.m_btnUpgrade);
+		Confirm(s, 0);
+		s.Step(10);
+		Assert.DoesNotContain("shop 2 10204101", s.Sent);           // refused (the levy question it asks is hidden again by the closing confirmation)
+	}
+}
