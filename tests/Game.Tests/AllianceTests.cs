@@ -281,7 +281,8 @@ public class AllianceTests
 	}
 
 	// Job 51: the server's brackets after the 64 ring: 32-to-8 lists the players left (the player among
-	// them), then the last four and the final open in turn, each closing the stage before.
+	// them), then the last four and the final open in turn, each closing the stage before and showing its
+	// players' names; the status button brings the player's bracket fight report.
 	[Fact]
 	public void TournamentBracketsFollowTheServersRounds()
 	{
@@ -296,10 +297,25 @@ public class AllianceTests
 			Assert.Contains("八強", s.ScreenText());
 			Assert.Equal("晉級八強", eight.m_labInfo[1].m_strCaption);
 
-			s.Reply("CT_ChallengeUI w:5 [600 \"曹操\" 3 [[\"曹操\" 1] [\"Arthur\" 1] [\"孫權\" 3] [\"劉備\" 2]]]");
-			Assert.True(s.WaitFor(() => s.Form<cFormWarChallenge4>().IsVisible() && !eight.IsVisible()));
-			s.Reply("CT_ChallengeUI w:6 [600 \"曹操\" 3 [[\"曹操\" 1] [\"Arthur\" 1]]]");
-			Assert.True(s.WaitFor(() => s.Form<cFormWarChallenge1>().IsVisible() && !s.Form<cFormWarChallenge4>().IsVisible()));
+			s.Reply("CT_ChallengeUI w:5 [600 \"曹操\" 3 0 [[\"曹操\" 1 2] [\"Arthur\" 1 5] [\"孫權\" 3 0] [\"劉備\" 2 1]]]");
+			cFormWarChallenge4 four = s.Form<cFormWarChallenge4>();
+			Assert.True(s.WaitFor(() => four.IsVisible() && !eight.IsVisible()));
+			s.Step(3);
+			Assert.Contains("劉備", s.ScreenText());
+			// The status button asks for the player's bracket fight, and its report shows.
+			s.Tap(four.m_btnFunc[0]);
+			Assert.True(s.WaitSent("challenge 2"));
+			cFormWarReport report = s.Form<cFormWarReport>();
+			Assert.True(s.WaitFor(() => report.IsVisible()));
+			var fight = (cFormWarReport.cInfoNode)report.InfoList[0];
+			Assert.Equal("Arthur 孫權 5900", fight.m_szId + " " + fight.m_szId2 + " " + fight.m_iForce2);
+			report.Hide();
+			s.Reply("CT_ChallengeUI w:6 [600 \"曹操\" 3 0 [[[\"曹操\" 1 2] [\"Arthur\" 1 5] 0] [[\"孫權\" 3 0] [\"劉備\" 2 1] 1]]]");
+			cFormWarChallenge1 final = s.Form<cFormWarChallenge1>();
+			Assert.True(s.WaitFor(() => final.IsVisible() && !four.IsVisible()));
+			s.Step(3);
+			Assert.Contains("Arthur", s.ScreenText());
+			Assert.Contains("孫權", s.ScreenText());
 		} finally {
 			GameSession.InCity();
 		}

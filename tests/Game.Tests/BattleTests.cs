@@ -77,10 +77,7 @@ public class BattleTests
 			s.Tap(GameSession.Find(ask, "Button", 0));
 	}
 
-	static cGUIPanel BottomButton(GameSession s, int tag)
-	{
-		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
-	}
+	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
 
 	static void TapBuilding(GameSession s, int slot)
 	{

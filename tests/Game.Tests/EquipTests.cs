@@ -26,14 +26,7 @@ public class EquipTests
 	}
 
 	// Taps the common form's tab strip where it shows this slot's tab.
-	static void TapTab(GameSession s, eFormCommonTab slot)
-	{
-		cFormCommon c = Common(s);
-		int i = c.m_Tab.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(slot);
-		Assert.True(i >= 0);
-		cGUITabControl t = c.m_Tab;
-		s.Tap(c.m_Rect.x + t.m_Rect.x + t.m_TabRect.x + t.m_TabRect.width * (i + 0.5f), c.m_Rect.y + t.m_Rect.y + t.m_TabRect.y + t.m_TabRect.height / 2);
-	}
+	static void TapTab(GameSession s, eFormCommonTab slot) { s.TapTab(slot); }
 
 	// Taps the i-th tab of a tab control inside a tab page.
 	static void TapInnerTab(GameSession s, cGUITabControl t, int i)

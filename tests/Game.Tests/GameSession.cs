@@ -149,6 +149,19 @@ public sealed class GameSession
 
 	public T Form<T>() where T : cGUIForm { return (T)Desktop.GetForm(typeof(T)); }
 
+	/// <summary>A button of the bottom bar by its tag (0 map, 1 heroes, 2 equipment, 3 campaign, ...).</summary>
+	public cGUIPanel BottomButton(int tag) { return Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag); }
+
+	/// <summary>Taps the tab window's strip where it shows this slot's tab.</summary>
+	public void TapTab(eFormCommonTab slot)
+	{
+		cFormCommon c = Form<cFormCommon>();
+		int i = c.m_Tab.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(slot);
+		if (i < 0) throw new Exception(slot + " is not in the tab strip");
+		cGUITabControl t = c.m_Tab;
+		Tap(c.m_Rect.x + t.m_Rect.x + t.m_TabRect.x + t.m_TabRect.width * (i + 0.5f), c.m_Rect.y + t.m_Rect.y + t.m_TabRect.y + t.m_TabRect.height / 2);
+	}
+
 	public void Step(int frames = 5)
 	{
 		for (int i = 0; i < frames; i++) {

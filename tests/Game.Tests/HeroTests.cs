@@ -403,7 +403,13 @@ public class HeroTests
 	public void IllustrationClaimsACompleteSet()
 	{
 		GameSession s = GameSession.InCity();
-		Common(s).ShowTab(eFormCommonTab.eTabHeroIllustration);   // as the achievement group's strip does
+		// The campaign's achievement icon opens the achievement group; its strip holds the illustrations.
+		s.Tap(s.BottomButton(3));
+		cFormRaid01 raid = s.Form<cFormRaid01>();
+		Assert.True(s.WaitFor(() => raid.IsVisible()));
+		s.Tap(raid.m_panelAchIcon);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+		s.TapTab(eFormCommonTab.eTabHeroIllustration);
 		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHeroIllustration)));
 		cFormCommonTabHeroIllustration tab = (cFormCommonTabHeroIllustration)Common(s).GetTab(eFormCommonTab.eTabHeroIllustration);
 		s.Step(5);
@@ -416,6 +422,7 @@ public class HeroTests
 		s.Tap(tab.m_BtnGet);
 		Assert.True(s.WaitSent("hero 16 14101001"));
 		Assert.True(s.WaitFor(() => s.Form<cFormHeroCardGet>().IsVisible() && !tab.m_BtnGet.m_bEnabled));
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");   // the campaign left: back in the city
 	}
 
 	// The troop tab's promotion: the form lists the next rank and its conditions, and sends the transfer.

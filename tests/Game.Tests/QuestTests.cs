@@ -63,10 +63,7 @@ public class QuestTests
 		Assert.False(tab.qBtnQuest.IsEnabled());
 	}
 
-	static cGUIPanel BottomButton(GameSession s, int tag)
-	{
-		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
-	}
+	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
 
 	// The campaign's achievement icon opens the achievement tab group.
 	static void OpenAchievements(GameSession s)

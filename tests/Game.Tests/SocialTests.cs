@@ -5,10 +5,7 @@ using Xunit;
 // Chat, mail, events and the parts that run by themselves (issue 14), from the city as a player reaches them.
 public class SocialTests
 {
-	static cGUIPanel BottomButton(GameSession s, int tag)
-	{
-		return s.Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag);
-	}
+	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
 
 	// Taps a control that a scroll panel draws: rows copied from a template keep the template's parent,
 	// so the position is the scroll panel's plus the row's (and the control's inside the row).
@@ -270,7 +267,10 @@ public class SocialTests
 	public void CityPlaysItsAreaMusic()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
+		string section = "";	// the server's map and buildings on entering the city
+		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt")))
+			if (line.StartsWith("[")) section = line;
+			else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow "))) s.Reply(line);
 		var field = typeof(cBGMManager).GetField("m_pBGM", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		c3DSound bgm = null;
 		Assert.True(s.WaitFor(() => (bgm = (c3DSound)field.GetValue(main.g_SoundManger.m_BGMManager)) != null && bgm.m_szFile == "Audio/90999001"));
