@@ -107,15 +107,13 @@ public sealed class GameSession
 		// A test may have left a battle or a map: back to the city as on entering.
 		if (main.g_PlayerProp.m_bBattling)
 			main.g_BattleSceneManager.UnloadScene();
-		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
-		// Buildings stand in slots position - 1 (the first short of CT_BuildingShow).
-		int buildings = EnterLines().Where(l => l.StartsWith("CT_BuildingShow ")).Select(l => l.Split(' ')[2]).Distinct().Count();
-		if (!main.g_PlayerProp.m_bInCityMap || city == null || Enumerable.Range(0, buildings).Any(i => city.GetDynamicObjectGeoBase(i) == null))
-			foreach (string line in EnterLines())
-				Reply(line);
-		// Tests set formations of their own: the one the player enters with comes back.
-		foreach (string line in EnterLines("CT_FormInit "))
-			Reply(line);
+		// The buildings (and so the lord's level) and the formation as the player entered with them; the
+		// map too when a test left the city.
+		List<string> lines = EnterLines("CT_BuildingShow ").Concat(EnterLines("CT_FormInit ")).ToList();
+		if (!main.g_PlayerProp.m_bInCityMap || main.g_CityManager.GetCurrectTerrain() == null)
+			lines.InsertRange(0, EnterLines("CT_NewMap "));
+		Reply(lines.ToArray());
+		main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
 		// A message whose handler throws stays at the head of the queue and blocks all later ones (the
 		// game's own behaviour): one that a failed test left there must not take the later tests down.
 		UnityScript.Lang.Array queue = (UnityScript.Lang.Array)typeof(MudClient).GetField("m_NetCommandList",
@@ -134,14 +132,14 @@ public sealed class GameSession
 		lock (Sent) Sent.Clear();
 	}
 
-	/// <summary>Lines of server.txt's [enter] sections: the map and its buildings, or those of one message.</summary>
-	static IEnumerable<string> EnterLines(string message = null)
+	/// <summary>Lines of one message in server.txt's [enter] sections.</summary>
+	static IEnumerable<string> EnterLines(string message)
 	{
 		bool enter = false;
 		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "server.txt"))) {
 			if (line.StartsWith("[")) enter = line.Trim() == "[enter]";
 			else if (line.Contains("$")) continue;   // the server fills these in for the player only
-			else if (enter && (message == null ? line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ") : line.StartsWith(message))) yield return line;
+			else if (enter && line.StartsWith(message)) yield return line;
 		}
 	}
 
@@ -223,12 +221,13 @@ public sealed class GameSession
 		return WaitFor(() => { lock (Sent) return Sent.Any(c => c.StartsWith(prefix)); }, maxFrames);
 	}
 
-	/// <summary>The server stand-in sends one message line (server.txt syntax) to the game client now.</summary>
-	public void Reply(string line)
+	/// <summary>The server stand-in sends these message lines (server.txt syntax) to the game client now.</summary>
+	public void Reply(params string[] lines)
 	{
-		m_Server.StandardInput.WriteLine(line);
+		foreach (string line in lines)
+			m_Server.StandardInput.WriteLine(line);
 		m_Server.StandardInput.Flush();
-		Step(10);
+		Step(10 + lines.Length);
 	}
 
 	static int FreePorts()
