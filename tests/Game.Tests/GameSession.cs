@@ -11,7 +11,18 @@ using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+// One collection, its tests in the order of their names, wherever the assembly lies: the game is shared.
+[assembly: Xunit.CollectionBehavior(Xunit.CollectionBehavior.CollectionPerAssembly, DisableTestParallelization = true)]
+[assembly: Xunit.TestCaseOrderer("ByName", "Game.Tests")]
+
+public class ByName : Xunit.Sdk.ITestCaseOrderer
+{
+	public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+	{
+		return testCases.OrderBy(t => t.TestMethod.TestClass.Class.Name, StringComparer.Ordinal)
+			.ThenBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal).ThenBy(t => t.DisplayName, StringComparer.Ordinal);
+	}
+}
 
 public sealed class GameSession
 {
@@ -81,18 +92,24 @@ public sealed class GameSession
 		Step(5);
 		if (!WaitFor(() => Desktop.GetForm(typeof(cFormLogin)).IsVisible()))
 			throw new Exception("the login form did not show");
+		// As a player takes a moment: the notices have come from the file server, and the controls take
+		// clicks (none in their first 0.3 s, cGUIBase.OnMouseClick).
+		WaitFor(() => main.g_PlayerProp.XMLDailyLoader.m_Doc != null);
+		Step(15);
 	}
 
 	/// <summary>Logs in as demo, plays the first character, and waits for the city's top bar.</summary>
 	void EnterCity()
 	{
 		cFormLogin login = Form<cFormLogin>();
+		Desktop.SetModal(null);   // a test on the login screen may have left a dialog's modal focus
+		Step(15);
 		Tap(Find(login, "Edit", 0)); Type("demo");
 		Tap(Find(login, "Edit", 1)); Type("demo1234");
 		Tap(Find(login, "Button", 0));
 		cFormSelectHero select = Form<cFormSelectHero>();
 		if (!WaitFor(() => select.IsVisible()))
-			throw new Exception("no character list");
+			throw new Exception("no character list; the screen shows: " + ScreenText());
 		Tap(Find(select, "DefaultPlay"));
 		if (!WaitFor(() => Form<cFormMainTop>().IsVisible() && Form<cFormMainBottom>().IsVisible(), 600))
 			throw new Exception("did not enter the city");

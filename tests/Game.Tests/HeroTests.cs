@@ -320,7 +320,7 @@ public class HeroTests
 		GameSession s = GameSession.InCity();
 		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1}");
 		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2}");
-		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 114 0}");
+		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 111 0 112 0 113 0 114 0}");
 		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
 		try {

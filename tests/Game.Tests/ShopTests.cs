@@ -234,6 +234,10 @@ public class ShopTests
 		}
 		finally {
 			main.__define_IAP__ = false;
+			// Back to the unpaid stand-in, and the VIP form's top-up button that the billing showed is hidden.
+			UnityEngine.Object.DestroyImmediate(main.g_AndroidIAB);
+			main.g_AndroidIAB = main.g_DesktopGame.gameObject.AddComponent<AndroidIAB>();
+			s.Form<cFormVIP>().m_BtnVip.Hide();
 		}
 	}
 
