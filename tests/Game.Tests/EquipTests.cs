@@ -9,15 +9,7 @@ public class EquipTests
 	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
 
 	// Taps the screen where the building in this city slot (position - 1) stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button)
-	{
-		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
-		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
-		s.Tap(p.x, Screen.height - p.y);
-		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		Assert.True(s.WaitFor(() => upg.IsVisible()));
-		s.Tap(GameSession.Find(upg, "btn", button));
-	}
+	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
 
 	// The icon of this item in a list the code builds (bag, change-equipment list).
 	static cGUIItemIcon Icon(cGUIScrollPanel list, string guid)

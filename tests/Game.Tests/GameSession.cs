@@ -164,6 +164,17 @@ public sealed class GameSession
 
 	public T Form<T>() where T : cGUIForm { return (T)Desktop.GetForm(typeof(T)); }
 
+	/// <summary>Taps the screen where the building in this city slot (position - 1) stands, then its menu's button.</summary>
+	public void BuildingButton(int slot, int button)
+	{
+		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
+		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
+		Tap(p.x, Screen.height - p.y);
+		cFormCityUpgrade upg = Form<cFormCityUpgrade>();
+		if (!WaitFor(() => upg.IsVisible())) throw new Exception("no menu for the building in slot " + slot);
+		Tap(Find(upg, "btn", button));
+	}
+
 	/// <summary>A button of the bottom bar by its tag (0 map, 1 heroes, 2 equipment, 3 campaign, ...).</summary>
 	public cGUIPanel BottomButton(int tag) { return Form<cFormMainBottom>().m_BaseBtnArray.First(b => b.m_iTag == tag); }
 

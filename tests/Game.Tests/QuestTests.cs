@@ -16,15 +16,6 @@ public class QuestTests
 		if (main.g_BattleSceneManager.GetFlow() != null)
 			main.g_BattleSceneManager.UnloadSceneTo2DMap();
 		Time.timeScale = 1f;
-		if (main.g_CityManager.GetCurrectTerrain()?.GetDynamicObjectGeoBase(0) == null) {
-			string section = "";
-			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt"))) {
-				if (line.StartsWith("["))
-					section = line;
-				else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ")))
-					s.Reply(line);
-			}
-		}
 		return s;
 	}
 
@@ -120,15 +111,7 @@ public class QuestTests
 	}
 
 	// Taps the screen where the building in this city slot stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button)
-	{
-		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
-		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
-		s.Tap(p.x, Screen.height - p.y);
-		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		Assert.True(s.WaitFor(() => upg.IsVisible()));
-		s.Tap(GameSession.Find(upg, "btn", button));
-	}
+	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
 
 	// Job 57: the city hall's daily-reward button shows the login calendar from "animate 10".
 	[Fact]
