@@ -19,32 +19,6 @@ public class BattleTests
 
 	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
 
-	/// <summary>The city, with no battle left over from an earlier test.</summary>
-	static GameSession City()
-	{
-		GameSession s = GameSession.InCity();
-		if (main.g_BattleSceneManager.GetFlow() != null)
-			main.g_BattleSceneManager.UnloadSceneTo2DMap();
-		Time.timeScale = 1f;
-		BackInTheCity(s);
-		return s;
-	}
-
-	/// <summary>A hero duel clears the city's buildings (CT_PlayHeroPK); the server puts the player
-	/// back in the city as on entering.</summary>
-	static void BackInTheCity(GameSession s)
-	{
-		if (main.g_CityManager.GetCurrectTerrain()?.GetDynamicObjectGeoBase(0) != null)
-			return;
-		string section = "";
-		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "server.txt"))) {
-			if (line.StartsWith("["))
-				section = line;
-			else if (section == "[enter]" && !line.Contains("$") && (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow ")))
-				s.Reply(line);
-		}
-	}
-
 	static bool Sent(GameSession s, string cmd) { return s.WaitSent(cmd, 60); }
 
 	/// <summary>Waits until the form shows, and for a frame to draw it.</summary>
@@ -90,7 +64,7 @@ public class BattleTests
 	[Fact]
 	public void CampaignRaidFromTheBottomBar()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Hero);
 		s.Tap(BottomButton(s, 3));
 		cFormRaid01 chapter = s.Form<cFormRaid01>();
@@ -126,7 +100,7 @@ public class BattleTests
 	[Fact]
 	public void RaidHelperPick()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormRaid03 mob = s.Form<cFormRaid03>();
 		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
 		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.GUILD]);
@@ -145,7 +119,7 @@ public class BattleTests
 	[Fact]
 	public void RaidAttackWithoutAHeroIsRefused()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(NoHero);
 		cFormRaid03 mob = s.Form<cFormRaid03>();
 		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
@@ -161,7 +135,7 @@ public class BattleTests
 	[Fact]
 	public void BattlePlaysTheServersRounds()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Init);
 		s.Reply(Rounds);
 		cFormBattleScene scene = s.Form<cFormBattleScene>();
@@ -183,7 +157,7 @@ public class BattleTests
 	[Fact]
 	public void SpeedAndSkipButtons()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Init);
 		s.Reply(Rounds);
 		cFormBattleScene scene = s.Form<cFormBattleScene>();
@@ -202,7 +176,7 @@ public class BattleTests
 	[Fact]
 	public void HealAndDamageReachHp()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Init);
 		s.Reply("CT_CombatData \"T1\" b:1 [[[10 10401002 0 0 1 [1 40] 3 [10 15]]]]");
 		PlayToReward(s);
@@ -216,7 +190,7 @@ public class BattleTests
 	[Fact]
 	public void RoundEventsBecomeEventGroups()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Init);
 		s.Reply("CT_CombatData \"T1\" b:1 []");
 		Assert.True(s.WaitFor(() => main.g_BattleSceneManager.GetBattleCharacter(1, 0) != null, 600));
@@ -253,7 +227,7 @@ public class BattleTests
 	[Fact]
 	public void BattleRewardsRepeatAndExit()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(Init);
 		s.Reply(Rounds);
 		cFormBattleReward reward = PlayToReward(s);
@@ -275,7 +249,7 @@ public class BattleTests
 	[Fact]
 	public void SweepResultShowsOnTheRewardForm()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_CCombatReward [0 50 5 3 89901022 25]");
 		cFormBattleReward reward = s.Form<cFormBattleReward>();
 		Assert.True(reward.IsVisible());
@@ -288,7 +262,7 @@ public class BattleTests
 	[Fact]
 	public void PartyRaidFromTheQuickCrusade()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply(NoHero);
 		s.Tap(s.Form<cFormMainTop>().m_BtnFastBoss);	// also bottom-bar slot 4, shown when the lord is 21 at the bar's first show
 		Assert.True(Sent(s, "party 11"));
@@ -333,7 +307,7 @@ public class BattleTests
 	[Fact]
 	public void HeroDuelPlaysAndNamesTheWinner()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_PlayHeroPK \"Arthur\" w:65 [10101001 5200 300] \"孫權\" w:40 [10101002 3900 250] b:1 [[0 100] [1 80] [2 120] [0 90]] b:0");
 		cFormHeroBattleScene scene = s.Form<cFormHeroBattleScene>();
 		Assert.True(Shown(s, scene, 600));
@@ -346,14 +320,14 @@ public class BattleTests
 		Assert.Contains("30 / 250", s.ScreenText());	// 250 - 100 - 120
 		s.Tap(win.m_pBtnExit);
 		Assert.False(scene.IsVisible());
-		BackInTheCity(s);
+		s.BackInCity();
 	}
 
 	// Job 45: the arena bubble → the server's ranking and opponents → a challenge → the fight; a chest.
 	[Fact]
 	public void ArenaFromTheBubble()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_Arena b:7 [3]");
 		cFormMainBubble bubbles = s.Form<cFormMainBubble>();
 		BubbleNode arena = bubbles.m_Bubble.Cast<BubbleNode>().First(b => b.m_iTag == (int)cFormMainBubble.eBubble.eArena);
@@ -381,7 +355,7 @@ public class BattleTests
 	[Fact]
 	public void ArenaAtRankOneHasNoOpponents()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_Arena b:1 [1 5200 4 5 0 [0 0 0] []]");
 		cFormArena form = s.Form<cFormArena>();
 		Assert.True(form.IsVisible());
@@ -394,7 +368,7 @@ public class BattleTests
 	[Fact]
 	public void OrdealTowerLadder()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, 15);
 		cGUIBase solo = GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 1);
 		Assert.False(solo.IsVisible());	// the ordeal needs lord level 75
@@ -433,7 +407,7 @@ public class BattleTests
 	[Fact]
 	public void WorldBossJoinAndRewards()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_WorldBoss b:2 [600 16901001 0 0 35 10 20 5]");
 		cFormWorldBoss boss = s.Form<cFormWorldBoss>();
 		Assert.True(boss.IsVisible());
@@ -473,7 +447,7 @@ public class BattleTests
 	[Fact]
 	public void HuntFromTheVault()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, 8);
 		s.Tap(GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 2));
 		Assert.True(Sent(s, "hunt 1"));

@@ -10,24 +10,6 @@ public class CityTests
 	// Slots (position - 1) of CityBuilding.txt's buildings.
 	const int CityHall = 0, House = 1, Fountain = 6, Market = 7, Mine = 9, Tower = 15;
 
-	/// <summary>The city with its buildings: a test elsewhere may have left it, and the server then puts
-	/// the player back as on entering.</summary>
-	static GameSession City()
-	{
-		GameSession s = GameSession.InCity();
-		// The server messages reach the first city manager ever set (a static the game sets once); a game
-		// started earlier in this test process would keep it from this one's.
-		var first = typeof(cCityServerUpdate).GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		if (first.GetValue(null) != main.g_CityManager)
-			first.SetValue(null, main.g_CityManager);
-		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
-		if (city == null || city.GetDynamicObjectGeoBase(0) == null)
-			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "server.txt")))
-				if (line.StartsWith("CT_NewMap ") || line.StartsWith("CT_BuildingShow \"CB"))
-					s.Reply(line);
-		return s;
-	}
-
 	/// <summary>Taps the screen where the building in this slot stands.</summary>
 	static void TapBuilding(GameSession s, int slot)
 	{
@@ -44,7 +26,7 @@ public class CityTests
 	[Fact]
 	public void TapOnABuildingOpensItsMenu()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
 		Assert.Equal(16, Enumerable.Range(0, 16).Count(i => main.g_CityManager.GetCurrectTerrain().GetDynamicObjectCollider(i) != null));
 		Assert.Contains("市場 6", s.ScreenText());
@@ -79,7 +61,7 @@ public class CityTests
 	[InlineData(Tower, "箭塔", "")]
 	public void EachBuildingOpensItsOwnMenu(int slot, string name, string buttons)
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
 		TapBuilding(s, slot);
 		Assert.True(upg.IsVisible());
@@ -99,7 +81,7 @@ public class CityTests
 	[Fact]
 	public void UpgradeSendsLevelupAndTheAnswerShows()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
 		TapBuilding(s, House);
 		cCityObjData house = new cCityObjData();
@@ -117,7 +99,7 @@ public class CityTests
 	[Fact]
 	public void UpgradeWithoutCrystalsAsksToLevy()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
 		TapBuilding(s, Tower);
 		Assert.True(cCityKOGD.QueryUpgradeCostCrystal(10601016, 20) > main.g_PlayerProp.iResCrystal);
@@ -132,7 +114,7 @@ public class CityTests
 	[Fact]
 	public void UpgradeAboveTheLordsLevelIsRefused()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		s.Reply("CT_BuildingShow \"CB10\" w:10 l:10601010 w:30");
 		TapBuilding(s, Mine);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
@@ -144,7 +126,7 @@ public class CityTests
 	[Fact]
 	public void UpgradeCostAndTimeFollowTheLevel()
 	{
-		City();
+		GameSession.InCity();
 		Assert.Equal(50 + 25 * 3 * 3 / 10, cCityKOGD.QueryUpgradeCostCrystal(10601002, 3));
 		Assert.Equal(50 + 33 * 3 * 4 / 10, cCityKOGD.QueryUpgradeCostCrystal(10601002, 4));
 		Assert.Equal(60 + 30 * 3, cCityKOGD.QueryUpgradeTime(10601002, 3));
@@ -158,7 +140,7 @@ public class CityTests
 	[Fact]
 	public void BuildQueueCountsDownAndPayingFinishesIt()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, House);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
 		Assert.True(s.WaitSent("levelup CB02"));
@@ -187,7 +169,7 @@ public class CityTests
 	[Fact]
 	public void UpgradeWithNoFreeQueueOffersTheQueueList()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		int[] free = Enumerable.Range(1, 9).Where(q => main.g_PlayerProp.GetCD(q - 1).iFlag == cPlayerProp.cCDown.FLAG_OK).ToArray();
 		foreach (int q in free) s.Reply("CT_CoolDown w:" + q + " l:100 w:1 w:0 w:0");
 		TapBuilding(s, House);
@@ -203,7 +185,7 @@ public class CityTests
 	[Fact]
 	public void LockedBuildQueueIsBought()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormDoList list = s.Form<cFormDoList>();
 		s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
 		Assert.Equal(Msg("dolist_0300"), RowTime(list, 2));
@@ -223,7 +205,7 @@ public class CityTests
 	[Fact]
 	public void LevyFromTheCityHall()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
 		Assert.True(s.WaitSent("levy CB01 3"));
@@ -246,7 +228,7 @@ public class CityTests
 	[Fact]
 	public void ManaFromTheFountain()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
 		TapBuilding(s, Fountain);
 		Assert.Contains("3/3", s.ScreenText());
@@ -266,7 +248,7 @@ public class CityTests
 	[Fact]
 	public void LevyPastTheCrystalCapIsRefused()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		Assert.Equal(10000 + 4 * 1000, main.g_PlayerProp.iResCrystalMax);	// vault level 4
 		s.Reply("CT_PropLong w:14 l:13900");
 		TapBuilding(s, CityHall);
@@ -294,7 +276,7 @@ public class CityTests
 	[Fact]
 	public void MarketBuysAndSellsMana()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCommonTabMarketing market = OpenMarket(s);
 		Assert.Equal("1.50", market.m_LblPrice[0].GetCaption());
 		Assert.Equal("6000/6000", market.m_LblPrice[2].GetCaption());
@@ -324,7 +306,7 @@ public class CityTests
 	[Fact]
 	public void MarketQuotaAndEmptyDeal()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		cFormCommonTabMarketing market = OpenMarket(s);
 		Assert.Equal(main.g_StringTable.GetInt("MarketMax", "value") * 6, market.m_iMaxCount);
 		Assert.Equal("3.00", market.m_LblPrice[1].GetCaption());
@@ -339,7 +321,7 @@ public class CityTests
 	[Fact]
 	public void OfficialRankFromTheCityHall()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
 		Assert.True(s.WaitSent("officer 1 0"));
@@ -372,7 +354,7 @@ public class CityTests
 	[Fact]
 	public void RetainersFromTheCityHall()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 4));
 		Assert.True(s.WaitSent("region_area 2 0"));
@@ -396,7 +378,7 @@ public class CityTests
 	[Fact]
 	public void NoRankHasNoSalary()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		TapBuilding(s, CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
 		cFormOfficialRank rank = Tab<cFormOfficialRank>(s, eFormCommonTab.eTabOfficialRank);

@@ -121,16 +121,7 @@ public sealed class GameSession
 	/// <summary>Back to the city with only the HUD up.</summary>
 	void Home()
 	{
-		// A test may have left a battle or a map: back to the city as on entering.
-		if (main.g_PlayerProp.m_bBattling)
-			main.g_BattleSceneManager.UnloadScene();
-		// The buildings (and so the lord's level) and the formation as the player entered with them; the
-		// map too when a test left the city.
-		List<string> lines = EnterLines("CT_BuildingShow ").Concat(EnterLines("CT_FormInit ")).ToList();
-		if (!main.g_PlayerProp.m_bInCityMap || main.g_CityManager.GetCurrectTerrain() == null)
-			lines.InsertRange(0, EnterLines("CT_NewMap "));
-		Reply(lines.ToArray());
-		main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
+		BackInCity();
 		// A message whose handler throws stays at the head of the queue and blocks all later ones (the
 		// game's own behaviour): one that a failed test left there must not take the later tests down.
 		UnityScript.Lang.Array queue = (UnityScript.Lang.Array)typeof(MudClient).GetField("m_NetCommandList",
@@ -147,6 +138,22 @@ public sealed class GameSession
 		foreach (cGUIForm f in m_Hud) f.Show();
 		Step(5);
 		lock (Sent) Sent.Clear();
+	}
+
+	/// <summary>Back to the city as the player entered it: no battle, the buildings (and so the lord's
+	/// level) and the formation of server.txt's [enter], the map too when a test left the city or a hero
+	/// duel cleared it, and the camera where it starts.</summary>
+	public void BackInCity()
+	{
+		if (main.g_PlayerProp.m_bBattling || main.g_BattleSceneManager.GetFlow() != null)
+			main.g_BattleSceneManager.UnloadScene();
+		Time.timeScale = 1f;
+		List<string> lines = EnterLines("CT_BuildingShow ").Concat(EnterLines("CT_FormInit ")).ToList();
+		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
+		if (!main.g_PlayerProp.m_bInCityMap || city == null || city.GetDynamicObjectGeoBase(0) == null)
+			lines.InsertRange(0, EnterLines("CT_NewMap "));
+		Reply(lines.ToArray());
+		main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
 	}
 
 	/// <summary>Lines of one message in server.txt's [enter] sections.</summary>

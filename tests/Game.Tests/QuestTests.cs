@@ -8,17 +8,6 @@ public class QuestTests
 {
 	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
 
-	/// <summary>The city, with no battle or raid map left over from an earlier test (the server's city
-	/// messages of [enter] bring it back).</summary>
-	static GameSession City()
-	{
-		GameSession s = GameSession.InCity();
-		if (main.g_BattleSceneManager.GetFlow() != null)
-			main.g_BattleSceneManager.UnloadSceneTo2DMap();
-		Time.timeScale = 1f;
-		return s;
-	}
-
 	// Job 52: the HUD tracker lists done quests first; its row opens the quest tab; turning in sends ST_QuestLog.
 	[Fact]
 	public void QuestTrackerOpensQuestAndTurnsItIn()
@@ -117,7 +106,7 @@ public class QuestTests
 	[Fact]
 	public void CityHallShowsLoginCalendar()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		BuildingButton(s, 0, 2);
 		Assert.True(s.WaitSent("animate 10"));
 		cFormPermanentReward cal = s.Form<cFormPermanentReward>();

@@ -8,17 +8,6 @@ public class ShopTests
 {
 	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
 
-	/// <summary>The city, with no battle or raid map left over from an earlier test (the server's city
-	/// messages of [enter] bring it back).</summary>
-	static GameSession City()
-	{
-		GameSession s = GameSession.InCity();
-		if (main.g_BattleSceneManager.GetFlow() != null)
-			main.g_BattleSceneManager.UnloadSceneTo2DMap();
-		Time.timeScale = 1f;
-		return s;
-	}
-
 	// Taps the screen where the building in this city slot stands, then its menu button.
 	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
 
@@ -36,7 +25,7 @@ public class ShopTests
 	[Fact]
 	public void SmithyShopBuysAndRefusesWithoutGold()
 	{
-		GameSession s = City();
+		GameSession s = GameSession.InCity();
 		BuildingButton(s, Smithy, 1);
 		Assert.True(s.WaitSent("shop 1 3"));
 		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabPersonShop)));
