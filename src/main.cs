@@ -134,8 +134,6 @@ public class main : MonoBehaviour
 		TcpSocket.SetNetCallback(OnNetEvent);
 
 		// The forms load their layouts in the desktop's Awake; the login form is the one shown.
-		// The desktop adds its colours to this static table, so a start in the same process begins empty.
-		cGUIDesktop.g_GUIColor = null;
 		g_DesktopGame = gameObject.AddComponent<DesktopGame>();
 		g_DesktopLogin = g_DesktopGame;
 		cMapUIInit.DefaultCityUI();

@@ -80,11 +80,7 @@ public sealed class GameSession
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "HttpHost.txt"), $"http://127.0.0.1:{Port + 1}\n");
 		// Other tests may have run a game of their own in this process before.
 		if ((bool)main.g_DesktopGame) main.ResetToDefault();
-		FrameLoop.Reset();
-		cGUIDesktop.g_GUIColor = null;
-		// The game sets these once per process ("the first manager wins"): point them at the new game's.
-		foreach (Type t in new[] { typeof(cCityServerUpdate), typeof(c2DMapServerUpdate), typeof(cCityUpgradeEventBase) })
-			t.GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		ClearForNewGame();
 		GameObject root = new GameObject("main");
 		root.AddComponent<AndroidIAB>();
 		root.AddComponent<LoadAPKManager>();
@@ -96,6 +92,17 @@ public sealed class GameSession
 		// clicks (none in their first 0.3 s, cGUIBase.OnMouseClick).
 		WaitFor(() => main.g_PlayerProp.XMLDailyLoader.m_Doc != null);
 		Step(15);
+	}
+
+	/// <summary>Clears the engine and the statics the game fills once per process (a real game starts once),
+	/// so that another game can start in this test process.</summary>
+	public static void ClearForNewGame()
+	{
+		FrameLoop.Reset();
+		// The desktop adds its colours to this table, and these keep the first manager ever set.
+		cGUIDesktop.g_GUIColor = null;
+		foreach (Type t in new[] { typeof(cCityServerUpdate), typeof(c2DMapServerUpdate), typeof(cCityUpgradeEventBase) })
+			t.GetField("ms_pManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>Logs in as demo, plays the first character, and waits for the city's top bar.</summary>

@@ -235,7 +235,7 @@ public class LoginFlowTests : IDisposable
 
 	public LoginFlowTests()
 	{
-		FrameLoop.Reset();
+		GameSession.ClearForNewGame();
 		FrameLoop.DataPath = Path.Combine(Path.GetTempPath(), "protocol-tests-" + Guid.NewGuid().ToString("N"));
 		// Sockets and downloads stay on loopback (nothing listens on port 1).
 		File.WriteAllText(Path.Combine(FrameLoop.DataPath, "config.txt"), "127.0.0.1\n1\n");
