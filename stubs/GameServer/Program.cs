@@ -256,6 +256,7 @@ class Unpack
 	static Encoding Big5 = Encoding.GetEncoding("big5");
 
 	public Unpack(byte[] b) { m_B = b; }
+	public int B() { return m_B[m_Pos++]; }
 	public int W() { int v = (short)((m_B[m_Pos] << 8) | m_B[m_Pos + 1]); m_Pos += 2; return v; }
 	public int L() { int v = (W() << 16) | (W() & 0xffff); return v; }
 	public string S()
@@ -492,8 +493,12 @@ class GameSession
 					Console.WriteLine("game: " + m_Who[2] + " enters");
 					SendSection("enter", "");
 				}
-				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775) && m_Who != null) { // ST_Input: a text command; ST_Recall, ST_Look as "recall TYPE ID PAGE", "look GUID"
-					string cmd = f.Item1 == 32770 ? "recall " + u.L() + " " + u.L() + " " + u.W() : f.Item1 == 32775 ? "look " + u.S() : u.S();
+				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775 || f.Item1 == 32772 || f.Item1 == 32782 || f.Item1 == 32797) && m_Who != null) {
+					// ST_Input: a text command; ST_Recall, ST_Look, ST_PlayerInfo, ST_QuestLog and ST_SIAP_check as
+					// "recall TYPE ID PAGE", "look GUID", "playerinfo NAME", "questlog TYPE ID", "siap S1 .. S6"
+					string cmd = f.Item1 == 32770 ? "recall " + u.L() + " " + u.L() + " " + u.W() : f.Item1 == 32775 ? "look " + u.S()
+						: f.Item1 == 32772 ? "playerinfo " + u.S() : f.Item1 == 32782 ? "questlog " + u.B() + " " + u.L()
+						: f.Item1 == 32797 ? "siap " + string.Join(" ", u.S(), u.S(), u.S(), u.S(), u.S(), u.S()) : u.S();
 					string best = null;
 					foreach (string k in m_D.Sections.Keys)
 						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))

@@ -90,6 +90,7 @@ public sealed class GameSession
 			throw new Exception("the login form did not show");
 		// As a player takes a moment: the notices have come from the file server, and the controls take
 		// clicks (none in their first 0.3 s, cGUIBase.OnMouseClick).
+		// (A platform build asks for notices that the file server doesn't have.)
 		WaitFor(() => main.g_PlayerProp.XMLDailyLoader.m_Doc.DocumentElement != null && main.g_PlayerProp.XMLLoader.m_Doc.DocumentElement != null);
 		Step(15);
 	}

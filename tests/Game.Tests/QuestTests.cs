@@ -23,9 +23,7 @@ public class QuestTests
 		Assert.Equal("初出茅廬", tab.qTitle.GetCaption());
 		Assert.Contains("水晶 100", s.ScreenText());
 		s.Tap(tab.qBtnQuest);
-		Assert.True(s.WaitSent("ignored fid 32782"));   // ST_QuestLog 2 14001001
-		s.Reply("CT_QuestShow b:1 [[14001001 3]]");
-		s.Reply("CT_QuestShow b:3 [[1 100]]");
+		Assert.True(s.WaitSent("questlog 2 14001001"));   // ST_QuestLog: the server removes the quest and tells the reward
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶100")));
 		Assert.Equal("招兵買馬", ql.m_LabelMain[0].GetCaption());
 		s.Reply("CT_QuestShow b:1 [[14001001 1]]");
