@@ -482,7 +482,12 @@ public class cFormMainBubble : cGUIForm
 		{
 			BubbleNode singlenode = new BubbleNode();
 			int banner = i;
-			if (banner == (int)eBubble.eDevelop) // Develop
+			if (banner == (int)eBubble.eReward && m_iReward > 0) // Reward
+			{
+				SetNode(singlenode, i, m_iReward);
+				m_BubbleScrollBar.m_ChildList.Add(singlenode.m_Panel);
+			}
+			else if (banner == (int)eBubble.eDevelop) // Develop
 			{
 				if (main.g_PlayerProp.GetCD(20, cdinfo))
 				{

@@ -67,7 +67,7 @@ public sealed class GameSession
 		};
 		m_Server.BeginOutputReadLine();
 		AppDomain.CurrentDomain.ProcessExit += (o, e) => { try { m_Server.Kill(); } catch { } };
-		WaitPort(Port);
+		WaitPort(Port + 1);   // the file server, which the stand-in starts after its login and game ports
 		StartGame();
 	}
 
@@ -91,7 +91,7 @@ public sealed class GameSession
 		// As a player takes a moment: the notices have come from the file server, and the controls take
 		// clicks (none in their first 0.3 s, cGUIBase.OnMouseClick).
 		// (A platform build asks for notices that the file server doesn't have.)
-		WaitFor(() => main.g_PlayerProp.XMLDailyLoader.m_Doc.DocumentElement != null && main.g_PlayerProp.XMLLoader.m_Doc.DocumentElement != null);
+		WaitFor(() => main.g_ResourcesMgr.XmlWWW == null && main.g_ResourcesMgr.m_QueueList[(int)DOWNLOADRES_TYPE.Xml].Count == 0, 3000);
 		Step(15);
 	}
 

@@ -322,4 +322,265 @@ public class QuestTests
 		s.Reply("CT_QuestShow b:2 [0 3 0 14002001 2]");             // the day is over: the tracker line goes
 		Assert.False(s.Form<cFormQuestList>().m_LabelDaily.IsVisible());
 	}
+
+	static string Icon(object panel) { Texture2D t = ((cGUIPanel)panel).m_GUIStyle.normal.background; return t == null ? null : t.name; }
+
+	// Job 53: the row of 黃巾之亂 (server: record 3, one win, score 30, reward 0 received) shows the table's
+	// conditions, win count and rewards; tapping the second reward claims it ("achieve 2 ID ROW") and the
+	// server's update (CT_Achieve b:2) checks it off. The exit button goes back to the achievement tab.
+	[Fact]
+	public void AchievementRowShowsInfoAndClaimsReward()
+	{
+		GameSession s = GameSession.InCity();
+		OpenAchievements(s);
+		cFormAchievement tab = (cFormAchievement)Common(s).GetTab(eFormCommonTab.eTabAchievement);
+		Assert.True(s.WaitFor(() => tab.m_SP.m_ChildList.length == 2));
+		s.Tap((cGUIBase)tab.m_SP.m_ChildList[0]);
+		cFormAchievementInfo info = s.Form<cFormAchievementInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		s.Step(5);
+		string text = s.ScreenText();
+		Assert.Contains("黃巾頭目\n通關", text);                      // row 1 of the table, done (record bit 1)
+		Assert.Contains("張角\n無損通關", text);
+		Assert.Contains("張角\n1/2", text);                            // one win of two
+		Assert.Contains("章節全部通關：未完成", text);
+		Assert.Contains("青銅劍", text);                               // the equipment reward's name
+		Assert.Equal("30", info.m_panelTotalPointIcon.m_strCaption);
+		Assert.Equal(4, info.m_Base.length);
+		Assert.Equal("Add044", Icon(info.m_PanelCheckIcon[0]));      // received
+		Assert.Null(Icon(info.m_PanelCheckIcon[1]));
+
+		s.Tap((cGUIBase)info.m_Base[1]);
+		Assert.True(s.WaitSent("achieve 2 12901001 1"));
+		Assert.True(s.WaitFor(() => Icon(info.m_PanelCheckIcon[1]) == "Add044"));
+		Assert.Equal("Btn099", Icon(info.m_Base[1]));
+
+		s.Reply("CT_Achieve b:2 {12901001 [3 3 1 30 1]}");
+		s.Tap(GameSession.Find(info, "BtnExit"));
+		Assert.False(info.IsVisible());
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+		s.BackInCity();
+	}
+
+	// The campaign's achievement icon, then the rank tab: the attack ranking ("animate 7 1 0").
+	static void OpenRanks(GameSession s)
+	{
+		OpenAchievements(s);
+		s.TapTab(eFormCommonTab.eTabNewRank);
+		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)Common(s).GetTab(eFormCommonTab.eTabNewRank);
+		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 3));
+		s.Step(3);
+	}
+
+	// Job 55: a name in the rank list asks for that player's profile ("playerinfo NAME", ST_PlayerInfo);
+	// CT_CPlayerInfo fills the profile window, whose mail button writes to the player.
+	[Fact]
+	public void RankNameOpensPlayersProfile()
+	{
+		GameSession s = GameSession.InCity();
+		OpenRanks(s);
+		TapText(s, "曹操");
+		Assert.True(s.WaitSent("playerinfo 曹操"));
+		cFormInfo info = s.Form<cFormInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("曹操", info.m_NameInfo.GetCaption());
+		Assert.Equal("60", info.m_LevelInfo.GetCaption());
+		Assert.Equal("二品", info.m_RankInfo.GetCaption());
+		Assert.Equal("Knights", info.m_ClanInfo.GetCaption());
+		Assert.Equal("第1頁", info.m_RegionInfo[1].GetCaption());
+		Assert.Contains("競技場排名：", s.ScreenText());
+		Assert.Equal("3", info.m_ArenaInfo.GetCaption());
+		s.Tap(info.m_BtnMail);
+		Assert.False(info.IsVisible());
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabSysMail)));
+		cFormCommonTabMailBox mail = (cFormCommonTabMailBox)Common(s).GetTab(eFormCommonTab.eTabSysMail);
+		Assert.Equal("曹操", mail.wtEdit[1].GetText());                 // the addressee
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
+	}
+
+	// The player's own name opens the own profile, which has no mail or talk button.
+	[Fact]
+	public void OwnProfileHasNoMailButton()
+	{
+		GameSession s = GameSession.InCity();
+		OpenRanks(s);
+		FrameLoop.DrawnItem top = FrameLoop.LastFrame.First(d => d.Text == "曹操");
+		FrameLoop.DrawnItem own = FrameLoop.LastFrame.First(d => d.Text == main.g_PlayerProp.PlayerName && d.Rect.x == top.Rect.x);   // the row, not the top bar
+		s.Tap(own.Rect.center.x, own.Rect.center.y);
+		Assert.True(s.WaitSent("playerinfo " + main.g_PlayerProp.PlayerName));
+		cFormInfo info = s.Form<cFormInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible() && info.m_NameInfo.GetCaption() == main.g_PlayerProp.PlayerName));
+		Assert.Equal("未上榜", info.m_ArenaInfo.GetCaption());
+		Assert.False(info.m_BtnMail.IsVisible());
+		Assert.False(info.m_BtnTalk.IsVisible());
+		s.Tap(info.m_BtnExit);
+		Assert.False(info.IsVisible());
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
+	}
+
+	// Job 55: the war mail tab lists a battle report ("mailbox 1 3"); its attacker is a player link that asks
+	// for the profile.
+	[Fact]
+	public void MailPlayerLinkOpensProfile()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.BottomButton(6));
+		cFormBtnSet menu = s.Form<cFormBtnSet>();
+		Assert.True(s.WaitFor(() => menu.IsVisible()));
+		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnMail]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabSysMail)));
+		s.TapTab(eFormCommonTab.eTabWarMail);
+		Assert.True(s.WaitSent("mailbox 1 3"));
+		cFormCommonTabMailBox war = (cFormCommonTabMailBox)Common(s).GetTab(eFormCommonTab.eTabWarMail);
+		Assert.True(s.WaitFor(() => war.NodeList.length == 1));
+		s.Tap(((cFormCommonTabMailBox.ListNode)war.NodeList[0]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 3 W1"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("攻打了你的城池。")));
+		TapText(s, "[曹操]");
+		Assert.True(s.WaitSent("playerinfo 曹操"));
+		cFormInfo info = s.Form<cFormInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("Knights", info.m_ClanInfo.GetCaption());
+	}
+
+	// Job 52: a quest the server offers (type 2) is accepted from the quest tab ("questlog 1 ID"); the answer
+	// makes it an open quest, listed after the done and offered ones.
+	[Fact]
+	public void OfferedQuestIsAccepted()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_QuestShow b:1 [[14001003 2]]");
+		cFormQuestList ql = s.Form<cFormQuestList>();
+		Assert.Equal("修築城牆", ql.m_LabelMain[1].GetCaption());   // done quests first, then offered ones
+		s.Tap(ql.m_LabelMain[1]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		s.Step(5);
+		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		Assert.Equal("修築城牆", tab.qTitle.GetCaption());
+		Assert.True(tab.qBtnQuest.IsEnabled());
+		s.Tap(tab.qBtnQuest);
+		Assert.True(s.WaitSent("questlog 1 14001003"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.QueryQuestData(14001003).m_iQuestType == 0));
+		Assert.Equal("修築城牆", ql.m_LabelMain[2].GetCaption());
+		s.Reply("CT_QuestShow b:1 [[14001003 3]]");
+	}
+
+	static cFormQuestCommDaily OpenDaily(GameSession s)
+	{
+		s.Tap(s.Form<cFormQuestList>().m_LabelMain[0]);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		s.TapTab(eFormCommonTab.eTabQuestDaily);
+		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
+		s.Reply("CT_QuestShow b:2 [3600 3 0 14002001 2]");   // the answer to "questlog 8", asked on the tab's first show
+		return (cFormQuestCommDaily)Common(s).GetTab(eFormCommonTab.eTabQuestDaily);
+	}
+
+	// Job 52: the daily quest's refresh button ("questlog 4 ID", a free refresh) brings another quest.
+	[Fact]
+	public void DailyQuestIsRefreshed()
+	{
+		GameSession s = GameSession.InCity();
+		cFormQuestCommDaily tab = OpenDaily(s);
+		Assert.Equal("3/6", tab.qQuestFreeTime.GetCaption());
+		s.Tap(tab.qButton[1]);
+		Assert.True(s.WaitSent("questlog 4 14002001"));
+		Assert.True(s.WaitFor(() => tab.qQuestName.GetCaption() == "每日採集"));
+		Assert.Equal("2/6", tab.qQuestFreeTime.GetCaption());
+		Assert.Equal("0/4", tab.qQuestSchedule.GetCaption());
+		s.Reply("CT_QuestShow b:2 [0 3 0 14002001 2]");
+	}
+
+	// Job 52: completing the daily quest for gold ("questlog 5 ID", after the cost is confirmed) makes its
+	// reward ready; completing again only asks to claim it first; the reward icon claims it ("questlog 6 ID").
+	[Fact]
+	public void DailyQuestIsCompletedAndClaimed()
+	{
+		GameSession s = GameSession.InCity();
+		cFormQuestCommDaily tab = OpenDaily(s);
+		s.Tap(tab.qRwIcon[0]);                                       // not done yet: nothing to claim
+		s.Tap(tab.qButton[0]);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("花費20金幣立即完成？")));
+		s.Tap(ask.button[0]);
+		Assert.True(s.WaitSent("questlog 5 14002001"));
+		Assert.True(s.WaitFor(() => tab.qQuestSchedule.GetCaption() == "5/5"));
+		s.Tap(tab.qButton[0]);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("請先領取獎勵。")));
+		s.Tap(tab.qRwIcon[0]);
+		Assert.True(s.WaitSent("questlog 6 14002001"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶200")));
+		Assert.Single(s.Sent, c => c.StartsWith("questlog 6"));
+		Assert.Equal("每日採集", tab.qQuestName.GetCaption());
+		s.Reply("CT_QuestShow b:2 [0 3 0 14002001 2]");
+	}
+
+	// Taps the icon left of a reward's name in the reward window.
+	static void TapReward(GameSession s, string name)
+	{
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains(name)));
+		FrameLoop.DrawnItem d = FrameLoop.LastFrame.First(i => i.Text == name);
+		s.Tap(d.Rect.x - 50, d.Rect.y + 30);
+	}
+
+	// The gift box shows the lord's level times 1000 per tier; the claim sends the chosen tier.
+	[Fact]
+	public void GiftBoxClaimsTheChosenTier()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_CSpecialReward b:3 l:0 l:0", "CT_CSpecialReward b:0 l:2 l:0");
+		cFormMainTop top = s.Form<cFormMainTop>();
+		Assert.Equal("2", top.m_TxtRewardValue.GetCaption());
+		s.Tap(top.m_GiftBtn[0]);
+		Assert.True(s.WaitSent("special_reward get_reward_info"));
+		TapReward(s, "線上禮盒");
+		cFormOnlineReward box = s.Form<cFormOnlineReward>();
+		Assert.True(s.WaitFor(() => box.IsVisible()));
+		int level = main.g_PlayerProp.iLevel;
+		Assert.Equal((level * 1000).ToString(), box.m_LabelItem.GetCaption());
+		s.Tap(box.m_BtnReward[1]);
+		s.Step(2);
+		Assert.Contains((level * 2000).ToString(), s.ScreenText());
+		Assert.Contains("令牌 10", s.ScreenText());
+		s.Tap(box.m_BtnCheck);
+		Assert.True(s.WaitSent("special_reward get_daily_login_reward 2"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("線上禮盒已領取（第 2 檔）")));
+		Assert.False(box.IsVisible());
+		Assert.DoesNotContain(3, s.Form<cFormAllReward>().RewardType);
+		Assert.Equal("1", top.m_TxtRewardValue.GetCaption());
+	}
+
+	// The reward bubble opens the window too. An online reward still counting down can't be taken; at
+	// zero the client asks again and the reward opens its items (SpecialReward.txt row of the server's id).
+	[Fact]
+	public void OnlineRewardOpensItsItemsWhenTimeIsUp()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_CSpecialReward b:1 l:5 l:13701001", "CT_CSpecialReward b:0 l:2 l:0");
+		cFormMainBubble bubbles = s.Form<cFormMainBubble>();
+		bool open = bubbles.b_ShowBubble;
+		if (!open) s.Tap(bubbles.m_HideBtn);
+		BubbleNode node = null;
+		Assert.True(s.WaitFor(() => (node = bubbles.m_Bubble.Cast<BubbleNode>().FirstOrDefault(b => b.m_iTag == (int)cFormMainBubble.eBubble.eReward)) != null && node.m_Panel.m_Rect.x > 0));
+		Vector2 p = Vector2.zero;
+		for (cGUIBase c = bubbles.m_BubbleScrollBar; c != null; c = c.m_Parent) p += new Vector2(c.m_Rect.x, c.m_Rect.y);
+		Rect r = GameSession.Desktop.GetScaleRect(new Rect(p.x + node.m_Panel.m_Rect.center.x, p.y + node.m_Panel.m_Rect.center.y, 0, 0));
+		s.Tap(r.x, r.y);
+		Assert.True(s.WaitSent("special_reward get_reward_info"));
+		cFormRewardItemView view = s.Form<cFormRewardItemView>();
+		TapReward(s, "積分卡");
+		Assert.Contains("00:0", s.ScreenText());
+		Assert.False(view.IsVisible());
+		lock (s.Sent) s.Sent.Clear();
+		Assert.True(s.WaitSent("special_reward get_reward_info", 200));
+		TapReward(s, "積分卡");
+		Assert.True(s.WaitFor(() => view.IsVisible()));
+		Assert.Contains("300", s.ScreenText());
+		Assert.Contains("青銅劍", s.ScreenText());
+		s.Tap(view.m_BtnGetReward);
+		Assert.True(s.WaitSent("special_reward get_online_reward"));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("獲得積分卡：水晶 300、青銅劍")));
+		Assert.False(view.IsVisible());
+		Assert.DoesNotContain(1, s.Form<cFormAllReward>().RewardType);
+		if (!open) s.Tap(bubbles.m_BubbleOrientPanel);
+	}
 }

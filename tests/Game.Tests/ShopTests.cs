@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -175,44 +176,6 @@ public class ShopTests
 		Assert.Equal("1", SavedSettings()[2]);
 	}
 
-	// Job 60: in a store (IAP) build the shop menu's purchase entry opens the gem store with the
-	// billing service's products; the billing stand-in pays nothing, so a purchase attempt ends unpaid:
-	// no receipt is kept and the store is free for the next attempt.
-	[Fact]
-	public void GemPurchaseEndsUnpaid()
-	{
-		GameSession s = GameSession.InCity();
-		main.__define_IAP__ = true;                           // a store build, with the billing component in its scene
-		main.g_AndroidIAB = main.g_DesktopGame.gameObject.GetComponent<AndroidIAB>() ?? main.g_DesktopGame.gameObject.AddComponent<AndroidIAB>();
-		try {
-			main.g_AndroidIAB.TestSetBilling(new[] { "gem_60", "gem_300" }, new[] { "寶石 60", "寶石 300" }, new[] { "NT$30", "NT$150" }, null, null);
-			s.Reply("CT_CBuyGemUI b:7 [\"KEY\"]");
-			s.Reply("CT_CBuyGemUI b:6 [[\"gem_60\" 1] [\"gem_300\" 1]]");
-			ShopMenu(s, eBtnSet.eBtnPurchase);
-			cFormStoreAndroid store = s.Form<cFormStoreAndroid>();
-			Assert.True(s.WaitFor(() => store.IsVisible()));
-			Assert.Contains("寶石 300", s.ScreenText());
-			Assert.Contains("NT$150", s.ScreenText());
-			int crystal = main.g_PlayerProp.iResCrystal;
-			s.Tap(180 + 20 + 10 + 130, 100 + 100 + 10 + 40);   // the first product
-			Assert.Equal("gem_60", store.IntentPurchaseProductID);
-			s.Reply("CT_CBuyGemUI b:5 []");                   // the server lets the purchase start
-			Assert.True(s.WaitFor(() => !store.pendingbtnpurchase));
-			Assert.False(System.IO.File.Exists(cStringTable.ParseFilePath(main.g_BuyAndroidFileName)));
-			s.Reply("CT_CBuyGemUI b:2 []");                   // and hears it failed
-			Assert.False(store.pendingbtnbill);
-			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
-			s.Tap(store.m_ExitBtn);
-		}
-		finally {
-			main.__define_IAP__ = false;
-			// Back to the unpaid stand-in, and the VIP form's top-up button that the billing showed is hidden.
-			UnityEngine.Object.DestroyImmediate(main.g_AndroidIAB);
-			main.g_AndroidIAB = main.g_DesktopGame.gameObject.AddComponent<AndroidIAB>();
-			s.Form<cFormVIP>().m_BtnVip.Hide();
-		}
-	}
-
 	// Job 59: the shop menu's store entry opens the mall with the server's stock ("shop 1 2"); an item
 	// in stock is bought, one sold out is refused with the code's message; in the crystal shop beside
 	// it an item dearer than the crystal is refused.
@@ -252,5 +215,186 @@ public class ShopTests
 		Confirm(s, 0);
 		s.Step(10);
 		Assert.DoesNotContain("shop 2 10204101", s.Sent);           // refused (the levy question it asks is hidden again by the closing confirmation)
+	}
+
+	// Job 60, store side: gem purchase in a store build (main.__define_IAP__, set by the tests). The billing
+	// stand-in pays nothing; only a test's own TestSetBilling lists products (or hands a receipt).
+	// The top bar of a store build asks the server for billing ("siap 4 2"): the key starts billing, which
+	// reports it is up ("siap 6"), and the server's products are looked up in billing; the top bar's store
+	// button opens the store with them.
+	static cFormStoreAndroid OpenStore(GameSession s, string receipt)
+	{
+		main.__define_IAP__ = true;
+		main.g_AndroidIAB.TestSetBilling(new[] { "gem_60", "gem_300" }, new[] { "寶石 60", "寶石 300" }, new[] { "NT$30", "NT$150" }, receipt, "SIGNATURE");
+		cFormMainTop top = s.Form<cFormMainTop>();
+		top.Hide(); top.Show();
+		Assert.True(s.WaitSent("siap 4 2 null null null null"));
+		Assert.True(s.WaitSent("siap 6 null"));
+		Assert.True(s.WaitFor(() => main.g_AndroidIAB.GetIsIventorySuccess()));
+		s.Tap(top.m_StoreBtn);
+		cFormStoreAndroid store = s.Form<cFormStoreAndroid>();
+		Assert.True(s.WaitFor(() => store.IsVisible()));
+		lock (s.Sent) s.Sent.Clear();
+		return store;
+	}
+
+	// Back to a plain build with the unpaid stand-in, and the top bar and store as a fresh game has them.
+	static void RestoreStore(GameSession s)
+	{
+		main.__define_IAP__ = false;
+		GameObject go = main.g_AndroidIAB.gameObject;
+		Object.DestroyImmediate(main.g_AndroidIAB);
+		main.g_AndroidIAB = go.AddComponent<AndroidIAB>();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		top.IsSupportAgain = true;
+		top.IsReNewConnectServerGoogleIAB = false;
+		s.Form<cFormVIP>().m_BtnVip.Hide();
+		s.Form<cFormStoreAndroid>().inventory.Clear();
+		s.Form<cFormStoreAndroid>().c_consumeitem.Clear();
+		s.Form<cFormStoreAndroid>().Hide();
+	}
+
+	// Taps product i: the store's two-column grid in its scroll panel (the copied panels keep the form as parent).
+	static void TapProduct(GameSession s, int i) { s.Tap(180 + 20 + 10 + 280 * i + 130, 100 + 100 + 10 + 40); }
+
+	static string Kept() { return cStringTable.ParseFilePath(main.g_BuyAndroidFileName); }
+
+	// The store lists billing's titles and prices; a chosen product is announced ("siap 2"), the server lets
+	// it start, billing ends unpaid ("siap 3") and the server closes the attempt: nothing is granted, and
+	// the store stays open as it was (the code shows no message of its own for it).
+	[Fact]
+	public void GemPurchaseEndsUnpaid()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			cFormStoreAndroid store = OpenStore(s, null);
+			Assert.Contains(main.g_StringTable.GetMessage("UIStoreMessageTitle_001"), s.ScreenText());
+			Assert.Contains("寶石 300", s.ScreenText());
+			Assert.Contains("NT$150", s.ScreenText());
+			int crystal = main.g_PlayerProp.iResCrystal;
+			TapProduct(s, 0);
+			Assert.True(s.WaitSent("siap 2 gem_60 0 0 0 0"));
+			Assert.True(s.WaitSent("siap 3 0 0 0 0 0"));
+			Assert.True(s.WaitFor(() => !store.pendingbtnbill));
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("siap 1"));
+			Assert.False(File.Exists(Kept()));
+			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
+			Assert.Contains(main.g_StringTable.GetMessage("UIStoreMessageMsg_001"), s.ScreenText());
+		}
+		finally { RestoreStore(s); }
+	}
+
+	// A receipt that billing hands over (the test's own) is sent to the server with its signature and kept
+	// on disk; the server refuses it and the kept copy is dropped: nothing is granted.
+	[Fact]
+	public void UnpaidReceiptIsRefused()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			cFormStoreAndroid store = OpenStore(s, "{\"orderId\":\"T-1\"}");
+			int crystal = main.g_PlayerProp.iResCrystal;
+			TapProduct(s, 1);
+			Assert.True(s.WaitSent("siap 1 gem_300 {\"orderId\":\"T-1\"} SIGNATURE 2 null"));
+			Assert.True(s.WaitFor(() => !store.pendingbtnbill && !File.Exists(Kept())));
+			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
+		}
+		finally { RestoreStore(s); }
+	}
+
+	// Job 60, platform side: the pay SDKs are Java bridges that do nothing here; these probes only record
+	// what the game hands them.
+	class PayProbe : Brirovo
+	{
+		public string Paid;
+		public override void Pay(string extinfo) { Paid = extinfo; base.Pay(extinfo); }
+		public override void SpecificPay(string extinfo, string num) { Paid = extinfo + " " + num; base.SpecificPay(extinfo, num); }
+	}
+
+	class StoreProbe : ralvilorPlatform
+	{
+		public string Store;
+		public override void OpenStore(string account, string creditId, string serverCode, string role, string lv) { Store = string.Join(" ", account, creditId, serverCode, role, lv); base.OpenStore(account, creditId, serverCode, role, lv); }
+	}
+
+	static void RestorePlatform(GameSession s)
+	{
+		main.__define_Brirovo__ = main.__define_ralvilor__ = main.__define_yyh__ = false;
+		if (main.g_Brirovo) Object.DestroyImmediate(main.g_Brirovo);
+		if (main.g_ralvilorPlatform) Object.DestroyImmediate(main.g_ralvilorPlatform);
+		main.g_Brirovo = null;
+		main.g_ralvilorPlatform = null;
+		System.IO.File.Delete(cStringTable.ParseFilePath("PromptValue.txt"));   // written by Brirovo.Init
+		s.Form<cFormMoneyPurchase>().Hide();
+	}
+
+	// The shop menu's purchase entry sends "buy_gem 7"; the server's serial goes to the platform's pay
+	// (Brirovo) or store (ralvilor) with the player's account, world, name and level; nothing is granted.
+	[Fact]
+	public void PurchaseEntryHandsTheServerSerialToThePlatform()
+	{
+		GameSession s = GameSession.InCity();
+		GameObject root = main.g_DesktopGame.gameObject;
+		int crystal = main.g_PlayerProp.iResCrystal;
+		try {
+			main.__define_Brirovo__ = true;
+			PayProbe pay = root.AddComponent<PayProbe>();
+			main.g_Brirovo = pay;
+			Purchase(s);
+			Assert.True(s.WaitFor(() => pay.Paid != null));
+			Assert.Equal("880001", pay.Paid);
+
+			RestorePlatform(s);
+			main.__define_ralvilor__ = true;
+			StoreProbe store = root.AddComponent<StoreProbe>();
+			main.g_ralvilorPlatform = store;
+			Purchase(s);
+			Assert.True(s.WaitFor(() => store.Store != null));
+			Assert.Equal("demo 880001 s1 Arthur " + main.g_PlayerProp.iLevel, store.Store);
+			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
+		}
+		finally {
+			RestorePlatform(s);
+		}
+	}
+
+	static void Purchase(GameSession s)
+	{
+		int sent;
+		lock (s.Sent) sent = s.Sent.Count(c => c == "buy_gem 7");
+		ShopMenu(s, eBtnSet.eBtnPurchase);
+		Assert.True(s.WaitFor(() => { lock (s.Sent) return s.Sent.Count(c => c == "buy_gem 7") > sent; }));
+	}
+
+	// On the yyh/pp/ky channels the serial opens the amount form: an empty, zero or too large amount is
+	// refused with the form's own message; a good one goes to the platform's pay with the serial, unpaid.
+	[Fact]
+	public void AmountFormRefusesBadAmounts()
+	{
+		GameSession s = GameSession.InCity();
+		int crystal = main.g_PlayerProp.iResCrystal;
+		try {
+			main.__define_Brirovo__ = main.__define_yyh__ = true;
+			PayProbe pay = main.g_DesktopGame.gameObject.AddComponent<PayProbe>();
+			main.g_Brirovo = pay;
+			s.Reply("CT_TelviraAddPoint l:880002");
+			cFormMoneyPurchase form = s.Form<cFormMoneyPurchase>();
+			Assert.True(s.WaitFor(() => form.IsVisible()));
+			Assert.Contains("請輸入儲值金額。", s.ScreenText());
+			foreach (var bad in new[] { ("", "請輸入數字。"), ("0", "金額需大於0。"), ("10000000", "金額過大。") }) {
+				s.Tap(form.m_Edit); s.Type(bad.Item1);
+				s.Tap(form.m_Btn);
+				Assert.Contains(bad.Item2, s.ScreenText());
+				Assert.True(form.IsVisible());
+			}
+			Assert.Null(pay.Paid);
+			s.Tap(form.m_Edit); s.Type("300");
+			s.Tap(form.m_Btn);
+			Assert.Equal("880002 300", pay.Paid);
+			Assert.False(form.IsVisible());
+			Assert.Equal(crystal, main.g_PlayerProp.iResCrystal);
+		}
+		finally {
+			RestorePlatform(s);
+		}
 	}
 }
