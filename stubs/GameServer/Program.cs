@@ -493,12 +493,14 @@ class GameSession
 					Console.WriteLine("game: " + m_Who[2] + " enters");
 					SendSection("enter", "");
 				}
-				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775 || f.Item1 == 32772 || f.Item1 == 32782 || f.Item1 == 32797) && m_Who != null) {
+				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775 || f.Item1 == 32772 || f.Item1 == 32782 || f.Item1 == 32797 || f.Item1 == 32779) && m_Who != null) {
 					// ST_Input: a text command; ST_Recall, ST_Look, ST_PlayerInfo, ST_QuestLog and ST_SIAP_check as
-					// "recall TYPE ID PAGE", "look GUID", "playerinfo NAME", "questlog TYPE ID", "siap S1 .. S6"
+					// "recall TYPE ID PAGE", "look GUID", "playerinfo NAME", "questlog TYPE ID", "siap S1 .. S6"; ST_Channel
+					// as "channel TYPE TARGET TEXT"
 					string cmd = f.Item1 == 32770 ? "recall " + u.L() + " " + u.L() + " " + u.W() : f.Item1 == 32775 ? "look " + u.S()
 						: f.Item1 == 32772 ? "playerinfo " + u.S() : f.Item1 == 32782 ? "questlog " + u.B() + " " + u.L()
-						: f.Item1 == 32797 ? "siap " + string.Join(" ", u.S(), u.S(), u.S(), u.S(), u.S(), u.S()) : u.S();
+						: f.Item1 == 32797 ? "siap " + string.Join(" ", u.S(), u.S(), u.S(), u.S(), u.S(), u.S())
+						: f.Item1 == 32779 ? "channel " + u.B() + " " + u.S() + " " + u.S() : u.S();
 					string best = null;
 					foreach (string k in m_D.Sections.Keys)
 						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))

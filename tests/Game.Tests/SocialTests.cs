@@ -30,8 +30,7 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => chat.IsVisible()));
 		s.Tap(chat.m_CompInput); s.Type("hello all");
 		s.Tap(chat.m_CompSend);
-		Assert.True(s.WaitSent("ignored fid 32779"));   // ST_Channel 2 "0" "hello all"
-		s.Reply("CT_Channel b:2 \"Arthur\" \"hello all\" ba: b:0 {}");
+		Assert.True(s.WaitSent("channel 2  hello all"));   // ST_Channel: the server sends the line back
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("hello all")));
 	}
 
