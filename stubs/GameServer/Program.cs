@@ -480,6 +480,21 @@ class GameSession
 		m_C.Send(f);
 	}
 
+	// The client messages that the stand-in answers, as the command strings that [cmd PREFIX] sections match.
+	static string Command(int fid, Unpack u)
+	{
+		switch (fid) {
+		case 32771: return u.S();                                                      // ST_Input: a text command
+		case 32770: return "recall " + u.L() + " " + u.L() + " " + u.W();              // ST_Recall: type, id, page
+		case 32775: return "look " + u.S();                                            // ST_Look: guid
+		case 32772: return "playerinfo " + u.S();                                      // ST_PlayerInfo: name
+		case 32782: return "questlog " + u.B() + " " + u.L();                          // ST_QuestLog: type, quest
+		case 32797: return "siap " + string.Join(" ", u.S(), u.S(), u.S(), u.S(), u.S(), u.S());   // ST_SIAP_check
+		case 32779: return "channel " + u.B() + " " + u.S() + " " + u.S();             // ST_Channel: type, target, text
+		default: return null;
+		}
+	}
+
 	public void Run()
 	{
 		Tuple<int, byte[]> f;
@@ -493,14 +508,7 @@ class GameSession
 					Console.WriteLine("game: " + m_Who[2] + " enters");
 					SendSection("enter", "");
 				}
-				else if ((f.Item1 == 32771 || f.Item1 == 32770 || f.Item1 == 32775 || f.Item1 == 32772 || f.Item1 == 32782 || f.Item1 == 32797 || f.Item1 == 32779) && m_Who != null) {
-					// ST_Input: a text command; ST_Recall, ST_Look, ST_PlayerInfo, ST_QuestLog and ST_SIAP_check as
-					// "recall TYPE ID PAGE", "look GUID", "playerinfo NAME", "questlog TYPE ID", "siap S1 .. S6"; ST_Channel
-					// as "channel TYPE TARGET TEXT"
-					string cmd = f.Item1 == 32770 ? "recall " + u.L() + " " + u.L() + " " + u.W() : f.Item1 == 32775 ? "look " + u.S()
-						: f.Item1 == 32772 ? "playerinfo " + u.S() : f.Item1 == 32782 ? "questlog " + u.B() + " " + u.L()
-						: f.Item1 == 32797 ? "siap " + string.Join(" ", u.S(), u.S(), u.S(), u.S(), u.S(), u.S())
-						: f.Item1 == 32779 ? "channel " + u.B() + " " + u.S() + " " + u.S() : u.S();
+				else if (m_Who != null && Command(f.Item1, u) is string cmd) {
 					string best = null;
 					foreach (string k in m_D.Sections.Keys)
 						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))
