@@ -24,15 +24,6 @@ public class AllianceTests
 		return Tab<cFormCommonTabAllianceAll>(s, eFormCommonTab.eTabAlliance);
 	}
 
-	/// <summary>Taps a control the code placed in a list panel (its rect is relative to the panel).</summary>
-	static void TapIn(GameSession s, cGUIBase list, cGUIBase item)
-	{
-		Vector2 p = item.m_Rect.center;
-		for (cGUIBase c = list; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
-		Rect r = GameSession.Desktop.GetScaleRect(new Rect(p.x, p.y, 0, 0));
-		s.Tap(r.x, r.y);
-	}
-
 	/// <summary>Leaves the player without an alliance, as the server has it at the start.</summary>
 	static void NoAlliance(GameSession s)
 	{
@@ -55,13 +46,13 @@ public class AllianceTests
 			Assert.Equal("12/48", all.m_LblAmount.m_strCaption);
 			Assert.Contains("勇者集結", s.ScreenText());
 
-			TapIn(s, all.m_PanAllianceList, all.m_AllFlag[1].m_FlagPanel);
+			s.TapIn(all.m_PanAllianceList, all.m_AllFlag[1].m_FlagPanel);
 			Assert.True(s.WaitSent("alliance 3 Dragons 0"));
 			Assert.True(s.WaitFor(() => all.m_LblLeader.m_strCaption == "Carol"));
 			// Dragons serve another kingdom: no application there.
 			Assert.False(all.m_BtnMain0.m_bEnabled);
 
-			TapIn(s, all.m_PanAllianceList, all.m_AllFlag[0].m_FlagPanel);
+			s.TapIn(all.m_PanAllianceList, all.m_AllFlag[0].m_FlagPanel);
 			Assert.True(all.m_BtnMain0.m_bEnabled);
 			Assert.Equal(Msg("commontab_alliance_all_0004"), all.m_BtnMain0.m_strCaption);
 			s.Tap(all.m_BtnMain0);
@@ -126,7 +117,7 @@ public class AllianceTests
 			common.ShowTab(eFormCommonTab.eTabAllianceMember); s.Step(10);
 			var mem = Tab<cFormCommonTabAllianceMember>(s, eFormCommonTab.eTabAllianceMember);
 			Assert.True(s.WaitFor(() => mem.m_AllMem.Any(m => m.m_szName == "Dave")));
-			TapIn(s, mem.m_SPanList, (cGUIBase)mem.m_SPanList.m_ChildList[1]);
+			s.TapIn(mem.m_SPanList, (cGUIBase)mem.m_SPanList.m_ChildList[1]);
 			Assert.True(s.WaitSent("alliance 6 Dave"));
 			Assert.True(s.WaitFor(() => mem.m_LblContribute.m_strCaption == "300"));
 			Assert.Equal("成員", mem.m_LblPost.m_strCaption);
@@ -134,7 +125,7 @@ public class AllianceTests
 			common.ShowTab(eFormCommonTab.eTabAllianceJoin); s.Step(10);
 			var join = Tab<cFormCommonTabAllianceJoin>(s, eFormCommonTab.eTabAllianceJoin);
 			Assert.True(s.WaitFor(() => join.m_AllMem.Count == 1));
-			TapIn(s, join.m_SPanList, (cGUIBase)join.m_SPanList.m_ChildList[0]);
+			s.TapIn(join.m_SPanList, (cGUIBase)join.m_SPanList.m_ChildList[0]);
 			Assert.True(s.WaitSent("alliance 9 Eve"));
 			s.Tap(join.m_BtnAgree);
 			Assert.True(s.WaitSent("alliance 21 Eve"));
@@ -171,7 +162,7 @@ public class AllianceTests
 	{
 		cGUIPanel row = (cGUIPanel)list.m_ScrollPanel.m_ChildList[n];
 		Rect b = ((cGUIBase)row.m_ChildList[4]).m_Rect;
-		TapIn(s, list.m_ScrollPanel, new cGUIPanel { m_Rect = new Rect(row.m_Rect.x + b.x, row.m_Rect.y + b.y, b.width, b.height) });
+		s.TapIn(list.m_ScrollPanel, new cGUIPanel { m_Rect = new Rect(row.m_Rect.x + b.x, row.m_Rect.y + b.y, b.width, b.height) });
 	}
 
 	// Job 50: the function menu's war list → the resource war's sign-up → the war with both sides, the

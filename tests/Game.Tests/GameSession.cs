@@ -240,10 +240,38 @@ public sealed class GameSession
 	public void Tap(cGUIBase control)
 	{
 		if (control == null) throw new ArgumentNullException(nameof(control));
+		Vector2 p = OnScreen(control);
+		Tap(p.x, p.y);
+	}
+
+	/// <summary>The screen point of a control's centre.</summary>
+	public static Vector2 OnScreen(cGUIBase control)
+	{
 		Vector2 p = new Vector2(control.m_Rect.width / 2, control.m_Rect.height / 2);
 		for (cGUIBase c = control; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
 		Rect r = Desktop.GetScaleRect(new Rect(p.x, p.y, 0, 0));
+		return new Vector2(r.x, r.y);
+	}
+
+	/// <summary>Taps a control that a list panel draws but isn't its parent (rows copied from a template keep the
+	/// template's parent): the rects of the path, outermost first, are relative to the list.</summary>
+	public void TapIn(cGUIBase list, params cGUIBase[] path)
+	{
+		Vector2 p = Vector2.zero;
+		for (cGUIBase c = list; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		foreach (cGUIBase c in path) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
+		cGUIBase last = path[path.Length - 1];
+		Rect r = Desktop.GetScaleRect(new Rect(p.x + last.m_Rect.width / 2, p.y + last.m_Rect.height / 2, 0, 0));
 		Tap(r.x, r.y);
+	}
+
+	/// <summary>Opens the top bar's shop menu and taps one of its entries.</summary>
+	public void ShopMenu(eBtnSet entry)
+	{
+		Tap(Form<cFormMainTop>().m_BtnShop);
+		cFormBtnSet menu = Form<cFormBtnSet>();
+		if (!WaitFor(() => menu.IsVisible())) throw new Exception("the shop menu did not show");
+		Tap(menu.m_BtnIcon[(int)entry]);
 	}
 
 	public void Tap(float x, float y)

@@ -376,9 +376,7 @@ public class HeroTests
 		cFormCommonTabNewFormation tab = OpenTab<cFormCommonTabNewFormation>(s, eFormCommonTab.eTabNewFormation);
 		Assert.Equal(0, main.g_PlayerProp.m_Formation[0].m_iCondition[0]);
 		FrameLoop.DrawnItem hero = FrameLoop.LastFrame.First(i => i.Text == "英雄乙");   // in the list
-		Vector2 p = new Vector2(tab.m_HeroPanel[0].m_Rect.width / 2, tab.m_HeroPanel[0].m_Rect.height / 2);
-		for (cGUIBase c = tab.m_HeroPanel[0]; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
-		Rect slot = GameSession.Desktop.GetScaleRect(new Rect(p.x, p.y, 0, 0));
+		Vector2 slot = GameSession.OnScreen(tab.m_HeroPanel[0]);
 		try {
 			FrameLoop.Drag(hero.Rect.center.x, hero.Rect.center.y, slot.x, slot.y, 10, 8);
 			Assert.True(s.WaitSent("form 1 1 1 10101002"));

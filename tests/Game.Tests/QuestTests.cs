@@ -151,10 +151,7 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		cFormMainTop top = s.Form<cFormMainTop>();
-		s.Tap(top.m_BtnShop);
-		cFormBtnSet menu = s.Form<cFormBtnSet>();
-		Assert.True(s.WaitFor(() => menu.IsVisible()));
-		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnEmporium]);
+		s.ShopMenu(eBtnSet.eBtnEmporium);
 		cFormEmporium emp = s.Form<cFormEmporium>();
 		Assert.True(s.WaitFor(() => emp.IsVisible()));
 		Assert.Contains("輸入兌換碼即可領取禮包。", s.ScreenText());
@@ -561,10 +558,7 @@ public class QuestTests
 		if (!open) s.Tap(bubbles.m_HideBtn);
 		BubbleNode node = null;
 		Assert.True(s.WaitFor(() => (node = bubbles.m_Bubble.Cast<BubbleNode>().FirstOrDefault(b => b.m_iTag == (int)cFormMainBubble.eBubble.eReward)) != null && node.m_Panel.m_Rect.x > 0));
-		Vector2 p = Vector2.zero;
-		for (cGUIBase c = bubbles.m_BubbleScrollBar; c != null; c = c.m_Parent) p += new Vector2(c.m_Rect.x, c.m_Rect.y);
-		Rect r = GameSession.Desktop.GetScaleRect(new Rect(p.x + node.m_Panel.m_Rect.center.x, p.y + node.m_Panel.m_Rect.center.y, 0, 0));
-		s.Tap(r.x, r.y);
+		s.TapIn(bubbles.m_BubbleScrollBar, node.m_Panel);
 		Assert.True(s.WaitSent("special_reward get_reward_info"));
 		cFormRewardItemView view = s.Form<cFormRewardItemView>();
 		TapReward(s, "積分卡");

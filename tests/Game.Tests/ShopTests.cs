@@ -109,21 +109,13 @@ public class ShopTests
 		main.g_PlayerProp.m_bSpendFlag[4] = false;
 	}
 
-	static void ShopMenu(GameSession s, eBtnSet entry)
-	{
-		s.Tap(s.Form<cFormMainTop>().m_BtnShop);
-		cFormBtnSet menu = s.Form<cFormBtnSet>();
-		Assert.True(s.WaitFor(() => menu.IsVisible()));
-		s.Tap(menu.m_BtnIcon[(int)entry]);
-	}
-
 	// Job 63: the shop menu's promotion entry (switched on by PromotionCodeOn) opens the web view on
 	// the promotion page for this account, server and character; closing it hides the view.
 	[Fact]
 	public void PromotionOpensWebViewForThePlayer()
 	{
 		GameSession s = GameSession.InCity();
-		ShopMenu(s, eBtnSet.eBtnPromotion);
+		s.ShopMenu(eBtnSet.eBtnPromotion);
 		cformWebView web = s.Form<cformWebView>();
 		Assert.True(s.WaitFor(() => web.IsVisible()));
 		Assert.Equal("http://promo.example/promote/index.html?userid=demo&serverCode=s1&roleid=Arthur", web.m_Url);
@@ -183,7 +175,7 @@ public class ShopTests
 	public void MallBuysAndRefusesWhenSoldOut()
 	{
 		GameSession s = GameSession.InCity();
-		ShopMenu(s, eBtnSet.eBtnStore);
+		s.ShopMenu(eBtnSet.eBtnStore);
 		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabItemMall)));
 		Assert.True(s.WaitSent("shop 1 2"));
 		cFormItemMall mall = (cFormItemMall)Common(s).GetTab(eFormCommonTab.eTabItemMall);
@@ -361,7 +353,7 @@ public class ShopTests
 	{
 		int sent;
 		lock (s.Sent) sent = s.Sent.Count(c => c == "buy_gem 7");
-		ShopMenu(s, eBtnSet.eBtnPurchase);
+		s.ShopMenu(eBtnSet.eBtnPurchase);
 		Assert.True(s.WaitFor(() => { lock (s.Sent) return s.Sent.Count(c => c == "buy_gem 7") > sent; }));
 	}
 

@@ -7,18 +7,6 @@ public class SocialTests
 {
 	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
 
-	// Taps a control that a scroll panel draws: rows copied from a template keep the template's parent,
-	// so the position is the scroll panel's plus the row's (and the control's inside the row).
-	static void TapIn(GameSession s, cGUIBase scroll, params cGUIBase[] path)
-	{
-		Vector2 p = Vector2.zero;
-		for (cGUIBase c = scroll; c != null; c = c.m_Parent) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
-		foreach (cGUIBase c in path) { p.x += c.m_Rect.x; p.y += c.m_Rect.y; }
-		cGUIBase last = path[path.Length - 1];
-		Rect r = GameSession.Desktop.GetScaleRect(new Rect(p.x + last.m_Rect.width / 2, p.y + last.m_Rect.height / 2, 0, 0));
-		s.Tap(r.x, r.y);
-	}
-
 	// Job 64: the bottom bar's chat button opens the channel window; a line goes out as ST_Channel and the
 	// server's echo shows in the window.
 	[Fact]
@@ -132,7 +120,7 @@ public class SocialTests
 		Assert.Contains("已累積登入2天", screen);
 		Assert.Contains("領取(1)", screen);
 		cGUIButton claim = (cGUIButton)tab.m_RewardButton[0];
-		TapIn(s, tab.m_SPReward, claim.m_Parent, claim);
+		s.TapIn(tab.m_SPReward, claim.m_Parent, claim);
 		Assert.True(s.WaitSent("active 18201001 1"));
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("領取(0)")));
 		Assert.False(((cGUIButton)tab.m_RewardButton[0]).IsEnabled());
@@ -150,7 +138,7 @@ public class SocialTests
 		if (!bubbles.b_ShowBubble) s.Tap(bubbles.m_HideBtn);	// the collapsed bar opens first
 		BubbleNode node = null;
 		Assert.True(s.WaitFor(() => (node = bubbles.m_Bubble.Cast<BubbleNode>().FirstOrDefault(b => b.m_iTag == (int)cFormMainBubble.eBubble.eActivity)) != null && node.m_Panel.m_Rect.x > 0));
-		TapIn(s, bubbles.m_BubbleScrollBar, node.m_Panel);
+		s.TapIn(bubbles.m_BubbleScrollBar, node.m_Panel);
 		Assert.True(s.WaitSent("animate 8"));
 		cFormCommon common = s.Form<cFormCommon>();
 		cFormCommonTabActivity tab = (cFormCommonTabActivity)common.GetTab(eFormCommonTab.eTabActivity);
