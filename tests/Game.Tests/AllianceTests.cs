@@ -176,7 +176,7 @@ public class AllianceTests
 			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWarInfo]);
 			Assert.True(s.WaitSent("war_battle 1"));
 			cFormWarList list = s.Form<cFormWarList>();
-			Assert.True(s.WaitFor(() => list.IsVisible() && list.m_ScrollPanel.m_ChildList.length == 3));
+			Assert.True(s.WaitFor(() => list.IsVisible() && list.m_ScrollPanel.m_ChildList.length == 4));
 			s.Step(3);
 			Assert.Contains("洛陽資源戰", s.ScreenText());
 
@@ -231,8 +231,8 @@ public class AllianceTests
 			s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[6]);
 			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWarInfo]);
 			cFormWarList list = s.Form<cFormWarList>();
-			Assert.True(s.WaitFor(() => list.IsVisible() && list.m_ScrollPanel.m_ChildList.length == 3));
-			TapWarRow(s, list, 2);
+			Assert.True(s.WaitFor(() => list.IsVisible() && list.m_ScrollPanel.m_ChildList.length == 4));
+			TapWarRow(s, list, 3);
 			Assert.True(s.WaitSent("war_battle 2 15703004"));
 			cFormWarChallengeInfo info = s.Form<cFormWarChallengeInfo>();
 			Assert.True(s.WaitFor(() => info.IsVisible()));
@@ -307,6 +307,29 @@ public class AllianceTests
 			s.Step(3);
 			Assert.Contains("Arthur", s.ScreenText());
 			Assert.Contains("孫權", s.ScreenText());
+		} finally {
+			GameSession.InCity();
+		}
+	}
+
+	// Job 51: supporting one of the last four costs 5000 crystals; with fewer, the code offers the levy
+	// (its own message) instead of the confirmation, and sends nothing.
+	[Fact]
+	public void TournamentSupportWithoutCrystalsOffersTheLevy()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			s.Reply("CT_ChallengeUI w:5 [600 \"曹操\" 3 0 [[\"曹操\" 1 2] [\"Arthur\" 1 5] [\"孫權\" 3 0] [\"劉備\" 2 1]]]");
+			cFormWarChallenge4 four = s.Form<cFormWarChallenge4>();
+			Assert.True(s.WaitFor(() => four.IsVisible()));
+			Assert.True(main.g_PlayerProp.iResCrystal < 5000);
+			s.Tap(four.m_panelPlayerBase[2]);
+			Assert.Equal("孫權", four.m_strSelectPeople);
+			s.Tap(four.m_btnFunc[1]);
+			Assert.Contains(Msg("commontab_mining_0022"), s.ScreenText());
+			Assert.False(four.IsVisible());
+			s.Tap(s.Form<cFormMultiUse>().button[1]);
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("challenge 3") || c.StartsWith("levy"));
 		} finally {
 			GameSession.InCity();
 		}

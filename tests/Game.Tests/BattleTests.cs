@@ -245,16 +245,33 @@ public class BattleTests
 		Assert.True(s.Form<cFormMainTop>().IsVisible());
 	}
 
-	// Job 42: a sweep's result (CT_CCombatReward) shows on the reward form with its own buttons.
+	// Job 42: the stage's sweep; its result (CT_CCombatReward) shows on the reward form, whose button
+	// sweeps again, but first asks when the heroes lack more troops than the reserve holds.
 	[Fact]
 	public void SweepResultShowsOnTheRewardForm()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_CCombatReward [0 50 5 3 89901022 25]");
+		// Troops enough, and the campaign cleared up to stage 1-1-5: the stages before it can be swept.
+		s.Reply(Hero, "CT_PropLong w:21 l:99999", "CT_PropLong w:24 l:65797");
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.FASTATK]);
+		Assert.True(Sent(s, "raid 9 13501101"));
 		cFormBattleReward reward = s.Form<cFormBattleReward>();
-		Assert.True(reward.IsVisible());
+		Assert.True(Shown(s, reward));
 		Assert.Contains(Msg("battlereward_0021"), s.ScreenText());
 		Assert.Contains(Msg("playerprop0007"), s.ScreenText());
+		lock (s.Sent) s.Sent.Clear();
+		s.Tap(reward.m_repeatATK);
+		Assert.True(Sent(s, "raid 9 13501101"));
+		Assert.True(Shown(s, reward));
+
+		s.Reply("CT_PropLong w:21 l:200", "CT_PropLong w:24 l:65793");	// as in [enter]
+		lock (s.Sent) s.Sent.Clear();
+		s.Tap(reward.m_repeatATK);
+		Assert.Contains(Msg("raid03_0004"), s.ScreenText());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("raid"));
+		s.Form<cFormMultiUse>().Hide();
 		s.Tap(reward.m_exitBTN);
 	}
 
@@ -402,15 +419,22 @@ public class BattleTests
 		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
 	}
 
-	// Job 47: the boss form from the server's boss state; join and the ranked rewards; clearing the
-	// cooldown; no hero refused.
+	// Job 47: the function menu's war list, the boss listed today → the boss form from the server's boss
+	// state; join and the ranked rewards; clearing the cooldown; no hero refused.
 	[Fact]
 	public void WorldBossJoinAndRewards()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_WorldBoss b:2 [600 16901001 0 0 35 10 20 5]");
+		s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[6]);
+		s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWarInfo]);
+		cFormWarList list = s.Form<cFormWarList>();
+		Assert.True(s.WaitFor(() => list.IsVisible() && list.m_ScrollPanel.m_ChildList.length == 4));
+		cGUIPanel row = (cGUIPanel)list.m_ScrollPanel.m_ChildList[2];
+		Assert.Contains("討伐董卓", s.ScreenText());
+		s.TapIn(list.m_ScrollPanel, row, (cGUIBase)row.m_ChildList[4]);
+		Assert.True(Sent(s, "world_boss 1"));
 		cFormWorldBoss boss = s.Form<cFormWorldBoss>();
-		Assert.True(boss.IsVisible());
+		Assert.True(s.WaitFor(() => boss.IsVisible()));
 		Assert.Contains("董卓" + Msg("UIWorldBoss_0007") + "35%", s.ScreenText());
 
 		s.Reply(NoHero);

@@ -198,6 +198,24 @@ public class CityTests
 		Assert.Equal(Msg("dolist_0201"), RowTime(list, 2));
 	}
 
+	// Job 31: paying to finish a busy queue with less gold than its price: the code's own prompt, nothing sent.
+	[Fact]
+	public void FinishingAQueueNeedsGold()
+	{
+		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_CoolDown w:1 l:150 w:1 w:0 w:0", "CT_PropLong w:13 l:2");	// 3 gold to finish
+		try {
+			s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
+			s.Tap(GameSession.Find(s.Form<cFormDoList>(), "item", 0));
+			Assert.True(s.Form<cFormAskSpend>().IsVisible());
+			Assert.Contains(Msg("multiuse_0003"), s.ScreenText());
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("clean_cd"));
+		} finally {
+			s.Reply("CT_CoolDown w:1 l:0 w:0 w:0 w:0", "CT_PropLong w:13 l:" + gold);
+		}
+	}
+
 	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)s.Form<cFormCommon>().GetTab(tab); }
 
 	// Job 32: the city hall's first button asks for the levy tab (CT_LevyUI fills it); collecting sends

@@ -61,7 +61,7 @@ public class HeroTests
 		Assert.Equal("90", tab.m_LblAbility[2].GetCaption());   // hero_attr_int 9000 shown /100
 		s.Tap(tab.m_BtnMain);
 		Assert.True(s.WaitSent("hero 8 10101002"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iMainHeroID == 10101002));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iMainHeroID == 10101002 && !s.ScreenText().Contains("設為主將")));   // hidden for the main hero
 		s.Tap(tab.m_BtnInfo);
 		cFormHeroInfo info = s.Form<cFormHeroInfo>();
 		Assert.True(s.WaitFor(() => info.IsVisible()));
@@ -84,6 +84,7 @@ public class HeroTests
 		Assert.True(s.WaitSent("hero 2 10101003"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) == null));
 		Assert.Equal(main.g_PlayerProp.m_Hero.Count, tab.m_PanHeroList.m_BtnHeroArray.length);
+		Assert.DoesNotContain("英雄丙", s.ScreenText());
 	}
 
 	// Rebirth opens at level 60 plus 5 a rebirth: the level-20 hero can't, the level-65 one can.
@@ -113,6 +114,7 @@ public class HeroTests
 		s.Tap(tab.m_BtnMain);
 		Assert.True(s.WaitSent("hero 1 10101003"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) != null && main.g_PlayerProp.GetIdleHero(10101003) == null));
+		Assert.True(s.WaitFor(() => !s.ScreenText().Contains("英雄丙")));   // gone from the idle list
 	}
 
 	// A hero dearer than the crystal in store: the code offers the levy instead of sending.
@@ -194,7 +196,7 @@ public class HeroTests
 		Assert.Equal("82", form.m_RebornInfoAfter[0].GetCaption());
 		s.Tap(form.m_Btn);
 		Assert.True(s.WaitSent("hero 5 10101001"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iReBirth == 1 && main.g_PlayerProp.GetHero(10101001).m_iLevel == 1));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iReBirth == 1 && s.ScreenText().Contains("轉生次數 1")));
 		s.Reply("CT_HeroData l:10101001 {101 65 102 0}");
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iLevel == 65));
 	}
@@ -219,6 +221,29 @@ public class HeroTests
 		Assert.True(s.WaitSent("lottery 6", 600));   // the wheel stops, then the prize is claimed
 		Assert.Equal(3, form.m_iLastIndex);
 		Assert.False(form.m_bPlaying);
+	}
+
+	// A refresh dearer than the gold in store: after the price question, the code's own shop prompt, nothing sent.
+	// (Named to run after the spin: a reopened wheel keeps the gold it showed first.)
+	[Fact]
+	public void LotteryWithoutGoldRefusesTheRefresh()
+	{
+		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_PropLong w:13 l:5");
+		try {
+			BuildingButton(s, HeroHall, 2);
+			cFormLottery form = s.Form<cFormLottery>();
+			Assert.True(s.WaitFor(() => form.IsVisible() && form.m_DataList.Count == 10));
+			s.Tap(form.m_BtnFresh);
+			cFormAskSpend ask = s.Form<cFormAskSpend>();
+			Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("刷新獎勵需要10金幣，確定嗎？")));
+			s.Tap(GameSession.Find(ask, "Button", 0));
+			Assert.True(s.WaitFor(() => s.Form<cFormMultiUse>().IsVisible() && s.ScreenText().Contains("金幣不足，是否前往儲值？")));
+			Assert.DoesNotContain("lottery 5", s.Sent);
+		} finally {
+			s.Reply("CT_PropLong w:13 l:" + gold);
+		}
 	}
 
 	// Job 17: the altar's third button opens the war spirit; food costs more magic than there is, so that
@@ -247,6 +272,34 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("1轉3級")));
 	}
 
+	// Training dearer than the gold in store: after the price question, the code's own shop prompt, nothing sent.
+	// (Named to run after the gold training: the tab keeps the training chosen here.)
+	[Fact]
+	public void WarSpiritWithoutGoldCannotTrain()
+	{
+		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_PropLong w:13 l:5");
+		try {
+			BuildingButton(s, Altar, 3);
+			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
+			cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)Common(s).GetTab(eFormCommonTab.eTabWarSpirit);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
+			s.Tap(Ctl(tab, "Select"));
+			cFormSpiritSelect sel = s.Form<cFormSpiritSelect>();
+			Assert.True(s.WaitFor(() => sel.IsVisible()));
+			s.Tap(GameSession.Find(sel, "Button", 2));
+			s.Tap(Ctl(tab, "BtnTrain"));
+			cFormAskSpend ask = s.Form<cFormAskSpend>();
+			Assert.True(s.WaitFor(() => ask.IsVisible()));
+			s.Tap(GameSession.Find(ask, "Button", 0));
+			Assert.True(s.WaitFor(() => s.Form<cFormMultiUse>().IsVisible() && s.ScreenText().Contains("金幣不足，是否前往儲值？")));
+			Assert.DoesNotContain("pet 4", s.Sent);
+		} finally {
+			s.Reply("CT_PropLong w:13 l:" + gold);
+		}
+	}
+
 	// Job 11: the top bar's draw button; the free draw goes straight out and reveals the card, a paid one asks first.
 	[Fact]
 	public void CardDrawRevealsTheHero()
@@ -261,7 +314,7 @@ public class HeroTests
 		s.Tap(form.m_btnDraw[0]);   // a free draw is left: no question
 		Assert.True(s.WaitSent("draw_card 2 1"));
 		cFormHeroCardDraw reveal = s.Form<cFormHeroCardDraw>();
-		Assert.True(s.WaitFor(() => reveal.IsVisible() && reveal.m_iHeroID == 10101005));
+		Assert.True(s.WaitFor(() => reveal.IsVisible() && reveal.m_iHeroID == 10101005 && s.ScreenText().Contains("英雄戊")));
 		Assert.NotNull(main.g_PlayerProp.GetIdleHero(10101005));
 		reveal.Hide();
 		s.Step(35);
@@ -337,6 +390,7 @@ public class HeroTests
 			Confirm(s);
 			Assert.True(s.WaitSent("hero 22 10101002 10101001 1"));
 			Assert.True(s.WaitFor(() => tab.m_iFlagSuccess == 1 && main.g_PlayerProp.GetHero(10101001).m_iStuntLevel == 2));
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("特技強化成功！")));
 		} finally {
 			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
 		}
@@ -411,7 +465,7 @@ public class HeroTests
 		Assert.Equal("領取獎勵", tab.m_BtnGet.GetCaption());
 		s.Tap(tab.m_BtnGet);
 		Assert.True(s.WaitSent("hero 16 14101001"));
-		Assert.True(s.WaitFor(() => s.Form<cFormHeroCardGet>().IsVisible() && !tab.m_BtnGet.m_bEnabled));
+		Assert.True(s.WaitFor(() => s.Form<cFormHeroCardGet>().IsVisible() && !tab.m_BtnGet.m_bEnabled && s.ScreenText().Contains("今日已領取")));
 		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");   // the campaign left: back in the city
 	}
 
@@ -470,6 +524,7 @@ public class HeroTests
 			Confirm(s);
 			Assert.True(s.WaitSent("hero 23 10101001 10101005 1"));
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101005).m_iStunt == 10501001));
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄戊習得新特技！")));
 		} finally {
 			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
 		}

@@ -151,12 +151,9 @@ public class SocialTests
 		if (bubbles.b_ShowBubble) s.Tap(bubbles.m_BubbleOrientPanel);	// the bar folds again
 	}
 
-	// A holiday sent at login (CT_Holiday 1) adds its tab beside the activities; the tab asks "holiday 1"
-	// and shows the holiday's perks; its exchange button sends "holiday 2".
-	[Fact]
-	public void HolidayTabShowsPerksAndExchanges()
+	/// <summary>The bottom bar's activity button, then the holiday tab beside the activities (it asks "holiday 1").</summary>
+	static cFormCommonTabHoliday HolidayTab(GameSession s)
 	{
-		GameSession s = GameSession.InCity();
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bHoliday && main.g_PlayerProp.m_LimitTimeActManger.GetCount() > 0));
 		s.Tap(BottomButton(s, 5));
 		cFormCommon common = s.Form<cFormCommon>();
@@ -165,7 +162,47 @@ public class SocialTests
 		FrameLoop.DrawnItem tab = FrameLoop.LastFrame.Last(d => d.Text == "節日活動");
 		s.Tap(tab.Rect.center.x, tab.Rect.center.y);
 		Assert.True(s.WaitSent("holiday 1"));
-		cFormCommonTabHoliday holiday = (cFormCommonTabHoliday)common.GetTab(eFormCommonTab.eTabHoliday);
+		return (cFormCommonTabHoliday)common.GetTab(eFormCommonTab.eTabHoliday);
+	}
+
+	// Job 66, holiday raid: the holiday that "holiday 1" brings has a raid chapter; the tab's second button
+	// ("recall 11804 0 0") shows its sections, the one the server's progress reached opens its stages, and
+	// a stage asks "holiday 6 STAGE"; the server's mob data shows the stage's foe. (Sections and stages past the
+	// progress are ignored without a message: no mistake to show here.)
+	[Fact]
+	public void HolidayRaidOpensStageFromServerProgress()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHoliday holiday = HolidayTab(s);
+		Assert.True(s.WaitFor(() => holiday.m_Btn[1].IsVisible() && main.g_PlayerProp.iSection_Max_H == 1));
+		s.Tap(holiday.m_Btn[1]);
+		Assert.True(s.WaitSent("recall 11804 0 0"));
+		cFormHolidayRaid01 raid = s.Form<cFormHolidayRaid01>();
+		Assert.True(raid.IsVisible());
+		Assert.Contains("除夕討年獸", s.ScreenText());
+		Assert.Contains("年獸洞", s.ScreenText());
+		s.Tap((raid.m_IconList[0] as cFormHolidayRaid01.sampleIcon).m_basePanel);	// selected already: a tap enters
+		cFormHolidayRaid02 stages = s.Form<cFormHolidayRaid02>();
+		Assert.True(stages.IsVisible());
+		Assert.Contains("年獸洞", s.ScreenText());
+		s.Tap((stages.m_IconList[0] as cFormHolidayRaid02.sampleIcon).m_basePanel);
+		Assert.True(s.WaitSent("holiday 6 13509101"));
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		Assert.True(s.WaitFor(() => mob.IsVisible()));
+		s.Step(2);
+		Assert.Contains("怕紅怕響的怪獸。", s.ScreenText());
+		main.g_PlayerProp.m_bHolidayRaid = false;	// the campaign's forms clear it; its stage form reads it
+		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");	// back in the city (the tab window reopens the raid by area)
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iAreaType == 6));
+	}
+
+	// A holiday sent at login (CT_Holiday 1) adds its tab beside the activities; the tab asks "holiday 1"
+	// and shows the holiday's perks; its exchange button sends "holiday 2".
+	[Fact]
+	public void HolidayTabShowsPerksAndExchanges()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHoliday holiday = HolidayTab(s);
 		Assert.True(s.WaitFor(() => holiday.m_Btn[0].IsEnabled()));
 		string screen = s.ScreenText();
 		Assert.Contains("新春慶典", screen);
