@@ -5,14 +5,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 public class AllianceTests
 {
-	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
-
-	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
-
-	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)Common(s).GetTab(tab); }
+	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)s.Common().GetTab(tab); }
 
 	/// <summary>Opens the function menu from the bottom bar and taps its alliance button.</summary>
 	static cFormCommonTabAllianceAll OpenAlliance(GameSession s)
@@ -112,7 +109,7 @@ public class AllianceTests
 			s.Reply("CT_PropShort w:16 w:8");
 			s.Reply("CT_PropLong w:14 l:1000");
 			OpenAlliance(s);
-			cFormCommon common = Common(s);
+			cFormCommon common = s.Common();
 
 			common.ShowTab(eFormCommonTab.eTabAllianceMember); s.Step(10);
 			var mem = Tab<cFormCommonTabAllianceMember>(s, eFormCommonTab.eTabAllianceMember);

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 public class BattleTests
 {
@@ -16,8 +17,6 @@ public class BattleTests
 	// The formations of the login (server.txt [enter]), and the same with no hero in the one in use.
 	const string Hero = "CT_FormInit b:1 [2 [9 0 10101001 -1 0 0 -1 0 0 -1] [9 -1 0 -1 0 10101001 0 -1 0 -1]]";
 	const string NoHero = "CT_FormInit b:1 [2 [9 0 0 -1 0 0 -1 0 0 -1] [9 -1 0 -1 0 10101001 0 -1 0 -1]]";
-
-	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
 
 	static bool Sent(GameSession s, string cmd) { return s.WaitSent(cmd, 60); }
 
@@ -51,22 +50,13 @@ public class BattleTests
 			s.Tap(GameSession.Find(ask, "Button", 0));
 	}
 
-	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
-
-	static void TapBuilding(GameSession s, int slot)
-	{
-		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
-		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
-		s.Tap(p.x, Screen.height - p.y);
-	}
-
 	// Job 40: bottom bar → chapter → section → stage (the server's mob data) → attack → the fight.
 	[Fact]
 	public void CampaignRaidFromTheBottomBar()
 	{
 		GameSession s = GameSession.InCity();
 		s.Reply(Hero);
-		s.Tap(BottomButton(s, 3));
+		s.Tap(s.BottomButton(3));
 		cFormRaid01 chapter = s.Form<cFormRaid01>();
 		Assert.True(chapter.IsVisible());
 		Assert.Contains("黃巾之亂", s.ScreenText());
@@ -386,12 +376,12 @@ public class BattleTests
 	public void OrdealTowerLadder()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, 15);
+		s.TapBuilding(15);
 		cGUIBase solo = GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 1);
 		Assert.False(solo.IsVisible());	// the ordeal needs lord level 75
 		s.Form<cFormCityUpgrade>().Hide();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:75");
-		TapBuilding(s, 15);
+		s.CastleLevel(75);
+		s.TapBuilding(15);
 		s.Tap(solo);
 		Assert.True(Sent(s, "ordeal 10"));
 		cFormCommon common = s.Form<cFormCommon>();
@@ -416,7 +406,7 @@ public class BattleTests
 		s.Tap(GameSession.Find(ladder, "BtnExit"));
 		Assert.Contains(Msg("Ordeal_0015"), s.ScreenText());
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("ordeal 7"));
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+		s.CastleLevel(30);
 	}
 
 	// Job 47: the function menu's war list, the boss listed today → the boss form from the server's boss
@@ -472,7 +462,7 @@ public class BattleTests
 	public void HuntFromTheVault()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, 8);
+		s.TapBuilding(8);
 		s.Tap(GameSession.Find(s.Form<cFormCityUpgrade>(), "btn", 2));
 		Assert.True(Sent(s, "hunt 1"));
 		cFormHuntReward hunt = s.Form<cFormHuntReward>();

@@ -4,23 +4,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 public class CityTests
 {
 	// Slots (position - 1) of CityBuilding.txt's buildings.
 	const int CityHall = 0, House = 1, Fountain = 6, Market = 7, Mine = 9, Tower = 15;
 
-	/// <summary>Taps the screen where the building in this slot stands.</summary>
-	static void TapBuilding(GameSession s, int slot)
-	{
-		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
-		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
-		s.Tap(p.x, Screen.height - p.y);
-	}
-
 	static cGUIButton Btn(cFormCityUpgrade f, int tag) { return (cGUIButton)GameSession.Find(f, "btn", tag); }
-
-	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
 
 	// Job 29: the server's buildings stand in the city, and a tap where one stands picks it.
 	[Fact]
@@ -34,7 +25,7 @@ public class CityTests
 		s.Tap(480, 320);	// open ground between the buildings
 		Assert.False(upg.IsVisible());
 
-		TapBuilding(s, Market);
+		s.TapBuilding(Market);
 		Assert.True(upg.IsVisible());
 		Assert.Equal(Market, upg.GetSelectedSlotIndex());
 		Assert.Contains("市場", s.ScreenText());
@@ -63,7 +54,7 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		TapBuilding(s, slot);
+		s.TapBuilding(slot);
 		Assert.True(upg.IsVisible());
 		Assert.Equal(name, ((cGUILabel)GameSession.Find(upg, "title")).GetCaption());
 		Assert.Equal(Msg("cityupd_0002"), Btn(upg, 0).GetCaption());
@@ -83,7 +74,7 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		TapBuilding(s, House);
+		s.TapBuilding(House);
 		cCityObjData house = new cCityObjData();
 		main.g_CityManager.GetBuildingData(House, house);
 		Assert.Contains(cCityKOGD.QueryUpgradeCostCrystal(house.iBuildingID, house.iLevel).ToString(), s.ScreenText());
@@ -101,7 +92,7 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		TapBuilding(s, Tower);
+		s.TapBuilding(Tower);
 		Assert.True(cCityKOGD.QueryUpgradeCostCrystal(10601016, 20) > main.g_PlayerProp.iResCrystal);
 		s.Tap(Btn(upg, 0));
 		Assert.False(upg.IsVisible());
@@ -116,7 +107,7 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		s.Reply("CT_BuildingShow \"CB10\" w:10 l:10601010 w:30");
-		TapBuilding(s, Mine);
+		s.TapBuilding(Mine);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
 		Assert.Contains(main.g_StringTable.GetString("12720002", "string_content"), s.ScreenText());
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
@@ -141,7 +132,7 @@ public class CityTests
 	public void BuildQueueCountsDownAndPayingFinishesIt()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, House);
+		s.TapBuilding(House);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
 		Assert.True(s.WaitSent("levelup CB02"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetCD(0).iTime > 0));
@@ -172,7 +163,7 @@ public class CityTests
 		GameSession s = GameSession.InCity();
 		int[] free = Enumerable.Range(1, 9).Where(q => main.g_PlayerProp.GetCD(q - 1).iFlag == cPlayerProp.cCDown.FLAG_OK).ToArray();
 		foreach (int q in free) s.Reply("CT_CoolDown w:" + q + " l:100 w:1 w:0 w:0");
-		TapBuilding(s, House);
+		s.TapBuilding(House);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
 		Assert.Contains(Msg("dolist_0600"), s.ScreenText());
 		s.Tap(GameSession.Find(s.Form<cFormMultiUse>(), "Button", 0));
@@ -224,7 +215,7 @@ public class CityTests
 	public void LevyFromTheCityHall()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, CityHall);
+		s.TapBuilding(CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
 		Assert.True(s.WaitSent("levy CB01 3"));
 		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMining)));
@@ -248,14 +239,14 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		cFormCityUpgrade upg = s.Form<cFormCityUpgrade>();
-		TapBuilding(s, Fountain);
+		s.TapBuilding(Fountain);
 		Assert.Contains("3/3", s.ScreenText());
 		s.Tap(Btn(upg, 1));
 		Assert.True(s.WaitSent("levy_mana CB07"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetCD(13).iCount == 2));
 
 		s.Sent.Clear();
-		TapBuilding(s, Fountain);
+		s.TapBuilding(Fountain);
 		Assert.Contains("2/3", s.ScreenText());
 		s.Tap(Btn(upg, 1));
 		Assert.Contains(Msg("cityupd_1711"), s.ScreenText());
@@ -269,7 +260,7 @@ public class CityTests
 		GameSession s = GameSession.InCity();
 		Assert.Equal(10000 + 4 * 1000, main.g_PlayerProp.iResCrystalMax);	// vault level 4
 		s.Reply("CT_PropLong w:14 l:13900");
-		TapBuilding(s, CityHall);
+		s.TapBuilding(CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
 		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMining)));
 		s.Step(5);
@@ -281,7 +272,7 @@ public class CityTests
 
 	static cFormCommonTabMarketing OpenMarket(GameSession s)
 	{
-		TapBuilding(s, Market);
+		s.TapBuilding(Market);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
 		Assert.True(s.WaitSent("deal CB08 1"));
 		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMarketing)));
@@ -340,7 +331,7 @@ public class CityTests
 	public void OfficialRankFromTheCityHall()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, CityHall);
+		s.TapBuilding(CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
 		Assert.True(s.WaitSent("officer 1 0"));
 		Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabOfficialRank)));
@@ -373,7 +364,7 @@ public class CityTests
 	public void RetainersFromTheCityHall()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, CityHall);
+		s.TapBuilding(CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 4));
 		Assert.True(s.WaitSent("region_area 2 0"));
 		Assert.True(s.WaitSent("region_area 15 Bob"));
@@ -397,7 +388,7 @@ public class CityTests
 	public void NoRankHasNoSalary()
 	{
 		GameSession s = GameSession.InCity();
-		TapBuilding(s, CityHall);
+		s.TapBuilding(CityHall);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 3));
 		cFormOfficialRank rank = Tab<cFormOfficialRank>(s, eFormCommonTab.eTabOfficialRank);
 		Assert.True(s.WaitSent("region_area 2 0"));	// the tab's own requests, answered before ours

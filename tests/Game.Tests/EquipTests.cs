@@ -6,11 +6,6 @@ using Xunit;
 // City at login (server.txt [enter]): player level 30, altar CB04 level 4 (troops 200 of 500), magic 1000.
 public class EquipTests
 {
-	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
-
-	// Taps the screen where the building in this city slot (position - 1) stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
-
 	// The icon of this item in a list the code builds (bag, change-equipment list).
 	static cGUIItemIcon Icon(cGUIScrollPanel list, string guid)
 	{
@@ -18,7 +13,6 @@ public class EquipTests
 	}
 
 	// Taps the common form's tab strip where it shows this slot's tab.
-	static void TapTab(GameSession s, eFormCommonTab slot) { s.TapTab(slot); }
 
 	// Taps the i-th tab of a tab control inside a tab page.
 	static void TapInnerTab(GameSession s, cGUITabControl t, int i)
@@ -30,9 +24,9 @@ public class EquipTests
 
 	static T Opened<T>(GameSession s, eFormCommonTab slot) where T : cFormCommonTab
 	{
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(slot)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(slot)));
 		s.Step(10);
-		return (T)Common(s).GetTab(slot);
+		return (T)s.Common().GetTab(slot);
 	}
 
 	const int Altar = 3;
@@ -42,7 +36,7 @@ public class EquipTests
 	public void EnlistBuysTroopsWithMagic()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Altar, 1);
+		s.BuildingButton(Altar, 1);
 		cFormCommonTabEnlist tab = Opened<cFormCommonTabEnlist>(s, eFormCommonTab.eTabEnlist);
 		Assert.Equal("1800", tab.m_LblEnlishCount.GetCaption());   // 450 a level of the altar
 		s.Tap(tab.m_BtnMax);
@@ -72,9 +66,9 @@ public class EquipTests
 	public void AlchemyCraftsAnItem()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:35");
+		s.CastleLevel(35);
 		try {
-			BuildingButton(s, Alchemy, 1);
+			s.BuildingButton(Alchemy, 1);
 			cFormCommonTabAlchemy tab = Opened<cFormCommonTabAlchemy>(s, eFormCommonTab.eTabAlchemy);
 			Assert.True(s.WaitSent("alchemy 1"));
 			Assert.True(s.WaitFor(() => tab.m_labVal[0].GetCaption() == "5"));
@@ -90,7 +84,7 @@ public class EquipTests
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("水晶已達上限")));
 			Assert.DoesNotContain("alchemy 4 4", s.Sent);
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -108,7 +102,7 @@ public class EquipTests
 	public void TechnologyResearchesATech()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Book, 1);
+		s.BuildingButton(Book, 1);
 		cFormTechnology tab = Opened<cFormTechnology>(s, eFormCommonTab.eTabFormTech);
 		Assert.Equal(18, tab.m_SP.m_ChildList.length);
 		Assert.Equal("攻擊", tab.m_pLblData[0].GetCaption());
@@ -185,7 +179,7 @@ public class EquipTests
 	public void BagShowsItemsAndExpands()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Vault, 1);
+		s.BuildingButton(Vault, 1);
 		cFormBank tab = Opened<cFormBank>(s, eFormCommonTab.eTabBank);
 		Assert.Equal("4/60", tab.m_pLblGridNum.GetCaption());
 		Assert.Equal("510", tab.m_pLblMoney[0].GetCaption());   // (60 - 9) x BankMoney 10
@@ -206,7 +200,7 @@ public class EquipTests
 		s.Reply("CT_InvAdd \"E3\" l:10204101 l:0 w:0 {101 0 400 1 401 [0 0 0]}");
 		s.Reply("CT_PropLong w:14 l:3000");
 		// The item bank tab asks for the materials and lists them.
-		TapTab(s, eFormCommonTab.eTabItemBank);
+		s.TapTab(eFormCommonTab.eTabItemBank);
 		cFormTabItemBank bank = Opened<cFormTabItemBank>(s, eFormCommonTab.eTabItemBank);
 		Assert.True(s.WaitSent("inv 3"));
 		Assert.True(s.WaitFor(() => bank.m_ItemList.Count == 2));
@@ -223,7 +217,7 @@ public class EquipTests
 		GameSession s = GameSession.InCity();
 		s.Reply("CT_PropLong w:13 l:100");
 		try {
-			BuildingButton(s, Vault, 1);
+			s.BuildingButton(Vault, 1);
 			cFormBank tab = Opened<cFormBank>(s, eFormCommonTab.eTabBank);
 			s.Tap(tab.m_btnUpgrade[1]);
 			ConfirmSpend(s);
@@ -242,7 +236,7 @@ public class EquipTests
 	public void EnhanceRaisesASwordALevel()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Smithy, 2);
+		s.BuildingButton(Smithy, 2);
 		cFormEnhance tab = Opened<cFormEnhance>(s, eFormCommonTab.eTabEnhance);
 		Assert.True(s.WaitSent("equip 5"));
 		Assert.True(s.WaitSent("mold 8"));
@@ -270,7 +264,7 @@ public class EquipTests
 	public void ExploreDigsUpASword()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Smithy, 3);
+		s.BuildingButton(Smithy, 3);
 		cFormExplore tab = Opened<cFormExplore>(s, eFormCommonTab.eTabExplore);
 		Assert.True(s.WaitSent("explore 1"));
 		Assert.True(s.WaitFor(() => tab.m_iSelectNum == 1));   // places 0, 1 and 4 open: the mine is chosen
@@ -291,7 +285,7 @@ public class EquipTests
 	public void ExploreNeedsCrystals()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Smithy, 3);
+		s.BuildingButton(Smithy, 3);
 		cFormExplore tab = Opened<cFormExplore>(s, eFormCommonTab.eTabExplore);
 		Assert.True(s.WaitFor(() => tab.m_iSelectNum == 1));
 		s.Tap(tab.m_PlaceIcon[4]);
@@ -307,9 +301,9 @@ public class EquipTests
 	public void GemGoesIntoASocket()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:35");
-		try { BuildingButton(s, Alchemy, 4); }
-		finally { s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30"); }
+		s.CastleLevel(35);
+		try { s.BuildingButton(Alchemy, 4); }
+		finally { s.CastleLevel(30); }
 		cFormGem tab = Opened<cFormGem>(s, eFormCommonTab.eTabGem);
 		Assert.Contains("紅寶石", s.ScreenText());   // the gem bag's first gem
 		s.Tap(tab.m_btnShowBank);
@@ -324,10 +318,10 @@ public class EquipTests
 		s.Reply("CT_ItemProp \"E3\" l:0 {401 [0 0 0]}");
 		s.Reply("CT_InvAdd \"G1\" l:10211101 l:3 w:0 {}");
 		// The sibling tabs: the gem bag lists the gem, the socket tab the gear.
-		TapTab(s, eFormCommonTab.eTabGemBank);
+		s.TapTab(eFormCommonTab.eTabGemBank);
 		cFormGemBank bank = Opened<cFormGemBank>(s, eFormCommonTab.eTabGemBank);
 		Assert.NotNull(Icon(bank.m_SP, "G1"));
-		TapTab(s, eFormCommonTab.eTabPunchHole);
+		s.TapTab(eFormCommonTab.eTabPunchHole);
 		cFormTabPunchHole punch = Opened<cFormTabPunchHole>(s, eFormCommonTab.eTabPunchHole);
 		Assert.True(punch.m_SP.m_ChildList.length > 0);
 	}
@@ -340,9 +334,9 @@ public class EquipTests
 	public void BanquetSpinsAReward()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:60");
+		s.CastleLevel(60);
 		try {
-			BuildingButton(s, House, 1);
+			s.BuildingButton(House, 1);
 			cFormCommonTabBanquet tab = Opened<cFormCommonTabBanquet>(s, eFormCommonTab.eTabBanquet);
 			Assert.True(s.WaitSent("banquet 1 0"));
 			Assert.True(s.WaitFor(() => tab.m_LblName[2].GetCaption() == "金"));
@@ -357,7 +351,7 @@ public class EquipTests
 			Assert.True(s.WaitFor(() => s.Form<cFormMultiUse>().IsVisible() && s.ScreenText().Contains("水晶不足，是否前往徵收？")));
 			Assert.DoesNotContain("banquet 2 1", s.Sent);
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -367,9 +361,9 @@ public class EquipTests
 	public void HeroWeaponQuickMerge()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:60");
+		s.CastleLevel(60);
 		try {
-			BuildingButton(s, House, 2);
+			s.BuildingButton(House, 2);
 			cFormHeroWeapon tab = Opened<cFormHeroWeapon>(s, eFormCommonTab.eTabHeroWeapon);
 			Assert.NotNull(Icon(tab.m_SP, "W1"));
 			Assert.NotNull(Icon(tab.m_SP, "W2"));
@@ -377,16 +371,14 @@ public class EquipTests
 			s.Tap(tab.m_btnMerge);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("需要兩個相同的神兵")));
 			s.Tap(tab.m_btnQuickMerge);
-			cFormMultiUse m = s.Form<cFormMultiUse>();
-			Assert.True(s.WaitFor(() => m.IsVisible()));
-			s.Tap(m.button[0]);
+			s.Confirm(0);
 			Assert.True(s.WaitSent("hero_weapon 4"));
 			Assert.True(s.WaitFor(() => tab.m_SP.m_ChildList.length == 1 && Icon(tab.m_SP, "W3") != null));
 			s.Reply("CT_InvDel \"W3\" l:0");
 			s.Reply("CT_InvAdd \"W1\" l:10208101 l:0 w:0 {101 1}");
 			s.Reply("CT_InvAdd \"W2\" l:10208101 l:0 w:0 {101 1}");
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -396,9 +388,9 @@ public class EquipTests
 	public void CollectMakesARecipe()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:35");
+		s.CastleLevel(35);
 		try {
-			BuildingButton(s, Alchemy, 2);
+			s.BuildingButton(Alchemy, 2);
 			cFormCommonTabCollect tab = Opened<cFormCommonTabCollect>(s, eFormCommonTab.eTabCollect);
 			Assert.Contains("龍鱗甲圖譜", s.ScreenText());
 			Assert.Equal("5/3", tab.m_LblAmount[0].GetCaption());
@@ -416,7 +408,7 @@ public class EquipTests
 			s.Reply("CT_InvDel \"E8\" l:0");
 			s.Reply("CT_Collect b:1 [89901101 5 89901102 2]");
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -426,10 +418,10 @@ public class EquipTests
 	public void ReforgeASword()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:80");
+		s.CastleLevel(80);
 		s.Reply("CT_InvAdd \"R1\" l:10201102 l:0 w:0 {101 1}");
 		try {
-			BuildingButton(s, Smithy, 2);
+			s.BuildingButton(Smithy, 2);
 			cFormEnhance tab = Opened<cFormEnhance>(s, eFormCommonTab.eTabEnhance);
 			s.Tap(tab.m_btnShowBank);
 			TapInnerTab(s, tab.m_Tab, 2);
@@ -450,7 +442,7 @@ public class EquipTests
 			Assert.True(s.WaitFor(() => tab.m_margeData[0].GetCaption() == ""));
 		} finally {
 			s.Reply("CT_InvDel \"R1\" l:0");
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 }

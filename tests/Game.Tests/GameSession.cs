@@ -179,12 +179,35 @@ public sealed class GameSession
 
 	public T Form<T>() where T : cGUIForm { return (T)Desktop.GetForm(typeof(T)); }
 
-	/// <summary>Taps the screen where the building in this city slot (position - 1) stands, then its menu's button.</summary>
-	public void BuildingButton(int slot, int button)
+	/// <summary>A row of the message table.</summary>
+	public static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
+
+	/// <summary>The tab window.</summary>
+	public cFormCommon Common() { return Form<cFormCommon>(); }
+
+	/// <summary>Waits for the question form (cFormMultiUse) and taps its button.</summary>
+	public void Confirm(int button)
+	{
+		cFormMultiUse m = Form<cFormMultiUse>();
+		if (!WaitFor(() => m.IsVisible())) throw new Exception("no question");
+		Tap(m.button[button]);
+	}
+
+	/// <summary>The castle (slot 1, CB01) at this level, which is also the player's level; 30 at login (server.txt [enter]).</summary>
+	public void CastleLevel(int level) { Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:" + level); }
+
+	/// <summary>Taps the screen where the building in this city slot (position - 1) stands.</summary>
+	public void TapBuilding(int slot)
 	{
 		GameObject b = main.g_CityManager.GetCurrectTerrain().GetDynamicObjectGeoBase(slot);
 		Vector3 p = main.g_CityManager.GetCamera().WorldToScreenPoint(b.transform.position);
 		Tap(p.x, Screen.height - p.y);
+	}
+
+	/// <summary>Taps the building in this city slot, then its menu's button.</summary>
+	public void BuildingButton(int slot, int button)
+	{
+		TapBuilding(slot);
 		cFormCityUpgrade upg = Form<cFormCityUpgrade>();
 		if (!WaitFor(() => upg.IsVisible())) throw new Exception("no menu for the building in slot " + slot);
 		Tap(Find(upg, "btn", button));

@@ -6,8 +6,6 @@ using Xunit;
 // Heroes at login (server.txt [enter]): 10101001 英雄甲 level 65 (main hero), 10101002 英雄乙 level 20.
 public class HeroTests
 {
-	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
-
 	static cGUIBase Ctl(cFormCommonTab tab, string id, int tag = -1)
 	{
 		foreach (object o in tab.m_ChildList)
@@ -25,29 +23,19 @@ public class HeroTests
 	static T OpenTab<T>(GameSession s, eFormCommonTab slot) where T : cFormCommonTab
 	{
 		s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[1]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHero)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabHero)));
 		if (slot != eFormCommonTab.eTabHero) {
-			int i = Common(s).m_Tab.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(slot);
+			int i = s.Common().m_Tab.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(slot);
 			Assert.True(i >= 0);
-			cGUITabControl t = Common(s).m_Tab;   // the strip's i-th tab, on screen
-			s.Tap(Common(s).m_Rect.x + t.m_Rect.x + t.m_TabRect.x + t.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + t.m_Rect.y + t.m_TabRect.y + t.m_TabRect.height / 2);
-			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(slot)));
+			cGUITabControl t = s.Common().m_Tab;   // the strip's i-th tab, on screen
+			s.Tap(s.Common().m_Rect.x + t.m_Rect.x + t.m_TabRect.x + t.m_TabRect.width * (i + 0.5f), s.Common().m_Rect.y + t.m_Rect.y + t.m_TabRect.y + t.m_TabRect.height / 2);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(slot)));
 		}
 		s.Step(5);
-		return (T)Common(s).GetTab(slot);
+		return (T)s.Common().GetTab(slot);
 	}
-
-	// Taps the screen where the building in this city slot (position - 1) stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
 
 	const int HeroHall = 2, Altar = 3, Merchant = 13;
-
-	static void Confirm(GameSession s)
-	{
-		cFormMultiUse m = s.Form<cFormMultiUse>();
-		Assert.True(s.WaitFor(() => m.IsVisible()));
-		s.Tap(m.button[0]);
-	}
 
 	// Job 9: the bottom bar's hero button opens the roster; choose a hero, make it the main hero, see its details.
 	[Fact]
@@ -80,7 +68,7 @@ public class HeroTests
 		TapHero(s, "英雄丙");
 		s.Tap(tab.m_BtnDismiss);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要解僱此武將嗎？")));
-		Confirm(s);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("hero 2 10101003"));
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101003) == null));
 		Assert.Equal(main.g_PlayerProp.m_Hero.Count, tab.m_PanHeroList.m_BtnHeroArray.length);
@@ -152,7 +140,7 @@ public class HeroTests
 		s.Step(5);
 		s.Tap(form.m_BtnReplace);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要替換為重槍兵與獵弓兵嗎？")));
-		Confirm(s);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("hero 11 10101001"));
 		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[0].GetCaption() == "重槍兵"));
 	}
@@ -163,9 +151,9 @@ public class HeroTests
 	public void TrainingStartsAndEnds()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, HeroHall, 1);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHeroTrain)));
-		cFormCommonTabHeroTrainNew tab = (cFormCommonTabHeroTrainNew)Common(s).GetTab(eFormCommonTab.eTabHeroTrain);
+		s.BuildingButton(HeroHall, 1);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabHeroTrain)));
+		cFormCommonTabHeroTrainNew tab = (cFormCommonTabHeroTrainNew)s.Common().GetTab(eFormCommonTab.eTabHeroTrain);
 		s.Step(5);
 		TapHero(s, "英雄甲");   // level 65, the lord is level 30
 		s.Tap(tab.m_BtnTrain);
@@ -177,7 +165,7 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => tab.m_BtnEnd.IsVisible() && tab.m_LblTrainCD.GetCaption().StartsWith("59:")));
 		s.Tap(tab.m_BtnEnd);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要提前結束訓練嗎？")));
-		Confirm(s);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("hero 14 10101002"));
 		Assert.True(s.WaitFor(() => tab.m_LblTrainCD.GetCaption() == "未訓練" && tab.m_BtnTrain.IsVisible()));
 	}
@@ -207,7 +195,7 @@ public class HeroTests
 	public void LotterySpinsToThePrize()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, HeroHall, 2);
+		s.BuildingButton(HeroHall, 2);
 		cFormLottery form = s.Form<cFormLottery>();
 		Assert.True(s.WaitFor(() => form.IsVisible() && form.m_DataList.Count == 10));
 		Assert.Equal("10", form.m_LblSpend.GetCaption());   // LotteryValue1 + LotteryValue2 * 0 refreshes
@@ -232,7 +220,7 @@ public class HeroTests
 		int gold = main.g_PlayerProp.iResGold;
 		s.Reply("CT_PropLong w:13 l:5");
 		try {
-			BuildingButton(s, HeroHall, 2);
+			s.BuildingButton(HeroHall, 2);
 			cFormLottery form = s.Form<cFormLottery>();
 			Assert.True(s.WaitFor(() => form.IsVisible() && form.m_DataList.Count == 10));
 			s.Tap(form.m_BtnFresh);
@@ -252,9 +240,9 @@ public class HeroTests
 	public void WarSpiritTrainsWithGold()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Altar, 3);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
-		cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)Common(s).GetTab(eFormCommonTab.eTabWarSpirit);
+		s.BuildingButton(Altar, 3);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
+		cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)s.Common().GetTab(eFormCommonTab.eTabWarSpirit);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
 		Assert.Contains("1轉2級", s.ScreenText());
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("51430")));   // (4999 + 12 * 12) * 10 magic, and there are 1000
@@ -281,9 +269,9 @@ public class HeroTests
 		int gold = main.g_PlayerProp.iResGold;
 		s.Reply("CT_PropLong w:13 l:5");
 		try {
-			BuildingButton(s, Altar, 3);
-			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
-			cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)Common(s).GetTab(eFormCommonTab.eTabWarSpirit);
+			s.BuildingButton(Altar, 3);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
+			cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)s.Common().GetTab(eFormCommonTab.eTabWarSpirit);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
 			s.Tap(Ctl(tab, "Select"));
 			cFormSpiritSelect sel = s.Form<cFormSpiritSelect>();
@@ -329,12 +317,12 @@ public class HeroTests
 	public void ExpeditionSendsAHero()
 	{
 		GameSession s = GameSession.InCity();
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		s.CastleLevel(40);
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40));
 		try {
-			BuildingButton(s, Merchant, 1);
-			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabExpedition)));
-			cFormCommonTabExpedition tab = (cFormCommonTabExpedition)Common(s).GetTab(eFormCommonTab.eTabExpedition);
+			s.BuildingButton(Merchant, 1);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabExpedition)));
+			cFormCommonTabExpedition tab = (cFormCommonTabExpedition)s.Common().GetTab(eFormCommonTab.eTabExpedition);
 			s.Step(5);
 			TapHero(s, "英雄乙");
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("可派遣： 3/3")));
@@ -353,7 +341,7 @@ public class HeroTests
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101002).m_iStuntLock));
 			s.Reply("CT_HeroData l:10101002 {114 0 115 0 116 0}");
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -366,12 +354,12 @@ public class HeroTests
 		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1}");
 		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2}");
 		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 111 0 112 0 113 0 114 0}");
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		s.CastleLevel(40);
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
 		try {
-			BuildingButton(s, Merchant, 2);
-			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabIntensify)));
-			cFormCommonTabIntensify tab = (cFormCommonTabIntensify)Common(s).GetTab(eFormCommonTab.eTabIntensify);
+			s.BuildingButton(Merchant, 2);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabIntensify)));
+			cFormCommonTabIntensify tab = (cFormCommonTabIntensify)s.Common().GetTab(eFormCommonTab.eTabIntensify);
 			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
 			s.Tap(tab.m_IntensifyHeroCard[0]);
 			Assert.True(s.WaitFor(() => pick.IsVisible()));
@@ -387,12 +375,12 @@ public class HeroTests
 			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));
 			s.Tap(tab.m_Btn);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄乙的")));
-			Confirm(s);
+			s.Confirm(0);
 			Assert.True(s.WaitSent("hero 22 10101002 10101001 1"));
 			Assert.True(s.WaitFor(() => tab.m_iFlagSuccess == 1 && main.g_PlayerProp.GetHero(10101001).m_iStuntLevel == 2));
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("特技強化成功！")));
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 
@@ -452,10 +440,10 @@ public class HeroTests
 		cFormRaid01 raid = s.Form<cFormRaid01>();
 		Assert.True(s.WaitFor(() => raid.IsVisible()));
 		s.Tap(raid.m_panelAchIcon);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabAchievement)));
 		s.TapTab(eFormCommonTab.eTabHeroIllustration);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabHeroIllustration)));
-		cFormCommonTabHeroIllustration tab = (cFormCommonTabHeroIllustration)Common(s).GetTab(eFormCommonTab.eTabHeroIllustration);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabHeroIllustration)));
+		cFormCommonTabHeroIllustration tab = (cFormCommonTabHeroIllustration)s.Common().GetTab(eFormCommonTab.eTabHeroIllustration);
 		s.Step(5);
 		Assert.Contains("三英", s.ScreenText());
 		TapHero(s, "三英");   // 英雄己 is missing
@@ -487,7 +475,7 @@ public class HeroTests
 		Assert.True(form.m_RestrictCheckBox[0].m_bDown);   // level 20 reached
 		s.Tap(form.m_Btn[1]);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要讓兩個兵種都升一階嗎？")));
-		Confirm(s);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("hero 9 10101002"));
 		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[1].GetCaption() == "長弓兵"));
 	}
@@ -500,12 +488,12 @@ public class HeroTests
 		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1 114 0}");
 		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2 114 0}");
 		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 111 0 112 0 113 0 114 0}");
-		s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:40");
+		s.CastleLevel(40);
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
 		try {
-			BuildingButton(s, Merchant, 3);
-			Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabImpart)));
-			cFormCommonTabImpart tab = (cFormCommonTabImpart)Common(s).GetTab(eFormCommonTab.eTabImpart);
+			s.BuildingButton(Merchant, 3);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabImpart)));
+			cFormCommonTabImpart tab = (cFormCommonTabImpart)s.Common().GetTab(eFormCommonTab.eTabImpart);
 			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
 			s.Tap(tab.m_ImpartHeroCard[0]);
 			Assert.True(s.WaitFor(() => pick.IsVisible()));
@@ -521,12 +509,12 @@ public class HeroTests
 			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));
 			s.Tap(tab.m_Btn);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("確定要把英雄甲的")));
-			Confirm(s);
+			s.Confirm(0);
 			Assert.True(s.WaitSent("hero 23 10101001 10101005 1"));
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101005).m_iStunt == 10501001));
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("英雄戊習得新特技！")));
 		} finally {
-			s.Reply("CT_BuildingShow \"CB01\" w:1 l:10601001 w:30");
+			s.CastleLevel(30);
 		}
 	}
 

@@ -5,13 +5,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 public class MapTests
 {
 	const string Hero = "CT_FormInit b:1 [1 [9 10101001 0 0 0 0 0 0 0 0]]";
 	const string NoHero = "CT_FormInit b:1 [1 [9 0 0 0 0 0 0 0 0 0]]";
-
-	static string Msg(string key) { return main.g_StringTable.GetMessage(key); }
 
 	/// <summary>The player's castle is 許昌 (10604002), serving kingdom 1, with 3000 crystals, as the server
 	/// says on entering (other tests may have changed them).</summary>

@@ -6,8 +6,6 @@ using Xunit;
 // Quests at login (server.txt [enter]): 14001001 初出茅廬 done, 14001002 招兵買馬 open.
 public class QuestTests
 {
-	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
-
 	// Job 52: the HUD tracker lists done quests first; its row opens the quest tab; turning in sends ST_QuestLog.
 	[Fact]
 	public void QuestTrackerOpensQuestAndTurnsItIn()
@@ -17,9 +15,9 @@ public class QuestTests
 		Assert.Equal("初出茅廬", ql.m_LabelMain[0].GetCaption());
 		Assert.Equal("招兵買馬", ql.m_LabelMain[1].GetCaption());
 		s.Tap(ql.m_LabelMain[0]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestMain)));
 		s.Step(5);
-		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		cFormQuestCommMain tab = (cFormQuestCommMain)s.Common().GetTab(eFormCommonTab.eTabQuestMain);
 		Assert.Equal("初出茅廬", tab.qTitle.GetCaption());
 		Assert.Contains("水晶 100", s.ScreenText());
 		s.Tap(tab.qBtnQuest);
@@ -35,22 +33,20 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		s.Tap(s.Form<cFormQuestList>().m_LabelMain[1]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
-		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		cFormQuestCommMain tab = (cFormQuestCommMain)s.Common().GetTab(eFormCommonTab.eTabQuestMain);
 		Assert.Equal("招兵買馬", tab.qTitle.GetCaption());
 		Assert.False(tab.qBtnQuest.IsEnabled());
 	}
 
-	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
-
 	// The campaign's achievement icon opens the achievement tab group.
 	static void OpenAchievements(GameSession s)
 	{
-		s.Tap(BottomButton(s, 3));
+		s.Tap(s.BottomButton(3));
 		cFormRaid01 raid = s.Form<cFormRaid01>();
 		Assert.True(s.WaitFor(() => raid.IsVisible()));
 		s.Tap(raid.m_panelAchIcon);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabAchievement)));
 	}
 
 	static void BackToCity(GameSession s)
@@ -67,7 +63,7 @@ public class QuestTests
 		Assert.True(s.WaitSent("achieve 1"));
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("討伐董卓")));
 		Assert.Contains("第1章", s.ScreenText());
-		cFormAchievement tab = (cFormAchievement)Common(s).GetTab(eFormCommonTab.eTabAchievement);
+		cFormAchievement tab = (cFormAchievement)s.Common().GetTab(eFormCommonTab.eTabAchievement);
 		Assert.Equal(new[] { 30, 1 }, tab.getAchievementScore(1));   // score 30: tiers 111, received 001
 		Assert.Equal(new[] { 0, 0 }, tab.getAchievementScore(2));
 		BackToCity(s);
@@ -97,15 +93,12 @@ public class QuestTests
 		s.Reply("CT_CSpecialReward b:0 l:1 l:0");
 	}
 
-	// Taps the screen where the building in this city slot stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
-
 	// Job 57: the city hall's daily-reward button shows the login calendar from "animate 10".
 	[Fact]
 	public void CityHallShowsLoginCalendar()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, 0, 2);
+		s.BuildingButton(0, 2);
 		Assert.True(s.WaitSent("animate 10"));
 		cFormPermanentReward cal = s.Form<cFormPermanentReward>();
 		Assert.True(s.WaitFor(() => cal.IsVisible()));
@@ -131,7 +124,7 @@ public class QuestTests
 		string daily = s.Form<cFormDailyBoard>().Data;
 		Assert.Contains("君主", daily);
 		s.Tap(s.Form<cFormMainTop>().m_MailBtn[0]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabBoard)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabBoard)));
 		s.Step(5);
 		Assert.Contains("伺服器維護公告", s.ScreenText());
 		Assert.Contains("今日凌晨維護完成", s.ScreenText());
@@ -188,13 +181,13 @@ public class QuestTests
 	public void SignInPointsAndRewards()
 	{
 		GameSession s = GameSession.InCity();
-		s.Tap(BottomButton(s, 6));
+		s.Tap(s.BottomButton(6));
 		cFormBtnSet menu = s.Form<cFormBtnSet>();
 		Assert.True(s.WaitFor(() => menu.IsVisible()));
 		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnAchieve]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAnimateReward)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabAnimateReward)));
 		Assert.True(s.WaitSent("animate 1"));
-		cFormCommonTabAnimateReward tab = (cFormCommonTabAnimateReward)Common(s).GetTab(eFormCommonTab.eTabAnimateReward);
+		cFormCommonTabAnimateReward tab = (cFormCommonTabAnimateReward)s.Common().GetTab(eFormCommonTab.eTabAnimateReward);
 		Assert.True(s.WaitFor(() => tab.m_iTotalScore == 40));      // two of three rows done, 20 each
 		Assert.Contains("出征三次", s.ScreenText());
 		Assert.Equal("40", tab.NewLabelItemScore[2].GetCaption());   // level 40 needed for the third row
@@ -223,13 +216,13 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		OpenAchievements(s);
-		cGUITabControl strip = Common(s).m_Tab;
+		cGUITabControl strip = s.Common().m_Tab;
 		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabNewRank);
 		Assert.True(i >= 0);                                          // shown from level 22
-		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabNewRank)));
+		s.Tap(s.Common().m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), s.Common().m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabNewRank)));
 		Assert.True(s.WaitSent("animate 7 1 0"));
-		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)Common(s).GetTab(eFormCommonTab.eTabNewRank);
+		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)s.Common().GetTab(eFormCommonTab.eTabNewRank);
 		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 3));
 		Assert.Contains("攻擊排行", s.ScreenText());
 		Assert.Contains("蜀國領地", s.ScreenText());
@@ -274,10 +267,10 @@ public class QuestTests
 		Assert.True(s.WaitFor(() => won.IsVisible()));
 		Assert.Contains("征服者勳章", s.ScreenText());
 		s.Tap(won.m_OpenMedal);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabMedal)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabMedal)));
 		Assert.True(s.WaitSent("medal 3"));
 		s.Step(5);
-		cFormCommonTabMedal tab = (cFormCommonTabMedal)Common(s).GetTab(eFormCommonTab.eTabMedal);
+		cFormCommonTabMedal tab = (cFormCommonTabMedal)s.Common().GetTab(eFormCommonTab.eTabMedal);
 		Assert.Contains("傳奇勳章", s.ScreenText());
 
 		TapText(s, "百戰勳章");
@@ -304,14 +297,14 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		s.Tap(s.Form<cFormQuestList>().m_LabelMain[0]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
-		cGUITabControl strip = Common(s).m_Tab;
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		cGUITabControl strip = s.Common().m_Tab;
 		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabQuestDaily);
 		Assert.True(i >= 0);                                          // level 30
-		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
+		s.Tap(s.Common().m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), s.Common().m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
 		s.Reply("CT_QuestShow b:2 [3600 3 0 14002001 2]");          // the answer to ST_QuestLog 8
-		cFormQuestCommDaily tab = (cFormQuestCommDaily)Common(s).GetTab(eFormCommonTab.eTabQuestDaily);
+		cFormQuestCommDaily tab = (cFormQuestCommDaily)s.Common().GetTab(eFormCommonTab.eTabQuestDaily);
 		Assert.True(s.WaitFor(() => tab.qQuestName.GetCaption() == "每日討伐"));
 		Assert.Equal("3/5", tab.qQuestSchedule.GetCaption());
 		Assert.Equal("3/6", tab.qQuestFreeTime.GetCaption());
@@ -330,7 +323,7 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		OpenAchievements(s);
-		cFormAchievement tab = (cFormAchievement)Common(s).GetTab(eFormCommonTab.eTabAchievement);
+		cFormAchievement tab = (cFormAchievement)s.Common().GetTab(eFormCommonTab.eTabAchievement);
 		Assert.True(s.WaitFor(() => tab.m_SP.m_ChildList.length == 2));
 		s.Tap((cGUIBase)tab.m_SP.m_ChildList[0]);
 		cFormAchievementInfo info = s.Form<cFormAchievementInfo>();
@@ -355,7 +348,7 @@ public class QuestTests
 		s.Reply("CT_Achieve b:2 {12901001 [3 3 1 30 1]}");
 		s.Tap(GameSession.Find(info, "BtnExit"));
 		Assert.False(info.IsVisible());
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabAchievement)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabAchievement)));
 		s.BackInCity();
 	}
 
@@ -364,7 +357,7 @@ public class QuestTests
 	{
 		OpenAchievements(s);
 		s.TapTab(eFormCommonTab.eTabNewRank);
-		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)Common(s).GetTab(eFormCommonTab.eTabNewRank);
+		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)s.Common().GetTab(eFormCommonTab.eTabNewRank);
 		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 3));
 		s.Step(3);
 	}
@@ -389,8 +382,8 @@ public class QuestTests
 		Assert.Equal("3", info.m_ArenaInfo.GetCaption());
 		s.Tap(info.m_BtnMail);
 		Assert.False(info.IsVisible());
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabSysMail)));
-		cFormCommonTabMailBox mail = (cFormCommonTabMailBox)Common(s).GetTab(eFormCommonTab.eTabSysMail);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabSysMail)));
+		cFormCommonTabMailBox mail = (cFormCommonTabMailBox)s.Common().GetTab(eFormCommonTab.eTabSysMail);
 		Assert.Equal("曹操", mail.wtEdit[1].GetText());                 // the addressee
 		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
 	}
@@ -425,10 +418,10 @@ public class QuestTests
 		cFormBtnSet menu = s.Form<cFormBtnSet>();
 		Assert.True(s.WaitFor(() => menu.IsVisible()));
 		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnMail]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabSysMail)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabSysMail)));
 		s.TapTab(eFormCommonTab.eTabWarMail);
 		Assert.True(s.WaitSent("mailbox 1 3"));
-		cFormCommonTabMailBox war = (cFormCommonTabMailBox)Common(s).GetTab(eFormCommonTab.eTabWarMail);
+		cFormCommonTabMailBox war = (cFormCommonTabMailBox)s.Common().GetTab(eFormCommonTab.eTabWarMail);
 		Assert.True(s.WaitFor(() => war.NodeList.length == 1));
 		s.Tap(((cFormCommonTabMailBox.ListNode)war.NodeList[0]).m_base);
 		Assert.True(s.WaitSent("mailbox 2 3 W1"));
@@ -450,9 +443,9 @@ public class QuestTests
 		cFormQuestList ql = s.Form<cFormQuestList>();
 		Assert.Equal("修築城牆", ql.m_LabelMain[1].GetCaption());   // done quests first, then offered ones
 		s.Tap(ql.m_LabelMain[1]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestMain)));
 		s.Step(5);
-		cFormQuestCommMain tab = (cFormQuestCommMain)Common(s).GetTab(eFormCommonTab.eTabQuestMain);
+		cFormQuestCommMain tab = (cFormQuestCommMain)s.Common().GetTab(eFormCommonTab.eTabQuestMain);
 		Assert.Equal("修築城牆", tab.qTitle.GetCaption());
 		Assert.True(tab.qBtnQuest.IsEnabled());
 		s.Tap(tab.qBtnQuest);
@@ -465,11 +458,11 @@ public class QuestTests
 	static cFormQuestCommDaily OpenDaily(GameSession s)
 	{
 		s.Tap(s.Form<cFormQuestList>().m_LabelMain[0]);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestMain)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestMain)));
 		s.TapTab(eFormCommonTab.eTabQuestDaily);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabQuestDaily)));
 		s.Reply("CT_QuestShow b:2 [3600 3 0 14002001 2]");   // the answer to "questlog 8", asked on the tab's first show
-		return (cFormQuestCommDaily)Common(s).GetTab(eFormCommonTab.eTabQuestDaily);
+		return (cFormQuestCommDaily)s.Common().GetTab(eFormCommonTab.eTabQuestDaily);
 	}
 
 	// Job 52: the daily quest's refresh button ("questlog 4 ID", a free refresh) brings another quest.

@@ -7,18 +7,6 @@ using Xunit;
 // The player has 5000 gold and 3000 crystal (server.txt [enter]).
 public class ShopTests
 {
-	static cFormCommon Common(GameSession s) { return s.Form<cFormCommon>(); }
-
-	// Taps the screen where the building in this city slot stands, then its menu button.
-	static void BuildingButton(GameSession s, int slot, int button) { s.BuildingButton(slot, button); }
-
-	static void Confirm(GameSession s, int button)
-	{
-		cFormMultiUse m = s.Form<cFormMultiUse>();
-		Assert.True(s.WaitFor(() => m.IsVisible()));
-		s.Tap(m.button[button]);
-	}
-
 	const int Smithy = 4;
 
 	// Job 59: the smithy's first button opens the limited shop with the server's stock; buying sends
@@ -27,15 +15,15 @@ public class ShopTests
 	public void SmithyShopBuysAndRefusesWithoutGold()
 	{
 		GameSession s = GameSession.InCity();
-		BuildingButton(s, Smithy, 1);
+		s.BuildingButton(Smithy, 1);
 		Assert.True(s.WaitSent("shop 1 3"));
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabPersonShop)));
-		cFormPersonShop shop = (cFormPersonShop)Common(s).GetTab(eFormCommonTab.eTabPersonShop);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabPersonShop)));
+		cFormPersonShop shop = (cFormPersonShop)s.Common().GetTab(eFormCommonTab.eTabPersonShop);
 		Assert.True(s.WaitFor(() => shop.m_ShopList.Count == 2 && s.ScreenText().Contains("青銅劍")));
 		Assert.Equal("300", shop.m_pLblMoney.GetCaption());
 		Assert.Equal("剩餘數量：5", shop.m_pLblItemNum.GetCaption());
 		s.Tap(shop.m_btnUpgrade);
-		Confirm(s, 0);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("shop 2 10201101"));
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("購買成功")));
 		Assert.Equal("剩餘數量：4", shop.m_pLblItemNum.GetCaption());
@@ -43,7 +31,7 @@ public class ShopTests
 		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);      // the second item: 9000 gold
 		Assert.Equal("9000", shop.m_pLblMoney.GetCaption());
 		s.Tap(shop.m_btnUpgrade);
-		Confirm(s, 0);
+		s.Confirm(0);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("金幣不足")));
 		Assert.DoesNotContain("shop 2 10204101", s.Sent);
 	}
@@ -176,35 +164,35 @@ public class ShopTests
 	{
 		GameSession s = GameSession.InCity();
 		s.ShopMenu(eBtnSet.eBtnStore);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabItemMall)));
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabItemMall)));
 		Assert.True(s.WaitSent("shop 1 2"));
-		cFormItemMall mall = (cFormItemMall)Common(s).GetTab(eFormCommonTab.eTabItemMall);
+		cFormItemMall mall = (cFormItemMall)s.Common().GetTab(eFormCommonTab.eTabItemMall);
 		s.Tap(80 + 20 + 20 + 50, 40 + 60 + 20 + 50);          // the first item
 		Assert.True(s.WaitFor(() => mall.m_pLblItemNum.GetCaption() == "6/10"));
 		Assert.Equal("500", mall.m_pLblMoney.GetCaption());
 		Assert.Contains("皮盔", s.ScreenText());
 		s.Tap(mall.m_btnUpgrade);
-		Confirm(s, 0);
+		s.Confirm(0);
 		Assert.True(s.WaitSent("shop 2 10202101"));
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("購買成功")));
 
 		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);         // the second: sold out today
 		Assert.Equal("0/5", mall.m_pLblItemNum.GetCaption());
 		s.Tap(mall.m_btnUpgrade);
-		Confirm(s, 0);
+		s.Confirm(0);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("商品已售完")));
 		Assert.DoesNotContain("shop 2 10201101", s.Sent);
 
-		cGUITabControl strip = Common(s).m_Tab;                      // the crystal shop beside it
+		cGUITabControl strip = s.Common().m_Tab;                      // the crystal shop beside it
 		int i = strip.m_TabIndexList.Cast<eFormCommonTab>().ToList().IndexOf(eFormCommonTab.eTabShop);
-		s.Tap(Common(s).m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), Common(s).m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
-		Assert.True(s.WaitFor(() => Common(s).IsCurrentTab(eFormCommonTab.eTabShop)));
+		s.Tap(s.Common().m_Rect.x + strip.m_Rect.x + strip.m_TabRect.x + strip.m_TabRect.width * (i + 0.5f), s.Common().m_Rect.y + strip.m_Rect.y + strip.m_TabRect.y + strip.m_TabRect.height / 2);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabShop)));
 		Assert.True(s.WaitSent("shop 1 1"));
-		cFormShop crystal = (cFormShop)Common(s).GetTab(eFormCommonTab.eTabShop);
+		cFormShop crystal = (cFormShop)s.Common().GetTab(eFormCommonTab.eTabShop);
 		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);         // 9999 crystal: more than the player has
 		Assert.Equal("9999", crystal.m_pLblMoney.GetCaption());
 		s.Tap(crystal.m_btnUpgrade);
-		Confirm(s, 0);
+		s.Confirm(0);
 		s.Step(10);
 		Assert.DoesNotContain("shop 2 10204101", s.Sent);           // refused (the levy question it asks is hidden again by the closing confirmation)
 	}

@@ -5,15 +5,13 @@ using Xunit;
 // Chat, mail, events and the parts that run by themselves (issue 14), from the city as a player reaches them.
 public class SocialTests
 {
-	static cGUIPanel BottomButton(GameSession s, int tag) { return s.BottomButton(tag); }
-
 	// Job 64: the bottom bar's chat button opens the channel window; a line goes out as ST_Channel and the
 	// server's echo shows in the window.
 	[Fact]
 	public void ChatButtonSendsLineAndShowsEcho()
 	{
 		GameSession s = GameSession.InCity();
-		s.Tap(BottomButton(s, 7));
+		s.Tap(s.BottomButton(7));
 		cFormChannel chat = s.Form<cFormChannel>();
 		Assert.True(s.WaitFor(() => chat.IsVisible()));
 		s.Tap(chat.m_CompInput); s.Type("hello all");
@@ -27,7 +25,7 @@ public class SocialTests
 	public void WhisperWithoutNameIsNotSent()
 	{
 		GameSession s = GameSession.InCity();
-		s.Tap(BottomButton(s, 7));
+		s.Tap(s.BottomButton(7));
 		cFormChannel chat = s.Form<cFormChannel>();
 		Assert.True(s.WaitFor(() => chat.IsVisible()));
 		s.Tap(chat.btnSelectChannel);
@@ -48,7 +46,7 @@ public class SocialTests
 	public void FilterMasksListedWords()
 	{
 		GameSession s = GameSession.InCity();
-		s.Tap(BottomButton(s, 7));
+		s.Tap(s.BottomButton(7));
 		string dir = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "Resources/KOGD/Message/GB");
 		System.IO.Directory.CreateDirectory(dir);
 		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "Filter.txt"), "darn\n");
@@ -62,7 +60,7 @@ public class SocialTests
 
 	static cFormCommonTabMailBox OpenMail(GameSession s)
 	{
-		s.Tap(BottomButton(s, 6));
+		s.Tap(s.BottomButton(6));
 		cFormBtnSet menu = s.Form<cFormBtnSet>();
 		Assert.True(menu.IsVisible());
 		s.Tap(menu.m_BtnIcon[(int)eBtnSet.eBtnMail]);
@@ -110,7 +108,7 @@ public class SocialTests
 	{
 		GameSession s = GameSession.InCity();
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_LimitTimeActManger.GetCount() > 0));	// sent at login
-		s.Tap(BottomButton(s, 5));
+		s.Tap(s.BottomButton(5));
 		cFormCommon common = s.Form<cFormCommon>();
 		Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabLimitTimeAct)));
 		cFormTabLimitTimeAct tab = (cFormTabLimitTimeAct)common.GetTab(eFormCommonTab.eTabLimitTimeAct);
@@ -155,7 +153,7 @@ public class SocialTests
 	static cFormCommonTabHoliday HolidayTab(GameSession s)
 	{
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bHoliday && main.g_PlayerProp.m_LimitTimeActManger.GetCount() > 0));
-		s.Tap(BottomButton(s, 5));
+		s.Tap(s.BottomButton(5));
 		cFormCommon common = s.Form<cFormCommon>();
 		Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabLimitTimeAct)));
 		s.Step(3);
