@@ -584,9 +584,7 @@ public class ResourcesManager : MonoBehaviour
 		}
 
 
-		// persistentDataPath/HttpHost.txt, like config.txt for the socket, can point the address at another host.
-		string host = cStringTable.IsFileExists("HttpHost.txt");
-		if (host != null) szPath = File.ReadAllText(host).Trim() + szPath.Substring(szPath.IndexOf('/', 7));
+		szPath = main.OnHttpHost(szPath);
 		WWW www = new WWW(szPath);						//下载字符串到WWW中
 		yield return www;
 		if ( www.error != null )

@@ -200,9 +200,7 @@ public class cFormAccount : cGUIForm
 					{
 						url = string.Format("http://member.example/game/register_bass_outside?gameacc={0}&password={1}", edit[0].GetText(), prepos );
 					}
-					// persistentDataPath/HttpHost.txt, like config.txt for the socket, can point the address at another host.
-					string host = cStringTable.IsFileExists("HttpHost.txt");
-					if (host != null) url = System.IO.File.ReadAllText(host).Trim() + url.Substring(url.IndexOf('/', 7));
+					url = main.OnHttpHost(url);
 					cVIMControl.WaitServerMsg2(main.g_StringTable.GetMessage("login_0030"));
 					waitwww = true;
 					www = new WWW(url);

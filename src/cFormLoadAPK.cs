@@ -205,9 +205,7 @@ public class cFormLoadAPK : cGUIForm
 						dir.Create();
 					}
 					string szURL = this.sz_path;
-					// persistentDataPath/HttpHost.txt, like config.txt for the socket, can point the address at another host.
-					string host = cStringTable.IsFileExists("HttpHost.txt");
-					if (host != null) szURL = File.ReadAllText(host).Trim() + szURL.Substring(szURL.IndexOf('/', 7));
+					szURL = main.OnHttpHost(szURL);
 					main.g_ResourcesMgr.StartCoroutine_Auto(main.g_ResourcesMgr.LoadAndroidUpdateAPK(szURL, this.OnFail, this.OnLoadProgress, this.OnLoadEnd));
 				}
 			}

@@ -673,9 +673,8 @@ public partial class cPlayerProp
 				dailyBoardURL = "http://203.0.113.20/bass_announce_test/announce_daily.xml";
 			}
 		}
-		// persistentDataPath/HttpHost.txt, like config.txt for the socket, can point the address at another host.
-		string host = cStringTable.IsFileExists("HttpHost.txt");
-		if (host != null) { boardURL = System.IO.File.ReadAllText(host).Trim() + boardURL.Substring(boardURL.IndexOf('/', 7)); dailyBoardURL = System.IO.File.ReadAllText(host).Trim() + dailyBoardURL.Substring(dailyBoardURL.IndexOf('/', 7)); }
+		boardURL = main.OnHttpHost(boardURL);
+		dailyBoardURL = main.OnHttpHost(dailyBoardURL);
 		Debug.Log(RuntimeServices.op_Addition("boardURL : ", boardURL));
 		Debug.Log(RuntimeServices.op_Addition("Daily boardURL : ", dailyBoardURL));
 		// Both boards start loading as soon as the player state is built.

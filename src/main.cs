@@ -210,6 +210,15 @@ public class main : MonoBehaviour
 		g_DesktopGame.GetForm(typeof(cFormLogin)).ShowToFront();
 	}
 
+	/// <summary>
+	/// The url on the host that persistentDataPath/HttpHost.txt names, like config.txt for the socket; as it is without that file.
+	/// </summary>
+	public static string OnHttpHost(string url)
+	{
+		string host = cStringTable.IsFileExists("HttpHost.txt");
+		return host == null ? url : File.ReadAllText(host).Trim() + url.Substring(url.IndexOf('/', 7));
+	}
+
 	// Analytics events: no service is reached here, they are only logged.
 	public static void SendUmengMessage(string szEvent)
 	{
