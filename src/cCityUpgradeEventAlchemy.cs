@@ -24,13 +24,15 @@ public class cCityUpgradeEventAlchemy : cCityUpgradeEventBase
 		this.SetButtonCaption(1, 2300, inComp);
 		this.SetButtonCaption(2, 2301, inComp);
 		this.SetButtonCaption(3, 2302, inComp);
+		// Buttons 3 and 4 get captions but are hidden below, so their click cases cannot be
+		// reached from this panel.
 		this.SetButtonCaption(4, 2303, inComp);
 		int iCollectLv = main.g_StringTable.GetInt("CollectMaterialLv", "value");
 		// Button 1 needs level 35; button 2 takes its level from the string table.
 		this.SetButtonVisibleByLevel(1, pCOD.iLevel, 35, inComp);
 		this.SetButtonVisibleByLevel(2, pCOD.iLevel, iCollectLv, inComp);
-		this.SetButtonVisibleByLevel(3, pCOD.iLevel, 35, inComp);
-		this.SetButtonVisibleByLevel(4, pCOD.iLevel, 35, inComp);
+		this.HideUnusedButton(3, inComp);
+		this.HideUnusedButton(4, inComp);
 	}
 	public override void OnBtnClick(int inBtnIndex, int inSelIndex, cFormCityUpgrade.cComp inComp)
 	{

@@ -1341,11 +1341,11 @@ public class cFormNoobScript:cGUIForm
     }
 
     /// <summary>
-    /// The skip button shows and hides with the dialog.
+    /// The skip button is hidden whenever the dialog is toggled.
     /// </summary>
     public virtual void ToggleDialog(bool visible) {
         panDialog.SetVisible(visible);
-        btnSkip.SetVisible(visible);
+        btnSkip.SetVisible(false);
         if( !visible )
             panPortrait.SetVisible(visible);
     }

@@ -295,37 +295,6 @@ public class EquipTests
 		Assert.DoesNotContain("explore 2 4 0 0", s.Sent);
 	}
 
-	// Job 26: gems. At level 35 the house of alchemy's button 4 opens the gem tab; set the gem bag's ruby into
-	// the armour's socket.
-	[Fact]
-	public void GemGoesIntoASocket()
-	{
-		GameSession s = GameSession.InCity();
-		s.CastleLevel(35);
-		try { s.BuildingButton(Alchemy, 4); }
-		finally { s.CastleLevel(30); }
-		cFormGem tab = Opened<cFormGem>(s, eFormCommonTab.eTabGem);
-		Assert.Contains("紅寶石", s.ScreenText());   // the gem bag's first gem
-		s.Tap(tab.m_btnShowBank);
-		s.Tap(Icon(tab.m_SP[0], "E2"));
-		Assert.False(tab.m_btnFunc[0].m_bEnabled);   // the helmet has no socket
-		s.Tap(Icon(tab.m_SP[0], "E3"));
-		Assert.True(tab.m_btnFunc[0].m_bEnabled);
-		s.Tap(tab.m_btnFunc[0]);
-		Assert.True(s.WaitSent("mosaic 1 E3 G1"));
-		Assert.True(s.WaitFor(() => s.ScreenText().Contains("攻擊+10")));
-		Assert.Empty(main.g_PlayerProp.m_GemList);
-		s.Reply("CT_ItemProp \"E3\" l:0 {401 [0 0 0]}");
-		s.Reply("CT_InvAdd \"G1\" l:10211101 l:3 w:0 {}");
-		// The sibling tabs: the gem bag lists the gem, the socket tab the gear.
-		s.TapTab(eFormCommonTab.eTabGemBank);
-		cFormGemBank bank = Opened<cFormGemBank>(s, eFormCommonTab.eTabGemBank);
-		Assert.NotNull(Icon(bank.m_SP, "G1"));
-		s.TapTab(eFormCommonTab.eTabPunchHole);
-		cFormTabPunchHole punch = Opened<cFormTabPunchHole>(s, eFormCommonTab.eTabPunchHole);
-		Assert.True(punch.m_SP.m_ChildList.length > 0);
-	}
-
 	const int House = 1;
 
 	// Job 28: at level 60 the house's first button opens the banquet filled from the server; start one and

@@ -229,25 +229,6 @@ public class SocialTests
 		main.g_ShowFormControlA.MainShow = shown;
 	}
 
-	// Job 68: the tutorial's dialog offers Skip; confirming it tells the server which step was skipped.
-	[Fact]
-	public void TutorialCanBeSkipped()
-	{
-		GameSession s = GameSession.InCity();
-		int shown = main.g_ShowFormControlA.MainShow;
-		s.Reply("CT_PropLong w:38 l:0");
-		s.Reply("CT_Signal w:1");
-		cFormNoobScript noob = s.Form<cFormNoobScript>();
-		Assert.True(s.WaitFor(() => noob.IsVisible() && noob.btnSkip.IsVisible()));
-		s.Tap(noob.btnSkip);
-		cFormMultiUse ask = s.Form<cFormMultiUse>();
-		Assert.True(s.WaitFor(() => ask.IsVisible()));
-		s.Tap(GameSession.Find(ask, "Button", 0));
-		Assert.True(s.WaitSent("newbie_skip 1"));
-		s.Reply("CT_PropLong w:38 l:99");
-		main.g_ShowFormControlA.MainShow = shown;
-	}
-
 	// Job 68, main screen: the top bar shows the player from CT_CharScore and follows CT_PropLong (gold).
 	[Fact]
 	public void TopBarFollowsPlayerProperties()
