@@ -367,7 +367,11 @@ public class cGUIDesktop : MonoBehaviour
             }
             else {
                 TouchPhase phase = Input.GetTouch(0).phase;
-                if (phase == TouchPhase.Ended) { EndTouch(); }
+                if (phase == TouchPhase.Ended) {
+                    // A press on a form with a slide handler tells it how far the finger went from where it came down.
+                    if (m_TouchType == 1 && g_FormFocus != null) g_FormFocus.OnMouseSlide(g_FormFocus, GetFixedPos(GetCursorPos()) - g_LastDownMousePos);
+                    EndTouch();
+                }
                 else {
                     Vector2 nowPos = GetCursorPos();
                     // A zero position is taken as having no single touch, and the frame is skipped
@@ -381,6 +385,7 @@ public class cGUIDesktop : MonoBehaviour
                     g_MousePosDelta = nowPos - g_LastMousePos;
                     nowPos = GetFixedPos(nowPos);
                     g_Focus = null; 
+                    if (tType == 0) g_FormFocus = null;
                     CheckForm(nowPos); 
                     if (g_FormFocus!=null && tType == 0) g_LastDownMousePos = nowPos;
                     if (g_Focus!=null) {

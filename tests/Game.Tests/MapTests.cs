@@ -96,6 +96,27 @@ public class MapTests
 		}
 	}
 
+	// Job 35: a finger sliding along a region's page bar turns the page: to the left the next one, to the
+	// right the one before.
+	[Fact]
+	public void SlideOnThePageBarTurnsThePage()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			OpenMap(s, eBtnSet.eBtnRegion);
+			Rect bar = s.Form<cFormSwitchPage>().m_Rect;
+			float y = bar.y + bar.height / 2;
+			FrameLoop.Drag(800, y, 300, y, 10);
+			Assert.True(s.WaitSent("recall 11802 11802001 2"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.iAreaCurPage == 2));
+			FrameLoop.Drag(300, y, 800, y, 10);
+			Assert.True(s.WaitSent("recall 11802 11802001 1"));
+		} finally {
+			Home(s);
+			main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
+		}
+	}
+
 	// Job 35: two fingers pinching on the world map zoom it by 0.0005 a pixel of their distance's change,
 	// within the desktop's zoom limits (0.24 to 0.53).
 	[Fact]
