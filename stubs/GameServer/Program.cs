@@ -402,10 +402,16 @@ class LoginSession
 					break;
 				case 4097: case 4110: { // MT_LLogin: account, password, type (MT_LLogin2: uid, sign, type, timestamp)
 					string acc = u.S(), pw = u.S();
+					int type = u.W();
 					Console.WriteLine("login: " + acc);
-					if (!m_D.Accounts.ContainsKey(acc))
+					// A platform's ticket login (type 10: "UID#1#CHANNEL" and the ticket; 100-121: the UID; 120:
+					// UID, ticket, timestamp): the platform signed the user in, so its user id is the account,
+					// taken as it comes (the stand-in can't ask the platform about the ticket).
+					if (type != 0)
+						acc = acc.Split('#')[0];
+					else if (!m_D.Accounts.ContainsKey(acc))
 						m_D.Accounts[acc] = pw; // a new account is made on first login
-					if (m_D.Accounts[acc] != pw && m_D.Accounts[acc] != PasswordSharp.CryptUtils.Crypt(pw, m_D.Accounts[acc])) {
+					if (type == 0 && m_D.Accounts[acc] != pw && m_D.Accounts[acc] != PasswordSharp.CryptUtils.Crypt(pw, m_D.Accounts[acc])) {
 						Send("MT_CConnect w:" + Code("wrong_password"));
 						break;
 					}

@@ -33,11 +33,28 @@ namespace UnityEngine
 			}
 		}
 
+		// Android's Java side: the activity that calls on UnityPlayer.currentActivity reach (method and arguments
+		// in, result out; null: there is none), and UnityPlayer.UnitySendMessage, through which it answers: the
+		// message reaches the named object's scripts at the start of the next frame, as the player delivers it.
+		public static Func<string, object[], object> JavaActivity;
+		static readonly Queue<(string, string, string)> s_JavaMessages = new Queue<(string, string, string)>();
+		public static void UnitySendMessage(string objectName, string methodName, string message)
+		{
+			s_JavaMessages.Enqueue((objectName, methodName, message));
+		}
+
 		public static void Step()
 		{
 			FrameCount++;
 			Time.Advance(DeltaTime);
 			BeginInputFrame();
+			for (int n = s_JavaMessages.Count; n > 0; n--)
+			{
+				var (objectName, methodName, message) = s_JavaMessages.Dequeue();
+				GameObject g = GameObject.s_Scene.Find(o => o && o.activeInHierarchy && o.name == objectName);
+				try { if (g) g.SendMessage(methodName, message, SendMessageOptions.DontRequireReceiver); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			}
 			List<MonoBehaviour> live = Behaviours();
 			foreach (MonoBehaviour mb in live)
 				if (!mb.m_Started && Runs(mb)) { mb.m_Started = true; CallHook(mb, "Start"); }
@@ -72,6 +89,7 @@ namespace UnityEngine
 			GameObject.s_Scene.Clear();
 			Object.s_Pending.Clear();
 			s_Coroutines.Clear();
+			s_JavaMessages.Clear();
 			FrameCount = 0;
 			Time.Reset();
 			Screen.SetResolution(960, 640, true);

@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine: components that only show or play (renderers, animation, audio, lights, particles, lightmaps, GUILayer) and Android's Java bridge; they do nothing.
+// Stand-in for the UnityEngine engine: components that only show or play (renderers, animation, audio, lights, particles, lightmaps, GUILayer) and Android's Java bridge; they do nothing (the bridge passes the activity's calls to the host's).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -132,14 +132,27 @@ namespace UnityEngine
 	[RequireComponent(typeof(Camera))]
 	public sealed class GUILayer : Behaviour { }
 
-	// There is no Java VM here: every call does nothing and returns the type's default (a blank object for Java objects).
+	// There is no Java VM here: a call on UnityPlayer's currentActivity goes to the activity the host sets
+	// (FrameLoop.JavaActivity), which answers through FrameLoop.UnitySendMessage; any other call does nothing.
+	// A call returns the type's default (a blank object for Java objects) unless the activity answers one.
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		const string Activity = "com.unity3d.player.UnityPlayer.currentActivity";
+		readonly string m_ClassName;
+		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
 		static T Blank<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T); }
-		public void Call(string methodName, params object[] args) { }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Blank<ReturnType>(); }
-		public FieldType GetStatic<FieldType>(string fieldName) { return Blank<FieldType>(); }
+		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args)
+		{
+			object r = m_ClassName == Activity && FrameLoop.JavaActivity != null ? FrameLoop.JavaActivity(methodName, args) : null;
+			return r is ReturnType t ? t : Blank<ReturnType>();
+		}
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			if (m_ClassName == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(FieldType) == typeof(AndroidJavaObject))
+				return (FieldType)(object)new AndroidJavaObject(Activity);
+			return Blank<FieldType>();
+		}
 		public void Dispose() { }
 	}
 

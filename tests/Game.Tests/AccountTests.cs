@@ -116,18 +116,42 @@ public class AccountTests
 			Assert.True((bool)main.g_Brirovo);
 			Assert.False(login.panel.IsVisible());
 			Assert.Contains("平台登入", s.ScreenText());
+			// A sign-in the platform refused (user "null", ticket "0") logs nobody in.
+			FrameLoop.UnitySendMessage("main", "OnBrirovoResult", "null\n0\n0");
+			s.Step(30);
+			Assert.Equal("", login.edit[0].GetText());
+			Assert.True(login.IsVisible());
+			// The platform's stand-in signs its user in and answers with the user id, ticket and channel.
 			s.Tap(login.button[3]);
-			// The Java side answers with the user id, ticket and channel, one a line.
-			main.g_Brirovo.OnBrirovoResult("yun" + s.Port + "\nticket9\nch7");
 			cFormSelectHero select = s.Form<cFormSelectHero>();
 			Assert.True(s.WaitFor(() => select.IsVisible()));
-			Assert.Equal("yun" + s.Port, login.edit[0].GetText());
-			Assert.Equal("#ch7", login.m_szPrompt);
+			Assert.Equal(PlatformActivity.UserId, login.edit[0].GetText());
+			Assert.Equal("#0", login.m_szPrompt);
 		}
 		finally {
 			main.__define_gb__ = main.__define_Brirovo__ = false;
 			main.__define_qa__ = true;
 			File.Delete(Path.Combine(FrameLoop.DataPath, "PromptValue.txt"));
+			Restart();
+		}
+	}
+
+	// The ralvilor build signs in by itself when the login form shows, and logs in with the user id, ticket
+	// and timestamp (MT_LLogin2).
+	[Fact]
+	public void RalvilorSignsInWhenTheLoginFormShows()
+	{
+		main.__define_eng__ = main.__define_ralvilor__ = true;
+		main.__define_qa__ = false;
+		try {
+			GameSession s = Restart();
+			cFormSelectHero select = s.Form<cFormSelectHero>();
+			Assert.True(s.WaitFor(() => select.IsVisible()));
+			Assert.Equal(PlatformActivity.UserId, s.Form<cFormLogin>().edit[0].GetText());
+		}
+		finally {
+			main.__define_eng__ = main.__define_ralvilor__ = false;
+			main.__define_qa__ = true;
 			Restart();
 		}
 	}

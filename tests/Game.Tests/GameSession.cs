@@ -81,6 +81,7 @@ public sealed class GameSession
 		// Other tests may have run a game of their own in this process before.
 		if ((bool)main.g_DesktopGame) main.ResetToDefault();
 		ClearForNewGame();
+		FrameLoop.JavaActivity = PlatformActivity.Call;
 		GameObject root = new GameObject("main");
 		root.AddComponent<AndroidIAB>();
 		root.AddComponent<LoadAPKManager>();
