@@ -465,6 +465,7 @@ public class cFormSelectHero : cGUIForm{
 	{
 		// m_iTag is the server's list index, set in AddServerNode.
 		m_SelServer = m_ServerList[obj.m_iTag] as ServerNode;
+		m_SelCharData = null;
 		for (int i=0;i<3;i++)
 		{
 			btnSelect[i].Hide();

@@ -207,7 +207,19 @@ public class main : MonoBehaviour
 		g_PlayerProp.ResetAll();
 		g_DesktopGame.SetModal(null);
 		g_DesktopGame.HideAllForms();
+		((cFormSelectHero)g_DesktopGame.GetForm(typeof(cFormSelectHero))).m_bDontShowMe = false;
 		g_DesktopGame.GetForm(typeof(cFormLogin)).ShowToFront();
+		g_DesktopGame.StartCoroutine(DropHideCommands());
+	}
+
+	/// <summary>
+	/// The forms hide on the next frame, and some send a command as they hide (cFormRaidPartyList,
+	/// cFormWorldBoss): it is dropped, so the next login's packet is the first on its connection.
+	/// </summary>
+	private static IEnumerator DropHideCommands()
+	{
+		yield return null;
+		g_NetMgr.Close();
 	}
 
 	/// <summary>

@@ -40,6 +40,22 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void LoginAgainAfterTheServerSendsThePlayerBack()
+	{
+		GameSession s = GameSession.InCity();
+		// The game server's MT_CConnect: its 確定 returns to the login form (cFormLogin.LoginError).
+		s.Reply("MT_CConnect w:2");
+		s.Confirm(2);
+		cFormLogin login = s.Form<cFormLogin>();
+		Assert.True(s.WaitFor(() => login.IsVisible()));
+		s.Tap(login.button[0]);
+		cFormSelectHero select = s.Form<cFormSelectHero>();
+		Assert.True(s.WaitFor(() => select.IsVisible()), s.ScreenText());
+		s.Tap(GameSession.Find(select, "DefaultPlay"));
+		Assert.True(s.WaitFor(() => s.Form<cFormMainTop>().IsVisible(), 600));
+	}
+
+	[Fact]
 	public void RegisterAnAccountOnTheFileServer()
 	{
 		GameSession s = GameSession.Started();
@@ -192,6 +208,29 @@ public class AccountTests
 			s.Reply(CharScore(10604004));
 			Assert.Empty(main.g_ResourceDownload.m_DownloadTemp);
 			Assert.False(main.g_ShowFormControlA.ShowForm[0] || form.IsVisible());
+		}
+		finally {
+			s.Reply(CharScore(99));
+		}
+	}
+
+	[Fact]
+	public void ThirdPackDownloadsAtCastleLimit100ThenGivesTheReward()
+	{
+		GameSession s = GameSession.InCity();
+		string pack = Path.Combine(FrameLoop.DataPath, "bundles", "Download", "3th.unity3d");
+		if (File.Exists(pack)) File.Delete(pack);
+		main.g_PlayerProp.m_bDownloadReward2 = false;
+		try {
+			// 長安 (10604005) has level_limit 100: the character data queues the 3rd pack.
+			s.Reply(CharScore(10604005));
+			cFormCheckDownload form = s.Form<cFormCheckDownload>();
+			Assert.True(s.WaitFor(() => form.m_BtnGet.IsVisible()));
+			Assert.True(File.Exists(pack));
+			Assert.Contains("下載完成，請領取獎勵。", s.ScreenText());
+			s.Tap(form.m_BtnGet);
+			Assert.True(s.WaitSent("dl_split 503"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bDownloadReward2 && s.ScreenText().Contains("已領取下載獎勵。")));
 		}
 		finally {
 			s.Reply(CharScore(99));

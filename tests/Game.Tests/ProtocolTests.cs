@@ -335,6 +335,42 @@ public class LoginFlowTests : IDisposable
 	}
 
 	[Fact]
+	public void PlayEntersTheCharacterOfTheServerShown()
+	{
+		Receive(8196, new Wire().W(2).S("s1\nServer 1\nS1\n1\ns2\nServer 2\nS2\n1").S(""));
+		Receive(8199, new Wire().W(2).S("1#0#Arthur#5#s1#0\n2#1#Cid#5#s2#0"));
+		cFormSelectHero f = Form<cFormSelectHero>();
+		// Cid picked on Server 2, then Server 1 shown (its slot not ticked) and 進入遊戲.
+		f.OnBtnServerClick((cGUIBase)f.m_SP.m_ChildList[1]);
+		f.OnBtnSelectClick(f.btnSelect[0]);
+		f.OnBtnServerClick((cGUIBase)f.m_SP.m_ChildList[0]);
+		f.OnBtnPlayClick(f.btnPlay);
+		DATA_BASE[] sent = Sent(4104, S, S);
+		Assert.Equal(("s1", "Arthur"), (Str(sent[0]), Str(sent[1])));
+	}
+
+	[Fact]
+	public void RandomNameFillsTheNameAndABannedWordIsRefused()
+	{
+		ShowCharacters();
+		cFormCreateHero c = Form<cFormCreateHero>();
+		c.Show();
+		Steps(2);
+		Assert.NotEqual("", c.randname.GetString());   // 隨機名稱 loops until a name passes
+		c.OnButtonRandomName(null);
+		string name = c.edit.GetText();
+		Assert.Equal(3, name.Length);
+		// 系統 is banned (BadWord.txt): the client refuses it and asks the server nothing.
+		c.edit.SetText("系統" + name);
+		c.OnButtonNextClick(c.button_next[0]);
+		Assert.True(Form<cFormMultiUse>().IsVisible());
+		Assert.DoesNotContain(m_Sent, b => ((b[4] << 8) | b[5]) == 4101);
+		c.edit.SetText(name);
+		c.OnButtonNextClick(c.button_next[0]);
+		Assert.Equal(name, Str(Sent(4101, S, S)[1]));
+	}
+
+	[Fact]
 	public void FreeNameCreatesTheHero()
 	{
 		cFormCreateHero c = Form<cFormCreateHero>();
