@@ -151,9 +151,7 @@ public class cStringTable
     public virtual void InitMessage()
     {
         string filename = "KOGD/Message/" + GetLanguageStr() + "Message";
-        // Like the tables, a language without its own messages falls back to TWN.
-        if (!LoadFileData(filename, eTableLoad.MESSAGE))
-            LoadFileData("KOGD/Message/TWN/Message", eTableLoad.MESSAGE);
+        LoadFileData(filename, eTableLoad.MESSAGE);
     }
 
     //******

@@ -92,26 +92,32 @@ public class AccountTests
 		form.Hide();
 	}
 
+	// Picks a language on the login form's 語言 and confirms; the game reads it at the next start.
+	static GameSession ChooseLanguage(GameSession s, int button)
+	{
+		s.Tap(Login(s).button[2]);
+		cFormLanguage form = s.Form<cFormLanguage>();
+		Assert.True(form.IsVisible());
+		s.Tap(form.button[button]);
+		Assert.True(s.Form<cFormMultiUse>().IsVisible());
+		s.Tap(s.Form<cFormMultiUse>().button[0]);
+		return Restart();
+	}
+
 	[Fact]
 	public void LanguageIsSavedAndReadAtTheNextStart()
 	{
 		GameSession s = GameSession.Started();
 		string saved = Path.Combine(FrameLoop.DataPath, "language.txt");
 		try {
-			s.Tap(Login(s).button[2]);
-			cFormLanguage form = s.Form<cFormLanguage>();
-			Assert.True(form.IsVisible());
-			Assert.Contains("English", s.ScreenText());
-			s.Tap(form.button[2]);
-			cFormMultiUse pop = s.Form<cFormMultiUse>();
-			Assert.Contains("變更語言後將關閉遊戲，下次啟動時生效。", s.ScreenText());
-			s.Tap(pop.button[0]);
-			Assert.Equal("3", File.ReadAllText(saved).Trim());
-			// The next start reads it back; English has no tables, layouts or messages of its own: TWN's show.
-			s = Restart();
+			s = ChooseLanguage(s, 1);
+			Assert.Equal("2", File.ReadAllText(saved).Trim());
+			Assert.Equal("帐号", s.Form<cFormLogin>().label[0].GetCaption());
+			s = ChooseLanguage(s, 2);
 			Assert.Equal(eLanguage.English, main.g_StringTable.m_iLanguage);
-			Assert.Equal("ENG/", main.g_StringTable.GetLanguageStr());
-			Assert.Equal("帳號", s.Form<cFormLogin>().label[0].GetCaption());
+			Assert.Equal("Account", s.Form<cFormLogin>().label[0].GetCaption());
+			Assert.Contains("Log in", s.ScreenText());
+			// English has no tables of its own: TWN's are read.
 			Assert.Equal("255", main.g_StringTable.GetString("90701001", "R"));
 		}
 		finally {
@@ -131,7 +137,7 @@ public class AccountTests
 			cFormLogin login = s.Form<cFormLogin>();
 			Assert.True((bool)main.g_Brirovo);
 			Assert.False(login.panel.IsVisible());
-			Assert.Contains("平台登入", s.ScreenText());
+			Assert.Contains("平台登录", s.ScreenText());   // a gb build reads the GB messages
 			s.Tap(login.button[3]);
 			// The Java side answers with the user id, ticket and channel, one a line.
 			main.g_Brirovo.OnBrirovoResult("yun" + s.Port + "\nticket9\nch7");
