@@ -40,6 +40,22 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void LoginAgainAfterTheServerSendsThePlayerBack()
+	{
+		GameSession s = GameSession.InCity();
+		// The game server's MT_CConnect: its 確定 returns to the login form (cFormLogin.LoginError).
+		s.Reply("MT_CConnect w:2");
+		s.Confirm(2);
+		cFormLogin login = s.Form<cFormLogin>();
+		Assert.True(s.WaitFor(() => login.IsVisible()));
+		s.Tap(login.button[0]);
+		cFormSelectHero select = s.Form<cFormSelectHero>();
+		Assert.True(s.WaitFor(() => select.IsVisible()), s.ScreenText());
+		s.Tap(GameSession.Find(select, "DefaultPlay"));
+		Assert.True(s.WaitFor(() => s.Form<cFormMainTop>().IsVisible(), 600));
+	}
+
+	[Fact]
 	public void RegisterAnAccountOnTheFileServer()
 	{
 		GameSession s = GameSession.Started();
@@ -76,26 +92,32 @@ public class AccountTests
 		form.Hide();
 	}
 
+	// Picks a language on the login form's 語言 and confirms; the game reads it at the next start.
+	static GameSession ChooseLanguage(GameSession s, int button)
+	{
+		s.Tap(Login(s).button[2]);
+		cFormLanguage form = s.Form<cFormLanguage>();
+		Assert.True(form.IsVisible());
+		s.Tap(form.button[button]);
+		Assert.True(s.Form<cFormMultiUse>().IsVisible());
+		s.Tap(s.Form<cFormMultiUse>().button[0]);
+		return Restart();
+	}
+
 	[Fact]
 	public void LanguageIsSavedAndReadAtTheNextStart()
 	{
 		GameSession s = GameSession.Started();
 		string saved = Path.Combine(FrameLoop.DataPath, "language.txt");
 		try {
-			s.Tap(Login(s).button[2]);
-			cFormLanguage form = s.Form<cFormLanguage>();
-			Assert.True(form.IsVisible());
-			Assert.Contains("English", s.ScreenText());
-			s.Tap(form.button[2]);
-			cFormMultiUse pop = s.Form<cFormMultiUse>();
-			Assert.Contains("變更語言後將關閉遊戲，下次啟動時生效。", s.ScreenText());
-			s.Tap(pop.button[0]);
-			Assert.Equal("3", File.ReadAllText(saved).Trim());
-			// The next start reads it back; English has no tables, layouts or messages of its own: TWN's show.
-			s = Restart();
+			s = ChooseLanguage(s, 1);
+			Assert.Equal("2", File.ReadAllText(saved).Trim());
+			Assert.Equal("帐号", s.Form<cFormLogin>().label[0].GetCaption());
+			s = ChooseLanguage(s, 2);
 			Assert.Equal(eLanguage.English, main.g_StringTable.m_iLanguage);
-			Assert.Equal("ENG/", main.g_StringTable.GetLanguageStr());
-			Assert.Equal("帳號", s.Form<cFormLogin>().label[0].GetCaption());
+			Assert.Equal("Account", s.Form<cFormLogin>().label[0].GetCaption());
+			Assert.Contains("Log in", s.ScreenText());
+			// English has no tables of its own: TWN's are read.
 			Assert.Equal("255", main.g_StringTable.GetString("90701001", "R"));
 		}
 		finally {
@@ -115,7 +137,7 @@ public class AccountTests
 			cFormLogin login = s.Form<cFormLogin>();
 			Assert.True((bool)main.g_Brirovo);
 			Assert.False(login.panel.IsVisible());
-			Assert.Contains("平台登入", s.ScreenText());
+			Assert.Contains("平台登录", s.ScreenText());   // a gb build reads the GB messages
 			// A sign-in the platform refused (user "null", ticket "0") logs nobody in.
 			FrameLoop.UnitySendMessage("main", "OnBrirovoResult", "null\n0\n0");
 			s.Step(30);
@@ -216,6 +238,29 @@ public class AccountTests
 			s.Reply(CharScore(10604004));
 			Assert.Empty(main.g_ResourceDownload.m_DownloadTemp);
 			Assert.False(main.g_ShowFormControlA.ShowForm[0] || form.IsVisible());
+		}
+		finally {
+			s.Reply(CharScore(99));
+		}
+	}
+
+	[Fact]
+	public void ThirdPackDownloadsAtCastleLimit100ThenGivesTheReward()
+	{
+		GameSession s = GameSession.InCity();
+		string pack = Path.Combine(FrameLoop.DataPath, "bundles", "Download", "3th.unity3d");
+		if (File.Exists(pack)) File.Delete(pack);
+		main.g_PlayerProp.m_bDownloadReward2 = false;
+		try {
+			// 長安 (10604005) has level_limit 100: the character data queues the 3rd pack.
+			s.Reply(CharScore(10604005));
+			cFormCheckDownload form = s.Form<cFormCheckDownload>();
+			Assert.True(s.WaitFor(() => form.m_BtnGet.IsVisible()));
+			Assert.True(File.Exists(pack));
+			Assert.Contains("下載完成，請領取獎勵。", s.ScreenText());
+			s.Tap(form.m_BtnGet);
+			Assert.True(s.WaitSent("dl_split 503"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.m_bDownloadReward2 && s.ScreenText().Contains("已領取下載獎勵。")));
 		}
 		finally {
 			s.Reply(CharScore(99));
