@@ -149,6 +149,8 @@ public class AllianceTests
 			Assert.True(s.WaitSent("alliance 19 10803001 500"));
 			Assert.True(s.WaitFor(() => tech.m_LblProgress.m_strCaption == "5500/20000"));
 			Assert.Equal(500, main.g_PlayerProp.iResCrystal);
+			s.TapTab(eFormCommonTab.eTabAllianceInfo);           // the strip answers on the tech tab
+			Assert.True(s.WaitFor(() => common.IsCurrentTab(eFormCommonTab.eTabAllianceInfo)));
 		} finally {
 			NoAlliance(s);
 		}

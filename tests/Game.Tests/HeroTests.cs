@@ -47,9 +47,13 @@ public class HeroTests
 		TapHero(s, "英雄乙");
 		Assert.Equal("英雄乙", tab.m_pHeroName.GetCaption());
 		Assert.Equal("90", tab.m_LblAbility[2].GetCaption());   // hero_attr_int 9000 shown /100
+		Assert.Contains("設為主將", s.ScreenText());   // shown for a hero that is not the main one
 		s.Tap(tab.m_BtnMain);
 		Assert.True(s.WaitSent("hero 8 10101002"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iMainHeroID == 10101002 && !s.ScreenText().Contains("設為主將")));   // hidden for the main hero
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.m_iMainHeroID == 10101002));
+		TapHero(s, "英雄甲");
+		TapHero(s, "英雄乙");                             // the button follows the chosen hero
+		Assert.DoesNotContain("設為主將", s.ScreenText());   // hidden for the main hero
 		s.Tap(tab.m_BtnInfo);
 		cFormHeroInfo info = s.Form<cFormHeroInfo>();
 		Assert.True(s.WaitFor(() => info.IsVisible()));
@@ -234,16 +238,23 @@ public class HeroTests
 		}
 	}
 
+	/// <summary>The altar's third button: the war spirit tab, filled from "pet 1".</summary>
+	static cFormCommonTabWarSpirit OpenWarSpirit(GameSession s)
+	{
+		s.BuildingButton(Altar, 3);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
+		cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)s.Common().GetTab(eFormCommonTab.eTabWarSpirit);
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
+		return tab;
+	}
+
 	// Job 17: the altar's third button opens the war spirit; food costs more magic than there is, so that
 	// training is off; the gold training asks first and levels the spirit.
 	[Fact]
 	public void WarSpiritTrainsWithGold()
 	{
 		GameSession s = GameSession.InCity();
-		s.BuildingButton(Altar, 3);
-		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
-		cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)s.Common().GetTab(eFormCommonTab.eTabWarSpirit);
-		Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
+		cFormCommonTabWarSpirit tab = OpenWarSpirit(s);
 		Assert.Contains("1轉2級", s.ScreenText());
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("51430")));   // (4999 + 12 * 12) * 10 magic, and there are 1000
 		Assert.False(((cGUIBase)Ctl(tab, "BtnTrain")).m_bEnabled);
@@ -260,6 +271,25 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("1轉3級")));
 	}
 
+	// The war spirit's change button lists the three spirits of ClientValue 20001002; only the two held
+	// (CT_Pet 1) offer the change, the slots past the list show nothing to tap, and a change asks first.
+	[Fact]
+	public void WarSpiritListOffersTheHeldSpirits()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabWarSpirit tab = OpenWarSpirit(s);
+		s.Tap(Ctl(tab, "Turn"));
+		cFormWarSpiritList list = s.Form<cFormWarSpiritList>();
+		Assert.True(s.WaitFor(() => list.IsVisible() && s.ScreenText().Contains("風靈")));
+		Assert.Equal(2, list.m_Btn.Count(b => b.IsVisible() && b.m_Parent.IsVisible()));   // 火靈 and 水靈
+		s.Tap(list.m_Btn[5]);                              // an empty slot
+		Assert.False(s.Form<cFormMultiUse>().IsVisible());
+		s.Tap(list.m_Btn[1]);
+		Assert.True(s.WaitFor(() => s.Form<cFormMultiUse>().IsVisible() && s.ScreenText().Contains("水靈")));
+		s.Confirm(0);
+		Assert.True(s.WaitSent("pet 2 16001002"));
+	}
+
 	// Training dearer than the gold in store: after the price question, the code's own shop prompt, nothing sent.
 	// (Named to run after the gold training: the tab keeps the training chosen here.)
 	[Fact]
@@ -269,10 +299,7 @@ public class HeroTests
 		int gold = main.g_PlayerProp.iResGold;
 		s.Reply("CT_PropLong w:13 l:5");
 		try {
-			s.BuildingButton(Altar, 3);
-			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabWarSpirit)));
-			cFormCommonTabWarSpirit tab = (cFormCommonTabWarSpirit)s.Common().GetTab(eFormCommonTab.eTabWarSpirit);
-			Assert.True(s.WaitFor(() => s.ScreenText().Contains("火靈")));
+			cFormCommonTabWarSpirit tab = OpenWarSpirit(s);
 			s.Tap(Ctl(tab, "Select"));
 			cFormSpiritSelect sel = s.Form<cFormSpiritSelect>();
 			Assert.True(s.WaitFor(() => sel.IsVisible()));

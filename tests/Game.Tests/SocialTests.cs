@@ -87,9 +87,10 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("沒有郵件")));
 	}
 
-	// Writing a mail with no addressee shows the code's own hint and sends nothing.
+	// The write page: with no addressee the code's own hint and nothing sent; filled in, "mailbox 3 TO TITLE BODY";
+	// then the tab window's close button.
 	[Fact]
-	public void MailWithoutAddresseeIsNotSent()
+	public void MailIsWrittenAndSent()
 	{
 		GameSession s = GameSession.InCity();
 		cFormCommonTabMailBox mail = OpenMail(s);
@@ -98,6 +99,14 @@ public class SocialTests
 		s.Tap(mail.m_btn[0]);                              // send
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("請輸入收件人。")));
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("mailbox 3"));
+		s.Tap(mail.wtEdit[1]); s.Type("Bob");
+		s.Tap(mail.wtEdit[0]); s.Type("Hello");
+		s.Tap(mail.wtMemo); s.Type("See you");
+		Assert.Contains("Bob", s.ScreenText());
+		s.Tap(mail.m_btn[0]);
+		Assert.True(s.WaitSent("mailbox 3 Bob Hello See you"));
+		s.Tap(GameSession.Find(s.Common(), "close"));     // the tab window's close button
+		Assert.False(s.Common().IsVisible());
 	}
 
 	// Job 66: the bottom bar's activity button opens the time-limited activities sent at login
