@@ -233,6 +233,33 @@ public class CityTests
 		Assert.False(levy.m_Btn[1].m_bEnabled);
 	}
 
+	// Ending the levy's wait costs a gold a started minute (ClientValue CDdefault); less gold than that
+	// gets the code's store prompt and sends nothing.
+	[Fact]
+	public void EndingTheLevysWaitIsPricedByTheMinute()
+	{
+		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_CoolDown w:10 l:600 w:1 w:4 w:5", "CT_PropLong w:13 l:9");
+		try {
+			s.TapBuilding(CityHall);
+			s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
+			Assert.True(s.WaitFor(() => s.Form<cFormCommon>().IsCurrentTab(eFormCommonTab.eTabMining)));
+			cFormCommonTabMining levy = Tab<cFormCommonTabMining>(s, eFormCommonTab.eTabMining);
+			s.Tap(levy.m_BtnCD);
+			Assert.Contains(Msg("multiuse_0003"), s.ScreenText());
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("clean_cd"));
+			s.Form<cFormAskSpend>().Hide();
+			s.Reply("CT_PropLong w:13 l:" + gold);
+			s.Tap(levy.m_BtnCD);
+			Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "10"), s.ScreenText());	// 600 s at 60 s a gold
+			s.Tap(GameSession.Find(s.Form<cFormAskSpend>(), "Button", 0));
+			Assert.True(s.WaitSent("clean_cd 10"));
+		} finally {
+			s.Reply("CT_CoolDown w:10 l:0 w:0 w:5 w:5", "CT_PropLong w:13 l:" + gold);
+		}
+	}
+
 	// Job 32: the fountain draws mana once per wait; a second try while it waits shows the code's message.
 	[Fact]
 	public void ManaFromTheFountain()

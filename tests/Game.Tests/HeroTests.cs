@@ -58,6 +58,24 @@ public class HeroTests
 		s.Reply("CT_HeroSetMain l:10101001");
 	}
 
+	// A hero's details show its special skill from HeroStunt.txt and the skill's experience from
+	// HeroStuntExp.txt: 鐵壁 (the table's last row) at level 2 gives 8 + 2 x 2 = 12 %, and 20 of level 2's 600
+	// experience is 3 %.
+	[Fact]
+	public void HeroDetailsShowTheSpecialSkill()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101002 {111 10501002 112 20 113 2}");
+		cFormCommonTabHero tab = OpenTab<cFormCommonTabHero>(s, eFormCommonTab.eTabHero);
+		TapHero(s, "英雄乙");
+		s.Tap(tab.m_BtnInfo);
+		cFormHeroInfo info = s.Form<cFormHeroInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		Assert.Equal("鐵壁 Lv.2", info.m_pStunt.GetCaption());
+		Assert.Contains("防禦提升12%", s.ScreenText());
+		Assert.Equal("3%", info.m_pStuntPercent.GetCaption());
+	}
+
 	[Fact]
 	public void DismissAsksFirstThenRemovesTheHero()
 	{

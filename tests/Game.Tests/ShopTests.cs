@@ -97,6 +97,24 @@ public class ShopTests
 		main.g_PlayerProp.m_bSpendFlag[4] = false;
 	}
 
+	// The top bar counts tokens against the cap (ClientValue TokenMax, the 50 of the do list), and the wait
+	// for the next free token shows only below it.
+	[Fact]
+	public void TokenWaitShowsOnlyBelowTheCap()
+	{
+		GameSession s = GameSession.InCity();
+		cFormMainTop top = s.Form<cFormMainTop>();
+		int tokens = main.g_PlayerProp.iToken;
+		try {
+			s.Reply("CT_PropLong w:11 l:49");
+			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "49/50" && top.m_TokenTimePanel.IsVisible()));
+			s.Reply("CT_PropLong w:11 l:50");
+			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "50/50" && !top.m_TokenTimePanel.IsVisible()));
+		} finally {
+			s.Reply("CT_PropLong w:11 l:" + tokens);
+		}
+	}
+
 	// Job 63: the shop menu's promotion entry (switched on by PromotionCodeOn) opens the web view on
 	// the promotion page for this account, server and character; closing it hides the view.
 	[Fact]
