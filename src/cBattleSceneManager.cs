@@ -97,6 +97,7 @@ public class cBattleSceneManager
 	private int m_iCameraIndex;
 	private string m_szScene;
 	private bool m_bInScene;
+	private System.Collections.Generic.List<cGUIForm> m_MapForms = new System.Collections.Generic.List<cGUIForm>();
 
 	/// <summary>
 	/// False skips loading the battle map scene (test form toggle).
@@ -157,11 +158,14 @@ public class cBattleSceneManager
 	public virtual cBattleFlowBase GetFlow() { return m_pFlow; }
 
 	/// <summary>
-	/// Enters the battle: shows the loading form, turns on the battle camera at the saved preset and
-	/// loads the map scene, which the flow parsers wait for through g_ResourcesMgr.IsLoading.
+	/// Enters the battle: hides the map's forms, shows the loading form, turns on the battle camera at
+	/// the saved preset and loads the map scene, which the flow parsers wait for through
+	/// g_ResourcesMgr.IsLoading.
 	/// </summary>
 	public virtual void LoadScene(string szMapID)
 	{
+		if (!m_bInScene)
+			HideMapForms();
 		m_szScene = szMapID;
 		m_bInScene = true;
 		m_bShowError = false;
@@ -184,6 +188,25 @@ public class cBattleSceneManager
 			main.g_ResourcesMgr.LoadScene(szMapID, OnSceneLoaded, null);
 	}
 
+	/// <summary>
+	/// The forms shown over the map (a stage, the arena, a party...) go while the fight plays, all but
+	/// the waits for the server (cFormLoadAni, cFormVIM, and cFormMask, which the form that showed it
+	/// hides); UnloadSceneTo2DMap shows them again.
+	/// </summary>
+	private void HideMapForms()
+	{
+		m_MapForms.Clear();
+		if (!main.g_DesktopGame)
+			return;
+		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
+		{
+			if (pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask)
+				continue;
+			m_MapForms.Add(pForm);
+			pForm.Hide();
+		}
+	}
+
 	public virtual void OnSceneLoaded()
 	{
 		Debug.Log("Battle scene loaded: " + m_szScene);
@@ -202,6 +225,7 @@ public class cBattleSceneManager
 		}
 		m_DamageBoardMgr.Clear();
 		m_AleDamageBoardMgr.Clear();
+		m_MapForms.Clear();
 		if (!m_bInScene)
 			return;
 		m_bInScene = false;
@@ -227,18 +251,24 @@ public class cBattleSceneManager
 
 	/// <summary>
 	/// Leaves the battle back to the map the player came from (the 2D map if one is current,
-	/// otherwise the city).
+	/// otherwise the city) and the forms that were shown over it.
 	/// </summary>
 	public virtual void UnloadSceneTo2DMap()
 	{
+		System.Collections.Generic.List<cGUIForm> aMapForms = m_MapForms;
+		m_MapForms = new System.Collections.Generic.List<cGUIForm>();
 		UnloadScene();
 		if (m_bShowError)
 			Debug.LogError("戰報載入逾時 Rank = " + m_iRank);
 		m_bShowError = false;
-		if (main.g_2DMapManager != null && main.g_2DMapManager.GetCurrentMap() != null)
+		// The 2D map manager keeps its last map after the player goes back to the city.
+		if (main.g_2DMapManager != null && main.g_2DMapManager.GetCurrentMap() != null && !cMapHelper.CHECK_IsCityMap(main.g_PlayerProp.iAreaID))
 			main.g_2DMapManager.SwitchMapDisplay(true);
 		else if (main.g_CityManager != null)
 			main.g_CityManager.SwitchDisplay(true);
+		// Shown on the next frame, after the leaving form has set what they show (cFormRaid02's lose guide).
+		foreach (cGUIForm pForm in aMapForms)
+			pForm.Show();
 	}
 
 	public virtual void Repeat()

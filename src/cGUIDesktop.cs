@@ -606,6 +606,12 @@ public class cGUIDesktop : MonoBehaviour
         for (int i = 0; i < m_Forms.Count; ++i)
             (m_Forms[i] as cGUIForm).Hide();
     }
+    public virtual System.Collections.Generic.List<cGUIForm> GetVisibleForms() {
+        System.Collections.Generic.List<cGUIForm> list = new System.Collections.Generic.List<cGUIForm>();
+        for (int i = 0; i < m_Forms.Count; ++i)
+            if ((m_Forms[i] as cGUIForm).IsVisible()) list.Add(m_Forms[i] as cGUIForm);
+        return list;
+    }
     public virtual void CleanAllForms() {
         m_ModalFocus = null;
         m_Forms.Clear();

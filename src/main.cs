@@ -153,8 +153,30 @@ public class main : MonoBehaviour
 
 	public virtual void OnUpdateListEnd()
 	{
+		// The list's plain files (not bundles) are kept under persistentDataPath at their path.
+		foreach (string szPath in g_ResourcesMgr.m_mVersion.Keys)
+			if (!szPath.EndsWith(".unity3d"))
+				g_ResourcesMgr.StartCoroutine(KeepListedFile(szPath));
 		// The tables were read from Resources at start; tables loaded later come from this bundle.
 		g_ResourcesMgr.StartCoroutine(g_ResourcesMgr.UpdateKOGD(null));
+	}
+
+	/// <summary>
+	/// Fetches a file that UpdateList.txt names to where the code reads it (the chat's word filter,
+	/// Resources/KOGD/Message/GB/Filter.txt); the chat form reads a new or changed one again.
+	/// </summary>
+	public virtual IEnumerator KeepListedFile(string szPath)
+	{
+		WWW www = new WWW(g_ResourcesMgr.GetLoadPath() + szPath);
+		yield return www;
+		string szLocal = cStringTable.ParseFilePath(szPath);
+		if (www.error != null || (File.Exists(szLocal) && File.ReadAllText(szLocal) == www.text))
+			yield break;
+		Directory.CreateDirectory(Path.GetDirectoryName(szLocal));
+		File.WriteAllBytes(szLocal, www.bytes);
+		cFormChannel pChat = g_DesktopGame ? g_DesktopGame.GetForm(typeof(cFormChannel)) as cFormChannel : null;
+		if (pChat != null)
+			pChat.LoadFile();
 	}
 
 	public virtual void Update()

@@ -474,9 +474,14 @@ class GameSession
 	{
 		List<byte[]> f = new List<byte[]>();
 		string level = m_D.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
-		foreach (string l in m_D.Sections[key])
-			f.Add(MsgParser.Parse(l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
-				.Replace("$level", level).Replace("$args", args), m_D));
+		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		foreach (string l in m_D.Sections[key]) {
+			string line = l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
+				.Replace("$level", level).Replace("$args", args);
+			for (int i = 9; i >= 1; i--)
+				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
+			f.Add(MsgParser.Parse(line, m_D));
+		}
 		m_C.Send(f);
 	}
 

@@ -28,11 +28,17 @@ public class BattleTests
 		return shown;
 	}
 
-	/// <summary>Plays the fight to its end and leaves it with the reward form's exit button.</summary>
-	static cFormBattleReward PlayToReward(GameSession s)
+	/// <summary>Plays the fight to its reward, which stays without 連線中 (the reply ended the wait); the command
+	/// that started it, if any, went once.</summary>
+	static cFormBattleReward PlayToReward(GameSession s, string cmd = null)
 	{
 		cFormBattleReward reward = s.Form<cFormBattleReward>();
 		Assert.True(Shown(s, reward, 3000));
+		s.Step(30);
+		Assert.False(cVIMControl.IsVisible() || s.Form<cFormLoadAni>().IsVisible());
+		Assert.DoesNotContain(Msg("login_0030"), s.ScreenText());
+		if (cmd != null)
+			lock (s.Sent) Assert.Single(s.Sent, c => c.StartsWith(cmd));
 		return reward;
 	}
 
@@ -82,8 +88,41 @@ public class BattleTests
 		cFormBattleTalk talk = s.Form<cFormBattleTalk>();
 		Assert.True(Shown(s, talk, 600));	// the mob's line before the fight
 		Assert.Contains("官軍來了，弟兄們上！", s.ScreenText());
-		PlayToReward(s);
+		PlayToReward(s, "raid 1 ");
 		Leave(s);
+		Assert.True(Shown(s, stages));   // the stage forms went for the fight and come back after 離開
+		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
+	}
+
+	// Job 40: a lost stage below level 41 shows the defeat hint (cFormLoseGuide) over the stage list after 離開.
+	[Fact]
+	public void LostRaidShowsTheDefeatHint()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply(Hero, "CT_PropLong w:24 l:65794");	// stage 1-1-2 is open
+		s.Tap(s.BottomButton(3));
+		cGUIPanel section = (s.Form<cFormRaid01>().m_IconList[0] as cFormRaid01.sampleIcon).m_basePanel;
+		s.Tap(section);
+		s.Tap(section);
+		cFormRaid02 stages = s.Form<cFormRaid02>();
+		Assert.True(stages.IsVisible());
+		s.Tap((stages.m_IconList[1] as cFormRaid02.sampleIcon).m_basePanel);
+		cFormRaid03 mob = s.Form<cFormRaid03>();
+		Assert.True(Shown(s, mob));
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
+		GoOnWithoutTroops(s);
+		Assert.True(Sent(s, "raid 1 13501102"));
+		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible() && !stages.IsVisible() && !mob.IsVisible(), 600));
+		PlayToReward(s, "raid 1 ");
+		cFormLoseGuide hint = s.Form<cFormLoseGuide>();
+		Assert.False(hint.IsVisible());
+		Leave(s);
+		Assert.True(Shown(s, hint));
+		Assert.True(stages.IsVisible());
+		Assert.Contains(Msg("UIDefeatHintBanner001"), s.ScreenText());
+		s.Tap(hint.m_ExitBtn);
+		Assert.False(hint.IsVisible());
+		s.Reply("CT_PropLong w:24 l:65793");	// as in [enter]
 	}
 
 	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it.
@@ -306,7 +345,7 @@ public class BattleTests
 		Assert.True(party.m_BtnFunc[0].m_bEnabled);
 		s.Tap(party.m_BtnFunc[0]);
 		Assert.True(Sent(s, "party 4 13501901 Arthur"));
-		PlayToReward(s);
+		PlayToReward(s, "party 4 ");
 		Leave(s);
 	}
 
@@ -354,7 +393,7 @@ public class BattleTests
 
 		s.Tap(form.m_BtnSelect[1]);
 		Assert.True(Sent(s, "arena 2 7"));
-		PlayToReward(s);
+		PlayToReward(s, "arena 2 ");
 		Leave(s);
 	}
 

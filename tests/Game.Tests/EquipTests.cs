@@ -276,6 +276,10 @@ public class EquipTests
 		Assert.True(s.WaitFor(() => info.IsVisible() && s.ScreenText().Contains("青銅劍")));
 		Assert.Equal("0/10", tab.m_pLblItemNum[0].GetCaption());
 		Assert.Equal("1/10", tab.m_pLblItemNum[2].GetCaption());
+		s.Tap(info.m_btnFunc[1]);   // keep the find; the dig's wait has ended, so the taps are answered
+		Assert.False(info.IsVisible());
+		s.Tap(tab.m_PlaceIcon[0]);
+		Assert.Equal(0, tab.m_iSelectNum);
 		s.Reply("CT_InvDel \"E9\" l:0");
 		s.Reply("CT_PropLong w:14 l:3000");
 	}

@@ -14,6 +14,7 @@ using UnityEngine;
 // One collection, its tests in the order of their names, wherever the assembly lies: the game is shared.
 [assembly: Xunit.CollectionBehavior(Xunit.CollectionBehavior.CollectionPerAssembly, DisableTestParallelization = true)]
 [assembly: Xunit.TestCaseOrderer("ByName", "Game.Tests")]
+[assembly: WaitsClosed]
 
 public class ByName : Xunit.Sdk.ITestCaseOrderer
 {
@@ -24,11 +25,18 @@ public class ByName : Xunit.Sdk.ITestCaseOrderer
 	}
 }
 
+/// <summary>A test fails when it leaves the game waiting for the server (the harness never ends a wait itself).</summary>
+public sealed class WaitsClosedAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+{
+	public override void After(System.Reflection.MethodInfo test) { GameSession.AssertNoWait(); }
+}
+
 public sealed class GameSession
 {
 	static GameSession s_Session;
 	Process m_Server;
 	List<cGUIForm> m_Hud = new List<cGUIForm>();
+	DesktopGame m_Desktop;   // the game this session started (other tests may start games of their own)
 	public readonly List<string> Sent = new List<string>();
 	public int Port;
 
@@ -86,6 +94,7 @@ public sealed class GameSession
 		root.AddComponent<LoadAPKManager>();
 		root.AddComponent<main>();
 		Step(5);
+		m_Desktop = main.g_DesktopGame;
 		if (!WaitFor(() => Desktop.GetForm(typeof(cFormLogin)).IsVisible()))
 			throw new Exception("the login form did not show");
 		// As a player takes a moment: the notices have come from the file server, and the controls take
@@ -140,12 +149,22 @@ public sealed class GameSession
 			Console.Error.WriteLine("GameSession: dropping a message whose handler keeps failing");
 			TcpSocket.MudClientMgr.Reset();
 		}
-		Desktop.SetModal(null);
-		Desktop.SetLockButton(false);
 		Desktop.HideAllForms();
 		foreach (cGUIForm f in m_Hud) f.Show();
 		Step(5);
 		lock (Sent) Sent.Clear();
+	}
+
+	/// <summary>Fails when the game still waits: its loading wait, 連線中 or the mask that waits for a form shows, or
+	/// its buttons are locked (a reply in flight gets a moment to come).</summary>
+	public static void AssertNoWait()
+	{
+		if (s_Session == null || main.g_DesktopGame != s_Session.m_Desktop) return;
+		Func<string> wait = () => cLoadingControl.Get()?.IsVisible() == true ? "the loading wait (cFormLoadAni)"
+			: cVIMControl.IsVisible() ? "the wait message (cFormVIM)" : s_Session.Form<cFormMask>().IsVisible() ? "the mask (cFormMask)"
+			: Desktop.IsLockButton() ? "the buttons locked" : null;
+		if (!s_Session.WaitFor(() => wait() == null, 200))
+			throw new Exception("the game is left waiting: " + wait() + "; the screen shows: " + s_Session.ScreenText());
 	}
 
 	/// <summary>Back to the city as the player entered it: no battle, the buildings (and so the lord's

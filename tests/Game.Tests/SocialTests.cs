@@ -40,22 +40,16 @@ public class SocialTests
 		s.Tap(sel.m_btnFunc[1]);                           // back to the area channel
 	}
 
-	// The word filter: the chat form reads the downloaded Filter.txt into main.g_MsgFilter, and each listed
-	// word is masked in a chat line from the server.
+	// The word filter: the file server's UpdateList.txt names Filter.txt, which the game keeps where the chat
+	// form reads it into main.g_MsgFilter; each listed word is masked in a chat line from the server.
 	[Fact]
 	public void FilterMasksListedWords()
 	{
 		GameSession s = GameSession.InCity();
+		Assert.True(System.IO.File.Exists(cStringTable.ParseFilePath("/Resources/KOGD/Message/GB/Filter.txt")));
 		s.Tap(s.BottomButton(7));
-		string dir = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "Resources/KOGD/Message/GB");
-		System.IO.Directory.CreateDirectory(dir);
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "Filter.txt"), "darn\n");
-		s.Form<cFormChannel>().LoadFile();
-		try {
-			s.Reply("CT_Channel b:5 \"Bob\" \"oh darn it, darn again\" ba: b:0 {}");
-			Assert.True(s.WaitFor(() => s.ScreenText().Contains("oh *** it, *** again")));
-		}
-		finally { main.g_MsgFilter.Remove("darn"); }
+		s.Reply("CT_Channel b:5 \"Bob\" \"oh darn it, darn again\" ba: b:0 {}");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("oh *** it, *** again")));
 	}
 
 	static cFormCommonTabMailBox OpenMail(GameSession s)
