@@ -119,7 +119,6 @@ public sealed class GameSession
 	void EnterCity()
 	{
 		cFormLogin login = Form<cFormLogin>();
-		Desktop.SetModal(null);   // a test on the login screen may have left a dialog's modal focus
 		Step(15);
 		Tap(Find(login, "Edit", 0)); Type("demo");
 		Tap(Find(login, "Edit", 1)); Type("demo1234");
