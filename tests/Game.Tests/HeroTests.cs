@@ -306,6 +306,8 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => s.Form<cFormMultiUse>().IsVisible() && s.ScreenText().Contains("水靈")));
 		s.Confirm(0);
 		Assert.True(s.WaitSent("pet 2 16001002"));
+		// The server's answer put 水靈 in use; 火靈 again for the later tests.
+		s.Reply("CT_Pet b:3 [16001001]");
 	}
 
 	// Training dearer than the gold in store: after the price question, the code's own shop prompt, nothing sent.
