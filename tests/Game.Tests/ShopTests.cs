@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -98,18 +99,20 @@ public class ShopTests
 	}
 
 	// The top bar counts tokens against the cap (ClientValue TokenMax, the 50 of the do list), and the wait
-	// for the next free token shows only below it.
+	// for the next free token (the panel with its timer) shows only below it.
 	[Fact]
 	public void TokenWaitShowsOnlyBelowTheCap()
 	{
 		GameSession s = GameSession.InCity();
 		cFormMainTop top = s.Form<cFormMainTop>();
 		int tokens = main.g_PlayerProp.iToken;
+		// The timer (such as 29:57) drawn where the top bar's token wait label is.
+		bool TimerShown() => FrameLoop.LastFrame.Any(d => d.Rect.Contains(GameSession.OnScreen(top.m_TokenTimeLabel)) && Regex.IsMatch(d.Text, @"^\d\d:\d\d$"));
 		try {
 			s.Reply("CT_PropLong w:11 l:49");
-			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "49/50" && top.m_TokenTimePanel.IsVisible()));
+			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "49/50" && top.m_TokenTimePanel.IsVisible() && TimerShown()));
 			s.Reply("CT_PropLong w:11 l:50");
-			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "50/50" && !top.m_TokenTimePanel.IsVisible()));
+			Assert.True(s.WaitFor(() => top.m_InfoLabel[2].GetCaption() == "50/50" && !top.m_TokenTimePanel.IsVisible() && !TimerShown()));
 		} finally {
 			s.Reply("CT_PropLong w:11 l:" + tokens);
 		}
