@@ -139,6 +139,26 @@ public class MapTests
 		}
 	}
 
+	// Job 35: a finger dragged on the world map (Map2D: 2x2 pages of 2048, larger than the screen at every
+	// zoom) moves it with the finger: 300 px at the control's speed of 100 a second, 1/60 s a frame, twice the
+	// zoom of 0.53, is 531 px.
+	[Fact]
+	public void DragMovesTheWorldMap()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			OpenMap(s, eBtnSet.eBtnWorld);
+			Rect Castle() => FrameLoop.LastFrame.First(d => d.Text == "許昌").Rect;
+			Rect before = Castle();
+			FrameLoop.Drag(800, 400, 500, 400, 10);
+			s.Step(14);
+			Assert.InRange(before.x - Castle().x, 530f, 532f);
+			Assert.Equal(before.y, Castle().y, 1);
+		} finally {
+			Home(s);
+		}
+	}
+
 	// Job 35: a typed page number must be a number (the code's own message), and is kept within the pages.
 	[Fact]
 	public void PageInputRefusesTextAndKeepsWithinThePages()
