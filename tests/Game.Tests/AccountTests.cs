@@ -208,7 +208,7 @@ public class AccountTests
 	// The [enter] CharScore of server.txt with the player's castle (item 27).
 	static string CharScore(int castle)
 	{
-		return "CT_CharScore [ \"G-Arthur\" \"demo\" \"Arthur\" 1 100 [0 0 0 0 0 0] 5000 3000 1000 200 50 10 0 65793 0 0 0 0 0 60 2 5 \"\" 0 0 [] 0 "
+		return "CT_CharScore [ \"G-Arthur\" \"Arthur\" \"Arthur\" 1 40 [0 0 0 0 0 0] 5000 3000 1000 200 50 10 0 65793 0 0 0 0 0 60 2 5 \"\" 0 0 [] 0 "
 			+ castle + " 99 0 0 0 0 0 0 0 0 0 3 99 0 0 0 0 99 0 ]";
 	}
 

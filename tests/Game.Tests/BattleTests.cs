@@ -337,7 +337,7 @@ public class BattleTests
 		Assert.True(Sent(s, "party 1 13501901 0 0"));
 		cFormRaidParty party = s.Form<cFormRaidParty>();
 		Assert.True(Shown(s, party));
-		Assert.Contains("1    Arthur      5", s.ScreenText());
+		Assert.Contains("1    Arthur      30", s.ScreenText());
 		Assert.False(party.m_BtnFunc[0].m_bEnabled);	// start needs the raid's rd_base (2) members
 
 		s.Reply("CT_PartyUI b:4 l:13501901 [\"曹操\" 30]");

@@ -400,6 +400,7 @@ public class CityTests
 		s.Step(5);
 		Assert.Equal("2/5", ret.m_pLblInfo[5].GetCaption());
 		Assert.Equal("八品", ret.m_pLblInfo[0].GetCaption());
+		Assert.Equal("許昌(第1名)", ret.m_pLblInfo[2].GetCaption());   // the place "<10604002>", named by its table row
 		Assert.Contains("Carol", s.ScreenText());
 
 		s.Tap(ret.m_btnGiveup);

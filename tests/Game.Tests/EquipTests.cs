@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Army and equipment jobs (issue 7): each starts in the city as a player would and goes through the game's own forms.
-// City at login (server.txt [enter]): player level 30, altar CB04 level 4 (troops 200 of 500), magic 1000.
+// City at login (server.txt [enter]): player level 30, altar CB04 level 4 (troops 200 of (4 + 1) x 500), magic 1000.
 public class EquipTests
 {
 	// The icon of this item in a list the code builds (bag, change-equipment list).
@@ -31,7 +31,8 @@ public class EquipTests
 
 	const int Altar = 3;
 
-	// Job 20: the altar's first button opens the enlist tab; Max fills the troop room, enlist buys it with magic.
+	// Job 20: the altar's first button opens the enlist tab; the free enlist adds 450 a level of the altar, then Max
+	// fills the troop room that is left and enlist buys it with magic.
 	[Fact]
 	public void EnlistBuysTroopsWithMagic()
 	{
@@ -39,21 +40,21 @@ public class EquipTests
 		s.BuildingButton(Altar, 1);
 		cFormCommonTabEnlist tab = Opened<cFormCommonTabEnlist>(s, eFormCommonTab.eTabEnlist);
 		Assert.Equal("1800", tab.m_LblEnlishCount.GetCaption());   // 450 a level of the altar
-		s.Tap(tab.m_BtnMax);
-		Assert.Equal("300/300", tab.m_LblMaxCount.GetCaption());   // room 500 - 200; the magic would pay for 4000
-		Assert.Equal("75", tab.m_LblNeedMagic.GetCaption());
-		s.Tap(tab.m_BtnEnlist[0]);
-		Assert.True(s.WaitSent("levy_army CB04 2 300"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResTroop == 500 && main.g_PlayerProp.iResMagic == 925));
-		Assert.True(s.WaitFor(() => tab.m_LblMaxCount.GetCaption() == "0/0"));
 		// The free enlist: 3 of 3 left at login, the answer leaves none; a second one gets the code's own message.
 		Assert.Equal("3/3", tab.m_LblRemainCount.GetCaption());
 		s.Tap(tab.m_BtnEnlist[1]);
 		Assert.True(s.WaitSent("levy_army CB04 1"));
-		Assert.True(s.WaitFor(() => tab.m_LblRemainCount.GetCaption() == "0/3" && main.g_PlayerProp.iResTroop == 2300));
+		Assert.True(s.WaitFor(() => tab.m_LblRemainCount.GetCaption() == "0/3" && main.g_PlayerProp.iResTroop == 2000));
 		s.Tap(tab.m_BtnEnlist[1]);
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("今日免費徵兵次數已用完")));
 		Assert.Single(s.Sent, "levy_army CB04 1");
+		s.Tap(tab.m_BtnMax);
+		Assert.True(s.WaitFor(() => tab.m_LblMaxCount.GetCaption() == "500/500"));   // room 2500 - 2000; the magic would pay for 4000
+		Assert.Equal("125", tab.m_LblNeedMagic.GetCaption());
+		s.Tap(tab.m_BtnEnlist[0]);
+		Assert.True(s.WaitSent("levy_army CB04 2 500"));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResTroop == 2500 && main.g_PlayerProp.iResMagic == 875));
+		Assert.True(s.WaitFor(() => tab.m_LblMaxCount.GetCaption() == "0/0"));
 		s.Reply("CT_CoolDown w:12 l:0 w:0 w:3 w:3");
 		s.Reply("CT_PropLong w:21 l:200");
 		s.Reply("CT_PropLong w:20 l:1000");

@@ -231,6 +231,8 @@ public class HeroTests
 		Assert.True(s.WaitSent("lottery 6", 600));   // the wheel stops, then the prize is claimed
 		Assert.Equal(3, form.m_iLastIndex);
 		Assert.False(form.m_bPlaying);
+		s.Tap(form.m_PnlIcon[1]);                           // an item prize (VirtualItem.txt), 100 a level of the lord
+		Assert.Contains("水晶*" + 100 * main.g_PlayerProp.iLevel, s.ScreenText());
 	}
 
 	// A refresh dearer than the gold in store: after the price question, the code's own shop prompt, nothing sent.

@@ -225,7 +225,7 @@ public class QuestTests
 		cFormCommonTabNewRank tab = (cFormCommonTabNewRank)s.Common().GetTab(eFormCommonTab.eTabNewRank);
 		Assert.True(s.WaitFor(() => tab.m_NameLabelArray.Count == 3));
 		Assert.Contains("攻擊排行", s.ScreenText());
-		Assert.Contains("蜀國領地", s.ScreenText());
+		Assert.Contains("吳國領地", s.ScreenText());
 		Assert.Equal(cGUIDesktop.g_GUIColor["90701011"], ((cGUILabel)tab.m_NameLabelArray[1]).m_GUIStyle.normal.textColor);   // Arthur, the player
 		FrameLoop.DrawnItem strength = FrameLoop.LastFrame.First(d => d.Text == "戰力");
 		s.Tap(strength.Rect.center.x, strength.Rect.center.y);
@@ -377,6 +377,7 @@ public class QuestTests
 		Assert.Equal("60", info.m_LevelInfo.GetCaption());
 		Assert.Equal("二品", info.m_RankInfo.GetCaption());
 		Assert.Equal("Knights", info.m_ClanInfo.GetCaption());
+		Assert.Equal("許昌", info.m_RegionInfo[0].GetCaption());   // the region map's raid_name (Map2D.txt)
 		Assert.Equal("第1頁", info.m_RegionInfo[1].GetCaption());
 		Assert.Contains("競技場排名：", s.ScreenText());
 		Assert.Equal("3", info.m_ArenaInfo.GetCaption());

@@ -73,7 +73,7 @@ public class ShopTests
 		Assert.Contains("不再提示", s.ScreenText());
 		s.Tap(ask.button[0]);
 		Assert.True(s.WaitSent("buy_token 2"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.iToken == 101));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iToken == 41));
 		Assert.False(main.g_PlayerProp.m_bSpendFlag[4]);
 
 		s.Tap(top.m_LblToken);
