@@ -343,9 +343,10 @@ public sealed class GameSession
 		Step(10 + lines.Length);
 	}
 
+	// Below the system's ephemeral range (32768 up), where outgoing connections could take a port meanwhile.
 	static int FreePorts()
 	{
-		for (int p = 20000 + Environment.ProcessId % 20000; ; p += 3) {
+		for (int p = 10000 + Environment.ProcessId % 20000; ; p += 3) {
 			try {
 				foreach (int q in new[] { p, p + 1, p + 2 }) { TcpListener l = new TcpListener(IPAddress.Loopback, q); l.Start(); l.Stop(); }
 				return p;
