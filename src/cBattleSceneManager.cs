@@ -191,7 +191,8 @@ public class cBattleSceneManager
 	/// <summary>
 	/// The forms shown over the map (a stage, the arena, a party...) go while the fight plays, all but
 	/// the waits for the server (cFormLoadAni, cFormVIM, and cFormMask, which the form that showed it
-	/// hides); UnloadSceneTo2DMap shows them again.
+	/// hides), the stage fought (cFormRaid03 clears its mob on hiding) and the party (cFormRaidParty leaves
+	/// or disbands it on hiding); UnloadSceneTo2DMap shows them again.
 	/// </summary>
 	private void HideMapForms()
 	{
@@ -200,7 +201,7 @@ public class cBattleSceneManager
 			return;
 		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
 		{
-			if (pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask)
+			if (pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
 				continue;
 			m_MapForms.Add(pForm);
 			pForm.Hide();

@@ -90,7 +90,8 @@ public class BattleTests
 		Assert.Contains("官軍來了，弟兄們上！", s.ScreenText());
 		PlayToReward(s, "raid 1 ");
 		Leave(s);
-		Assert.True(Shown(s, stages));   // the stage forms went for the fight and come back after 離開
+		Assert.True(Shown(s, stages));   // the stage list went for the fight and comes back after 離開
+		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob
 		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
 	}
 
@@ -112,7 +113,8 @@ public class BattleTests
 		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
 		GoOnWithoutTroops(s);
 		Assert.True(Sent(s, "raid 1 13501102"));
-		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible() && !stages.IsVisible() && !mob.IsVisible(), 600));
+		// The stage list goes for the fight; the stage fought stays with its mob (a hide would clear it).
+		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible() && !stages.IsVisible() && mob.IsVisible(), 600));
 		PlayToReward(s, "raid 1 ");
 		cFormLoseGuide hint = s.Form<cFormLoseGuide>();
 		Assert.False(hint.IsVisible());
@@ -347,6 +349,8 @@ public class BattleTests
 		Assert.True(Sent(s, "party 4 13501901 Arthur"));
 		PlayToReward(s, "party 4 ");
 		Leave(s);
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("party 8"));   // the fight kept the party
+		Assert.True(party.IsVisible());
 	}
 
 	// Job 44: a hero duel (CT_PlayHeroPK) plays its rounds between the two heroes and names the winner.
