@@ -181,6 +181,13 @@ public class MapTests
 		}
 	}
 
+	/// <summary>A form's value stands on its title's row, right of it.</summary>
+	static void Beside(cGUILabel title, cGUILabel value)
+	{
+		Assert.Equal(title.m_Rect.y, value.m_Rect.y);
+		Assert.True(value.m_Rect.x >= title.m_Rect.xMax, title.m_strCaption + " / " + value.m_strCaption);
+	}
+
 	// Job 36: a castle's icon shows its info from the server; the player's own castle can be developed.
 	[Fact]
 	public void CastleIconShowsInfoAndDevelopsTheCastle()
@@ -195,12 +202,14 @@ public class MapTests
 			s.Step(3);
 			Assert.Equal("許昌", info.m_labTitle.m_strCaption);
 			Assert.Equal(new[] { "Arthur", "魏", "10", "10%", "開放" }, info.m_labVal.Take(5).Select(l => l.m_strCaption));
+			Assert.All(Enumerable.Range(0, 6), i => Beside(info.m_labTex[i], info.m_labVal[i]));
 
 			s.Tap(info.m_btn[3]);
 			cFormDevelop dev = s.Form<cFormDevelop>();
 			Assert.True(dev.IsVisible());
 			// Commerce 5000 at x2000 costs 5000 x 2000 / 10000 crystals.
 			Assert.Equal(new[] { "商業", "x2000", "1000" }, dev.m_labVal.Select(l => l.m_strCaption));
+			Assert.All(Enumerable.Range(0, 3), i => Beside(dev.m_labInfo[i], dev.m_labVal[i]));
 			s.Tap(dev.m_btn[0]);
 			Assert.True(s.WaitSent("world_castle 10 W2 1 3"));
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.iResCrystal == 2000));
