@@ -10,6 +10,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 class Program
@@ -473,7 +474,26 @@ class GameSession
 
 	public void SendLine(string line)
 	{
-		lock (m_D) m_C.Send(new List<byte[]> { MsgParser.Parse(line, m_D) });
+		lock (m_D) m_C.Send(new List<byte[]> { MsgParser.Parse(Items(line), m_D) });
+	}
+
+	// The items sent to the client (CT_InvAdd "GUID" l:ITEM .. {101 LEVEL 400 SOCKETS}), so that an item link
+	// "[item:GUID]" goes out as the client writes one (cGameProperty.GetLinkWord: item, level, crit, rebound,
+	// anti-hurt, sockets, gems).
+	Dictionary<string, string> m_Items = new Dictionary<string, string>();
+
+	string Items(string line)
+	{
+		Match m = Regex.Match(line, "^CT_InvAdd \"([^\"]+)\" l:(\\d+)");
+		if (m.Success)
+			m_Items[m.Groups[1].Value] = m.Groups[2].Value + "," + Field(line, 101) + ",0,0,0," + Field(line, 400) + ",000";
+		return Regex.Replace(line, "\\[item:([^\\],]+)\\]", x => m_Items.TryGetValue(x.Groups[1].Value, out string v) ? "[item:" + v + "]" : x.Value);
+	}
+
+	static string Field(string line, int key)
+	{
+		Match m = Regex.Match(line, "[{ ]" + key + " (\\d+)");
+		return m.Success ? m.Groups[1].Value : "0";
 	}
 
 	void SendSection(string key, string args)
@@ -486,7 +506,7 @@ class GameSession
 				.Replace("$level", level).Replace("$args", args);
 			for (int i = 9; i >= 1; i--)
 				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
-			f.Add(MsgParser.Parse(line, m_D));
+			f.Add(MsgParser.Parse(Items(line), m_D));
 		}
 		m_C.Send(f);
 	}

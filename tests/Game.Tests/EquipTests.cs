@@ -186,6 +186,10 @@ public class EquipTests
 		s.Tap(Icon(tab.m_SP, "E3"));
 		Assert.Contains("龍鱗甲", s.ScreenText());
 		Assert.Equal("900", tab.m_pLblMoney[1].GetCaption());
+		// 展示 shows it in chat: the server's line holds its link.
+		s.Tap(tab.m_btnShowEquip);
+		Assert.True(s.WaitSent("post_link 1 2 0 E3"));
+		Assert.True(s.WaitFor(() => FrameLoop.LastFrame.Any(d => d.Kind == "Button" && d.Text == "龍鱗甲")));
 		s.Tap(tab.m_btnUpgrade[1]);
 		ConfirmSpend(s);
 		Assert.True(s.WaitSent("inv 2"));
