@@ -260,6 +260,13 @@ public class EquipTests
 		Assert.DoesNotContain("equip 4 E1 1", s.Sent.Skip(s.Sent.IndexOf("equip 4 E1 1") + 1));
 		s.Reply("CT_ItemProp \"E1\" l:10101001 {101 3}");
 		s.Reply("CT_PropLong w:14 l:3000");
+		// The wait after an enhance ends for gold: 立即完成 sends clean_cd 16 and the timer goes.
+		s.Reply("CT_CoolDown w:16 l:240 w:1 w:0 w:0");
+		Assert.True(s.WaitFor(() => tab.m_labelTime.IsVisible()));
+		s.Tap(tab.m_BtncdTime);
+		ConfirmSpend(s);
+		Assert.True(s.WaitSent("clean_cd 16"));
+		Assert.True(s.WaitFor(() => !tab.m_labelTime.IsVisible()));
 	}
 
 	// Job 25: the smithy's third button opens exploration with the server's open places; dig in the mine
