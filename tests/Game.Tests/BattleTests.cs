@@ -428,6 +428,11 @@ public class BattleTests
 		Assert.True(s.WaitFor(() => stages.m_SP.m_ChildList.length == 2));
 		s.Step(2);
 		Assert.Contains("試煉第2層", s.ScreenText());
+		s.Tap(stages.m_btnGuide);	// the guides, each with the kingdom it serves
+		cFormGuideOrdeal guide = s.Form<cFormGuideOrdeal>();
+		Assert.True(s.WaitFor(() => guide.IsVisible() && guide.m_LblName[0].GetCaption() == "劉備"));
+		Assert.Equal("魏", guide.m_LblKingdom[0].GetCaption());
+		s.Tap(guide.m_BtnExit);
 
 		s.Tap(stages.m_btnFight);
 		Assert.True(Sent(s, "ordeal 1 15001002"));
