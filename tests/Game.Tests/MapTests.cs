@@ -284,6 +284,12 @@ public class MapTests
 			s.Step(3);
 			Assert.Equal("110%", trade.m_labCol[0, 0].m_strCaption);
 			Assert.Equal("5", trade.m_labCol[1, 0].m_strCaption);
+			// Each column's rate and amount on their titles' rows, its trade button under it.
+			Assert.All(Enumerable.Range(0, 4), c => {
+				Beside(trade.m_labRow[0], trade.m_labCol[0, c]);
+				Beside(trade.m_labRow[1], trade.m_labCol[1, c]);
+				Assert.Equal(trade.m_labCol[0, c].m_Rect.x, trade.m_btn[c + 1].m_Rect.x);
+			});
 			// Nothing left to trade in the third column: its button is off.
 			Assert.False(trade.m_btn[3].m_bEnabled);
 			s.Tap(trade.m_btn[1]);
