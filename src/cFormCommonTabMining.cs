@@ -157,7 +157,7 @@ public	class cFormCommonTabMining : cFormCommonTab
 		this.m_LayourEvent[1].m_bAlignToVerticalCenter = true;
 		this.m_LblInfo[0].SetCaption(main.g_StringTable.GetMessage("commontab_mining_0000"));
 		this.m_LblInfo[0].SetTextColor(cGUIDesktop.g_GUIColor["90701004"]);
-		this.m_LblInfo[1].SetCaption(main.g_StringTable.GetMessage("commontab_mining_0000"));
+		this.m_LblInfo[1].SetCaption(main.g_StringTable.GetMessage("commontab_mining_0001"));
 		this.m_LblInfo[1].SetTextColor(cGUIDesktop.g_GUIColor["90701004"]);
 		this.m_LblInfo[2].SetCaption(main.g_StringTable.GetMessage("commontab_mining_0002"));
 		this.m_LblInfo[2].SetTextColor(cGUIDesktop.g_GUIColor["90701004"]);
