@@ -247,6 +247,19 @@ class Pack
 	{
 		return new Pack().W(payload.Length + 6).W(1).W(fid).Bytes(payload).ToArray();
 	}
+
+	// Frames as one packet of type 4, whose messages MudClient.DoNetCommandList reads in one frame: the first
+	// frame's header and fields, then each further message as its fid and fields.
+	public static List<byte[]> Together(List<byte[]> frames)
+	{
+		if (frames.Count < 2)
+			return frames;
+		List<byte> all = new List<byte>(frames[0]);
+		for (int i = 1; i < frames.Count; i++)
+			all.AddRange(frames[i][4..]);
+		all[0] = (byte)(all.Count >> 8); all[1] = (byte)all.Count; all[3] = 4;
+		return new List<byte[]> { all.ToArray() };
+	}
 }
 
 // Reads fields of the client's packets (NetPacketServer's encodings).
@@ -508,7 +521,7 @@ class GameSession
 				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
 			f.Add(MsgParser.Parse(Items(line), m_D));
 		}
-		m_C.Send(f);
+		m_C.Send(Pack.Together(f));
 	}
 
 	// The client messages that the stand-in answers, as the command strings that [cmd PREFIX] sections match.
