@@ -1,6 +1,7 @@
 // Stand-in for the UnityEngine engine: GUI, the immediate-mode controls. Nothing is drawn: each Repaint pass
 // keeps what would be drawn (kind, screen rect after groups, scroll views and GUI.matrix, text) for
-// FrameLoop.LastFrame. A finger going down on a Button, Toggle or Toolbar counts as its click.
+// FrameLoop.LastFrame. A finger going down on a Button, Toggle or Toolbar counts as its click; on a slider, it
+// takes the slider, whose value follows the finger until it lifts.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +13,7 @@ namespace UnityEngine
 		static bool s_InPass, s_Recording;
 		static List<FrameLoop.DrawnItem> s_Drawn = new List<FrameLoop.DrawnItem>();
 		static GUISkin s_Skin;
+		static Rect s_Slider;	// the screen rect of the slider the pointer holds
 
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static Color color = Color.white;
@@ -30,6 +32,7 @@ namespace UnityEngine
 			color = Color.white;
 			enabled = true;
 			changed = false;
+			if (!Input.GetMouseButton(0)) s_Slider = new Rect();
 			GUILayout.Reset();
 			s_InPass = true;
 			s_Recording = record;
@@ -41,7 +44,7 @@ namespace UnityEngine
 			s_Clips.Clear();
 			return s_Drawn;
 		}
-		internal static void Reset() { s_Skin = null; s_Drawn = new List<FrameLoop.DrawnItem>(); s_InPass = false; s_Clips.Clear(); }
+		internal static void Reset() { s_Skin = null; s_Slider = new Rect(); s_Drawn = new List<FrameLoop.DrawnItem>(); s_InPass = false; s_Clips.Clear(); }
 
 		internal static Vector2 Unclip(Vector2 p) { return s_Clips.Count == 0 ? p : p + s_Clips[s_Clips.Count - 1].origin; }
 		internal static Vector2 ScreenToGUI(Vector2 screen)
@@ -128,12 +131,25 @@ namespace UnityEngine
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
 		{
 			Record("Slider", position, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			return value;
+			return Slide(position, value, leftValue, rightValue, thumb, true);
 		}
 		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb)
 		{
 			Record("Slider", position, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			return value;
+			return Slide(position, value, topValue, bottomValue, thumb, false);
+		}
+
+		// A MouseDown inside the rect takes the slider; while the pointer is held, the value follows it
+		// (the thumb's centre under the pointer) between the two ends.
+		static float Slide(Rect position, float value, float start, float end, GUIStyle thumb, bool horizontal)
+		{
+			Rect s;
+			if (!ToScreen(position, out s)) return value;
+			if (Pressed(position)) s_Slider = s;
+			else if (s_Slider != s) return value;
+			float size = thumb == null ? 0 : horizontal ? thumb.fixedWidth * s.width / position.width : thumb.fixedHeight * s.height / position.height;
+			float t = horizontal ? (Input.s_MouseGUIPos.x - s.x - size / 2) / (s.width - size) : (Input.s_MouseGUIPos.y - s.y - size / 2) / (s.height - size);
+			return Mathf.Lerp(start, end, t);
 		}
 
 		public static void SetNextControlName(string name) { }

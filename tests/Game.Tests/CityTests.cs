@@ -352,6 +352,22 @@ public class CityTests
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("deal CB08 4"));
 	}
 
+	// Job 33: a drag on the slider sets an amount between its ends, and the deal sends that amount.
+	[Fact]
+	public void MarketSellsTheSlidersAmount()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabMarketing market = OpenMarket(s);
+		cGUISlider slider = market.m_PanelMarket[1].m_Slider;
+		Vector2 p = GameSession.OnScreen(slider);
+		FrameLoop.Drag(p.x - 100, p.y, p.x, p.y, 10);
+		s.Step(15);
+		int sell = (int)slider.m_fValue;
+		Assert.InRange(sell, slider.m_fLeftValue + 1, slider.m_fRightValue - 1);
+		s.Tap(market.m_BtnMarket[1]);
+		Assert.True(s.WaitSent("deal CB08 2 " + sell));
+	}
+
 	// Job 34: the city hall's third button asks for the official rank (CT_Officer); the salary, raised a
 	// fifth for each retainer, is taken once a day.
 	[Fact]
