@@ -495,9 +495,9 @@ public class cFormCommonTabMailBox : cFormCommonTab
 			{
 				if (obj.m_iTag == (int)eBTN.LEFT)
 				{
-					string tempString = ("Re:"+	readVal[(int)eSTEX.TITLE_VAL].m_strCaption);
+					string tempString = ("Re:"+	readVal[0].m_strCaption);
 					wtEdit[(int)eBTN.LEFT].SetText(tempString);
-					wtEdit[(int)eBTN.RIGHT].SetText(readVal[(int)eSTEX.FORM_VAL].m_strCaption);
+					wtEdit[(int)eBTN.RIGHT].SetText(readVal[1].m_strCaption);
 					wtMemo.SetText(string.Empty);
 					ChangePage((int)ePAGE.Write);
 				}

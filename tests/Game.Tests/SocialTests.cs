@@ -103,6 +103,23 @@ public class SocialTests
 		Assert.False(s.Common().IsVisible());
 	}
 
+	// Job 65: 回覆 on a player mail opens the write page with "Re:" and its title, to its sender.
+	[Fact]
+	public void MailReplyTakesTitleAndSender()
+	{
+		GameSession s = GameSession.InCity();
+		OpenMail(s);
+		s.TapTab(eFormCommonTab.eTabUserMail);
+		cFormCommonTabMailBox mail = (cFormCommonTabMailBox)s.Common().GetTab(eFormCommonTab.eTabUserMail);
+		s.Reply("CT_MailBox b:1 [2 [[\"U1\" 1 1700000000 \"曹操\" \"結盟\"]]] {}");
+		Assert.True(s.WaitFor(() => mail.NodeList.length == 1));
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[0]).m_base);
+		s.Reply("CT_MailBox b:2 [2 [\"同盟否？\"]] {}");
+		Assert.True(s.WaitFor(() => mail.m_iNowPage == 1));
+		s.Tap(mail.m_btn[0]);                              // 回覆
+		Assert.Equal(new[] { "Re:結盟", "曹操" }, mail.wtEdit.Select(e => e.GetText()));
+	}
+
 	// Job 66: the bottom bar's activity button opens the time-limited activities sent at login
 	// (CT_CActiveData, CT_CActiveReward); a reward's claim button sends "active ID STEP" and the answer
 	// leaves nothing to claim.
