@@ -265,10 +265,10 @@ public class cFormDevelop : cGUIForm {
 			m_labVal[2].SetCaption("0");	
 		}
 		else{
-			// Removes the last four digits, so 3000 becomes "" and 25000 becomes "2". A result
-			// shorter than five digits leaves nothing to parse for m_Val.
+			// Removes the last four digits, so 25000 becomes "2"; a value under five digits, such
+			// as 3000, reads "0" and costs nothing.
 			string CastleValStr = castleval.ToString();
-			string val = CastleValStr.Substring(0,CastleValStr.Length-4);
+			string val = CastleValStr.Length > 4 ? CastleValStr.Substring(0,CastleValStr.Length-4) : "0";
 			m_labVal[2].SetCaption(val);
 			// m_Val is the crystal cost that OnBtnClick checks against iResCrystal.
 			m_Val = UnityScript.Lang.UnityBuiltins.parseInt(val);

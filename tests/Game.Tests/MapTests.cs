@@ -219,6 +219,29 @@ public class MapTests
 		}
 	}
 
+	// Job 36: a trait whose value at the power has under five digits (here 0) costs 0 crystals.
+	[Fact]
+	public void DevelopingATraitOfZeroCostsNothing()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			OpenMap(s, eBtnSet.eBtnWorld);
+			TapIcon(s, "許昌");
+			cFormWorldInfo info = s.Form<cFormWorldInfo>();
+			s.WaitFor(() => info.IsVisible());
+			s.Reply("CT_WorldCastleInfo b:2 b:1 b:1 b:1 b:0 l:0 l:20000 l:300000 l:140000 l:350000");
+			Assert.True(s.WaitFor(() => info.m_CastleData.iBusiness == 0));
+			s.Tap(info.m_btn[3]);
+			cFormDevelop dev = s.Form<cFormDevelop>();
+			Assert.Equal("0", dev.m_labVal[2].m_strCaption);
+			Assert.Equal(0, dev.m_Val);
+			s.Tap(GameSession.Find(dev, "close"));
+			Assert.False(dev.IsVisible());
+		} finally {
+			Home(s);
+		}
+	}
+
 	// Job 36: developing needs the crystals (the code offers a levy), and migrating to a castle of a lower
 	// level is refused with the code's own message.
 	[Fact]
