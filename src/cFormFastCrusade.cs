@@ -312,7 +312,7 @@ public class cFormFastCrusade : cGUIForm
 
 		// Rows arrive last-first from SetListFormServer, so with iCount 5 the first row added,
 		// index 0, shows chapter 5 and the last shows chapter 1.
-		_String = string.Format(main.g_StringTable.GetMessage("fastcrusade_0002"), (iCount - _iSelect + 1));
+		_String = string.Format(main.g_StringTable.GetMessage("fastcrusade_0002"), (iCount - _iSelect));
 		_Sample.m_label[(int)cFormFastCrusade.eLABEL.SECTION].SetCaption(_String);
 
 		_String = "Lv." + main.g_StringTable.GetString(bossID.ToString(), "rd_mob_lv") + " ";

@@ -306,6 +306,20 @@ public class BattleTests
 		s.Tap(reward.m_exitBTN);
 	}
 
+	// Job 43: the quick crusade lists the bosses last first, so N rows read chapters N..1.
+	[Fact]
+	public void QuickCrusadeRowsReadTheirChapters()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.Form<cFormMainTop>().m_BtnFastBoss);
+		cFormFastCrusade list = s.Form<cFormFastCrusade>();
+		Assert.True(s.WaitFor(() => list.m_SP.m_ChildList.length == 1));
+		s.Reply("CT_PartyUI b:8 l:0 [[13501901 1 0] [13501901 0 0]]");
+		Assert.True(s.WaitFor(() => list.m_SP.m_ChildList.length == 2));
+		Assert.Equal(new[] { "第2章", "第1章" }, Enumerable.Range(0, 2).Select(i =>
+			((cFormFastCrusade.cSample_Bar)((cGUIPanel)list.m_SP.m_ChildList[i]).m_Value).m_label[(int)cFormFastCrusade.eLABEL.SECTION].m_strCaption));
+	}
+
 	// Job 43: the quick crusade list → boss → party list → create a party → start the raid with two.
 	[Fact]
 	public void PartyRaidFromTheQuickCrusade()
