@@ -213,6 +213,10 @@ public class cFormGameSettings : cGUIForm
 		m_BtnCheck[6].ToggleImage();
 		m_SaveName = "GameSetting.txt";
 		LoadSetting(m_SaveName);
+		m_RemindSavename = "RemindSetting.txt";
+		m_CheckBtnValue = 32;
+		CreateData(m_CheckBtnValue);
+		RemindLoadSetting(m_RemindSavename);
 		m_LabelSpendTitle.SetCaption(main.g_StringTable.GetMessage("UIAccountSettingMsg_006"));
 		m_LabelSpendTitle.SetTextColor(cGUIDesktop.g_GUIColor["90701008"]);
 		m_LabelAll.SetCaption(main.g_StringTable.GetMessage("UIAccountSettingMsg_007"));
@@ -238,10 +242,11 @@ public class cFormGameSettings : cGUIForm
 
 	public override void OnHide()
 	{
-		// The file is written only if a setting checkbox changed since the form was shown.
+		// The files are written only if a checkbox changed since the form was shown.
 		if (m_IsChanged)
 		{
 			OnSaveBtnClick();
+			SaveSpendStatus();
 		}
 		m_IsChanged = false;
 		cCityCameraSetting.ToggleControl(2, true);
@@ -520,6 +525,7 @@ public class cFormGameSettings : cGUIForm
 	{
 		int iTag = obj.m_iTag;
 		main.g_PlayerProp.m_bSpendFlag[iTag] = m_newBtnCheck[iTag].m_bDown;
+		m_IsChanged = true;
 		// Changing any single row unchecks "check all". It is not rechecked when every row ends up
 		// checked.
 		if (m_CheckAll.m_bDown)
@@ -531,6 +537,7 @@ public class cFormGameSettings : cGUIForm
 	public virtual void OnAllChecked(cGUIBase obj)
 	{
 		// Sets every row and its flag to match the "check all" box.
+		m_IsChanged = true;
 		for (int i = 0; i < m_CheckBtnValue; i++)
 		{
 			main.g_PlayerProp.m_bSpendFlag[i] = m_CheckAll.m_bDown;

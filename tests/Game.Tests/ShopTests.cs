@@ -177,6 +177,25 @@ public class ShopTests
 		Assert.Equal("1", SavedSettings()[2]);
 	}
 
+	// Job 67: a spend choice is saved when the settings close and read back where a new start loads them.
+	[Fact]
+	public void SpendChoicesAreReadBack()
+	{
+		GameSession s = GameSession.InCity();
+		cFormGameSettings set = s.Form<cFormGameSettings>();
+		main.g_PlayerProp.m_bSpendFlag[4] = false;
+		foreach (bool ticked in new[] { true, false }) {
+			s.Tap(s.Form<cFormMainTop>().m_SettingBtn);
+			Assert.True(s.WaitFor(() => set.IsVisible()));
+			s.Tap(set.m_Btn[1]);                                  // the spend page
+			s.Tap(130 + 20 + 10 + 30 + 16, 60 + 120 + 90 + 5 + 4 * 50 + 4 + 16);   // row 5: token purchase
+			s.Tap(set.m_BtnExit);
+			main.g_PlayerProp.m_bSpendFlag[4] = !ticked;
+			set.OnLanguage();                                     // as a new start loads the settings
+			Assert.Equal(ticked, main.g_PlayerProp.m_bSpendFlag[4]);
+		}
+	}
+
 	// Job 59: the shop menu's store entry opens the mall with the server's stock ("shop 1 2"); an item
 	// in stock is bought, one sold out is refused with the code's message; in the crystal shop beside
 	// it an item dearer than the crystal is refused.
