@@ -187,6 +187,7 @@ public class EquipTests
 		s.Tap(Icon(tab.m_SP, "E3"));
 		Assert.Contains("龍鱗甲", s.ScreenText());
 		Assert.Equal("900", tab.m_pLblMoney[1].GetCaption());
+		Assert.All(new[] { "使用", "出售", "售價" }, t => Assert.Contains(FrameLoop.LastFrame, d => d.Text == t));
 		// 展示 shows it in chat: the server's line holds its link.
 		s.Tap(tab.m_btnShowEquip);
 		Assert.True(s.WaitSent("post_link 1 2 0 E3"));
@@ -202,6 +203,9 @@ public class EquipTests
 		Assert.True(s.WaitSent("shop 3 E3"));
 		Assert.True(s.WaitFor(() => tab.m_pLblGridNum.GetCaption() == "3/65"));
 		Assert.Equal(3900, main.g_PlayerProp.iResCrystal);
+		// Sold, nothing is chosen: 請選擇裝備 alone, none of the item's buttons or its price left to tap.
+		Assert.Contains("請選擇裝備", s.ScreenText());
+		Assert.All(new[] { "使用", "出售", "售價" }, t => Assert.DoesNotContain(FrameLoop.LastFrame, d => d.Text == t));
 		s.Reply("CT_InvAdd \"E3\" l:10204101 l:0 w:0 {101 0 400 1 401 [0 0 0]}");
 		s.Reply("CT_PropLong w:14 l:3000");
 		// The item bank tab asks for the materials and lists them.
