@@ -192,7 +192,7 @@ public class cBattleSceneManager
 	/// The forms shown over the map (a stage, the arena, a party...) go while the fight plays, all but
 	/// the waits for the server (cFormLoadAni, cFormVIM, and cFormMask, which the form that showed it
 	/// hides), the stage fought (cFormRaid03 clears its mob on hiding) and the party (cFormRaidParty leaves
-	/// or disbands it on hiding); UnloadSceneTo2DMap shows them again.
+	/// or disbands it on hiding) and a form whose hide is pending; UnloadSceneTo2DMap shows them again.
 	/// </summary>
 	private void HideMapForms()
 	{
@@ -201,7 +201,7 @@ public class cBattleSceneManager
 			return;
 		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
 		{
-			if (pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
+			if (pForm.m_bHideNextFrame || pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
 				continue;
 			m_MapForms.Add(pForm);
 			pForm.Hide();

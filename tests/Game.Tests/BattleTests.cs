@@ -127,7 +127,8 @@ public class BattleTests
 		s.Reply("CT_PropLong w:24 l:65793");	// as in [enter]
 	}
 
-	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it.
+	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it, and the
+	// helper's fight follows; the dialog, closed as it began, stays closed after 離開.
 	[Fact]
 	public void RaidHelperPick()
 	{
@@ -142,7 +143,9 @@ public class BattleTests
 		Assert.Contains(Msg("UIFirstRaid_0002"), s.ScreenText());	// nobody has cleared it first
 		s.Tap(guide.m_BtnSelect[0]);
 		Assert.True(Sent(s, "raid 6 13501101 G-Liu"));
-		s.Tap(guide.m_BtnExit);
+		PlayToReward(s, "raid 6 ");
+		Leave(s);
+		Assert.False(guide.IsVisible());
 		main.g_PlayerProp.m_bGuide = false;	// set until the next raid action; it hides a fight's rewards
 	}
 
