@@ -48,11 +48,12 @@ public class AccountTests
 		s.Confirm(2);
 		cFormLogin login = s.Form<cFormLogin>();
 		Assert.True(s.WaitFor(() => login.IsVisible()));
+		Assert.DoesNotContain("城堡", s.ScreenText());	// the city's building plates went with the game
 		s.Tap(login.button[0]);
 		cFormSelectHero select = s.Form<cFormSelectHero>();
 		Assert.True(s.WaitFor(() => select.IsVisible()), s.ScreenText());
 		s.Tap(GameSession.Find(select, "DefaultPlay"));
-		Assert.True(s.WaitFor(() => s.Form<cFormMainTop>().IsVisible(), 600));
+		Assert.True(s.WaitFor(() => s.Form<cFormMainTop>().IsVisible() && s.ScreenText().Contains("城堡"), 600));
 	}
 
 	[Fact]
