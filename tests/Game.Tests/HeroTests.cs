@@ -567,6 +567,46 @@ public class HeroTests
 		}
 	}
 
+	// The VIP level's row (HeroVip.txt, 13301000 + level) opens the impart's gold modes: at VIP 2 (sp_learn_gold
+	// 3) two beyond the crystal one, each with its caption and price, and the one chosen goes to the server.
+	[Fact]
+	public void SpecialSkillModesFollowTheVipLevel()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_HeroData l:10101001 {111 10501001 112 50 113 1 114 0}");
+		s.Reply("CT_HeroData l:10101005 {101 5 104 100 105 [10301001 10301002] 106 0 111 0 112 0 113 0 114 0}");
+		s.Reply("CT_PropLong w:33 l:2");
+		s.CastleLevel(40);
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.iVIPLevel == 2));
+		try {
+			s.BuildingButton(Merchant, 3);
+			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabImpart)));
+			cFormCommonTabImpart tab = (cFormCommonTabImpart)s.Common().GetTab(eFormCommonTab.eTabImpart);
+			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
+			s.Tap(tab.m_ImpartHeroCard[0]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄戊");
+			s.Tap(pick.m_BtnSubmit);
+			s.Tap(tab.m_ImpartHeroCard[1]);
+			Assert.True(s.WaitFor(() => pick.IsVisible()));
+			TapHero(s, "英雄甲");
+			s.Tap(pick.m_BtnSubmit);
+			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));
+			Assert.Equal("一般傳承 2000", tab.m_CheckBoxLayout.GetCaption() + " " + tab.m_CrystalSpend.GetCaption());
+			s.Tap(tab.m_Direction[1]);
+			Assert.Equal("金幣傳承 10", tab.m_CheckBoxLayout.GetCaption() + " " + tab.m_CrystalSpend.GetCaption());
+			s.Tap(tab.m_Direction[1]);
+			Assert.Equal("高級傳承 20", tab.m_CheckBoxLayout.GetCaption() + " " + tab.m_CrystalSpend.GetCaption());
+			Assert.False(tab.m_Direction[1].IsVisible());   // VIP 2's last mode
+			s.Tap(tab.m_Btn);
+			s.Confirm(0);
+			Assert.True(s.WaitSent("hero 23 10101001 10101005 3"));
+		} finally {
+			s.Reply("CT_PropLong w:33 l:0");
+			s.CastleLevel(30);
+		}
+	}
+
 	// Rules the hero forms rest on: troop ranks by attack/defence thresholds, and a hero's troops
 	// (200 + level x class growth, more with tech 10802007).
 	[Fact]
