@@ -88,6 +88,7 @@ class Data
 	public List<string> Banned = new List<string>();
 	public Dictionary<string, List<string>> Sections = new Dictionary<string, List<string>>();
 	public Dictionary<string, string[]> Tickets = new Dictionary<string, string[]>(); // ticket -> account, server, name
+	public Dictionary<int, int> CDRates = new Dictionary<int, int>(); // CT_CoolDown type (0: any other) -> seconds a gold
 
 	public static Data Load(string file, int port)
 	{
@@ -120,6 +121,7 @@ class Data
 			case "char": d.Chars.Add(p); break;
 			case "server": d.Servers.Add(v); break;
 			case "banned": d.Banned.Add(v); break;
+			case "cdrate": d.CDRates[p.Length > 1 ? int.Parse(p[0]) : 0] = int.Parse(p[p.Length - 1]); break;
 			default: throw new Exception("server.txt: unknown line: " + line);
 			}
 		}
@@ -474,7 +476,30 @@ class GameSession
 
 	public void SendLine(string line)
 	{
-		lock (m_D) m_C.Send(new List<byte[]> { MsgParser.Parse(Items(line), m_D) });
+		lock (m_D) { Track(line); m_C.Send(new List<byte[]> { MsgParser.Parse(Items(line), m_D) }); }
+	}
+
+	// The gold (CT_CharScore item 6, CT_PropLong 13) and the waits' ends (CT_CoolDown) the client was last sent,
+	// for $cdgold: the gold left once the wait of the cooldown type the command names (clean_cd TYPE) is paid.
+	int m_Gold;
+	Dictionary<int, DateTime> m_CDEnd = new Dictionary<int, DateTime>();
+
+	void Track(string line)
+	{
+		Match m = Regex.Match(line, "^CT_PropLong w:13 l:(-?\\d+)|^CT_CharScore \\[(?: (?:\"[^\"]*\"|-?\\d+|\\[[^\\]]*\\])){6} (-?\\d+)");
+		if (m.Success)
+			m_Gold = int.Parse(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+		m = Regex.Match(line, "^CT_CoolDown w:(\\d+) l:(-?\\d+)");
+		if (m.Success)
+			m_CDEnd[int.Parse(m.Groups[1].Value)] = DateTime.Now.AddSeconds(int.Parse(m.Groups[2].Value));
+	}
+
+	int CDGold(string type)
+	{
+		int.TryParse(type, out int t);
+		double left = m_CDEnd.TryGetValue(t, out DateTime end) ? Math.Max(0, (end - DateTime.Now).TotalSeconds) : 0;
+		int rate = m_D.CDRates.TryGetValue(t, out int r) ? r : m_D.CDRates.GetValueOrDefault(0);
+		return rate > 0 ? m_Gold - (int)Math.Ceiling(left / rate) : m_Gold;
 	}
 
 	// The items sent to the client (CT_InvAdd "GUID" l:ITEM .. {101 LEVEL 400 SOCKETS}), so that an item link
@@ -501,11 +526,14 @@ class GameSession
 		List<byte[]> f = new List<byte[]>();
 		string level = m_D.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
 		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] cmd = (key + " " + args).Split(' ', StringSplitOptions.RemoveEmptyEntries);   // "cmd" PREFIX ARGS
+		string cdgold = CDGold(cmd.Length > 2 ? cmd[2] : "").ToString();
 		foreach (string l in m_D.Sections[key]) {
 			string line = l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
-				.Replace("$level", level).Replace("$args", args);
+				.Replace("$level", level).Replace("$args", args).Replace("$cdgold", cdgold);
 			for (int i = 9; i >= 1; i--)
 				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
+			Track(line);
 			f.Add(MsgParser.Parse(Items(line), m_D));
 		}
 		m_C.Send(f);

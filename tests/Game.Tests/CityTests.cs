@@ -132,6 +132,7 @@ public class CityTests
 	public void BuildQueueCountsDownAndPayingFinishesIt()
 	{
 		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
 		s.TapBuilding(House);
 		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
 		Assert.True(s.WaitSent("levelup CB02"));
@@ -148,10 +149,10 @@ public class CityTests
 		s.Tap(GameSession.Find(list, "item", 0));
 		cFormAskSpend ask = s.Form<cFormAskSpend>();
 		Assert.True(ask.IsVisible());
-		Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "3"), s.ScreenText());	// 150 s at 60 s a gold
+		Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "1"), s.ScreenText());	// 150 s at 600 s a gold
 		s.Tap(GameSession.Find(ask, "Button", 0));
 		Assert.True(s.WaitSent("clean_cd 1"));
-		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResGold == 4997));
+		Assert.True(s.WaitFor(() => main.g_PlayerProp.iResGold == gold - 1));
 		s.Step(40);
 		Assert.Equal(Msg("dolist_0201"), RowTime(list, 0));
 	}
@@ -195,7 +196,7 @@ public class CityTests
 	{
 		GameSession s = GameSession.InCity();
 		int gold = main.g_PlayerProp.iResGold;
-		s.Reply("CT_CoolDown w:1 l:150 w:1 w:0 w:0", "CT_PropLong w:13 l:2");	// 3 gold to finish
+		s.Reply("CT_CoolDown w:1 l:150 w:1 w:0 w:0", "CT_PropLong w:13 l:0");	// 1 gold to finish
 		try {
 			s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
 			s.Tap(GameSession.Find(s.Form<cFormDoList>(), "item", 0));
@@ -233,14 +234,14 @@ public class CityTests
 		Assert.False(levy.m_Btn[1].m_bEnabled);
 	}
 
-	// Ending the levy's wait costs a gold a started minute (ClientValue CDdefault); less gold than that
-	// gets the code's store prompt and sends nothing.
+	// Ending the levy's wait costs a gold each started 10 minutes (ClientValue CDdefault, the levy's own check
+	// and the stand-in's clean_cd); less gold than that gets the code's store prompt and sends nothing.
 	[Fact]
-	public void EndingTheLevysWaitIsPricedByTheMinute()
+	public void EndingTheLevysWaitIsPricedByTenMinutes()
 	{
 		GameSession s = GameSession.InCity();
 		int gold = main.g_PlayerProp.iResGold;
-		s.Reply("CT_CoolDown w:10 l:600 w:1 w:4 w:5", "CT_PropLong w:13 l:9");
+		s.Reply("CT_CoolDown w:10 l:600 w:1 w:4 w:5", "CT_PropLong w:13 l:0");
 		try {
 			s.TapBuilding(CityHall);
 			s.Tap(Btn(s.Form<cFormCityUpgrade>(), 1));
@@ -250,11 +251,12 @@ public class CityTests
 			Assert.Contains(Msg("multiuse_0003"), s.ScreenText());
 			Assert.DoesNotContain(s.Sent, c => c.StartsWith("clean_cd"));
 			s.Form<cFormAskSpend>().Hide();
-			s.Reply("CT_PropLong w:13 l:" + gold);
+			s.Reply("CT_PropLong w:13 l:5");
 			s.Tap(levy.m_BtnCD);
-			Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "10"), s.ScreenText());	// 600 s at 60 s a gold
+			Assert.Contains(Msg("dolist_0400").Replace("<NUM>", "1"), s.ScreenText());	// 600 s at 600 s a gold
 			s.Tap(GameSession.Find(s.Form<cFormAskSpend>(), "Button", 0));
 			Assert.True(s.WaitSent("clean_cd 10"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.iResGold == 4));
 		} finally {
 			s.Reply("CT_CoolDown w:10 l:0 w:0 w:5 w:5", "CT_PropLong w:13 l:" + gold);
 		}
