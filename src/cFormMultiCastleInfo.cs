@@ -82,10 +82,10 @@ public class cFormMultiCastleInfo : cGUIForm
 			m_Base.m_Rect.height = m_Height[Size].m_Rect.height;
 		}
 		Vector2 g_LastMousePos = cGUIDesktop.g_LastMousePos;
-		// Places the tooltip 20 px right of and below the cursor, flipping to the left or above
-		// past 80% of the screen; e.g. at x=900 on a 1000-wide screen and width 200, x is
-		// 900-220=680 before clipping offset.
-		int num = (int)((!(g_LastMousePos.x <= main.g_DesktopGame.m_ScreenWidth * 0.8f)) ? (-(m_Base.m_Rect.width + (float)shiftX)) : ((float)shiftX));
+		// Places the tooltip 20 px right of and below the cursor, flipping to the left where it
+		// would run off the right edge, or above past 80% of the screen height; e.g. at x=700 on a
+		// 960-wide screen and width 300, x is 700-320=380 before clipping offset.
+		int num = (int)((!(g_LastMousePos.x + shiftX + m_Base.m_Rect.width <= main.g_DesktopGame.m_ScreenWidth)) ? (-(m_Base.m_Rect.width + (float)shiftX)) : ((float)shiftX));
 		int num2 = (int)((!(g_LastMousePos.y <= main.g_DesktopGame.m_ScreenHeight * 0.8f)) ? (-(m_Base.m_Rect.height + (float)shiftY)) : ((float)shiftY));
 		m_Base.m_Rect.x = g_LastMousePos.x + (float)num - (float)cGUIDesktop.ClipRect.x;
 		m_Base.m_Rect.y = g_LastMousePos.y + (float)num2 - (float)cGUIDesktop.ClipRect.y;
