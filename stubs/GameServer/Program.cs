@@ -102,7 +102,7 @@ class Data
 					d.Sections[line.Trim('[', ']').Trim()] = section = new List<string>();
 				continue;
 			}
-			if (section != null && char.IsUpper(line[0])) {
+			if (section != null && (char.IsUpper(line[0]) || "+-?".IndexOf(line[0]) >= 0)) {
 				section.Add(line);
 				continue;
 			}
@@ -467,6 +467,7 @@ class GameSession
 	Conn m_C;
 	Data m_D;
 	string[] m_Who;
+	HashSet<string> m_Flags = new HashSet<string>();   // the player's states that sections set (+NAME) and clear (-NAME)
 
 	public static GameSession Last;
 
@@ -502,6 +503,12 @@ class GameSession
 		string level = m_D.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
 		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		foreach (string l in m_D.Sections[key]) {
+			if (l[0] == '?' && !m_Flags.Contains(l.Substring(1)))
+				break;
+			if (l[0] == '+') m_Flags.Add(l.Substring(1));
+			if (l[0] == '-') m_Flags.Remove(l.Substring(1));
+			if ("+-?".IndexOf(l[0]) >= 0)
+				continue;
 			string line = l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
 				.Replace("$level", level).Replace("$args", args);
 			for (int i = 9; i >= 1; i--)

@@ -345,12 +345,58 @@ public class BattleTests
 		s.Reply("CT_PartyUI b:4 l:13501901 [\"曹操\" 30]");
 		Assert.Contains("2    曹操      30", s.ScreenText());
 		Assert.True(party.m_BtnFunc[0].m_bEnabled);
+		lock (s.Sent) s.Sent.Clear();	// (the harness's hide of the form may have sent party 8 for an earlier party)
 		s.Tap(party.m_BtnFunc[0]);
 		Assert.True(Sent(s, "party 4 13501901 Arthur"));
 		PlayToReward(s, "party 4 ");
 		Leave(s);
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("party 8"));   // the fight kept the party
 		Assert.True(party.IsVisible());
+		CloseParty(s, party, parties);
+	}
+
+	/// <summary>Ends the party with its 解散 (captain) or 離開 (member) button: the form closes and the boss's party
+	/// list shows again.</summary>
+	static void CloseParty(GameSession s, cFormRaidParty party, cFormRaidPartyList parties)
+	{
+		lock (s.Sent) s.Sent.Clear();
+		s.Tap(party.m_BtnFunc[4]);
+		s.Confirm(0);
+		Assert.True(s.WaitFor(() => !party.IsVisible() && parties.IsVisible()));
+		Assert.True(Sent(s, "party 9 13501901"));
+	}
+
+	// Job 43: a member's 離開 and the captain's 解散 end the party (CT_PartyUI 7): back to the boss's party list.
+	[Fact]
+	public void PartyLeaveAndDismissShowTheBossList()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply(Hero);
+		s.Tap(s.Form<cFormMainTop>().m_BtnFastBoss);
+		cFormFastCrusade list = s.Form<cFormFastCrusade>();
+		Assert.True(s.WaitFor(() => list.m_SP.m_ChildList.length == 1));
+		s.Tap(list.m_SP.m_ChildList[0] as cGUIBase);
+		cFormRaidPartyList parties = s.Form<cFormRaidPartyList>();
+		Assert.True(Shown(s, parties));
+		cFormRaidParty party = s.Form<cFormRaidParty>();
+
+		s.Tap(parties.m_BynFunc[1]);	// joins 曹操's party, the first row
+		GoOnWithoutTroops(s);
+		Assert.True(Sent(s, "party 2 13501901 曹操"));
+		Assert.True(Shown(s, party));
+		Assert.Equal(Msg("UIParty_0014"), party.m_BtnFunc[4].GetCaption());	// 離開
+		CloseParty(s, party, parties);
+		Assert.True(Sent(s, "party 3 13501901 曹操"));
+
+		s.Tap(parties.m_BynFunc[0]);
+		GoOnWithoutTroops(s);
+		cFormRaidCreateParty create = s.Form<cFormRaidCreateParty>();
+		Assert.True(create.IsVisible());
+		s.Tap(create.m_BynFunc[0]);
+		Assert.True(Shown(s, party));
+		Assert.Equal(Msg("UIParty_0012"), party.m_BtnFunc[4].GetCaption());	// 解散
+		CloseParty(s, party, parties);
+		Assert.True(Sent(s, "party 8 13501901 Arthur"));
 	}
 
 	// Job 44: a hero duel (CT_PlayHeroPK) plays its rounds between the two heroes and names the winner.
