@@ -203,12 +203,11 @@ public class cEquipItem : IComparable
 			case (int)eItemType.Necklace:
 			case (int)eItemType.Associated:
 			case (int)eItemType.Hero:
-				 // Level suffix only when level is positive. The non-English branch formats the
-				 // message with the level as {0}; the other branch appends the message after the
-				 // number.
+				 // Level suffix only when level is positive. The English messages format the
+				 // level as {0}; the others follow the number.
 				 if(m_iLevel > 0)
 				{
-					if(!main.__define_eng__)strTip = strTip + GetItemName() + " " + m_iLevel + main.g_StringTable.GetMessage("equipAttr_0000");
+					if(main.g_StringTable.GetLanguage() != (int)eLanguage.English)strTip = strTip + GetItemName() + " " + m_iLevel + main.g_StringTable.GetMessage("equipAttr_0000");
 					else
 					{
 						string lvString="equipAttr_0000";

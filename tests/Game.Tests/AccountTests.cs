@@ -120,6 +120,10 @@ public class AccountTests
 			Assert.Contains("Log in", s.ScreenText());
 			// English has no tables of its own: TWN's are read.
 			Assert.Equal("255", main.g_StringTable.GetString("90701001", "R"));
+			// An item's level goes into the English message's {0}, with or without the eng flag.
+			cEquipItem item = new cEquipItem(10208101);
+			item.m_iLevel = 3;
+			Assert.EndsWith("神兵碎片 Lv 3", item.GetNameToolTip());
 		}
 		finally {
 			File.Delete(saved);
