@@ -219,6 +219,24 @@ public class MapTests
 		}
 	}
 
+	// Job 36: a castle's info left open goes when the player leaves the world map through the map chooser.
+	[Fact]
+	public void LeavingTheWorldMapClosesTheCastleInfo()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			OpenMap(s, eBtnSet.eBtnWorld);
+			TapIcon(s, "洛陽");
+			cFormWorldInfo info = s.Form<cFormWorldInfo>();
+			Assert.True(s.WaitFor(() => info.IsVisible()));
+			OpenMap(s, eBtnSet.eBtnMain);
+			Assert.Equal(6, main.g_PlayerProp.iAreaType);
+			Assert.False(info.IsVisible());
+		} finally {
+			Home(s);
+		}
+	}
+
 	// Job 36: a trait whose value at the power has under five digits (here 0) costs 0 crystals.
 	[Fact]
 	public void DevelopingATraitOfZeroCostsNothing()
