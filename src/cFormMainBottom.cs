@@ -246,8 +246,8 @@ public class cFormMainBottom : cGUIForm
 	}
 
 	/// <summary>
-	/// Handles a map choice from the button set. Raid screens and the world map's castle info are
-	/// closed before the server request so they are not left over the new map.
+	/// Handles a map choice from the button set. Raid screens and the maps' info, trade and page
+	/// input forms are closed before the server request so they are not left over the new map.
 	/// </summary>
 	public virtual void OnMainChangeRegionBtn(eBtnSet eIndex)
 	{
@@ -257,6 +257,10 @@ public class cFormMainBottom : cGUIForm
 			mapLabel.Hide();
 		}
 		main.g_DesktopGame.GetForm(typeof(cFormWorldInfo)).Hide();
+		main.g_DesktopGame.GetForm(typeof(cFormRegionAreaInfo)).Hide();
+		main.g_DesktopGame.GetForm(typeof(cFormResource)).Hide();
+		main.g_DesktopGame.GetForm(typeof(cFormTrade)).Hide();
+		main.g_DesktopGame.GetForm(typeof(cFormInputPage)).Hide();
 		cGUIForm raid01Form = main.g_DesktopGame.GetForm(typeof(cFormRaid01));
 		cGUIForm raid02Form = main.g_DesktopGame.GetForm(typeof(cFormRaid02));
 		bool isMapBtn = eIndex == eBtnSet.eBtnMain || eIndex == eBtnSet.eBtnWorld || eIndex == eBtnSet.eBtnRegion || eIndex == eBtnSet.eBtnResource;
