@@ -165,7 +165,8 @@ public class AllianceTests
 	}
 
 	// Job 50: the function menu's war list → the resource war's sign-up → the war with both sides, the
-	// attackers' list, a cheer the player can't pay (the code's own message) and the server's reward.
+	// attackers' list, a cheer the player can't pay (the code's own message), one paid (the server's
+	// answer: the side's attack raised, the cheer's cooldown) and the server's reward.
 	[Fact]
 	public void ResourceWarSignsUpShowsMembersAndRewards()
 	{
@@ -196,6 +197,11 @@ public class AllianceTests
 			s.Tap(war.m_BtnExploitsCheer);	// 10 x level 30 = 300 war merit, the player has 50
 			Assert.Contains("戰功不足", s.ScreenText());
 			Assert.DoesNotContain(s.Sent, c => c.StartsWith("war_battle 5"));
+			s.Reply("CT_PropLong w:22 l:350");	// with 300 the cheer goes out, and the server's answer shows
+			s.Tap(war.m_BtnExploitsCheer);
+			Assert.True(s.WaitSent("war_battle 5 15703001"));
+			Assert.True(s.WaitFor(() => war.m_PnlCoolDownIcon.IsVisible()));
+			Assert.Contains("攻擊提升", s.ScreenText());
 
 			s.Tap(war.m_BtnAtk);
 			Assert.True(s.WaitSent("war_battle 11 15703001"));
