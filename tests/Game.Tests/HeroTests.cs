@@ -529,6 +529,23 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[1].GetCaption() == "長弓兵"));
 	}
 
+	/// <summary>The merchant's third button: the impart tab with 英雄戊 to learn, and the hero picker open for the
+	/// one who passes his skill on.</summary>
+	static cFormCommonTabImpart OpenImpart(GameSession s)
+	{
+		s.BuildingButton(Merchant, 3);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabImpart)));
+		cFormCommonTabImpart tab = (cFormCommonTabImpart)s.Common().GetTab(eFormCommonTab.eTabImpart);
+		cFormStuntOperation pick = s.Form<cFormStuntOperation>();
+		s.Tap(tab.m_ImpartHeroCard[0]);
+		Assert.True(s.WaitFor(() => pick.IsVisible()));
+		TapHero(s, "英雄戊");
+		s.Tap(pick.m_BtnSubmit);
+		s.Tap(tab.m_ImpartHeroCard[1]);
+		Assert.True(s.WaitFor(() => pick.IsVisible()));
+		return tab;
+	}
+
 	// The merchant's third button: a skill passes only between heroes of one class (the code's own caption).
 	[Fact]
 	public void SpecialSkillImpart()
@@ -540,16 +557,8 @@ public class HeroTests
 		s.CastleLevel(40);
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.GetHero(10101005) != null));
 		try {
-			s.BuildingButton(Merchant, 3);
-			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabImpart)));
-			cFormCommonTabImpart tab = (cFormCommonTabImpart)s.Common().GetTab(eFormCommonTab.eTabImpart);
+			cFormCommonTabImpart tab = OpenImpart(s);
 			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
-			s.Tap(tab.m_ImpartHeroCard[0]);
-			Assert.True(s.WaitFor(() => pick.IsVisible()));
-			TapHero(s, "英雄戊");
-			s.Tap(pick.m_BtnSubmit);
-			s.Tap(tab.m_ImpartHeroCard[1]);
-			Assert.True(s.WaitFor(() => pick.IsVisible()));
 			TapHero(s, "英雄乙");
 			Assert.Equal("職業不同", pick.m_BtnSubmit.GetCaption());
 			Assert.False(pick.m_BtnSubmit.m_bEnabled);
@@ -579,16 +588,8 @@ public class HeroTests
 		s.CastleLevel(40);
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 40 && main.g_PlayerProp.iVIPLevel == 2));
 		try {
-			s.BuildingButton(Merchant, 3);
-			Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabImpart)));
-			cFormCommonTabImpart tab = (cFormCommonTabImpart)s.Common().GetTab(eFormCommonTab.eTabImpart);
+			cFormCommonTabImpart tab = OpenImpart(s);
 			cFormStuntOperation pick = s.Form<cFormStuntOperation>();
-			s.Tap(tab.m_ImpartHeroCard[0]);
-			Assert.True(s.WaitFor(() => pick.IsVisible()));
-			TapHero(s, "英雄戊");
-			s.Tap(pick.m_BtnSubmit);
-			s.Tap(tab.m_ImpartHeroCard[1]);
-			Assert.True(s.WaitFor(() => pick.IsVisible()));
 			TapHero(s, "英雄甲");
 			s.Tap(pick.m_BtnSubmit);
 			Assert.True(s.WaitFor(() => tab.m_Btn.m_bEnabled));

@@ -39,6 +39,16 @@ public class MapTests
 		s.Tap(f[i - 1].Rect.center.x, f[i - 1].Rect.center.y);
 	}
 
+	/// <summary>Opens the world map and taps this castle's icon; returns its info form, shown.</summary>
+	static cFormWorldInfo CastleInfo(GameSession s, string castle)
+	{
+		OpenMap(s, eBtnSet.eBtnWorld);
+		TapIcon(s, castle);
+		cFormWorldInfo info = s.Form<cFormWorldInfo>();
+		Assert.True(s.WaitFor(() => info.IsVisible()));
+		return info;
+	}
+
 	/// <summary>Taps the n-th icon the map drew (its buttons follow the background texture).</summary>
 	static void TapSlot(GameSession s, int n)
 	{
@@ -194,11 +204,8 @@ public class MapTests
 	{
 		GameSession s = GameSession.InCity();
 		try {
-			OpenMap(s, eBtnSet.eBtnWorld);
-			TapIcon(s, "許昌");
+			cFormWorldInfo info = CastleInfo(s, "許昌");
 			Assert.True(s.WaitSent("look W2"));
-			cFormWorldInfo info = s.Form<cFormWorldInfo>();
-			Assert.True(s.WaitFor(() => info.IsVisible()));
 			s.Step(3);
 			Assert.Equal("許昌", info.m_labTitle.m_strCaption);
 			Assert.Equal(new[] { "Arthur", "魏", "10", "10%", "開放" }, info.m_labVal.Take(5).Select(l => l.m_strCaption));
@@ -225,10 +232,7 @@ public class MapTests
 	{
 		GameSession s = GameSession.InCity();
 		try {
-			OpenMap(s, eBtnSet.eBtnWorld);
-			TapIcon(s, "洛陽");
-			cFormWorldInfo info = s.Form<cFormWorldInfo>();
-			Assert.True(s.WaitFor(() => info.IsVisible()));
+			cFormWorldInfo info = CastleInfo(s, "洛陽");
 			OpenMap(s, eBtnSet.eBtnMain);
 			Assert.Equal(6, main.g_PlayerProp.iAreaType);
 			Assert.False(info.IsVisible());
@@ -243,10 +247,7 @@ public class MapTests
 	{
 		GameSession s = GameSession.InCity();
 		try {
-			OpenMap(s, eBtnSet.eBtnWorld);
-			TapIcon(s, "許昌");
-			cFormWorldInfo info = s.Form<cFormWorldInfo>();
-			s.WaitFor(() => info.IsVisible());
+			cFormWorldInfo info = CastleInfo(s, "許昌");
 			s.Reply("CT_WorldCastleInfo b:2 b:1 b:1 b:1 b:0 l:0 l:20000 l:300000 l:140000 l:350000");
 			Assert.True(s.WaitFor(() => info.m_CastleData.iBusiness == 0));
 			s.Tap(info.m_btn[3]);
@@ -267,10 +268,7 @@ public class MapTests
 	{
 		GameSession s = GameSession.InCity();
 		try {
-			OpenMap(s, eBtnSet.eBtnWorld);
-			TapIcon(s, "許昌");
-			cFormWorldInfo info = s.Form<cFormWorldInfo>();
-			s.WaitFor(() => info.IsVisible());
+			cFormWorldInfo info = CastleInfo(s, "許昌");
 			s.Tap(info.m_btn[3]);
 			cFormDevelop dev = s.Form<cFormDevelop>();
 			s.Tap(dev.m_btnA[1]);	// trade: 20000 x 2000 / 10000 = 4000 crystals
@@ -407,10 +405,7 @@ public class MapTests
 	{
 		GameSession s = GameSession.InCity();
 		try {
-			OpenMap(s, eBtnSet.eBtnWorld);
-			TapIcon(s, "成都");
-			cFormWorldInfo info = s.Form<cFormWorldInfo>();
-			Assert.True(s.WaitFor(() => info.IsVisible()));
+			cFormWorldInfo info = CastleInfo(s, "成都");
 			s.Tap(info.m_btn[2]);
 			Assert.True(s.WaitSent("world_castle 2 W3"));
 			cFormSelectKingdom kd = s.Form<cFormSelectKingdom>();
