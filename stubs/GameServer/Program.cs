@@ -494,9 +494,11 @@ class GameSession
 	}
 
 	// The gold (CT_CharScore item 6, CT_PropLong 13) and the waits' ends (CT_CoolDown) the client was last sent,
-	// for $cdgold: the gold left once the wait of the cooldown type the command names (clean_cd TYPE) is paid.
+	// for $cdgold: the gold left once the wait of the cooldown type the command names (clean_cd TYPE) is paid;
+	// the last CT_BuildingShow of each position, which a section's "CT_BuildingShow *" sends again.
 	int m_Gold;
 	Dictionary<int, DateTime> m_CDEnd = new Dictionary<int, DateTime>();
+	SortedDictionary<int, string> m_Buildings = new SortedDictionary<int, string>();
 
 	void Track(string line)
 	{
@@ -506,6 +508,9 @@ class GameSession
 		m = Regex.Match(line, "^CT_CoolDown w:(\\d+) l:(-?\\d+)");
 		if (m.Success)
 			m_CDEnd[int.Parse(m.Groups[1].Value)] = DateTime.Now.AddSeconds(int.Parse(m.Groups[2].Value));
+		m = Regex.Match(line, "^CT_BuildingShow \"[^\"]*\" w:(\\d+)");
+		if (m.Success)
+			m_Buildings[int.Parse(m.Groups[1].Value)] = line;
 	}
 
 	int CDGold(string type)
@@ -553,8 +558,13 @@ class GameSession
 				.Replace("$level", level).Replace("$args", args).Replace("$cdgold", cdgold);
 			for (int i = 9; i >= 1; i--)
 				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
-			Track(line);
-			f.Add(MsgParser.Parse(Items(line), m_D));
+			if (line == "CT_BuildingShow *")
+				foreach (string b in m_Buildings.Values)
+					f.Add(MsgParser.Parse(b, m_D));
+			else {
+				Track(line);
+				f.Add(MsgParser.Parse(Items(line), m_D));
+			}
 		}
 		m_C.Send(Pack.Together(f));
 	}

@@ -86,6 +86,30 @@ public class CityTests
 		Assert.Equal(cPlayerProp.cCDown.FLAG_EXPIRED, main.g_PlayerProp.GetCD(0).iFlag);
 	}
 
+	// Job 29: back from the world map, the server sends the city's buildings as it last sent them: the
+	// upgraded house keeps its new level.
+	[Fact]
+	public void UpgradedHouseKeepsItsLevelAfterAWorldMapTrip()
+	{
+		GameSession s = GameSession.InCity();
+		s.TapBuilding(House);
+		s.Tap(Btn(s.Form<cFormCityUpgrade>(), 0));
+		Assert.True(s.WaitSent("levelup CB02"));
+		cCityObjData house = new cCityObjData();
+		Assert.True(s.WaitFor(() => main.g_CityManager.GetBuildingData(House, house) && house.iLevel == 4));
+		foreach (eBtnSet map in new[] { eBtnSet.eBtnWorld, eBtnSet.eBtnMain }) {
+			s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[0]);
+			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)map]);
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.iAreaType == (map == eBtnSet.eBtnMain ? 6 : 1)));
+		}
+		Assert.True(s.WaitSent("recall 11805"));
+		Assert.True(s.WaitFor(() => !s.Form<cFormLoadAni>().IsVisible()));
+		s.Step(10);
+		Assert.True(main.g_CityManager.GetBuildingData(House, house));
+		Assert.Equal(4, house.iLevel);
+		Assert.Contains("民居 4", s.ScreenText());
+	}
+
 	// Job 30: too few crystals: nothing is sent and the code asks to levy instead.
 	[Fact]
 	public void UpgradeWithoutCrystalsAsksToLevy()
