@@ -167,6 +167,22 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[0].GetCaption() == "重槍兵"));
 	}
 
+	// Job 14: a tap on a troop slot selects that troop; 設為預設 makes it the hero's default, as the reply says.
+	[Fact]
+	public void TroopSlotTappedBecomesTheDefault()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabHeroArmy tab = OpenTab<cFormCommonTabHeroArmy>(s, eFormCommonTab.eTabHeroArmy);
+		TapHero(s, "英雄乙");
+		for (int slot = 1; slot >= 0; slot--) {   // the second troop, then back to the first
+			s.Tap(tab.m_PanArmy[slot]);
+			Assert.Equal(tab.m_LblArmyTitle[slot].GetCaption(), tab.m_LblUnitTitle.GetCaption());
+			s.Tap(tab.m_BtnDefault);
+			Assert.True(s.WaitSent("hero 12 10101002 " + slot));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101002).iDefaultArmy == slot && !tab.m_BtnDefault.IsVisible()));
+		}
+	}
+
 	// Job 13: the hero hall's first button opens training; a hero above the lord's level can't train,
 	// a lower one trains for an hour and the training can be ended early.
 	[Fact]
