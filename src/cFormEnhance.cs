@@ -1776,7 +1776,7 @@ public class cFormEnhance : cFormCommonTab
 		string sTxt = null;
 		// The put button has three roles. While merging it accepts the result. When the active
 		// slot is filled it removes the item. When the slot is empty it validates the selected
-		// item with the same rules as the double-click path and places it.
+		// item, if one is chosen, with the same rules as the double-click path and places it.
 		if (this.m_bIsMarging)
 		{
 			sTxt = "mold 6 " + this.m_MergeArray[0].m_strGUID;
@@ -1800,9 +1800,8 @@ public class cFormEnhance : cFormCommonTab
 				this.OnMergeEquipItemIconClickForServer(this.m_MergeIcon[this.m_iMergeIconIndex]);
 			}
 		}
-		else
+		else if (this.m_cSelectEquip != null)
 		{
-			// This path needs m_cSelectEquip to be set.
 			equipItem = this.m_cSelectEquip;
 			if (equipItem.GetItemQuality() < 5)
 			{

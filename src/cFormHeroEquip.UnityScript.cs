@@ -213,8 +213,8 @@ public class cFormHeroEquip : cFormCommonTab {
             }
             else {
                 string strCommandInput = null;
-                // m_cSelectEquip has to be set here, which only happens after a filled slot is
-                // clicked.
+                // m_cSelectEquip is set here: the button stands in InfoBase, shown only while a
+                // filled slot is chosen.
                 strCommandInput = ((("equip 2 " + m_cSelectHero.GetID()) + " ") + m_cSelectEquip.m_strGUID);
                 TcpSocket.MudServerMgr.SInput.SendData(strCommandInput);
             }
@@ -275,6 +275,7 @@ public class cFormHeroEquip : cFormCommonTab {
             strInfo = m_cSelectEquip.GetLevelToolTip(0);
             m_ezLayoutINFO.ParseMsg(strInfo);
             int iPrice = m_cSelectEquip.GetItemPrice();
+            m_pItemInfoBase.Show();
             m_pChangePage[1].Show();
             m_pChangePage[0].Hide();
         }
@@ -289,13 +290,15 @@ public class cFormHeroEquip : cFormCommonTab {
         m_HeroList.SelHero(m_cSelectHero.GetID(),true);
     }
     /// <summary>
-    /// Rebuilds the slots after an equipment change without touching the page; each empty slot also
-    /// clears the detail panel and its highlight.
+    /// Rebuilds the slots after an equipment change without touching the page; the choice is gone,
+    /// so InfoBase and its buttons hide, and each empty slot also clears the detail panel and its
+    /// highlight.
     /// </summary>
     public virtual void ReFrashHeroEquip() {
         int iHeroID = m_cSelectHero.GetID();
         Debug.Log(iHeroID.ToString());
         m_cSelectEquip = null;
+        m_pItemInfoBase.Hide();
         if(main.g_PlayerProp.m_HeroEquipList.ContainsKey(iHeroID)) {
             cEquipItem[] EquipList = null;
             if(main.g_PlayerProp.m_HeroEquipList.TryGetValue(iHeroID,out EquipList)) {
@@ -325,6 +328,7 @@ public class cFormHeroEquip : cFormCommonTab {
         m_ezLayoutINFO.ClearAll();
         m_ezLayoutName.ClearAll();
         m_ezPanelIcon.m_GUIStyle.normal.background = (null);
+        m_pItemInfoBase.Hide();
         if(m_cSelectEquip != null) {
             m_HeroIcon[m_cSelectEquip.m_iIndex-1].ShowSelect(1);
             m_cSelectEquip = null;

@@ -131,8 +131,10 @@ public class EquipTests
 		cFormHeroEquip tab = Opened<cFormHeroEquip>(s, eFormCommonTab.eTabHeroEquip);
 		TapText(s, "英雄甲");
 		Assert.Equal("E1", tab.m_HeroIcon[0].m_strGUID);
+		Assert.DoesNotContain(FrameLoop.LastFrame, d => d.Text == "卸下");   // no item chosen to take off
 		s.Tap(tab.m_HeroIcon[0]);
 		Assert.Contains("青銅劍 3級", s.ScreenText());
+		Assert.Contains(FrameLoop.LastFrame, d => d.Text == "卸下");
 		Assert.Contains("攻擊+40", s.ScreenText());   // base 30 + 5 a level above 1
 		// The level-20 hero's empty helmet slot opens the change form with the bag's gear.
 		TapText(s, "英雄乙");
