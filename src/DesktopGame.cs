@@ -160,6 +160,7 @@ public class DesktopGame : cGUIDesktop
         RegistFormNotNew(typeof(cFormPlayerInfo), "cFormPlayerInfo", false, false);
         RegistFormNotNew(typeof(cFormDrawCard), "cFormDrawCard", false, false);
         RegistFormNotNew(typeof(cFormAllInfo), "cFormAllInfo", false, false);
+        RegistFormNotNew(typeof(cFormSelectMailCon), "cFormSelectMailCon", false, false);
     }
 
 	public override void Update() {
