@@ -93,10 +93,12 @@ public class cFormAskSpend : cGUIForm
 
 	public virtual void OnBtnClick(cGUIBase obj)
 	{
-		// The remember choice is saved only on button 0 and only when a spend index is set.
+		// The remember choice is saved only on button 0 and only when a spend index is set, in
+		// RemindSetting.txt as the settings form keeps the same flags.
 		if( obj.m_iTag == 0 && m_iSpendIdx >= 0 )
 		{
 			main.g_PlayerProp.m_bSpendFlag[ m_iSpendIdx ] = m_CheckBox.m_bDown;
+			(main.g_DesktopGame.GetForm(typeof(cFormGameSettings)) as cFormGameSettings).SaveSpendStatus();
 		}
 		
 		if (m_OnSelected != null)

@@ -60,7 +60,8 @@ public class ShopTests
 	}
 
 	// Job 62: the top bar's token count buys a token for gold; the spend is asked first, and once
-	// "don't ask again" is ticked it goes straight through. Without 5 gold the code offers the store.
+	// "don't ask again" is ticked it goes straight through, after a new start too. Without 5 gold the code
+	// offers the store.
 	[Fact]
 	public void TokenBuyAsksFirstUnlessToldNotTo()
 	{
@@ -82,6 +83,9 @@ public class ShopTests
 		s.Tap(ask.m_CheckBox);                                // don't ask again
 		s.Tap(ask.button[0]);
 		Assert.True(main.g_PlayerProp.m_bSpendFlag[4]);
+		main.g_PlayerProp.m_bSpendFlag[4] = false;
+		s.Form<cFormGameSettings>().OnLanguage();             // a new start reads it back (RemindSetting.txt)
+		Assert.True(main.g_PlayerProp.m_bSpendFlag[4]);
 		s.Step(20);
 		lock (s.Sent) s.Sent.Clear();
 		s.Tap(top.m_LblToken);
@@ -96,6 +100,7 @@ public class ShopTests
 		s.Tap(m.button[1]);
 		s.Reply("CT_PropLong w:13 l:5000");
 		main.g_PlayerProp.m_bSpendFlag[4] = false;
+		s.Form<cFormGameSettings>().SaveSpendStatus();
 	}
 
 	// The top bar counts tokens against the cap (ClientValue TokenMax, the 50 of the do list), and the wait
