@@ -378,6 +378,7 @@ public class cFormHuntReward : cGUIForm
 		else
 		{
 			itemName = main.g_StringTable.GetMessage("UIHuntReward_050");
+			countText = amount.ToString();
 		}
 		ss = ss.Replace("<ITEM>", itemName);
 		ss = ss.Replace("<NUM>", countText);

@@ -596,7 +596,7 @@ public class BattleTests
 		Assert.Contains(Msg("UIHuntReward_061").Replace("<NUM>", "10"), s.ScreenText());
 		s.Tap(GameSession.Find(ask, "Button", 0));
 		Assert.True(Sent(s, "hunt 4"));
-		Assert.True(s.WaitFor(() => s.ScreenText().Contains("第1層獲得" + Msg("UIHuntReward_050")), 600));
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains("第1層獲得" + Msg("UIHuntReward_050") + " 5"), 600));	// Hunt.txt: slot 2, 5 gold
 		Assert.True(Sent(s, "hunt 5"));
 		s.Tap(hunt.m_Btn[0]);
 	}
