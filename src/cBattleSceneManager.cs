@@ -206,6 +206,14 @@ public class cBattleSceneManager
 			m_MapForms.Add(pForm);
 			pForm.Hide();
 		}
+		// A guide picked in the ordeal's 帶隊 list (cFormGuideOrdeal) hid the ordeal's tab and the top bar
+		// before its fight: they come back after it, as they do after the ordeal's own fight.
+		if (main.g_PlayerProp != null && main.g_PlayerProp.m_bOrdealGuide)
+		{
+			main.g_PlayerProp.m_bOrdealGuide = false;
+			m_MapForms.Add(((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMainTop)));
+			m_MapForms.Add(((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormCommon)));
+		}
 	}
 
 	public virtual void OnSceneLoaded()
@@ -267,9 +275,10 @@ public class cBattleSceneManager
 			main.g_2DMapManager.SwitchMapDisplay(true);
 		else if (main.g_CityManager != null)
 			main.g_CityManager.SwitchDisplay(true);
-		// Shown on the next frame, after the leaving form has set what they show (cFormRaid02's lose guide).
+		// Shown on the next frame, after the leaving form has set what they show (cFormRaid02's lose guide), and
+		// to the front in the order they were drawn (a form's OnShow may bring another to the front).
 		foreach (cGUIForm pForm in aMapForms)
-			pForm.Show();
+			pForm.ShowToFront();
 	}
 
 	public virtual void Repeat()

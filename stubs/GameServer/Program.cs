@@ -103,7 +103,7 @@ class Data
 					d.Sections[line.Trim('[', ']').Trim()] = section = new List<string>();
 				continue;
 			}
-			if (section != null && (char.IsUpper(line[0]) || "+-?".IndexOf(line[0]) >= 0)) {
+			if (section != null && (char.IsUpper(line[0]) || "+-?!".IndexOf(line[0]) >= 0)) {
 				section.Add(line);
 				continue;
 			}
@@ -542,12 +542,15 @@ class GameSession
 		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		string[] cmd = (key + " " + args).Split(' ', StringSplitOptions.RemoveEmptyEntries);   // "cmd" PREFIX ARGS
 		string cdgold = CDGold(cmd.Length > 2 ? cmd[2] : "").ToString();
+		bool skip = false;
 		foreach (string l in m_D.Sections[key]) {
-			if (l[0] == '?' && !m_Flags.Contains(l.Substring(1)))
-				break;
+			if (l[0] == '?' || l[0] == '!')
+				skip = m_Flags.Contains(l.Substring(1)) == (l[0] == '!');
+			if (skip)
+				continue;
 			if (l[0] == '+') m_Flags.Add(l.Substring(1));
 			if (l[0] == '-') m_Flags.Remove(l.Substring(1));
-			if ("+-?".IndexOf(l[0]) >= 0)
+			if ("+-?!".IndexOf(l[0]) >= 0)
 				continue;
 			string line = l.Replace("$account", m_Who[0]).Replace("$server", m_Who[1]).Replace("$name", m_Who[2])
 				.Replace("$level", level).Replace("$args", args).Replace("$cdgold", cdgold);

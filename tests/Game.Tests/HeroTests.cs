@@ -478,6 +478,27 @@ public class HeroTests
 		}
 	}
 
+	// Job 18: a hero dragged off its grid slot onto the list empties that slot; the next slot keeps its hero.
+	[Fact]
+	public void FormationDragOffEmptiesOnlyItsSlot()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_FormProp b:1 b:1 l:10101002");
+		cFormCommonTabNewFormation tab = OpenTab<cFormCommonTabNewFormation>(s, eFormCommonTab.eTabNewFormation);
+		Vector2 slot = GameSession.OnScreen(tab.m_HeroPanel[0]);
+		FrameLoop.DrawnItem hero = FrameLoop.LastFrame.First(i => i.Text == "英雄乙");   // in the list
+		try {
+			FrameLoop.Drag(slot.x, slot.y, hero.Rect.center.x, hero.Rect.center.y, 10, 8);
+			Assert.True(s.WaitSent("form 2 1 1 10101002"));
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.m_Formation[0].m_iCondition[0] == 0));
+			Assert.Equal(10101001, main.g_PlayerProp.m_Formation[0].m_iCondition[1]);
+		} finally {
+			s.Reply("CT_FormProp b:1 b:1 l:0");
+			s.Reply("CT_FormProp b:1 b:2 l:10101001");
+			main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
+		}
+	}
+
 	// Job 19: the illustrations (achievement group): a set whose heroes are all owned can be claimed, one
 	// missing a hero can't.
 	[Fact]
