@@ -192,7 +192,8 @@ public class cBattleSceneManager
 	/// The forms shown over the map (a stage, the arena, a party...) go while the fight plays, all but
 	/// the waits for the server (cFormLoadAni, cFormVIM, and cFormMask, which the form that showed it
 	/// hides), the stage fought (cFormRaid03 clears its mob on hiding) and the party (cFormRaidParty leaves
-	/// or disbands it on hiding) and a form whose hide is pending; UnloadSceneTo2DMap shows them again.
+	/// or disbands it on hiding) and a form whose hide is pending, but for the top and bottom bars, which
+	/// CT_CombatInit hides with the 2D map just before; UnloadSceneTo2DMap shows them again.
 	/// </summary>
 	private void HideMapForms()
 	{
@@ -201,7 +202,7 @@ public class cBattleSceneManager
 			return;
 		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
 		{
-			if (pForm.m_bHideNextFrame || pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
+			if ((pForm.m_bHideNextFrame && !(pForm is cFormMainTop || pForm is cFormMainBottom)) || pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
 				continue;
 			m_MapForms.Add(pForm);
 			pForm.Hide();
@@ -252,7 +253,8 @@ public class cBattleSceneManager
 
 	/// <summary>
 	/// Leaves the battle back to the map the player came from (the 2D map if one is current,
-	/// otherwise the city) and the forms that were shown over it.
+	/// otherwise the city when the area is the city's, as cFormCommon and cFormArena restore it) and
+	/// the forms that were shown over it.
 	/// </summary>
 	public virtual void UnloadSceneTo2DMap()
 	{
@@ -265,7 +267,7 @@ public class cBattleSceneManager
 		// The 2D map manager keeps its last map after the player goes back to the city.
 		if (main.g_2DMapManager != null && main.g_2DMapManager.GetCurrentMap() != null && !cMapHelper.CHECK_IsCityMap(main.g_PlayerProp.iAreaID))
 			main.g_2DMapManager.SwitchMapDisplay(true);
-		else if (main.g_CityManager != null)
+		else if (main.g_CityManager != null && main.g_PlayerProp.iAreaType == (int)eAreaType.eAreaTypeCity)
 			main.g_CityManager.SwitchDisplay(true);
 		// Shown on the next frame, after the leaving form has set what they show (cFormRaid02's lose guide).
 		foreach (cGUIForm pForm in aMapForms)

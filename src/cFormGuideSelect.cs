@@ -303,6 +303,13 @@ public class cFormGuideSelect : cGUIForm
         {
             (obj as cFormRaid02).Hide();
         }
+        // The stage list's area and background go with it, as when the player leaves the campaign:
+        // the fight comes back to the map the player is on.
+        if (main.g_PlayerProp.iAreaType == (int)eAreaType.eAreaTypeMultiWorldRaid)
+        {
+            main.g_PlayerProp.iAreaType = (int)cMapHelper.CVT_PlayerPropMapTypeByAreaID(main.g_PlayerProp.iAreaID);
+            (main.g_DesktopGame.GetForm(typeof(cFormBackground)) as cFormBackground).SetBackGround(null);
+        }
         obj = main.g_DesktopGame.GetForm(typeof(cFormRaid03));
         if (obj != null)
         {

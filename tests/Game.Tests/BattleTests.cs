@@ -93,6 +93,7 @@ public class BattleTests
 		Assert.True(Shown(s, stages));   // the stage list went for the fight and comes back after 離開
 		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob
 		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
+		Assert.True(s.Form<cFormMainBottom>().IsVisible() && !main.g_CityManager.m_bCamEnabled);	// the bars come back, not the city
 	}
 
 	// Job 40: a lost stage below level 41 shows the defeat hint (cFormLoseGuide) over the stage list after 離開.
@@ -128,13 +129,21 @@ public class BattleTests
 	}
 
 	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it, and the
-	// helper's fight follows; the dialog, closed as it began, stays closed after 離開.
+	// helper's fight follows; the dialog, closed as it began, stays closed after 離開, and so does the stage list:
+	// the fight comes back to the city, whose battle button opens the campaign again.
 	[Fact]
 	public void RaidHelperPick()
 	{
 		GameSession s = GameSession.InCity();
+		s.Tap(s.BottomButton(3));
+		cGUIPanel section = (s.Form<cFormRaid01>().m_IconList[0] as cFormRaid01.sampleIcon).m_basePanel;
+		s.Tap(section);
+		s.Tap(section);
+		s.Tap((s.Form<cFormRaid02>().m_IconList[0] as cFormRaid02.sampleIcon).m_basePanel);
 		cFormRaid03 mob = s.Form<cFormRaid03>();
-		s.Reply("CT_RaidMobUI l:13501101 w:-1 w:0");
+		Assert.True(Shown(s, mob));
+		GUIStyleState picture = s.Form<cFormBackground>().m_panelBase.m_GUIStyle.normal;
+		Assert.NotNull(picture.background);	// the campaign's
 		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.GUILD]);
 		Assert.True(Sent(s, "raid 3 13501101"));
 		cFormGuideSelect guide = s.Form<cFormGuideSelect>();
@@ -146,6 +155,11 @@ public class BattleTests
 		PlayToReward(s, "raid 6 ");
 		Leave(s);
 		Assert.False(guide.IsVisible());
+		Assert.True(s.WaitFor(() => main.g_CityManager.m_bCamEnabled) && picture.background == null);
+		lock (s.Sent) s.Sent.Clear();
+		s.Tap(s.BottomButton(3));
+		Assert.True(Sent(s, "recall 11804"));
+		Assert.True(s.Form<cFormRaid01>().IsVisible());
 		main.g_PlayerProp.m_bGuide = false;	// set until the next raid action; it hides a fight's rewards
 	}
 

@@ -168,8 +168,8 @@ public sealed class GameSession
 	}
 
 	/// <summary>Back to the city as the player entered it: no battle, the buildings (and so the lord's
-	/// level) and the formation of server.txt's [enter], the map too when a test left the city or a hero
-	/// duel cleared it, and the camera where it starts.</summary>
+	/// level) and the formation of server.txt's [enter], the map too when a test left the city (its area
+	/// too, as in the campaign) or a hero duel cleared it, and the camera where it starts.</summary>
 	public void BackInCity()
 	{
 		if (main.g_PlayerProp.m_bBattling || main.g_BattleSceneManager.GetFlow() != null)
@@ -177,7 +177,7 @@ public sealed class GameSession
 		Time.timeScale = 1f;
 		List<string> lines = EnterLines("CT_BuildingShow ").Concat(EnterLines("CT_FormInit ")).ToList();
 		cCityTerrainSet city = main.g_CityManager.GetCurrectTerrain();
-		if (!main.g_PlayerProp.m_bInCityMap || city == null || city.GetDynamicObjectGeoBase(0) == null)
+		if (!main.g_PlayerProp.m_bInCityMap || main.g_PlayerProp.iAreaType != (int)cPlayerProp.e.eAreaTypeCity || city == null || city.GetDynamicObjectGeoBase(0) == null)
 			lines.InsertRange(0, EnterLines("CT_NewMap "));
 		Reply(lines.ToArray());
 		main.g_CityManager.GetCamOrbit().GetComponent<Script_CameraOrbit>().ResetCamera();
