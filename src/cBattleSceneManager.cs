@@ -260,9 +260,9 @@ public class cBattleSceneManager
 	}
 
 	/// <summary>
-	/// Leaves the battle back to the map the player came from (the 2D map if one is current,
-	/// otherwise the city when the area is the city's, as cFormCommon and cFormArena restore it) and
-	/// the forms that were shown over it.
+	/// Leaves the battle back to the map the player came from (the 2D map if one is current and the
+	/// area is a 2D map's, not a raid's over it; otherwise the city when the area is the city's, as
+	/// cFormCommon and cFormArena restore it) and the forms that were shown over it.
 	/// </summary>
 	public virtual void UnloadSceneTo2DMap()
 	{
@@ -273,7 +273,7 @@ public class cBattleSceneManager
 			Debug.LogError("戰報載入逾時 Rank = " + m_iRank);
 		m_bShowError = false;
 		// The 2D map manager keeps its last map after the player goes back to the city.
-		if (main.g_2DMapManager != null && main.g_2DMapManager.GetCurrentMap() != null && !cMapHelper.CHECK_IsCityMap(main.g_PlayerProp.iAreaID))
+		if (main.g_2DMapManager != null && main.g_2DMapManager.GetCurrentMap() != null && !cMapHelper.CHECK_IsCityMap(main.g_PlayerProp.iAreaID) && main.g_PlayerProp.iAreaType <= (int)eAreaType.eAreaTypeField)
 			main.g_2DMapManager.SwitchMapDisplay(true);
 		else if (main.g_CityManager != null && main.g_PlayerProp.iAreaType == (int)eAreaType.eAreaTypeCity)
 			main.g_CityManager.SwitchDisplay(true);

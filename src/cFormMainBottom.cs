@@ -246,8 +246,9 @@ public class cFormMainBottom : cGUIForm
 	}
 
 	/// <summary>
-	/// Handles a map choice from the button set. Raid screens and the maps' info, trade and page
-	/// input forms are closed before the server request so they are not left over the new map.
+	/// Handles a map choice from the button set. Raid screens, the city building's menu and the maps'
+	/// info, trade and page input forms are closed before the server request so they are not left over
+	/// the new map.
 	/// </summary>
 	public virtual void OnMainChangeRegionBtn(eBtnSet eIndex)
 	{
@@ -261,6 +262,7 @@ public class cFormMainBottom : cGUIForm
 		main.g_DesktopGame.GetForm(typeof(cFormResource)).Hide();
 		main.g_DesktopGame.GetForm(typeof(cFormTrade)).Hide();
 		main.g_DesktopGame.GetForm(typeof(cFormInputPage)).Hide();
+		main.g_DesktopGame.GetForm(typeof(cFormCityUpgrade)).Hide();
 		cGUIForm raid01Form = main.g_DesktopGame.GetForm(typeof(cFormRaid01));
 		cGUIForm raid02Form = main.g_DesktopGame.GetForm(typeof(cFormRaid02));
 		bool isMapBtn = eIndex == eBtnSet.eBtnMain || eIndex == eBtnSet.eBtnWorld || eIndex == eBtnSet.eBtnRegion || eIndex == eBtnSet.eBtnResource;

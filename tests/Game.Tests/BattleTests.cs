@@ -56,12 +56,20 @@ public class BattleTests
 			s.Tap(GameSession.Find(ask, "Button", 0));
 	}
 
-	// Job 40: bottom bar → chapter → section → stage (the server's mob data) → attack → the fight.
-	[Fact]
-	public void CampaignRaidFromTheBottomBar()
+	// Job 40: bottom bar → chapter → section → stage (the server's mob data) → attack → the fight, from the
+	// city and from the world map; after 離開 neither map is drawn under the stage list.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CampaignRaidFromTheBottomBar(bool fromWorldMap)
 	{
 		GameSession s = GameSession.InCity();
 		s.Reply(Hero);
+		if (fromWorldMap) {
+			s.Tap(s.BottomButton(0));
+			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWorld]);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("洛陽")));
+		}
 		s.Tap(s.BottomButton(3));
 		cFormRaid01 chapter = s.Form<cFormRaid01>();
 		Assert.True(chapter.IsVisible());
@@ -85,15 +93,17 @@ public class BattleTests
 		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
 		GoOnWithoutTroops(s);
 		Assert.True(Sent(s, "raid 1 13501101"));
-		cFormBattleTalk talk = s.Form<cFormBattleTalk>();
-		Assert.True(Shown(s, talk, 600));	// the mob's line before the fight
-		Assert.Contains("官軍來了，弟兄們上！", s.ScreenText());
+		if (!fromWorldMap) {
+			Assert.True(Shown(s, s.Form<cFormBattleTalk>(), 600));	// the mob's line before the fight, the first time
+			Assert.Contains("官軍來了，弟兄們上！", s.ScreenText());
+		}
 		PlayToReward(s, "raid 1 ");
 		Leave(s);
 		Assert.True(Shown(s, stages));   // the stage list went for the fight and comes back after 離開
 		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob
 		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
 		Assert.True(s.Form<cFormMainBottom>().IsVisible() && !main.g_CityManager.m_bCamEnabled);	// the bars come back, not the city
+		Assert.DoesNotContain("洛陽", s.ScreenText());	// nor the world map
 	}
 
 	// Job 40: a lost stage below level 41 shows the defeat hint (cFormLoseGuide) over the stage list after 離開.

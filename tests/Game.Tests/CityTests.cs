@@ -87,7 +87,7 @@ public class CityTests
 	}
 
 	// Job 29: back from the world map, the server sends the city's buildings as it last sent them: the
-	// upgraded house keeps its new level.
+	// upgraded house keeps its new level. The house's menu, left open, doesn't stay over the world map.
 	[Fact]
 	public void UpgradedHouseKeepsItsLevelAfterAWorldMapTrip()
 	{
@@ -98,6 +98,7 @@ public class CityTests
 		cCityObjData house = new cCityObjData();
 		Assert.True(s.WaitFor(() => main.g_CityManager.GetBuildingData(House, house) && house.iLevel == 4));
 		foreach (eBtnSet map in new[] { eBtnSet.eBtnWorld, eBtnSet.eBtnMain }) {
+			Assert.Equal(map == eBtnSet.eBtnWorld, s.Form<cFormCityUpgrade>().IsVisible());	// the house's menu goes with the city
 			s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[0]);
 			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)map]);
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.iAreaType == (map == eBtnSet.eBtnMain ? 6 : 1)));
