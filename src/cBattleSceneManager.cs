@@ -281,6 +281,10 @@ public class cBattleSceneManager
 		// to the front in the order they were drawn (a form's OnShow may bring another to the front).
 		foreach (cGUIForm pForm in aMapForms)
 			pForm.ShowToFront();
+		// The stage fought and the party, kept on screen through the fight, stay over them as they were.
+		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
+			if (pForm is cFormRaid03 || pForm is cFormRaidParty)
+				pForm.ShowToFront();
 	}
 
 	public virtual void Repeat()

@@ -100,7 +100,8 @@ public class BattleTests
 		PlayToReward(s, "raid 1 ");
 		Leave(s);
 		Assert.True(Shown(s, stages));   // the stage list went for the fight and comes back after 離開
-		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob
+		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob, over the list
+		Assert.True(Desktop.GetVisibleForms().IndexOf(mob) > Desktop.GetVisibleForms().IndexOf(stages));
 		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
 		Assert.True(s.Form<cFormMainBottom>().IsVisible() && !main.g_CityManager.m_bCamEnabled);	// the bars come back, not the city
 		Assert.DoesNotContain("洛陽", s.ScreenText());	// nor the world map
