@@ -101,6 +101,7 @@ public class BattleTests
 		Leave(s);
 		Assert.True(Shown(s, stages));   // the stage list went for the fight and comes back after 離開
 		Assert.True(mob.IsVisible() && s.ScreenText().Contains("黃巾賊兵"));   // the stage fought kept its mob, over the list
+		Assert.True(mob.m_Btn[(int)cFormRaid03.eBTN.ATK].m_bEnabled);	// and its 攻擊 for another try
 		Assert.True(Desktop.GetVisibleForms().IndexOf(mob) > Desktop.GetVisibleForms().IndexOf(stages));
 		Assert.False(s.Form<cFormLoseGuide>().IsVisible());
 		Assert.True(s.Form<cFormMainBottom>().IsVisible() && !main.g_CityManager.m_bCamEnabled);	// the bars come back, not the city
