@@ -98,6 +98,7 @@ public class cBattleSceneManager
 	private string m_szScene;
 	private bool m_bInScene;
 	private System.Collections.Generic.List<cGUIForm> m_MapForms = new System.Collections.Generic.List<cGUIForm>();
+	private System.Collections.Generic.List<cGUIForm> m_KeptForms = new System.Collections.Generic.List<cGUIForm>();
 
 	/// <summary>
 	/// False skips loading the battle map scene (test form toggle).
@@ -191,9 +192,10 @@ public class cBattleSceneManager
 	/// <summary>
 	/// The forms shown over the map (a stage, the arena, a party...) go while the fight plays, all but
 	/// the waits for the server (cFormLoadAni, cFormVIM, and cFormMask, which the form that showed it
-	/// hides), the stage fought (cFormRaid03 clears its mob on hiding) and the party (cFormRaidParty leaves
-	/// or disbands it on hiding) and a form whose hide is pending, but for the top and bottom bars, which
-	/// CT_CombatInit hides with the 2D map just before; UnloadSceneTo2DMap shows them again.
+	/// hides) and a form whose hide is pending, but for the top and bottom bars, which CT_CombatInit hides
+	/// with the 2D map just before; UnloadSceneTo2DMap shows them again. The stage fought (cFormRaid03
+	/// clears its mob on hiding) and the party (cFormRaidParty leaves or disbands it on hiding) are only
+	/// taken off the screen, with no hide, and UnloadScene puts them back.
 	/// </summary>
 	private void HideMapForms()
 	{
@@ -202,8 +204,14 @@ public class cBattleSceneManager
 			return;
 		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
 		{
-			if ((pForm.m_bHideNextFrame && !(pForm is cFormMainTop || pForm is cFormMainBottom)) || pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask || pForm is cFormRaid03 || pForm is cFormRaidParty)
+			if ((pForm.m_bHideNextFrame && !(pForm is cFormMainTop || pForm is cFormMainBottom)) || pForm is cFormLoadAni || pForm is cFormVIM || pForm is cFormMask)
 				continue;
+			if (pForm is cFormRaid03 || pForm is cFormRaidParty)
+			{
+				pForm.m_bVisible = pForm.m_bShowNextFrame = pForm.m_bShowToFrontNextFrame = false;
+				m_KeptForms.Add(pForm);
+				continue;
+			}
 			m_MapForms.Add(pForm);
 			pForm.Hide();
 		}
@@ -223,8 +231,8 @@ public class cBattleSceneManager
 	}
 
 	/// <summary>
-	/// Leaves the battle: the flow, boards, sounds, camera and battle forms go away and time runs
-	/// at normal speed again.
+	/// Leaves the battle: the flow, boards, sounds, camera and battle forms go away, the stage fought
+	/// and the party are back on screen and time runs at normal speed again.
 	/// </summary>
 	public virtual void UnloadScene()
 	{
@@ -236,6 +244,9 @@ public class cBattleSceneManager
 		m_DamageBoardMgr.Clear();
 		m_AleDamageBoardMgr.Clear();
 		m_MapForms.Clear();
+		foreach (cGUIForm pForm in m_KeptForms)
+			pForm.m_bVisible = true;
+		m_KeptForms.Clear();
 		if (!m_bInScene)
 			return;
 		m_bInScene = false;
@@ -281,7 +292,7 @@ public class cBattleSceneManager
 		// to the front in the order they were drawn (a form's OnShow may bring another to the front).
 		foreach (cGUIForm pForm in aMapForms)
 			pForm.ShowToFront();
-		// The stage fought and the party, kept on screen through the fight, stay over them as they were.
+		// The stage fought and the party, kept through the fight, stay over them as they were.
 		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
 			if (pForm is cFormRaid03 || pForm is cFormRaidParty)
 				pForm.ShowToFront();

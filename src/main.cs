@@ -219,14 +219,17 @@ public class main : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Back to the login form with both sockets closed, the city hidden and the player data cleared.
+	/// Back to the login form with both sockets closed, a fight ended, the city and the 2D map hidden and
+	/// the player data cleared.
 	/// </summary>
 	public static void ResetToDefault()
 	{
 		g_NetSlave.Close();
 		g_NetMaster.Close();
 		g_NetMgr = g_NetMaster;
+		g_BattleSceneManager.UnloadScene();
 		g_CityManager.SwitchDisplay(false);
+		g_2DMapManager.SwitchMapDisplay(false);
 		g_PlayerProp.ResetAll();
 		g_DesktopGame.SetModal(null);
 		g_DesktopGame.HideAllForms();

@@ -126,14 +126,17 @@ public class BattleTests
 		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
 		GoOnWithoutTroops(s);
 		Assert.True(Sent(s, "raid 1 13501102"));
-		// The stage list goes for the fight; the stage fought stays with its mob (a hide would clear it).
-		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible() && !stages.IsVisible() && mob.IsVisible(), 600));
+		// The stage list goes for the fight; the stage fought goes off the screen with its mob (a hide would clear
+		// it), so its 攻擊 takes no tap: the attack goes once.
+		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible() && !stages.IsVisible() && !mob.IsVisible(), 600));
+		s.Tap(mob.m_Btn[(int)cFormRaid03.eBTN.ATK]);
+		GoOnWithoutTroops(s);
 		PlayToReward(s, "raid 1 ");
 		cFormLoseGuide hint = s.Form<cFormLoseGuide>();
 		Assert.False(hint.IsVisible());
 		Leave(s);
 		Assert.True(Shown(s, hint));
-		Assert.True(stages.IsVisible());
+		Assert.True(stages.IsVisible() && mob.IsVisible() && s.ScreenText().Contains("黃巾頭目"));
 		Assert.Contains(Msg("UIDefeatHintBanner001"), s.ScreenText());
 		s.Tap(hint.m_ExitBtn);
 		Assert.False(hint.IsVisible());
