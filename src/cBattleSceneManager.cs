@@ -98,7 +98,7 @@ public class cBattleSceneManager
 	private string m_szScene;
 	private bool m_bInScene;
 	private System.Collections.Generic.List<cGUIForm> m_MapForms = new System.Collections.Generic.List<cGUIForm>();
-	private System.Collections.Generic.List<cGUIForm> m_KeptForms = new System.Collections.Generic.List<cGUIForm>();
+	public System.Collections.Generic.List<cGUIForm> m_KeptForms = new System.Collections.Generic.List<cGUIForm>();
 
 	/// <summary>
 	/// False skips loading the battle map scene (test form toggle).

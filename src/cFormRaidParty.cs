@@ -432,7 +432,8 @@ public class cFormRaidParty : cGUIForm
     public virtual void	CloseFormParty()
     {
         TcpSocket.MudServerMgr.SInput.SendData("party 9 " + m_iRaidID);
-        if(IsVisible())
+        // A party kept off the screen through a fight closes too: the fight's end does not put it back.
+        if(IsVisible() || main.g_BattleSceneManager.m_KeptForms.Remove(this))
             Hide();
     }
     public virtual  void OnPanelInfoClick(cGUIPanel obj)
