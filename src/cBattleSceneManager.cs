@@ -415,10 +415,14 @@ public class cBattleSceneManager
 	}
 
 	/// <summary>
-	/// Called by main from OnGUI: touches bring up the battle control bar.
+	/// Called by main from OnGUI: touches bring up the battle control bar. The stage fought and the party stay
+	/// off the screen while the fight plays, even when a message brings them to the front (CT_PartyUI 3's
+	/// SetFormRaidParty): main draws before the desktop does.
 	/// </summary>
 	public virtual void OnGUI()
 	{
+		foreach (cGUIForm pForm in m_KeptForms)
+			pForm.m_bVisible = pForm.m_bShowNextFrame = pForm.m_bShowToFrontNextFrame = false;
 		if (m_pFlow != null)
 			m_pFlow.OnGUI();
 	}

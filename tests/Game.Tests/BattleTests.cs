@@ -394,10 +394,16 @@ public class BattleTests
 		lock (s.Sent) s.Sent.Clear();	// (the harness's hide of the form may have sent party 8 for an earlier party)
 		s.Tap(party.m_BtnFunc[0]);
 		Assert.True(Sent(s, "party 4 13501901 Arthur"));
+		// The party goes off the screen for the fight and stays off when the server sends it again (CT_PartyUI 3
+		// brings it to the front), so its 開始 takes no tap: the fight starts once.
+		Assert.True(s.WaitFor(() => s.Form<cFormBattleScene>().IsVisible(), 600));
+		s.Reply("CT_PartyUI b:3 l:13501901 [0 0 \"Arthur\" 30 \"曹操\" 30 \"張飛\" 25]");
+		Assert.True(s.WaitFor(() => party.m_PartyDataList.Count == 3) && !party.IsVisible());
+		s.Tap(party.m_BtnFunc[0]);
 		PlayToReward(s, "party 4 ");
 		Leave(s);
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("party 8"));   // the fight kept the party
-		Assert.True(party.IsVisible());
+		Assert.True(party.IsVisible() && s.ScreenText().Contains("3    張飛      25"));
 		CloseParty(s, party, parties);
 	}
 
