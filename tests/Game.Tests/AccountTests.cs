@@ -39,16 +39,24 @@ public class AccountTests
 		s.Tap(form.button);
 	}
 
-	[Fact]
-	public void LoginAgainAfterTheServerSendsThePlayerBack()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void LoginAgainAfterTheServerSendsThePlayerBack(bool onWorldMap)
 	{
 		GameSession s = GameSession.InCity();
+		if (onWorldMap) {
+			s.Tap(s.BottomButton(0));
+			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWorld]);
+			Assert.True(s.WaitFor(() => s.ScreenText().Contains("洛陽")));
+		}
 		// The game server's MT_CConnect: its 確定 returns to the login form (cFormLogin.LoginError).
 		s.Reply("MT_CConnect w:2");
 		s.Confirm(2);
 		cFormLogin login = s.Form<cFormLogin>();
 		Assert.True(s.WaitFor(() => login.IsVisible()));
 		Assert.DoesNotContain("城堡", s.ScreenText());	// the city's building plates went with the game
+		Assert.DoesNotContain("洛陽", s.ScreenText());	// and so did the world map
 		s.Tap(login.button[0]);
 		cFormSelectHero select = s.Form<cFormSelectHero>();
 		Assert.True(s.WaitFor(() => select.IsVisible()), s.ScreenText());
