@@ -279,6 +279,7 @@ public class cBattleSceneManager
 	{
 		System.Collections.Generic.List<cGUIForm> aMapForms = m_MapForms;
 		m_MapForms = new System.Collections.Generic.List<cGUIForm>();
+		System.Collections.Generic.List<cGUIForm> aKeptForms = new System.Collections.Generic.List<cGUIForm>(m_KeptForms);
 		UnloadScene();
 		if (m_bShowError)
 			Debug.LogError("戰報載入逾時 Rank = " + m_iRank);
@@ -293,9 +294,8 @@ public class cBattleSceneManager
 		foreach (cGUIForm pForm in aMapForms)
 			pForm.ShowToFront();
 		// The stage fought and the party, kept through the fight, stay over them as they were.
-		foreach (cGUIForm pForm in ((cGUIDesktop)main.g_DesktopGame).GetVisibleForms())
-			if (pForm is cFormRaid03 || pForm is cFormRaidParty)
-				pForm.ShowToFront();
+		foreach (cGUIForm pForm in aKeptForms)
+			pForm.ShowToFront();
 	}
 
 	public virtual void Repeat()
