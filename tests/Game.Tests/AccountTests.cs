@@ -46,8 +46,7 @@ public class AccountTests
 	{
 		GameSession s = GameSession.InCity();
 		if (onWorldMap) {
-			s.Tap(s.BottomButton(0));
-			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWorld]);
+			s.ChooseMap(eBtnSet.eBtnWorld);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("洛陽")));
 		}
 		// The game server's MT_CConnect: its 確定 returns to the login form (cFormLogin.LoginError).

@@ -66,8 +66,7 @@ public class BattleTests
 		GameSession s = GameSession.InCity();
 		s.Reply(Hero);
 		if (fromWorldMap) {
-			s.Tap(s.BottomButton(0));
-			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)eBtnSet.eBtnWorld]);
+			s.ChooseMap(eBtnSet.eBtnWorld);
 			Assert.True(s.WaitFor(() => s.ScreenText().Contains("洛陽")));
 		}
 		s.Tap(s.BottomButton(3));

@@ -99,8 +99,7 @@ public class CityTests
 		Assert.True(s.WaitFor(() => main.g_CityManager.GetBuildingData(House, house) && house.iLevel == 4));
 		foreach (eBtnSet map in new[] { eBtnSet.eBtnWorld, eBtnSet.eBtnMain }) {
 			Assert.Equal(map == eBtnSet.eBtnWorld, s.Form<cFormCityUpgrade>().IsVisible());	// the house's menu goes with the city
-			s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[0]);
-			s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)map]);
+			s.ChooseMap(map);
 			Assert.True(s.WaitFor(() => main.g_PlayerProp.iAreaType == (map == eBtnSet.eBtnMain ? 6 : 1)));
 		}
 		Assert.True(s.WaitSent("recall 11805"));

@@ -307,6 +307,13 @@ public sealed class GameSession
 		Tap(r.x, r.y);
 	}
 
+	/// <summary>Opens the bottom bar's map chooser and taps one of its maps.</summary>
+	public void ChooseMap(eBtnSet map)
+	{
+		Tap(Form<cFormMainBottom>().m_BaseBtnArray[0]);
+		Tap(Form<cFormBtnSet>().m_BtnIcon[(int)map]);
+	}
+
 	/// <summary>Opens the top bar's shop menu and taps one of its entries.</summary>
 	public void ShopMenu(eBtnSet entry)
 	{

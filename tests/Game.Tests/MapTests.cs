@@ -25,8 +25,7 @@ public class MapTests
 	static void OpenMap(GameSession s, eBtnSet map)
 	{
 		Player(s);
-		s.Tap(s.Form<cFormMainBottom>().m_BaseBtnArray[0]);
-		s.Tap(s.Form<cFormBtnSet>().m_BtnIcon[(int)map]);
+		s.ChooseMap(map);
 		s.WaitFor(() => !s.Form<cFormLoadAni>().IsVisible());
 		s.Step(5);
 	}
