@@ -28,7 +28,7 @@ public class CT_CMedal : NetPacketClient
 
 	public override void MsgUpdate()
 	{
-		if (control != 0)
+		if (control > 0)
 		{
 			int[] value = bServerData_Equal.Value;
 			// Element 0 of the worn list is skipped; wear count is length minus 1, so a 4-item
