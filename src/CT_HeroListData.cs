@@ -31,11 +31,10 @@ public class CT_HeroListData : NetPacketClient
         int[] iIndex_Army = new int[2] { -1, -1 };//105
         int iIndex_DefArmy = -1;//106
         int[] iIndex_TempArmy = new int[2] { -1, -1 };
-        // Stunt fields default to 0, not -1, and are written unconditionally, so an update without
-        // them resets stunt, exp and level to 0.
-        int iIndex_SPSkill = 0;//111
-        int iIndex_SPExp = 0;//112
-        int iIndex_SPLevel = 0;//113
+        // Stunt fields default to -1, like the others, and are written only when present.
+        int iIndex_SPSkill = -1;//111
+        int iIndex_SPExp = -1;//112
+        int iIndex_SPLevel = -1;//113
         for (int i = 0; i < iDataCount; i++)
         {
             int iKey = aData.Value.GetKey_INT(i);
@@ -118,9 +117,12 @@ public class CT_HeroListData : NetPacketClient
             if (iIndex_TempArmy[1] > -1)
                 pHero.m_iArmyTypeTemp[1] = iIndex_TempArmy[1];
 
-            pHero.m_iStunt = iIndex_SPSkill;
-            pHero.m_iStuntExp = iIndex_SPExp;
-            pHero.m_iStuntLevel = iIndex_SPLevel;
+            if (iIndex_SPSkill > -1)
+                pHero.m_iStunt = iIndex_SPSkill;
+            if (iIndex_SPExp > -1)
+                pHero.m_iStuntExp = iIndex_SPExp;
+            if (iIndex_SPLevel > -1)
+                pHero.m_iStuntLevel = iIndex_SPLevel;
 
             pHero.UpdateAbility();
             main.g_PlayerProp.SortIdleHero();
