@@ -61,14 +61,14 @@ public class CT_Ordeal : NetPacketClient
 
                 // Data is read in pairs: element i is an offset into the hero-shop table and i+1
                 // is the buy state, so an odd count would read one past the last pair.
-                for (var i = 0; i < data.GetCount(); i += 2)
+                for (var i = 0; i < temp.GetCount(); i += 2)
                 {
                     var obj = new cHero();
                     int idBase = 16200000;
                     int classID = 0;
                     // Example: offset 3 gives row key 16200003, which supplies the hero ID, stage
                     // requirement and price.
-                    idBase += data.GetItem_INT(i);
+                    idBase += temp.GetItem_INT(i);
                     obj.m_iID = main.g_StringTable.GetInt(idBase.ToString(),
                         "get_hero");
                     obj.m_iOrdealStage = main.g_StringTable.GetInt(idBase.ToString()
@@ -86,7 +86,7 @@ public class CT_Ordeal : NetPacketClient
                     obj.m_iArmyType[1] = idBase + (main.g_StringTable
                         .GetInt(classID.ToString(), "class_army2") *
                         1000);
-                    obj.m_iOrdealBuyState = data.GetItem_INT(i + 1);
+                    obj.m_iOrdealBuyState = temp.GetItem_INT(i + 1);
                     obj.UpdateAbility();
                     main.g_PlayerProp.m_OrdealHero.Add(obj);
                 }
