@@ -114,9 +114,10 @@ public class CT_QuestShow : NetPacketClient
                             }
                             break;
                         case 3:                        
-                            // delQuest can shorten questList while templen keeps the old count, so
-                            // later searches in this packet may index past the end.
+                            // delQuest can shorten questList, so templen is kept within the new
+                            // count for later searches in this packet.
                             delQuest(qid);
+                            templen = Math.Min(templen, questList.Count);
                             isQuestChanged = true;
                             break;
                     }
