@@ -289,7 +289,7 @@ public class cFormWarChallenge1 : cGUIForm
 		{
 			int iBaseIndex = iActRow - 1;
 			m_panelTicketBase[iBaseIndex].Show ();
-			m_strSelectPeople = m_PlayerArray[iBaseIndex].m_playerID;
+			m_strSelectPeople = m_PlayerArray[iBaseIndex] != null ? m_PlayerArray[iBaseIndex].m_playerID : string.Empty;
 			m_btnFunc[1].Show ();
 		}
 		else
