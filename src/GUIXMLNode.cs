@@ -54,7 +54,7 @@ public class GUIXMLNode
 		if (this.m_Node.Attributes != null) {
 			attr = this.m_Node.Attributes.GetNamedItem (Type);
 		}
-		return (attr != null) ? Convert.ToSingle (attr.Value) : 0;
+		return (attr != null) ? Convert.ToSingle (attr.Value, System.Globalization.CultureInfo.InvariantCulture) : 0;
 	}
 
 	public virtual bool GetBoolean (string Type)
