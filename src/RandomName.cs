@@ -71,30 +71,30 @@ public class RandomName
 
     public virtual string GetString()
     {
-        // Only the first list is checked for emptiness; the other two are indexed without a check.
+        // Only the first list is checked for emptiness; an empty second or third list adds no word.
         if (name1.Count == 0) return string.Empty;
         // UnityEngine.Random.Range with int bounds excludes the upper bound.
-        int index1 = UnityEngine.Random.Range(0, name1.Count - 1);
-        int index2 = UnityEngine.Random.Range(0, name2.Count - 1);
-        int index3 = UnityEngine.Random.Range(0, name3.Count - 1);
+        int index1 = UnityEngine.Random.Range(0, name1.Count);
+        int index2 = UnityEngine.Random.Range(0, name2.Count);
+        int index3 = UnityEngine.Random.Range(0, name3.Count);
         string value1 = name1[index1] as string;
-        string value2;
-        // Draws again until the second word differs from the first, so the name never repeats a
-        // word.
-        while (true)
+        string value2 = null;
+        // Moves on to the next entry until the second word differs from the first, so the name
+        // repeats a word only when the list offers nothing else.
+        for (int tries = 0; tries < name2.Count; tries++)
         {
             value2 = name2[index2] as string;
             if (value1 != value2) break;
-            index2 = UnityEngine.Random.Range(0, name2.Count - 1);
+            index2 = (index2 + 1) % name2.Count;
         }
 
-        string value3;
-        // The third word must differ from both earlier words.
-        while (true)
+        string value3 = null;
+        // The third word differs from both earlier words whenever the list allows it.
+        for (int tries = 0; tries < name3.Count; tries++)
         {
             value3 = name3[index3] as string;
             if (value1 != value3 && value2 != value3) break;
-            index3 = UnityEngine.Random.Range(0, name3.Count - 1);
+            index3 = (index3 + 1) % name3.Count;
         }
 
         value1 = value1 + value2;
