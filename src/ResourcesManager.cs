@@ -217,6 +217,10 @@ public class ResourcesManager : MonoBehaviour
 				if (DownloadHandle[(int)which].error != null)
 				{
 					Debug.LogWarning("asset error:" + curElement[(int)which].szPath + ':' + DownloadHandle[(int)which].error);
+					if (curElement[(int)which].OnLoadEnd != null)
+						curElement[(int)which].OnLoadEnd(null);
+					if (curElement[(int)which].OnLoadEnd2 != null)
+						curElement[(int)which].OnLoadEnd2(null, curElement[(int)which].Arg);
 				}
 				else
 				{
