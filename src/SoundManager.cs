@@ -125,13 +125,12 @@ public class c3DSound
 	
 	public virtual AudioSource			GetSound(){ return m_pSource; }
 	/// <summary>
-	/// True only after the sound has played and then stopped. A paused sound also reports not
-	/// playing, so after it has once played, IsEnd returns true and the manager's Update destroys
-	/// it.
+	/// True only after the sound has played and then stopped. A paused sound is not treated as
+	/// ended, so the manager's Update keeps it until Play resumes it.
 	/// </summary>
 	public virtual bool IsEnd ()
 	{
-		if(!m_pSource)
+		if(!m_pSource || !m_bPlayImmediate)
 		{
 			return false;
 		}
