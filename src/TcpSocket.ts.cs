@@ -213,7 +213,8 @@ public class TcpSocket : MonoBehaviour
                             main.SwitchToNetSlave();
                             // Queue is dropped so the ticket login is the first packet on the new
                             // connection.
-                            m_SendArray.Clear();
+                            lock (m_SendArray)
+                                m_SendArray.Clear();
                             ((NetPacketServer)TcpSocket.MudServerMgr.SLLogin).SetFirstSend(false);
                             TcpSocket.MudServerMgr.SLLogin.SendData(this.m_RealAccount, this.m_Ticket);
                             // CheckWait turns into BeginWait after the ticket write completes,
@@ -256,7 +257,8 @@ public class TcpSocket : MonoBehaviour
         m_IsConnected = false;
         m_ReadProcessing = false;
         m_SendProcessing = false;
-        m_SendArray.Clear();
+        lock (m_SendArray)
+            m_SendArray.Clear();
         if (TcpSocket.MudClientMgr != null)
             MudClientMgr.Reset();
         // Resetting both flags makes the next connection start over with a plain first byte and a
@@ -400,14 +402,16 @@ public class TcpSocket : MonoBehaviour
         // Copied because the caller may reuse its buffer before DoSend writes it.
         byte[] _buffer = new byte[size];
         Encrypt.Memcopy(_buffer, 0, buffer, 0, size);
-        m_SendArray.Add(_buffer);
+        lock (m_SendArray)
+            m_SendArray.Add(_buffer);
     }
     public virtual void ReSend()
     {
         // Only requeues when nothing else is pending, so the last packet is not sent twice
         // alongside newer ones.
-        if (m_SendArray.Count == 0 && m_LastSend != null && ((Array)m_LastSend).Length > 0)
-            m_SendArray.Add(m_LastSend);
+        lock (m_SendArray)
+            if (m_SendArray.Count == 0 && m_LastSend != null && ((Array)m_LastSend).Length > 0)
+                m_SendArray.Add(m_LastSend);
     }
     public virtual void DoSend()
     {
@@ -425,7 +429,9 @@ public class TcpSocket : MonoBehaviour
         // a failed write is retried.
         this.m_SendProcessing = true;
 
-        byte[] _buffer = (byte[])m_SendArray[0];
+        byte[] _buffer;
+        lock (m_SendArray)
+            _buffer = (byte[])m_SendArray[0];
         int _buffer_size = ((Array)_buffer).Length;
         m_LastSend = null;
         m_LastSend = new byte[_buffer_size];
@@ -464,7 +470,8 @@ public class TcpSocket : MonoBehaviour
         }
 
         // Removal happens only after a successful EndWrite, keeping order and retry on failure.
-        m_SendArray.RemoveAt(0);
+        lock (m_SendArray)
+            m_SendArray.RemoveAt(0);
         this.m_SendProcessing = false;
         if (m_eTicketEvent == eTicketEvent.CheckWait)
             m_eTicketEvent = eTicketEvent.BeginWait;
@@ -542,7 +549,8 @@ public class TcpSocket : MonoBehaviour
         // accepted.
         if (m_LastLoginSend != null && ((Array)m_LastLoginSend).Length > 0)
         {
-            m_SendArray.Add(m_LastLoginSend);
+            lock (m_SendArray)
+                m_SendArray.Add(m_LastLoginSend);
             m_LastLoginSend = null;
         }
         cGUIForm mainform = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMainTop));
