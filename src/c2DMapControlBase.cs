@@ -206,10 +206,12 @@ public class c2DMapControlMouseBasic : c2DMapControlBase
 			m_CurTouchFD.m_LastOff.x			= lOff.x;
 			m_CurTouchFD.m_LastOff.y			= lOff.y;
 			// While dragging, the method returns early, so the zoom value is left unchanged.
-			// LastOff is written only while the button is held and keeps its last value after
-			// release.
+			// LastOff is cleared below on any frame without drag movement.
 			return;
 		}
+		
+		m_CurTouchFD.m_LastOff.x			= lOff.x;
+		m_CurTouchFD.m_LastOff.y			= lOff.y;
 		
 		float	lfMoveVal 					= Input.GetAxis("Mouse ScrollWheel");
 		// The scroll axis is scaled by 0.05; an axis value of 0.1 gives a zoom delta of 0.005.
