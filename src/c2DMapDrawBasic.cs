@@ -280,7 +280,7 @@ public class c2DMapDrawBasic : c2DMapDrawBase
 
         // Stops the left edge of the map from moving right of the screen edge.
         if (0 < vStart.x + vRealOffset.x)
-            vRealOffset.x = vRealOffset.x - vStart.x;
+            vRealOffset.x = 0 - vStart.x;
 
         base.MoveStartPos(vRealOffset);
         return vRealOffset;
