@@ -257,7 +257,7 @@ static public int QueryGlobalAnimResName(string inID, string[] outResList, int i
 
 	// Frame names are the prefix followed by the index, padded to at least three digits. With
 	// prefix "anim", frame 7 becomes "anim007".
-	for(int i=0;i<rtRes && i<inCount;i++)	outResList[i] = i.ToString(sTemp2 + "00#");
+	for(int i=0;i<rtRes && i<inCount;i++)	outResList[i] = sTemp2 + i.ToString("00#");
 	
 	return rtRes;
 }
