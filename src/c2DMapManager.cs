@@ -345,6 +345,9 @@ public virtual void DrawMap(float inSkip)
 	if	( fSkip <= 0.0167f ) {}
 	else				fSkip	= 0.0167f;	
 	
+	//. No Map to paint?
+	if( null == m_pMapMain ) return;
+	
 	//. Update variables related with current legerdemain
 	if( (bool) main.g_DesktopGame ) m_pMapMain.UpdateDrawParam(	fSkip, new Vector2(cGUIDesktop.ClipRect.width, cGUIDesktop.ClipRect.height) );
 
@@ -497,10 +500,8 @@ public virtual bool UpdateWaypointBaseDataToAnyMap(	int inMapType,
 public virtual bool UpdateWaypointExDataToCurrentMap(	int inSlot,
 														c2DMapWaypointExPropBase inData)
 {
-	// This always returns false, whatever the update result was.
-	UpdateWaypointExDataToAnyMap(	m_iCurMapType, m_iCurMapIndex, inSlot, inData	);
-	
-	return false;
+	// This returns the update result.
+	return UpdateWaypointExDataToAnyMap(	m_iCurMapType, m_iCurMapIndex, inSlot, inData	);
 }
 public virtual bool UpdateWaypointExDataToAnyMap(	int inMapType,
 													int inMapIndex,
