@@ -321,6 +321,8 @@ public class c2DMapWaypointExPropCastle : c2DMapWaypointExPropBase
 			// with the source.
 			if(inData.m_labName != null)
 				m_labName = inData.m_labName.Clone() as cGUILabel;
+			else
+				m_labName = null;
 			if(inData.m_PanelFlag != null)
 				m_PanelFlag = inData.m_PanelFlag;
 			else
