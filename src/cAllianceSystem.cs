@@ -832,12 +832,13 @@ public class cAllianceSystem //要給Serialize..不然按CRTL+S無法存
 	public virtual void ClearAlliance()
 	{
 	     // -1 marks "no technology". Version numbers go back to 0 so the next requests ask for
-	     // full lists. The page cache, the guild table and m_bFirstGetJoin are not touched here.
+	     // full lists. The page cache and the guild table are not touched here.
 	     m_iDefaultTech = -1;
 	     m_iResearch = -1;
 	     m_iAllianceTechSN = 0;
 	     m_iMemberSN = 0;
 	     m_iJoinListSN = 0;
+	     m_bFirstGetJoin = false;
 	     m_AllMember.Clear();
 	     m_AllJoin.Clear();
 	     m_AllTech.Clear();		
