@@ -171,6 +171,10 @@ public class cBattleEventFlyEffect : cBattleAnimationEvent
 	}
 	public override bool Do(float fdeltaTime)
 	{
+		if (m_pEffect == null)
+		{
+			return true;
+		}
 		if (m_bHasDo)
 		{
 			Vector3 v = m_v3Target - m_v3Source;
