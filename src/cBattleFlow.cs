@@ -114,6 +114,7 @@ public class cBattleFlow : cBattleFlowBase
 		// to be ready again before rebuilding the queue.
 		m_Parser.Repeat();
 		m_bPrepared = false;
+		m_bPassCheck = false;
 
 		PrepareAnimation();
 		m_fPassTime = 0.0f;
