@@ -264,7 +264,7 @@ public class cBattleFlowParser
 
 				cBattleCharacter A	= m_pBattleTeam[1].GetCharacter( 9 );
 				A.m_iLV				= m_CombatPetInfo.m_iDefLV;
-				A.m_szName			= main.g_StringTable.GetString( m_CombatPetInfo.m_iAtkID.ToString() , "pet_name" );
+				A.m_szName			= main.g_StringTable.GetString( m_CombatPetInfo.m_iDefID.ToString() , "pet_name" );
 			}
 		}
 	}
@@ -496,8 +496,10 @@ public class cBattleFlowParser
 
 				// Only chunks already received are replayed here. Later ones go through
 				// ProcRoundData directly from Parse.
-				for( int i = 0 ; i < m_iGetDataCount ; i++ )
+				for( int i = 0 ; i < m_iTotalDataCount ; i++ )
 				{
+					if( m_RoundData[i] == null )
+						continue;
 					ProcRoundData( m_RoundData[i] );
 					if( Loading != null )
 						((cFormLoading)Loading).ShowContent( main.g_StringTable.GetMessage( "battlescene_0004" ) + "  " + i + "/" + m_iGetDataCount );
@@ -569,7 +571,7 @@ public class cBattleFlowParser
 		// exhausted.
 		int	i						= 0;
 		int	j						= 0;
-		if( m_CombatPetInfo.m_iAtkID == 0 && m_CombatPetInfo.m_iDefID == 0 )
+		if( m_CombatPetInfo == null || ( m_CombatPetInfo.m_iAtkID == 0 && m_CombatPetInfo.m_iDefID == 0 ) )
 		{
 			i						= 0;
 			j						= 0;
