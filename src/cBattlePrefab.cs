@@ -27,6 +27,11 @@ public class cBattlePrefab : object
 	}
 	public virtual void OnLoadEnd(object obj)
 	{
+		// Destroy clears the child list, so a load that ends after Destroy is dropped.
+		if (m_aChildList == null)
+		{
+			return;
+		}
 		if (!RuntimeServices.ToBool(obj))
 		{
 			Debug.Log(RuntimeServices.op_Addition("檔案不存在!! ", m_szResPath));
