@@ -454,7 +454,7 @@ public class cBattleSceneDefine
             do if (ms_pDefine.m_bHeroPK == bCase)
             {
                 ms_pDefine.m_aHCameraSet[iIndex] = pConfig;
-                break;
+                return;
             }
             while (false);
             ms_pDefine.m_aCameraSet[iIndex] = pConfig;
