@@ -57,8 +57,8 @@ public class cCitySelManager
         m_pCamObject.transform.rotation = inMainCam.transform.rotation;
         m_pCamObject.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
 
-        // Integer division: 1920 by 1080 gives aspect 1, not 1.78.
-        m_pCamComp.aspect = ((inCamParam.pixelWidth / inCamParam.pixelHeight) );
+        // Float division: 1920 by 1080 gives aspect 1.78.
+        m_pCamComp.aspect = (((float)inCamParam.pixelWidth / (float)inCamParam.pixelHeight) );
         m_pCamComp.fieldOfView = inCamParam.fieldOfView;
         // One below the main camera's depth, so it renders first.
         m_pCamComp.depth = (inCamParam.depth) - 1;
