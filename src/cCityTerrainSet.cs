@@ -116,12 +116,16 @@ public class cCityTerrainSet
 		}
 		else
 		{
-			// The slot is emptied before the new instance goes in, so reloading a slot never
-			// leaves the old land object behind.
-			this.ClearLand(inIndex, 0);
 			// The resource path is inPath followed directly by inFile, so inPath needs its own
 			// trailing separator.
 			GameObject gameObject = (GameObject)Resources.Load(RuntimeServices.op_Addition(inPath, inFile), typeof(GameObject));
+			if (null == gameObject)
+			{
+				return false;
+			}
+			// The slot is emptied before the new instance goes in, so reloading a slot never
+			// leaves the old land object behind.
+			this.ClearLand(inIndex, 0);
 			cCityLandSet cCityLandSet = this.m_ppLandList[inIndex];
 			cCityLandSet.pLandObj = (GameObject)UnityEngine.Object.Instantiate(gameObject);
 			result = 1;
@@ -514,7 +518,7 @@ public class cCityTerrainSet
 			else
 			{
 				this.m_LgtmapManager.SetLightmap(inIndex, texture2D);
-				result = 0;
+				result = 1;
 			}
 		}
 		return result != 0;
