@@ -202,7 +202,6 @@ public class cFormAleBattleReward : cGUIForm
 				else if (num == ItemCommon.ITEM_SPIRIT)
 				{
 					text = "playerprop0010";
-					continue;
 				}
 				else if (num == ItemCommon.ITEM_ORDEALTOKEN)
 				{
