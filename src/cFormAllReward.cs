@@ -379,10 +379,8 @@ public class cFormAllReward : cGUIForm
             if (RewardTime[i] > 0)
             {
                 lasttime = (int)(RewardUnityTime[i] - Time.realtimeSinceStartup);
-                // Only an exact 0 triggers the refresh. Since the difference is truncated to an
-                // int, this holds for about one second of real time, and the check repeats in
-                // OnPaint.
-                if (lasttime == 0)
+                // Zero or less triggers the refresh, and the check repeats in OnPaint.
+                if (lasttime <= 0)
                 {
                     RewardTime[i] = 0;
                     TcpSocket.MudServerMgr.SInput.SendData("special_reward get_reward_info");
@@ -410,7 +408,7 @@ public class cFormAllReward : cGUIForm
             if (RewardTime[i] > 0)
             { //有物品且時間未到，更新時間
                 a = (int)(RewardUnityTime[i] - Time.realtimeSinceStartup);
-                if (a == 0)
+                if (a <= 0)
                 {
                     RewardTime[i] = 0;
                     TcpSocket.MudServerMgr.SInput.SendData("special_reward get_reward_info");
