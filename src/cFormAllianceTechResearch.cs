@@ -104,7 +104,7 @@ public class cFormAllianceTechResearch : cGUIForm
 
     /// <summary>
     /// The slider runs from 1 up to the smaller of the remaining need and the player's crystals.
-    /// For example, now 40, max 100, crystals 25 gives a range of 1..25. When iMax is 0, the range
+    /// For example, now 40, max 100, crystals 25 gives a range of 1..25. When nothing can be donated, the range
     /// collapses to 0 and the donate button is hidden.
     /// </summary>
     public virtual void SetMax(string szTech, int iNow, int iMax)
@@ -125,7 +125,7 @@ public class cFormAllianceTechResearch : cGUIForm
         m_Slider.m_fValue = m_Slider.m_fLeftValue;
         m_BtnMain[0].SetVisible(true);
 
-        if (iMax == 0)
+        if (iMyDonate < 1)
         {
             m_Slider.m_fRightValue = m_Slider.m_fLeftValue = m_Slider.m_fValue = 0;
             m_BtnMain[0].SetVisible(false);
