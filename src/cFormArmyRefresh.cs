@@ -551,14 +551,14 @@ public class cFormArmyRefresh : cGUIForm
 				m_LblAbility[5].SetCaption( _abilityStr+_abilityParam ) ;
 				m_LblAbility[5].SetTextColor( cFormCommonTabHeroArmy.GetArmyRankColor(_abilityStr) ) ;
 				if( m_AbilityTex2[m_iSelArmyRight].tex == null ) {
-					// The candidate side scales attack by 255, not 300. An attack of 150 here
-					// gives about 0.59, so the same value is drawn larger than on the current
-					// side.
-					_value[0] = _value[0]/255f ;
+					// The candidate side scales attack by 300, as the current side does. An
+					// attack of 150 here gives 0.5, so the same value is drawn the same size on
+					// both sides.
+					_value[0] = _value[0]/300f ;
 					_value[1] = _value[1]/100f ;
-					_value[2] = _value[2]/255f ;
+					_value[2] = _value[2]/300f ;
 					_value[3] = _value[3]/100f ;
-					_value[4] = _value[4]/255f ;
+					_value[4] = _value[4]/300f ;
 					_value[5] = _value[5]/100f ;
 					m_AbilityTex2[m_iSelArmyRight].FillTexture( _value[4],_value[0],_value[2],_value[5],_value[1],_value[3] ) ;
 				}
