@@ -216,6 +216,7 @@ public class cFormAskSpend : cGUIForm
 				
 				m_OnSelected	= StoreCallBack;
 				m_bNoRemine 	= false;
+				m_iSpendIdx 	= -1;
 
 	        }
 	        else
