@@ -424,7 +424,7 @@ public class cFormBank : cFormCommonTab
 						strSysMsg = main.g_StringTable.GetString("12701001");
 						(ObjCountmsg as cFormSysVIM).Parse(strSysMsg);
 					}
-					else
+					else if( m_cSelectEquip != null )
 					{	
 						strInput += "inv 1 "+m_cSelectEquip.m_strGUID;
 						MudServerMgr.SInput.SendData( strInput );
