@@ -474,6 +474,18 @@ public class cFormChangeEquip : cGUIForm
 			realtimeSinceStartup = Time.realtimeSinceStartup - this.m_MouseDownTime;
 			if (realtimeSinceStartup < 0.5f)
 			{
+				cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormSysVIM));
+				if (form == null)
+				{
+					return;
+				}
+				string text = null;
+				if (this.m_iTradType == 1 && this.m_cSelectEquip.GetItemLevelCond() > this.m_cSelectHero.m_iLevel)
+				{
+					text = main.g_StringTable.GetString("12723013");
+					(form as cFormSysVIM).Parse(text);
+					return;
+				}
 				string input = null;
 				input = string.Concat(new object[]
 				{
