@@ -128,16 +128,10 @@ public class cFormCollect : cGUIForm
 	    switch (inType) {
 			case eShowType.TYPE_NORMAL:
 				m_btn[1].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 101));
-				m_btn[2].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 102));
-				m_btn[3].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 103));
-				m_btn[4].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 104));
 				m_ShowType = eShowType.TYPE_NORMAL;
 	            break;
 	        case eShowType.TYPE_CD:
 				m_btn[1].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 111));
-				m_btn[2].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 112));
-				m_btn[3].SetCaption(main.g_StringTable.GetMessage("regionareainfo", 113));
-	            m_btn[4].SetVisible(false);
 				m_ShowType = eShowType.TYPE_CD;
 	            break;
 	    }
