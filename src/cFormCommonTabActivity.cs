@@ -298,7 +298,7 @@ public class cFormCommonTabActivity : cFormCommonTab
         int count = rank_list.GetCount();
         Debug.Log("count is " + count);
         MudDataMixedArray rank_list2 = null;
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < count && PanelList[i] != null; i++)
         {
             rank_list2 = rank_list.GetItem_MIXEDARRAY(i);
             // A null entry stops the loop, leaving the remaining rows hidden.
