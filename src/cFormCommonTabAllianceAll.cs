@@ -319,12 +319,18 @@ public class cFormCommonTabAllianceAll : cFormCommonTab
 	/// </summary>
 	public virtual void OnBulletin(cGUIBase obj)
 	{
+		// A page change clears the selection but leaves the own alliance and this button shown.
+		cAlliance pAlliance = m_pSelectAllian;
+		if (pAlliance == null && !main.g_PlayerProp.m_AllianceSystem.m_AllAlliance.TryGetValue(main.g_PlayerProp.m_szAlliacneID, out pAlliance))
+		{
+			return;
+		}
 		if ((bool)(Object)main.g_DesktopGame)
 		{
 			cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormAlliancePost));
 			if (form != null)
 			{
-				(form as cFormAlliancePost).SetText(m_pSelectAllian.m_szDeclare);
+				(form as cFormAlliancePost).SetText(pAlliance.m_szDeclare);
 				(form as cFormAlliancePost).SetType(eAllianceType.Bulletin);
 				(form as cFormAlliancePost).ShowToFront();
 			}
