@@ -122,7 +122,7 @@ public class cFormCommonTabAllianceTech : cFormCommonTab
 	/// </summary>
 	public virtual void  OnResearch ( cGUIBase obj )
 	{
-		if ( m_iSelectIndex < 0 )
+		if ( m_iSelectIndex < 0 || m_AllTech == null || m_iSelectIndex >= m_AllTech.Count )
 		{
 			return;
 		}
