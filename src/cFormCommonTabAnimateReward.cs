@@ -602,7 +602,7 @@ public class cFormCommonTabAnimateReward : cFormCommonTab
 	
 	/// <summary>
 	/// Signs in locally one step at a time, up to sig_setps. The slot that is recolored is picked
-	/// by sig_setps, not by the new day count. When the count reaches sig_setps, the button
+	/// by the new day count. When the count reaches sig_setps, the button
 	/// switches to its done icon.
 	/// </summary>
 	public virtual void OnSignBtnClick()	{
@@ -612,7 +612,7 @@ public class cFormCommonTabAnimateReward : cFormCommonTab
 			IsSignUp[m_iSignDay] = 0;
 			m_iSignDay++;
 						
-			int j = sig_setps;				          	
+			int j = m_iSignDay;				          	
 			if (j == 1) {
 			
 				SignTitle[0].SetTextColor( cGUIDesktop.g_GUIColor["90701001"] );	
