@@ -480,7 +480,7 @@ public class cFormCommonTabHeroTrainNew : cFormCommonTab
 		{
 			for (int i = 0; i < dObjectDataByServerType.Length; i++)
 			{
-				iTotalLevel += dObjectDataByServerType[0].iLevel;
+				iTotalLevel += dObjectDataByServerType[i].iLevel;
 			}
 		}
 		// The soul cost and the experience gain both scale with the summed building level. For
