@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
@@ -254,7 +255,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 			int num3 = num2 * 20 * num;
 			int num4 = (60 + num2) * (20 - this.m_Hero[1].m_iStuntLevel);
 			int num5 = num3 / num4;
-			float num6 = num5 * float.Parse(this.m_sRatio[this.m_iMode]);
+			float num6 = num5 * float.Parse(this.m_sRatio[this.m_iMode], CultureInfo.InvariantCulture);
 			num5 = (int)num6;
 			// Mode 3 always shows 100%, whatever the formula gives.
 			if (this.m_iMode == 3)
