@@ -629,6 +629,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 	public virtual void OnWearMouseDown(cGUIBase obj)
 	{
 		Debug.Log("wear mouse down");
+		this.DragPreListMedal = 0;
 		this.DragWearPreMedal = 0;
 		this.DragWearPreMedalPosition = -1;
 	}
@@ -1014,7 +1015,8 @@ public class cFormCommonTabMedal : cFormCommonTab
 						// A finished list drag is not sent here. It is parked in DragPreListMedal
 						// so that RealWearMouseUp, which runs later in this same paint, can send
 						// it as a wear request for the slot the finger was released on. If the
-						// release was not over a slot, the value stays parked until the next drop.
+						// release was not over a slot, the value stays parked until the next press
+						// on a wear slot clears it.
 						this.DragPreListMedal = this.DragListMedal;
 						this.DragListMedal = 0;
 					}
