@@ -597,7 +597,7 @@ public class cFormCreateAlliance : cGUIForm
 		}
 
 		// This may clear m_AllFlagColor and start async reloads, so the flag list can be empty
-		// right after it; the later indexing then depends on the reload having already completed.
+		// right after it; the flag row is then left out until the next update.
 		UpdateLogoType(bLogoBackgoundType);
 		for (i = 0; i < 5; i++)
 		{
@@ -640,6 +640,11 @@ public class cFormCreateAlliance : cGUIForm
 			{
 				m_PanLogo2[i].SetVisible(false);
 			}
+		}
+
+		if (m_AllFlagColor.Count <= 0)
+		{
+			return;
 		}
 
 		if (m_iSelFlagIndex >= m_AllFlagColor.Count)
