@@ -435,9 +435,9 @@ public class cFormDoList :  cGUIForm
 						// again, so the gold check and skip go through directly.
 						if(main.g_PlayerProp.m_bSpendFlag[0] == bl)
 						{
-							// NoAsk is always passed 0 rather than the clicked index. Index 0 is
-							// also the one priced by the default rate.
-							NoAsk(0);
+							// NoAsk is passed the clicked index. Indexes 0 to 8 are all priced
+							// by the default rate.
+							NoAsk(m_CDItem[index].m_CDIndex);
 						}
 						else
 						{
