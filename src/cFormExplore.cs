@@ -633,11 +633,14 @@ using System.Xml.Serialization;
 		}
         
         /// <summary>
-        /// Same flow as OnAppointClick, but paid in gold and sent with a trailing 1. iSel is
-        /// ignored, so any dialog choice proceeds.
+        /// Same flow as OnAppointClick, but paid in gold and sent with a trailing 1. Only choice 0
+        /// proceeds.
         /// </summary>
         public virtual void OnResultBuyAction(int iSel)
         {
+            if (iSel != 0)
+                return;
+
             bool bOK = true;
 
             //先判定探險物種是前半段的還是後半段的
