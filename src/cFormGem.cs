@@ -280,6 +280,10 @@ public class cFormGem : cFormCommonTab
             cGUIItemIcon.ShowSelect(0);
             this.SetItemInfo();
         }
+        else if (this.m_cSelectEquip == null)
+        {
+            this.SetItemInfo();
+        }
     }
 
     /// <summary>
@@ -414,6 +418,8 @@ public class cFormGem : cFormCommonTab
             this.m_ezLayoutName.ClearAll();
             this.m_ezPanelIcon.m_GUIStyle.normal.background = null;
             this.m_btnShowEquip.Hide();
+            this.m_btnFunc[0].SetEnabled(false);
+            this.m_btnFunc[1].SetEnabled(false);
         }
     }
 
@@ -478,7 +484,7 @@ public class cFormGem : cFormCommonTab
         if (cFormMultiUse != null)
         {
             int iTag = obj.m_iTag;
-            if (iTag == 0)
+            if (iTag == 0 && this.m_cSelectGem != null)
             {
                 a_strMsg2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(a_strMsg2, "mosaic 1 "), this.m_cSelectEquip.m_strGUID), " "), this.m_cSelectGem.m_strGUID);
                 TcpSocket.MudServerMgr.SInput.SendData(a_strMsg2);
