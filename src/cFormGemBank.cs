@@ -405,8 +405,9 @@ public class cFormGemBank : cFormCommonTab
 				break;
 				case 1:
 				float fMouseDownTime = Time.realtimeSinceStartup - m_MouseDownTime;
-				if (fMouseDownTime < 0.5f)
+				if (fMouseDownTime >= 0.5f)
 				{
+					m_MouseDownTime = Time.realtimeSinceStartup;
 					strB = strB + "mosaic 4";
 					TcpSocket.MudServerMgr.SInput.SendData(strB);
 				}
