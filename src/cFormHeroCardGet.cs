@@ -136,6 +136,7 @@ public class cFormHeroCardGet : cGUIForm
 		this.m_fTimer = 0;
 		this.m_fFadeoutTimer = 0;
 		this.m_Layout.SetVisible(false);
+		this.m_Layout.m_fAlpha = 1f;
 		// The y offset is subtracted on every show without a reset, so repeated shows move the
 		// shine start higher each time.
 		this.m_PanEffect.m_Rect.y -= this.m_PanEffect.m_Rect.height;
@@ -230,9 +231,9 @@ public class cFormHeroCardGet : cGUIForm
 			float fRotate = 360f - num3 * 360f;
 			this.m_HeroCard.m_fRotate = fRotate;
 			this.m_HeroCard.m_v2Scale = new Vector2(num4, num4);
-			// The alpha drops linearly to 0 and is set back to 1 when the step ends, so the card
-			// appears at once.
-			this.m_HeroCard.m_fAlpha = 1f - num2;
+			// The alpha rises linearly to 1 and is set to 1 when the step ends, so the card
+			// fades in.
+			this.m_HeroCard.m_fAlpha = num2;
 		}
 		else
 		{
