@@ -244,8 +244,8 @@ public class cFormHeroWeapon : cFormCommonTab
 				weaponIndex++;
 			}
 		}
-		// Sorting happens after m_iIndex was assigned, so m_iIndex follows bag order while icon
-		// tags follow sorted order.
+		// m_iIndex is renumbered below after sorting, so it matches the sorted list position and
+		// the icon tag.
 		m_FormHeroWeaponList.Sort();
 		for (int k = 0; k < m_FormHeroWeaponList.Count; k++)
 		{
@@ -256,6 +256,7 @@ public class cFormHeroWeapon : cFormCommonTab
 				entry = RuntimeServices.Coerce(entry, typeof(cEquipItem));
 			}
 			weapon = (cEquipItem)entry;
+			weapon.m_iIndex = k;
 			cGUIItemIcon itemIcon = new cGUIItemIcon();
 			itemIcon.SetEquipItem(weapon);
 			itemIcon.m_iTag = k;
@@ -495,6 +496,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
+		ReleaseListIconTextures();
 		m_SP.m_ChildList = new UnityScript.Lang.Array();
 		for (int i = 0; i < m_FormHeroWeaponList.Count; i++)
 		{
@@ -611,9 +613,10 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			selected = RuntimeServices.Coerce(selected, typeof(cEquipItem));
 		}
+		cEquipItem previousSelect = m_cSelectEquip;
 		m_cSelectEquip = (cEquipItem)selected;
 		cbtn.ShowSelect(0);
-		if (m_cSelectEquip != null && RuntimeServices.EqualityOperator(m_FormHeroWeaponList[cbtn.m_iTag], m_cSelectEquip))
+		if (previousSelect != null && RuntimeServices.EqualityOperator(m_FormHeroWeaponList[cbtn.m_iTag], previousSelect))
 		{
 			float elapsed = 0f;
 			elapsed = Time.realtimeSinceStartup - m_MouseDownTime;
@@ -694,7 +697,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		}
 		else
 		{
-			object backItem = main.g_PlayerProp.m_BackEquipList[cbtn.m_iTag];
+			object backItem = m_FormHeroWeaponList[cbtn.m_iTag];
 			if (!(backItem is cEquipItem))
 			{
 				backItem = RuntimeServices.Coerce(backItem, typeof(cEquipItem));
@@ -1142,6 +1145,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
+		ReleaseListIconTextures();
 		m_SP.m_ChildList = new UnityScript.Lang.Array();
 		// Clearing the form first also returns any weapons in merge slots to site 0 before the
 		// list is rebuilt from the bag.
@@ -1283,6 +1287,14 @@ public class cFormHeroWeapon : cFormCommonTab
 		// The final icon starts fully transparent; OnUpdate only sends the merge after it has
 		// faded in.
 		m_FinalIcon.m_ItemIcon.m_fAlpha = 0f;
+	}
+
+	private void ReleaseListIconTextures()
+	{
+		for (int i = 0; i < m_SP.m_ChildList.length; i++)
+		{
+			((cGUIItemIcon)m_SP.m_ChildList[i]).ReleaseFontTexture();
+		}
 	}
 
 	public virtual void SetMergeIcon()
