@@ -365,7 +365,7 @@ public class cFormLogin : cGUIForm
         if (!RuntimeServices.EqualityOperator(cWriter, null))
         {
             cWriter.WriteLine(edit[0].GetText());
-            cWriter.WriteLine(edit[1].GetText());
+            cWriter.WriteLine(string.Empty);
             cWriter.Close();
         }
     }
