@@ -184,6 +184,7 @@ public class cFormPersonShop : cFormCommonTab
 		pFormCommon.SetCurrentTab(eFormCommonTab.eTabPersonShop);
 		m_ItemNumberArray = null;
 		m_ItemIDArray = null;
+		m_cSelectEquip = null;
 		string msg = null;
 		msg = "shop 1 3";
 		TcpSocket.MudServerMgr.SInput.SendData(msg);
@@ -313,6 +314,7 @@ public class cFormPersonShop : cFormCommonTab
 	public virtual void ShowToShop()
 	{
 		m_ShopList.Clear();
+		m_SP.m_ChildList.Clear();
 		for (int i = 0; i < m_ItemIDArray.Length; i = checked(i + 1))
 		{
 			int shopId = m_ItemIDArray[i];
@@ -342,7 +344,7 @@ public class cFormPersonShop : cFormCommonTab
 			m_SP.m_ChildList.Add(itemIcon);
 		}
 		m_SP.OnReady();
-		// An existing selection is kept on rebuild; otherwise the first item is selected.
+		// When nothing is selected, the first item is selected.
 		if (itemCount > 0 && m_cSelectEquip == null)
 		{
 			object first = m_ShopList[0];
