@@ -138,7 +138,7 @@ public class cFormQuestCommMain : cFormCommonTab
 			{
 				if (this.m_SP.m_ChildList.length > 0)
 				{
-					this.OnBtnClick(this.m_SP.m_ChildList[this.m_iWantSelect] as cGUICheckBoxIcon);
+					this.OnBtnClick(this.m_SP.m_ChildList[this.m_iWantSelect < this.m_SP.m_ChildList.length ? this.m_iWantSelect : 0] as cGUICheckBoxIcon);
 				}
 				this.m_iWantSelect = 0;
 			}
