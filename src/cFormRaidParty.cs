@@ -26,6 +26,7 @@ public class cFormRaidParty : cGUIForm
     public cGUILabel m_labelMember;
     public cGUILabel[] m_labelMsg;
     public int m_iSelectMember;
+    private string m_szKickName;
 	
 	public cGUIButton m_ChatBtn;
 	public cGUIButton m_AidBtn;
@@ -209,10 +210,11 @@ public class cFormRaidParty : cGUIForm
                 break;
             case 3:
                     // Index 0 is the captain, so only rows 1 and up can be kicked.
-                    if (m_iSelectMember > 0)
+                    if (m_iSelectMember > 0 && m_iSelectMember < m_PartyDataList.Count)
                     {
                         if (pForm != null)
                         {
+                            m_szKickName = ((cPartyData)m_PartyDataList[m_iSelectMember]).m_szName;
                             pForm.m_OnSelected = OnSureKick;
                             pForm.SetContent(main.g_StringTable.GetMessage("UIParty_0030"), main.g_StringTable.GetMessage("UIParty_0032"));
                             pForm.Popup();
@@ -255,10 +257,14 @@ public class cFormRaidParty : cGUIForm
     {
         if (index == 0)
         {
-            // m_iSelectMember is read when confirmed, not when the popup opened, so a later
-            // selection or a shrunken list changes who is kicked, or indexes out of range.
-            cPartyData partydata = (cPartyData)m_PartyDataList[m_iSelectMember];
-            if (!string.IsNullOrEmpty(partydata.m_szName))
+            // The member named when the popup opened is kicked, if still in the list.
+            cPartyData partydata = null;
+            foreach (cPartyData temp in m_PartyDataList)
+            {
+                if (temp.m_szName == m_szKickName)
+                    partydata = temp;
+            }
+            if (partydata != null && !string.IsNullOrEmpty(partydata.m_szName))
                 TcpSocket.MudServerMgr.SInput.SendData("party 6 " + m_iRaidID + " " + m_szCaptain + " " + partydata.m_szName);
         }
     }
@@ -348,9 +354,8 @@ public class cFormRaidParty : cGUIForm
     {
         if (mixArray.GetCount() == 0)
             return;
-        // The bound is half the item count while the step is two, so only the first half of the
-        // pairs is read. Four items (two members) add only the first member.
-        for (int i = 0; i < mixArray.GetCount()/2; i=i+2)
+        // Items are read as name/level pairs, one member per pair.
+        for (int i = 0; i < mixArray.GetCount(); i=i+2)
         {
             cPartyData partydata = new cPartyData();
             partydata.m_szName= mixArray.GetItem_STRING(i);
