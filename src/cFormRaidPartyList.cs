@@ -683,7 +683,7 @@ public class cFormRaidPartyList : cGUIForm
 			m_iSelectParty = null;		
 			return;
 		}
-		if(iIndex < 0 || iIndex > m_SP.m_ChildList.Count)
+		if(iIndex < 0 || iIndex >= m_SP.m_ChildList.Count)
 			iIndex = 0;
 		string	szPath		= null;
 		cGUIPanel Panel;
