@@ -93,13 +93,13 @@ public class cFormRaidPartySet : cGUIForm
 		int			dataCount = 0;
 
 		dataCount = m_PartyList.Count;
-		if( ( m_iSelectPartyNum >= 0 ) && ( m_iSelectPartyNum < dataCount ) )
+		if( dataCount > 0 )
 		{
-			// Index 0 of the member list is taken as the captain and seeds the lineup, while the
-			// removal below uses m_iSelectPartyNum. Nothing moves when the member list is empty.
+			// Index 0 of the member list is taken as the captain, seeds the lineup and is
+			// removed from the member list. Nothing moves when the member list is empty.
 			pPlayer = m_PartyList[0] as cPartyData;
 			m_SettingList.Add(pPlayer);
-			m_PartyList.RemoveAt(m_iSelectPartyNum);
+			m_PartyList.RemoveAt(0);
 		}
 	}
 
@@ -272,6 +272,9 @@ public class cFormRaidPartySet : cGUIForm
 					pPlayer = m_PartyList[j] as cPartyData;
 					m_SettingList.Add(pPlayer);
 				}
+				m_PartyList.Clear();
+				SetFormPartyData();
+				SetFormSettingData();
 			}
 
 			for (int i = 0 ; i < m_SettingList.Count ; i++ )
@@ -357,10 +360,9 @@ public class cFormRaidPartySet : cGUIForm
 	}
 	public virtual void AddFormRaidPartySet(MudDataMixedArray mixArray)
 	{
-		// Items come in (name, level) pairs. The loop bound is Count/2 while the step is 2, so
-		// only the first half of the array is read. For example, 8 items give indices 0 and 2,
-		// which is two members.
-		for(int i = 0; i < mixArray.GetCount()/2 ; i+=2)
+		// Items come in (name, level) pairs, read two at a time. For example, 8 items give
+		// indices 0, 2, 4 and 6, which is four members.
+		for(int i = 0; i + 1 < mixArray.GetCount() ; i+=2)
 		{
 			cPartyData pPlayer		= new cPartyData();
 			pPlayer.m_szName	= mixArray.GetItem_STRING(i);
