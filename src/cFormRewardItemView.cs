@@ -14,12 +14,12 @@ public class cFormRewardItemView : cGUIForm
 	public int ItemValue=0;
 	
 	/// <summary>
-	/// These hold 4 slots, yet createData can collect up to 5 rewards; setData indexes them per
+	/// These hold 5 slots, as createData can collect up to 5 rewards; setData indexes them per
 	/// reward.
 	/// </summary>
-	public cGUIPanel[] newPanelList = new cGUIPanel[4];
-	public cGUILabel[] newRewardText = new cGUILabel[4];
-	public cGUIPanel[] newImgPanel = new cGUIPanel[4];
+	public cGUIPanel[] newPanelList = new cGUIPanel[5];
+	public cGUILabel[] newRewardText = new cGUILabel[5];
+	public cGUIPanel[] newImgPanel = new cGUIPanel[5];
 	
 	public System.Collections.ArrayList itemList = new System.Collections.ArrayList();
 	public System.Collections.ArrayList itemTypeList = new System.Collections.ArrayList();
@@ -181,8 +181,8 @@ public class cFormRewardItemView : cGUIForm
 			itemTypeList.Add("reward5");
 		}
 		#endregion				
-		// Rows whose fifth type is "0" are not drawn; the lists stay filled until ClearList runs.
-		if(main.g_StringTable.GetString(ItemValue.ToString(), "reward5_type") != "0")
+		// Rows with no collected rewards are not drawn; the lists stay filled until ClearList runs.
+		if(CreateItemList.Count > 0)
 			setData(CreateItemList,itemTypeList);	   				   	
 	}
 	
