@@ -79,6 +79,14 @@ public class cFormStoreRalvilor : cGUIForm
 	public virtual	void		CreateData( int BtnValue )
 	{
 		Debug.Log( "BtnValue= " + BtnValue ) ;
+		if( m_newBtnPanel.Length < BtnValue )
+		{
+			Array.Resize( ref m_newBtnPanel, BtnValue );
+			Array.Resize( ref m_newBtnStore, BtnValue );
+			Array.Resize( ref m_newPanelIcon, BtnValue );
+			Array.Resize( ref m_newLabelBtn1, BtnValue );
+			Array.Resize( ref m_newLabelBtn2, BtnValue );
+		}
 		int CountWidthSpace = 0 ;
 		int CountHeightSpace = 0 ;
 		// Two columns per row: with index 3 the panel goes in column 1 (3%2) and row 1 (3/2), so x
