@@ -417,7 +417,7 @@ public class cFormStuntOperation : cGUIForm
     {
 		//送交server
         int iIndex = 0;
-        // If no hero matches, iIndex ends at Count and the index after the loop is out of range.
+        // If no hero matches, iIndex ends at Count and nothing is sent.
         for (iIndex = 0; iIndex < main.g_PlayerProp.m_Hero.Count; ++iIndex)
         {
             if (main.g_PlayerProp.m_Hero[iIndex].m_iID == m_iSelHeroID)
@@ -427,6 +427,8 @@ public class cFormStuntOperation : cGUIForm
         }
 
 
+	    if( iIndex >= main.g_PlayerProp.m_Hero.Count )
+	        return;
 	    int iInfo = 0;
 		if( main.g_PlayerProp.m_Hero[ iIndex ].m_iStuntLock ) 
         {
