@@ -191,13 +191,13 @@ public class cFormTabOrdeal : cFormCommonTab
 		m_SP.OnReady();
 		
 		// Both branches select the last stage, the row at the top; when the stage count is zero
-		// the list is empty and the second branch indexes -1.
+		// the list is empty and neither branch runs.
 		if(m_iSelectOrdealNum == 0 && m_SP.m_ChildList.Count > 0)
 		{
 			cGUIPanel WinButton = m_SP.m_ChildList[m_iOrdealStage-1] as cGUIPanel;
 			OrdealMouseClick(WinButton);
 		}
-		else if(m_iSelectOrdealNum >0)
+		else if(m_iSelectOrdealNum >0 && m_SP.m_ChildList.Count > 0)
 		{
 			cGUIPanel WinButton = m_SP.m_ChildList[m_iOrdealStage-1] as cGUIPanel;
 			OrdealMouseClick(WinButton);
