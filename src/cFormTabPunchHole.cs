@@ -360,6 +360,7 @@ public class cFormTabPunchHole : cFormCommonTab
 		text = "Assets/Resources/Interface/Texture/Btn156.tga";
 		m_btnShowBank.SetIcon(text);
 		m_HeroList.ClearSelect();
+		m_cSelectEquip = null;
 		m_iEnhanceShowType = 1;
 		SetFormEnhacneEquipItem(m_iEnhanceShowType);
 	}
