@@ -133,6 +133,7 @@ public class cFormWarChallenge32To8 : cGUIForm
 	public override void  OnHide()
 	{
 		m_iChallengeType = 0;
+		m_iStage = (int) eStage.eShowIcon;
 		m_PlayerListOld = new System.Collections.ArrayList();
 		m_PlayerListNew = new System.Collections.ArrayList();
 	}
