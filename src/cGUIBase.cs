@@ -500,9 +500,9 @@ public partial class cGUIBase
 		int r = color >> 16;
 		int g = (color & 65280) >> 8;
 		int b = color & 255;
-		// Channels are passed as 0 to 255 and not scaled back to 0 to 1, so this is no inverse of
-		// ColorToInt.
-		return new Color(r,g,b);
+		// Channels are scaled from 0 to 255 back to 0 to 1, so this undoes ColorToInt apart from
+		// alpha.
+		return new Color(r / 255f,g / 255f,b / 255f);
 	}
 	public virtual  Vector2 CalcCenterPos(Rect rc,string str)
 	{
