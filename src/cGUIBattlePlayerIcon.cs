@@ -197,12 +197,15 @@ public class cGUIBattlePlayerIcon : cGUIPanel {
                         break;
                 }
 
-                // A troop count of zero or less hides the count, but a later positive count only
-                // sets the caption and does not show it again.
+                // A troop count of zero or less hides the count; a later positive count sets the
+                // caption and shows it again.
                 if(iTicket <= 0)
                         m_NumberIcon.Hide();
                 else
+                {
                         m_NumberIcon.SetCaption(iTicket.ToString());
+                        m_NumberIcon.Show();
+                }
              
         }
 
