@@ -188,6 +188,7 @@ public class cGUIComboGrid : cGUIBase {
                 obj.m_OnMouseMoveIndexEvent = m_OnMouseMoveIndexEvent;
                 obj.m_OnMouseExitIndexEvent = m_OnMouseExitIndexEvent;
                 obj.m_Texture = m_Texture;
+                obj.m_BGRect = m_BGRect;
                 return obj;
         }
 }
