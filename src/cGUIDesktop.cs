@@ -84,7 +84,7 @@ public class cGUIDesktop : MonoBehaviour
         if (Event.current.isKey && Event.current.type==EventType.keyDown)
         {
             if (g_EditFocus!=null && g_EditFocus.m_OnKeyDown!=null)
-                g_EditFocus.m_OnKeyDown(g_Focus, Event.current.keyCode);
+                g_EditFocus.m_OnKeyDown(g_EditFocus, Event.current.keyCode);
             else
                 if (g_Focus!=null && g_Focus.m_OnKeyDown!=null)
                     g_Focus.m_OnKeyDown(g_Focus, Event.current.keyCode);
@@ -208,7 +208,7 @@ public class cGUIDesktop : MonoBehaviour
         Vector2 ret = new Vector2(pt.x, pt.y);
         // In scale mode, screen points are mapped back into the 960x640 layout space, so hit tests
         // match the GUI matrix set in OnGUI.
-        if (m_ScaleMode) ret = new Vector2( ret.x/m_ScaleRate - ClipRect.x, ret.y/m_ScaleRate - ClipRect.y );
+        if (m_ScaleMode) ret = new Vector2( (ret.x - ClipRect.x)/m_ScaleRate, (ret.y - ClipRect.y)/m_ScaleRate );
         return ret;
     }
     /// <summary>
