@@ -109,6 +109,7 @@ private string m_strText = string.Empty;
         pNew.m_strText = this.m_strText;
         pNew.m_iMaxLength = this.m_iMaxLength;
         pNew.m_strControlName = this.m_strControlName;
+        pNew.m_EditType = this.m_EditType;
         pNew.m_OnEnter = this.m_OnEnter;
         return pNew;
     }
