@@ -134,6 +134,10 @@ public class cGUIItemIcon: cGUIPanel
 		m_ItemIcon.OnPaint();
 		m_ItemTimeIcon.OnPaint();
 		m_LockIcon.OnPaint();		
+		GUI.EndGroup ();
+		
+		// The name band may lie below the slot, so it is painted in a group that reaches down to it.
+		GUI.BeginGroup (new Rect(m_Rect.x, m_Rect.y, m_Rect.width, Mathf.Max(m_Rect.height, m_ItemNameLabel.m_Rect.yMax)));
 		m_ItemNameLabel.OnPaint();
 	
 		
@@ -302,8 +306,13 @@ public class cGUIItemIcon: cGUIPanel
 	
 	public override cGUIBase Clone()
 	{
-		cGUIPanel pIcon=new cGUIPanel( );
+		cGUIItemIcon pIcon=new cGUIItemIcon( );
 		CopyTo( pIcon );
+		pIcon.m_ItemIcon		=m_ItemIcon.Clone() as cGUIPanel;
+		pIcon.m_ItemTimeIcon	=m_ItemTimeIcon.Clone() as cGUIPanel;
+		pIcon.m_SeletcIcon		=m_SeletcIcon.Clone() as cGUIPanel;
+		pIcon.m_LockIcon		=m_LockIcon.Clone() as cGUIPanel;
+		pIcon.m_ItemNameLabel	=m_ItemNameLabel.Clone() as cGUILabel;
 		
 		pIcon.m_OnDrawEvent		=this.m_OnDrawEvent;
 		
