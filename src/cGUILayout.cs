@@ -193,10 +193,14 @@ public class cGUILayout : cGUIBase {
             m_ScrollPos.y = m_PreScrollPos.y;
          Vector2 scrollPositionTemp = GUILayout.BeginScrollView( m_ScrollPos , false, false ,GUILayout.Width(m_Rect.width), GUILayout.Height(m_Rect.height));
          // If the scroll view reports a different position than the one requested, nothing is
-         // drawn this frame and m_PreScrollPos stays set for the next frame.
+         // drawn this frame and the next frame draws without re-applying the saved position.
          if(  m_PreScrollPos.y > 0 && scrollPositionTemp.y != m_ScrollPos.y )
          {
+            m_PreScrollPos.y = 0;
             GUILayout.EndScrollView();
+            GUI.skin.verticalScrollbar.fixedWidth = s;
+            GUI.skin.horizontalScrollbar.fixedWidth = ori_w;
+            GUI.skin.horizontalScrollbar.fixedHeight = ori_h;
             GUILayout.EndArea();
             return;
          }
@@ -365,6 +369,8 @@ public class cGUILayout : cGUIBase {
          GUI.Label(new Rect(rect.x - 2, rect.y  , rect.width, rect.height), str, phrase.style);
          GUI.Label(new Rect(rect.x  , rect.y - 2 , rect.width, rect.height), str, phrase.style); 
       }
+      if (m_iShadowMode != 1 && m_iShadowMode != 2)
+         rect = GUILayoutUtility.GetRect(new GUIContent(str), phrase.style);
       if (rect.width == 0)
          rect = GUILayoutUtility.GetLastRect();
       GUI.color = currentTextColor;
@@ -529,7 +535,7 @@ public class cGUILayout : cGUIBase {
             Int32 checkCount = CheckWordSize(pLine, checkPos);
             pCheck.text = pLine.Substring(totalW, checkLen + checkCount);
             v = r.CalcSize(pCheck);
-            if (m_FinalW + v[0] > width) {
+            if (m_FinalW + v[0] > width && (checkLen > 0 || m_FinalW > 0)) {
                pLine = pLine.Insert(checkPos, "\n");
                totalW = checkPos + 1;
                m_FinalW = 0;
@@ -567,6 +573,9 @@ public class cGUILayout : cGUIBase {
    }
 
    public override void OnResize() {
+      if (m_Phrases == null) return;
+      m_iCurrentLineCount = 0;
+      m_FinalW = 0;
       foreach (cLayoutPhrase phrase in m_Phrases) {
       FormatPhrases(phrase);
    	}
@@ -713,7 +722,9 @@ public class cGUILayout : cGUIBase {
       String cmdParam = str.Substring(minPos + cmdLen, paramLen);
       if (cmdMatch == 0) {
          String[] paramAry = cmdParam.Split( char.Parse( "," ) );
-         cEquipItem equipItem = new cEquipItem(int.Parse( paramAry[0] ));
+         Int32 itemId;
+         if (!int.TryParse( paramAry[0], out itemId )) return endPos + 1;
+         cEquipItem equipItem = new cEquipItem(itemId);
          String showTxt = "[" + equipItem.GetItemName() + "]";
          String data = "item," + cmdParam;
          style.normal.textColor = cGUIDesktop.g_GUIColor[equipItem.GetQualityColor()];
@@ -780,9 +791,11 @@ public class cGUILayout : cGUIBase {
       String cmdParam = str.Substring(minPos + cmdLen, paramLen);
       if (cmdMatch == 0) {
          String[] paramAry = cmdParam.Split( char.Parse( "," ) );
-         // Only the first comma field is used as the item id, and it must parse as an integer. The
-         // full parameter is kept as the link data.
-         cEquipItem equipItem = new cEquipItem(int.Parse( paramAry[0] ));
+         // Only the first comma field is used as the item id; a tag whose id is not an integer is
+         // skipped. The full parameter is kept as the link data.
+         Int32 itemId;
+         if (!int.TryParse( paramAry[0], out itemId )) return endPos + 1;
+         cEquipItem equipItem = new cEquipItem(itemId);
          String showTxt = equipItem.GetItemName();
          String data = cmdParam;
          style.normal.textColor = cGUIDesktop.g_GUIColor[equipItem.GetQualityColor()];

@@ -46,7 +46,7 @@ namespace UnityEngine
 			return r;
 		}
 
-		static Rect ControlRect(GUIContent content, GUIStyle style)
+		internal static Rect ControlRect(GUIContent content, GUIStyle style)
 		{
 			if (style == null) style = new GUIStyle();
 			Vector2 size = style.CalcSize(content);
@@ -105,5 +105,6 @@ namespace UnityEngine
 	public static class GUILayoutUtility
 	{
 		public static Rect GetLastRect() { return GUILayout.s_LastRect; }
+		public static Rect GetRect(GUIContent content, GUIStyle style) { return GUILayout.ControlRect(content, style); }
 	}
 }
