@@ -62,8 +62,8 @@ public class cGUIList : cGUIBase {
 		}
 		obj.m_OnMouseClick = OnItemClick ;
 		
-		// Items are stacked by index, so item 3 with height 24 sits at y = 72; RemoveItem does not
-		// restack positions.
+		// Items are stacked by index, so item 3 with height 24 sits at y = 72; RemoveItem
+		// restacks positions.
 		obj.m_Rect.y = index * m_iItemHeight ;
 		// Leaves 16 pixels for the vertical scroll bar.
 		if ( m_bShowScrollBar ) obj.m_Rect.width = obj.m_Rect.width - 16 ;
@@ -155,6 +155,7 @@ public class cGUIList : cGUIBase {
 		for ( int i = 0 ; i < m_ScrollView.m_ChildList.length ; i++ )
 		{
 			(m_ScrollView.m_ChildList[i] as cGUILabel).m_iTag = i ;
+			(m_ScrollView.m_ChildList[i] as cGUILabel).m_Rect.y = i * m_iItemHeight ;
 		}
 	}
 
