@@ -95,9 +95,8 @@ public class cMapUICtrlBase
 
 	public static bool CheckGlobalActIndex(int inState)
 	{
-		// Only index 0, IsAnyVisible, passes this check, so GlobalAction can never show, hide or
-		// hit-test.
-		return inState >= 0 && inState < 1;
+		// Five global actions, matching ACT_COUNT.
+		return inState >= 0 && inState < 5;
 	}
 
 	public virtual void SetDefaultAction()
