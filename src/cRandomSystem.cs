@@ -134,11 +134,11 @@ public class cRandomSystem
                 // Reseeding from the frame count, and from the time if the same index repeats,
                 // makes it less likely that the icon shown twice in a row is the same.
                 Random.seed = Time.renderedFrameCount;
-                index = Random.Range(0, this.GetIconCount() - 1);
+                index = Random.Range(0, this.GetIconCount());
                 if (m_iTemp == index)
                 {
                     Random.seed = (int)(Time.time * 1000);
-                    index = Random.Range(0, this.GetIconCount() - 1);
+                    index = Random.Range(0, this.GetIconCount());
                 }
                 if (Time.renderedFrameCount == 0)
                 {
