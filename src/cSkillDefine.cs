@@ -378,7 +378,8 @@ public class cSkillDefine
                 if(iClose < 0)
                 {
                     Debug.Log("SkillDefine解析失敗! { 與 } 數量不相符 KeyWord = " + szKeyWord + "\n szScript = " + szScript);
-                    szScript = szScript.Remove(iStart, iLastClose - iStart);
+                    if(iLastClose >= iStart)
+                        szScript = szScript.Remove(iStart, iLastClose - iStart);
                     break;
                 }
                 if(iOpen > iClose || iOpen < 0)
