@@ -36,13 +36,13 @@ public class cUI3DBoardHelper
 		switch( m_eAlien )
 		{
 		case eAlign.eAlignTop:
-			m_v3Position.y =	m_Bounds.max.y;
+			m_v3Position.y +=	m_Bounds.max.y;
 			break;
 		case eAlign.eAlignCenter:
-			m_v3Position.y =	m_Bounds.center.y;
+			m_v3Position.y +=	m_Bounds.center.y;
 			break;
 		case eAlign.eAlignBottom:
-			m_v3Position.y =	m_Bounds.min.y;
+			m_v3Position.y +=	m_Bounds.min.y;
 			break;
 		}
 		
@@ -83,9 +83,8 @@ public class cUI3DBoardHelper
 		if(!child)	return;
 		Transform t = child.gameObject.transform;
 		Vector3 v = child.bounds.max - child.bounds.min;
-		// Example: a renderer spanning 2x3x4 in world units, at unit scale with no rotation, gives
-		// bounds from (-1,0,-2) to (1,3,2): centred on x and z, rising from zero in y.
-		v = (Vector3)(t.localToWorldMatrix * v);
+		// Example: a renderer spanning 2x3x4 in world units gives bounds from (-1,0,-2) to
+		// (1,3,2): centred on x and z, rising from zero in y.
         // Subtracting the transformed origin leaves the size vector with the translation removed.
         Vector3 vPos = (Vector3)(t.localToWorldMatrix * Vector3.zero);
         v = v - vPos;
