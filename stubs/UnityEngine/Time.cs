@@ -35,6 +35,7 @@ namespace UnityEngine
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
 	}
