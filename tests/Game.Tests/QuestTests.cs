@@ -262,6 +262,10 @@ public class QuestTests
 	{
 		GameSession s = GameSession.InCity();
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[0] == 13801001L));                  // CT_CMedal at login
+		int got = main.g_PlayerProp.NUM_GetMedal.Count;
+		string medals = "CT_CMedal la:0,13801001,0,0,0,0 la:13801001,13801002 {13801003 3 13801004 0} {13801001 20}";
+		s.Reply(medals, medals);                                      // sent again: no medal is listed twice
+		Assert.Equal(got, main.g_PlayerProp.NUM_GetMedal.Count);
 		s.Reply("CT_CMedalChange b:3 l:13801003 l:0");
 		cFormMedalObtain won = s.Form<cFormMedalObtain>();
 		Assert.True(s.WaitFor(() => won.IsVisible()));
