@@ -215,6 +215,20 @@ public class BattleTests
 		Leave(s);
 	}
 
+	// Job 41: rounds that come out of order, the first only after the models have loaded, still play out.
+	[Fact]
+	public void RoundsOutOfOrderStillPlay()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply(Init.Replace("b:1 la:", "b:2 la:"), "CT_CombatData \"T1\" b:2 [[[1 10401001 1 20 1 [10 30]]]]");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains(Msg("battlescene_0005")), 600));
+		cBattleCharacter foe = main.g_BattleSceneManager.GetBattleCharacter(1, 0);
+		s.Reply("CT_CombatData \"T1\" b:1 [[[1 10401001 0 20 1 [10 30]]]]");
+		PlayToReward(s);
+		Assert.True(foe.IsDead());
+		Leave(s);
+	}
+
 	// Job 41: the speed button sets the battle speed and the end button skips to the result.
 	[Fact]
 	public void SpeedAndSkipButtons()
