@@ -215,6 +215,20 @@ public class BattleTests
 		Leave(s);
 	}
 
+	// Job 41: each side's companion (HeroPet: 16001001 火靈, 16001002 水靈) bears its own name.
+	[Fact]
+	public void CompanionsBearTheirOwnNames()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply(Init.Replace("la:0,0,0,0", "la:16001001,5,16001002,7"), Rounds);
+		Assert.True(s.WaitFor(() => main.g_BattleSceneManager.GetBattleCharacter(1, 9) != null, 600));
+		Assert.Equal("火靈", main.g_BattleSceneManager.GetBattleCharacter(0, 9).m_szName);
+		Assert.Equal("水靈", main.g_BattleSceneManager.GetBattleCharacter(1, 9).m_szName);
+		Assert.True(Shown(s, s.Form<cFormBattleScene>(), 600));
+		s.Tap(s.Form<cFormBattleScene>().m_pBtnSpeedEnd);
+		Leave(s);
+	}
+
 	// Job 41: rounds that come out of order, the first only after the models have loaded, still play out.
 	[Fact]
 	public void RoundsOutOfOrderStillPlay()
