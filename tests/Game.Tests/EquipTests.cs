@@ -373,6 +373,28 @@ public class EquipTests
 		}
 	}
 
+	// Job 28: a quick tap on another weapon only selects it; it goes into a merge slot on a second tap.
+	[Fact]
+	public void HeroWeaponQuickTapOnAnotherWeaponSelectsIt()
+	{
+		GameSession s = GameSession.InCity();
+		s.CastleLevel(60);
+		try {
+			s.BuildingButton(House, 2);
+			cFormHeroWeapon tab = Opened<cFormHeroWeapon>(s, eFormCommonTab.eTabHeroWeapon);
+			TapInnerTab(s, tab.m_Tab, 1);
+			Vector2 w1 = GameSession.OnScreen(Icon(tab.m_SP, "W1")), w2 = GameSession.OnScreen(Icon(tab.m_SP, "W2"));
+			FrameLoop.Tap(w1.x, w1.y);
+			s.Step(3);
+			FrameLoop.Tap(w2.x, w2.y);
+			s.Step(12);
+			Assert.Equal(2, tab.m_SP.m_ChildList.length);
+			Assert.Equal("W2", tab.m_cSelectEquip.m_strGUID);
+		} finally {
+			s.CastleLevel(30);
+		}
+	}
+
 	// Job 27: the house of alchemy's second button opens the material recipes with the login's material
 	// counts; a recipe with every material makes its gear, one short of materials can't be made.
 	[Fact]
