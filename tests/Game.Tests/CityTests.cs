@@ -232,6 +232,25 @@ public class CityTests
 		}
 	}
 
+	// Job 31: with "don't ask again" on, finishing the second queue is priced by that queue, not the first (free) one.
+	[Fact]
+	public void FinishingTheSecondQueueWithoutAskingNeedsGold()
+	{
+		GameSession s = GameSession.InCity();
+		int gold = main.g_PlayerProp.iResGold;
+		s.Reply("CT_CoolDown w:2 l:150 w:1 w:0 w:0", "CT_PropLong w:13 l:0");	// 1 gold to finish
+		main.g_PlayerProp.m_bSpendFlag[0] = true;
+		try {
+			s.Tap(GameSession.Find(s.Form<cFormMainTop>(), "InfoBtn", 1));
+			s.Tap(GameSession.Find(s.Form<cFormDoList>(), "item", 1));
+			Assert.Contains(Msg("multiuse_0003"), s.ScreenText());
+			Assert.DoesNotContain(s.Sent, c => c.StartsWith("clean_cd"));
+		} finally {
+			main.g_PlayerProp.m_bSpendFlag[0] = false;
+			s.Reply("CT_CoolDown w:2 l:0 w:0 w:0 w:0", "CT_PropLong w:13 l:" + gold);
+		}
+	}
+
 	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)s.Form<cFormCommon>().GetTab(tab); }
 
 	// Job 32: the city hall's first button asks for the levy tab (CT_LevyUI fills it); collecting sends
