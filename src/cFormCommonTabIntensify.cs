@@ -332,7 +332,7 @@ public class cFormCommonTabIntensify : cFormCommonTab
 			// target hero's current level, times 0.2, times (1 + rank), times the mode ratio. For
 			// example, with a requirement of 1000 at rank 2 in mode 1, 1000 * 0.2 * 3 * 1.5 = 900.
 			float fExp = main.g_StringTable.GetInt(("1590"+iSkillRank+"0"+sLevel+(m_Hero[1].m_iStuntLevel -1).ToString()), "herp_sp_exp")
-										* 0.2f * (1+iSkillRank) * float.Parse(m_sRatio[m_iMode]);
+										* 0.2f * (1+iSkillRank) * float.Parse(m_sRatio[m_iMode], System.Globalization.CultureInfo.InvariantCulture);
 			int iExp = (int)fExp;
 			m_OrientationLabel.SetCaption(iExp.ToString());
 		}
