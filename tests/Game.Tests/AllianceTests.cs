@@ -156,6 +156,27 @@ public class AllianceTests
 		}
 	}
 
+	// Job 49: the leader's bulletin button opens the editor after paging the list, which keeps the own
+	// alliance on view.
+	[Fact]
+	public void LeaderEditsTheBulletinAfterPagingTheList()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			s.Reply("CT_PropString w:15 \"Lions\"");
+			s.Reply("CT_PropShort w:16 w:8");
+			cFormCommonTabAllianceAll all = OpenAlliance(s);
+			Assert.True(s.WaitFor(() => all.m_LblAllianceName.m_strCaption == "Lions" && all.m_BtnBulletin.IsVisible()));
+			s.Reply("CT_AleSortList w:2 w:1 [[\"Knights\" 65793] [\"Dragons\" 131586]] l:2");
+			s.Tap(all.m_BtnR);
+			Assert.Equal("Lions", all.m_LblAllianceName.m_strCaption);
+			s.Tap(all.m_BtnBulletin);
+			Assert.True(s.Form<cFormAlliancePost>().IsVisible());
+		} finally {
+			NoAlliance(s);
+		}
+	}
+
 	/// <summary>Taps the button of the n-th row the war list built from its sample.</summary>
 	static void TapWarRow(GameSession s, cFormWarList list, int n)
 	{
