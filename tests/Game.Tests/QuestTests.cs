@@ -294,6 +294,32 @@ public class QuestTests
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[0] == 0L));
 	}
 
+	// Job 54: a medal dragged from the list and let go away from the wear slots is not worn by a later tap
+	// on an empty slot; dropped on the slot, it is.
+	[Fact]
+	public void MedalDroppedOffTheSlotsIsNotWornByALaterTap()
+	{
+		GameSession s = GameSession.InCity();
+		s.Reply("CT_CMedalChange b:3 l:13801003 l:0");
+		cFormMedalObtain won = s.Form<cFormMedalObtain>();
+		Assert.True(s.WaitFor(() => won.IsVisible()));
+		s.Tap(won.m_OpenMedal);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabMedal)));
+		s.Step(5);
+		cFormCommonTabMedal tab = (cFormCommonTabMedal)s.Common().GetTab(eFormCommonTab.eTabMedal);
+		FrameLoop.DrawnItem medal = FrameLoop.LastFrame.First(d => d.Text == "百戰勳章");
+		FrameLoop.Drag(medal.Rect.center.x, medal.Rect.center.y, medal.Rect.center.x, medal.Rect.center.y + 20, 2, 8);
+		s.Step(20);
+		Assert.Equal(0, main.g_PlayerProp.NUM_WearMedal[3]);
+		int sent = s.Sent.Count;
+		s.Tap(tab.m_WearMedal[3]);
+		s.Step(10);
+		Assert.DoesNotContain(s.Sent.Skip(sent), c => c.StartsWith("medal 1 "));
+		Vector2 slot = GameSession.OnScreen(tab.m_WearMedal[3]);
+		FrameLoop.Drag(medal.Rect.center.x, medal.Rect.center.y, slot.x, slot.y, 10, 8);   // dropped on the slot, it is worn
+		Assert.True(s.WaitSent("medal 1 13801002 4"));
+	}
+
 	// Job 52: the daily quest tab (from level 25) asks for the day's quest (ST_QuestLog 8); the server's
 	// CT_QuestShow 2 fills it and the HUD tracker's daily line.
 	[Fact]
