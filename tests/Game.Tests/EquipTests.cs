@@ -302,6 +302,24 @@ public class EquipTests
 		s.Reply("CT_PropLong w:14 l:3000");
 	}
 
+	// The gold dig asks first; cancelling it digs nothing.
+	[Fact]
+	public void ExploreForGoldCancelledDigsNothing()
+	{
+		GameSession s = GameSession.InCity();
+		main.g_PlayerProp.m_bSpendFlag[30] = false;
+		s.BuildingButton(Smithy, 3);
+		cFormExplore tab = Opened<cFormExplore>(s, eFormCommonTab.eTabExplore);
+		Assert.True(s.WaitFor(() => tab.m_iSelectNum == 1));
+		s.Tap(tab.m_BtnForce);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("金幣探索需要20金幣，確定嗎？")));
+		s.Tap(ask.button[1]);
+		s.Step(30);
+		Assert.False(ask.IsVisible());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("explore 2"));
+	}
+
 	// The volcano costs 5000 crystals, more than the player has: the code asks to levy instead.
 	[Fact]
 	public void ExploreNeedsCrystals()
