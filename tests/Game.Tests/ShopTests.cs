@@ -37,6 +37,26 @@ public class ShopTests
 		Assert.DoesNotContain("shop 2 10204101", s.Sent);
 	}
 
+	// Shown again, the limited shop lists its stock once, with the first item chosen.
+	[Fact]
+	public void SmithyShopShownAgainListsItOnce()
+	{
+		GameSession s = GameSession.InCity();
+		s.BuildingButton(Smithy, 1);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabPersonShop)));
+		cFormPersonShop shop = (cFormPersonShop)s.Common().GetTab(eFormCommonTab.eTabPersonShop);
+		Assert.True(s.WaitFor(() => shop.m_ShopList.Count == 2));
+		s.Tap(80 + 20 + 125 + 50, 40 + 60 + 20 + 50);      // the second item
+		Assert.Equal("9000", shop.m_pLblMoney.GetCaption());
+		s.TapTab(eFormCommonTab.eTabItemMall);
+		Assert.True(s.WaitSent("shop 4 0"));
+		s.TapTab(eFormCommonTab.eTabPersonShop);
+		Assert.True(s.WaitFor(() => s.Common().IsCurrentTab(eFormCommonTab.eTabPersonShop) && shop.m_ShopList.Count == 2));
+		s.Step(10);
+		Assert.Equal(2, shop.m_SP.m_ChildList.length);
+		Assert.Equal("300", shop.m_pLblMoney.GetCaption());
+	}
+
 	// Job 61: the top bar's VIP button shows the player's VIP level, the experience to the next one and
 	// the benefits page by page.
 	[Fact]
