@@ -52,6 +52,17 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("oh *** it, *** again")));
 	}
 
+	// A chat line whose item tag has no number for an id still shows the rest of the line.
+	[Fact]
+	public void ChatLineWithItemTagWithoutIdShows()
+	{
+		GameSession s = GameSession.InCity();
+		s.Tap(s.BottomButton(7));
+		s.Reply("CT_Channel b:5 \"Bob\" \"look at [item:sword] here\" ba: b:0 {}");
+		s.Reply("CT_Channel b:5 \"Bob\" \"and [item:shield] there\" ba: b:1 {}");
+		Assert.True(s.WaitFor(() => s.ScreenText().Contains(" here") && s.ScreenText().Contains(" there")));
+	}
+
 	static cFormCommonTabMailBox OpenMail(GameSession s)
 	{
 		s.Tap(s.BottomButton(6));
