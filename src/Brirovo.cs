@@ -63,14 +63,14 @@ public class Brirovo : MonoBehaviour
 	 		Screen.autorotateToLandscapeLeft = false;
 			Screen.autorotateToLandscapeRight = false;
 			Screen.autorotateToPortrait = false;
-			Screen.autorotateToPortrait = false;
+			Screen.autorotateToPortraitUpsideDown = false;
 	 	}
 	 	else if(autoOrientation == "1")
 	 	{
 			Screen.autorotateToLandscapeLeft = true;
 			Screen.autorotateToLandscapeRight = true;
 			Screen.autorotateToPortrait = false;
-			Screen.autorotateToPortrait = false;
+			Screen.autorotateToPortraitUpsideDown = false;
 	 	}
 		Debug.Log("the final promptvalue is :" + m_PromptValue);
 	 	// This runs last so the Java side receives the final channel code, whether it came from
