@@ -302,6 +302,24 @@ public class EquipTests
 		s.Reply("CT_PropLong w:14 l:3000");
 	}
 
+	// The gold dig asks first; cancelling it digs nothing.
+	[Fact]
+	public void ExploreForGoldCancelledDigsNothing()
+	{
+		GameSession s = GameSession.InCity();
+		main.g_PlayerProp.m_bSpendFlag[30] = false;
+		s.BuildingButton(Smithy, 3);
+		cFormExplore tab = Opened<cFormExplore>(s, eFormCommonTab.eTabExplore);
+		Assert.True(s.WaitFor(() => tab.m_iSelectNum == 1));
+		s.Tap(tab.m_BtnForce);
+		cFormAskSpend ask = s.Form<cFormAskSpend>();
+		Assert.True(s.WaitFor(() => ask.IsVisible() && s.ScreenText().Contains("金幣探索需要20金幣，確定嗎？")));
+		s.Tap(ask.button[1]);
+		s.Step(30);
+		Assert.False(ask.IsVisible());
+		Assert.DoesNotContain(s.Sent, c => c.StartsWith("explore 2"));
+	}
+
 	// The volcano costs 5000 crystals, more than the player has: the code asks to levy instead.
 	[Fact]
 	public void ExploreNeedsCrystals()
@@ -368,6 +386,28 @@ public class EquipTests
 			s.Reply("CT_InvDel \"W3\" l:0");
 			s.Reply("CT_InvAdd \"W1\" l:10208101 l:0 w:0 {101 1}");
 			s.Reply("CT_InvAdd \"W2\" l:10208101 l:0 w:0 {101 1}");
+		} finally {
+			s.CastleLevel(30);
+		}
+	}
+
+	// Job 28: a quick tap on another weapon only selects it; it goes into a merge slot on a second tap.
+	[Fact]
+	public void HeroWeaponQuickTapOnAnotherWeaponSelectsIt()
+	{
+		GameSession s = GameSession.InCity();
+		s.CastleLevel(60);
+		try {
+			s.BuildingButton(House, 2);
+			cFormHeroWeapon tab = Opened<cFormHeroWeapon>(s, eFormCommonTab.eTabHeroWeapon);
+			TapInnerTab(s, tab.m_Tab, 1);
+			Vector2 w1 = GameSession.OnScreen(Icon(tab.m_SP, "W1")), w2 = GameSession.OnScreen(Icon(tab.m_SP, "W2"));
+			FrameLoop.Tap(w1.x, w1.y);
+			s.Step(3);
+			FrameLoop.Tap(w2.x, w2.y);
+			s.Step(12);
+			Assert.Equal(2, tab.m_SP.m_ChildList.length);
+			Assert.Equal("W2", tab.m_cSelectEquip.m_strGUID);
 		} finally {
 			s.CastleLevel(30);
 		}
