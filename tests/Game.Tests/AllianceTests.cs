@@ -1,4 +1,4 @@
-// Alliance jobs (issue 11): the alliance (function menu's alliance button: browse, apply, create, members,
+// Alliance jobs: the alliance (function menu's alliance button: browse, apply, create, members,
 // applications, posts, technology donations), the alliance and resource wars, the challenge tournament.
 // The server's answers are in stubs/GameServer/data/server.txt ("alliance N ...", "war_battle ...",
 // "challenge ..."); flags and technologies in KOGD/GameData AllianceFlag and AllianceTech.
@@ -29,7 +29,7 @@ public class AllianceTests
 		GameSession.InCity();
 	}
 
-	// Job 49: the alliance button lists the server's alliances; one of the player's kingdom takes an
+	// The alliance button lists the server's alliances; one of the player's kingdom takes an
 	// application, which can be revoked.
 	[Fact]
 	public void AllianceButtonListsAlliancesAndTakesAnApplication()
@@ -63,7 +63,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 49: a new alliance's name must be 4-14 letters (2-7 characters) without symbols (the code's own
+	// A new alliance's name must be 4-14 letters (2-7 characters) without symbols (the code's own
 	// messages); a good one founds it, and the player leads it with its tabs.
 	[Fact]
 	public void CreatingRefusesBadNamesThenFoundsTheAlliance()
@@ -98,7 +98,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 49: the leader of Lions sees its members, accepts an applicant, posts the board and donates
+	// The leader of Lions sees its members, accepts an applicant, posts the board and donates
 	// crystals to a technology.
 	[Fact]
 	public void LeaderManagesMembersApplicantsBoardAndTechnology()
@@ -156,7 +156,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 49: the leader's bulletin button opens the editor after paging the list, which keeps the own
+	// The leader's bulletin button opens the editor after paging the list, which keeps the own
 	// alliance on view.
 	[Fact]
 	public void LeaderEditsTheBulletinAfterPagingTheList()
@@ -185,7 +185,7 @@ public class AllianceTests
 		s.TapIn(list.m_ScrollPanel, new cGUIPanel { m_Rect = new Rect(row.m_Rect.x + b.x, row.m_Rect.y + b.y, b.width, b.height) });
 	}
 
-	// Job 50: the function menu's war list → the resource war's sign-up → the war with both sides, the
+	// The function menu's war list → the resource war's sign-up → the war with both sides, the
 	// attackers' list, a cheer the player can't pay (the code's own message), one paid (the server's
 	// answer: the side's attack raised, the cheer's cooldown) and the server's reward.
 	[Fact]
@@ -247,7 +247,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 51: the war list's tournament → its info → the 64 ring from the server; a challenge, after which
+	// The war list's tournament → its info → the 64 ring from the server; a challenge, after which
 	// the ring's cooldown holds the next one back; the fight's report; the main hero's choice.
 	[Fact]
 	public void TournamentRingChallengesAndTakesTheMainHero()
@@ -297,7 +297,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 51: the server's brackets after the 64 ring: 32-to-8 lists the players left (the player among
+	// The server's brackets after the 64 ring: 32-to-8 lists the players left (the player among
 	// them), then the last four and the final open in turn, each closing the stage before and showing its
 	// players' names; the status button brings the player's bracket fight report.
 	[Fact]
@@ -338,7 +338,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 51: supporting one of the last four costs 5000 crystals; with fewer, the code offers the levy
+	// Supporting one of the last four costs 5000 crystals; with fewer, the code offers the levy
 	// (its own message) instead of the confirmation, and sends nothing.
 	[Fact]
 	public void TournamentSupportWithoutCrystalsOffersTheLevy()
@@ -361,7 +361,7 @@ public class AllianceTests
 		}
 	}
 
-	// Job 50: the war's area fights come from the server (CT_CombatRaid, then each fight's rounds): the
+	// The war's area fights come from the server (CT_CombatRaid, then each fight's rounds): the
 	// alliance battle scene shows both alliances and the fight, then its reward; exit leaves the scene.
 	[Fact]
 	public void AllianceBattlePlaysTheServersAreaFight()

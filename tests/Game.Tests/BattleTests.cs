@@ -1,4 +1,4 @@
-// Battle jobs (issue 10): campaign raids, battle playback and rewards, party raids, hero duel, arena,
+// Battle jobs: campaign raids, battle playback and rewards, party raids, hero duel, arena,
 // ordeal tower, world boss and hunt. Server replies: stubs/GameServer/data/server.txt ("Battle jobs");
 // skill scripts: src/Resources/KOGD/SkillDefine.txt; tables: KOGD/GameData/TWN/Raid*, Hunt, Ordeal*, WorldBoss.
 using System;
@@ -56,7 +56,7 @@ public class BattleTests
 			s.Tap(GameSession.Find(ask, "Button", 0));
 	}
 
-	// Job 40: bottom bar → chapter → section → stage (the server's mob data) → attack → the fight, from the
+	// Bottom bar → chapter → section → stage (the server's mob data) → attack → the fight, from the
 	// city and from the world map; after 離開 neither map is drawn under the stage list.
 	[Theory]
 	[InlineData(false)]
@@ -107,7 +107,7 @@ public class BattleTests
 		Assert.DoesNotContain("洛陽", s.ScreenText());	// nor the world map
 	}
 
-	// Job 40: a lost stage below level 41 shows the defeat hint (cFormLoseGuide) over the stage list after 離開.
+	// A lost stage below level 41 shows the defeat hint (cFormLoseGuide) over the stage list after 離開.
 	[Fact]
 	public void LostRaidShowsTheDefeatHint()
 	{
@@ -142,7 +142,7 @@ public class BattleTests
 		s.Reply("CT_PropLong w:24 l:65793");	// as in [enter]
 	}
 
-	// Job 40: the lead button asks the server for players who can lead the stage; picking one sends it, and the
+	// The lead button asks the server for players who can lead the stage; picking one sends it, and the
 	// helper's fight follows; the dialog, closed as it began, stays closed after 離開, and so does the stage list:
 	// the fight comes back to the city, whose battle button opens the campaign again.
 	[Fact]
@@ -177,7 +177,7 @@ public class BattleTests
 		main.g_PlayerProp.m_bGuide = false;	// set until the next raid action; it hides a fight's rewards
 	}
 
-	// Job 40: attacking with no hero in the formation shows the code's own message and sends nothing.
+	// Attacking with no hero in the formation shows the code's own message and sends nothing.
 	[Fact]
 	public void RaidAttackWithoutAHeroIsRefused()
 	{
@@ -193,7 +193,7 @@ public class BattleTests
 		s.Reply(Hero);
 	}
 
-	// Job 41: the server's rounds play out on the battle scene; damage reaches the heroes' HP and the fight ends.
+	// The server's rounds play out on the battle scene; damage reaches the heroes' HP and the fight ends.
 	[Fact]
 	public void BattlePlaysTheServersRounds()
 	{
@@ -215,7 +215,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 41: each side's companion (HeroPet: 16001001 火靈, 16001002 水靈) bears its own name.
+	// Each side's companion (HeroPet: 16001001 火靈, 16001002 水靈) bears its own name.
 	[Fact]
 	public void CompanionsBearTheirOwnNames()
 	{
@@ -229,7 +229,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 41: rounds that come out of order, the first only after the models have loaded, still play out.
+	// Rounds that come out of order, the first only after the models have loaded, still play out.
 	[Fact]
 	public void RoundsOutOfOrderStillPlay()
 	{
@@ -243,7 +243,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 41: the speed button sets the battle speed and the end button skips to the result.
+	// The speed button sets the battle speed and the end button skips to the result.
 	[Fact]
 	public void SpeedAndSkipButtons()
 	{
@@ -262,7 +262,7 @@ public class BattleTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// Job 41 rule: heal events raise HP, damage events lower it (event codes 3 and 1).
+	// Heal events raise HP, damage events lower it (event codes 3 and 1).
 	[Fact]
 	public void HealAndDamageReachHp()
 	{
@@ -275,7 +275,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 41 rule: a round's server events become the skill script's event groups; what the script
+	// A round's server events become the skill script's event groups; what the script
 	// does not show is left for the closing group.
 	[Fact]
 	public void RoundEventsBecomeEventGroups()
@@ -312,7 +312,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 42: at the end of a fight the reward form lists the server's rewards and result; repeat
+	// At the end of a fight the reward form lists the server's rewards and result; repeat
 	// replays the fight, exit goes back to the city.
 	[Fact]
 	public void BattleRewardsRepeatAndExit()
@@ -335,7 +335,7 @@ public class BattleTests
 		Assert.True(s.Form<cFormMainTop>().IsVisible());
 	}
 
-	// Job 42: the stage's sweep; its result (CT_CCombatReward) shows on the reward form, whose button
+	// The stage's sweep; its result (CT_CCombatReward) shows on the reward form, whose button
 	// sweeps again, but first asks when the heroes lack more troops than the reserve holds.
 	[Fact]
 	public void SweepResultShowsOnTheRewardForm()
@@ -365,7 +365,7 @@ public class BattleTests
 		s.Tap(reward.m_exitBTN);
 	}
 
-	// Job 43: the quick crusade lists the bosses last first, so N rows read chapters N..1.
+	// The quick crusade lists the bosses last first, so N rows read chapters N..1.
 	[Fact]
 	public void QuickCrusadeRowsReadTheirChapters()
 	{
@@ -379,7 +379,7 @@ public class BattleTests
 			((cFormFastCrusade.cSample_Bar)((cGUIPanel)list.m_SP.m_ChildList[i]).m_Value).m_label[(int)cFormFastCrusade.eLABEL.SECTION].m_strCaption));
 	}
 
-	// Job 43: the quick crusade list → boss → party list → create a party → start the raid with two.
+	// The quick crusade list → boss → party list → create a party → start the raid with two.
 	[Fact]
 	public void PartyRaidFromTheQuickCrusade()
 	{
@@ -445,7 +445,7 @@ public class BattleTests
 		Assert.True(Sent(s, "party 9 13501901"));
 	}
 
-	// Job 43: a member's 離開 and the captain's 解散 end the party (CT_PartyUI 7): back to the boss's party list.
+	// A member's 離開 and the captain's 解散 end the party (CT_PartyUI 7): back to the boss's party list.
 	[Fact]
 	public void PartyLeaveAndDismissShowTheBossList()
 	{
@@ -478,7 +478,7 @@ public class BattleTests
 		Assert.True(Sent(s, "party 8 13501901 Arthur"));
 	}
 
-	// Job 44: a hero duel (CT_PlayHeroPK) plays its rounds between the two heroes and names the winner.
+	// A hero duel (CT_PlayHeroPK) plays its rounds between the two heroes and names the winner.
 	[Fact]
 	public void HeroDuelPlaysAndNamesTheWinner()
 	{
@@ -498,7 +498,7 @@ public class BattleTests
 		s.BackInCity();
 	}
 
-	// Job 45: the arena bubble → the server's ranking and opponents → a challenge → the fight; a chest.
+	// The arena bubble → the server's ranking and opponents → a challenge → the fight; a chest.
 	[Fact]
 	public void ArenaFromTheBubble()
 	{
@@ -526,7 +526,7 @@ public class BattleTests
 		Leave(s);
 	}
 
-	// Job 45: at rank 1 there is nobody to challenge: the code's own notice instead of opponents.
+	// At rank 1 there is nobody to challenge: the code's own notice instead of opponents.
 	[Fact]
 	public void ArenaAtRankOneHasNoOpponents()
 	{
@@ -539,7 +539,7 @@ public class BattleTests
 		s.Tap(form.m_BtnExit);
 	}
 
-	// Job 46: the tower → the stage list → fight → the ten-step ladder → a win; leaving early asks first.
+	// The tower → the stage list → fight → the ten-step ladder → a win; leaving early asks first.
 	[Fact]
 	public void OrdealTowerLadder()
 	{
@@ -582,7 +582,7 @@ public class BattleTests
 		s.CastleLevel(30);
 	}
 
-	// Job 47: the function menu's war list, the boss listed today → the boss form from the server's boss
+	// The function menu's war list, the boss listed today → the boss form from the server's boss
 	// state; join and the ranked rewards; clearing the cooldown; no hero refused.
 	[Fact]
 	public void WorldBossJoinAndRewards()
@@ -630,7 +630,7 @@ public class BattleTests
 		Assert.True(Sent(s, "world_boss 3"));
 	}
 
-	// Job 48: the vault's hunt button → the hunt board → a paid roll; too little gold shows the code's message.
+	// The vault's hunt button → the hunt board → a paid roll; too little gold shows the code's message.
 	[Fact]
 	public void HuntFromTheVault()
 	{

@@ -1,4 +1,4 @@
-// City jobs (issue 8): the 3D city, building menus and upgrades, the build queue, levy and mana, the
+// City jobs: the 3D city, building menus and upgrades, the build queue, levy and mana, the
 // market, official ranks and retainers. The buildings come from the server's CT_BuildingShow on entering
 // (stubs/GameServer/data/server.txt) and KOGD/GameData CityBuilding, CityRes and CitySlot.
 using System.Linq;
@@ -13,7 +13,7 @@ public class CityTests
 
 	static cGUIButton Btn(cFormCityUpgrade f, int tag) { return (cGUIButton)GameSession.Find(f, "btn", tag); }
 
-	// Job 29: the server's buildings stand in the city, and a tap where one stands picks it.
+	// The server's buildings stand in the city, and a tap where one stands picks it.
 	[Fact]
 	public void TapOnABuildingOpensItsMenu()
 	{
@@ -32,7 +32,7 @@ public class CityTests
 		Assert.Contains(Msg("cityupd_0001") + " 06", s.ScreenText());
 	}
 
-	// Job 30: each kind of building opens the menu with its own buttons (those the lord's level 30 allows).
+	// Each kind of building opens the menu with its own buttons (those the lord's level 30 allows).
 	[Theory]
 	[InlineData(CityHall, "城堡", "徵收({0})|每日獎勵|官職|門客")]
 	[InlineData(House, "民居", "")]
@@ -67,7 +67,7 @@ public class CityTests
 			lv >= main.g_StringTable.GetInt("TreasureLv", "value") ? "|狩獵" : ""), shown);
 	}
 
-	// Job 30: an upgrade sends the building's GUID; the server's answer raises it, takes the crystals and
+	// An upgrade sends the building's GUID; the server's answer raises it, takes the crystals and
 	// fills a build queue.
 	[Fact]
 	public void UpgradeSendsLevelupAndTheAnswerShows()
@@ -86,7 +86,7 @@ public class CityTests
 		Assert.Equal(cPlayerProp.cCDown.FLAG_EXPIRED, main.g_PlayerProp.GetCD(0).iFlag);
 	}
 
-	// Job 29: back from the world map, the server sends the city's buildings as it last sent them: the
+	// Back from the world map, the server sends the city's buildings as it last sent them: the
 	// upgraded house keeps its new level. The house's menu, left open, doesn't stay over the world map.
 	[Fact]
 	public void UpgradedHouseKeepsItsLevelAfterAWorldMapTrip()
@@ -110,7 +110,7 @@ public class CityTests
 		Assert.Contains("民居 4", s.ScreenText());
 	}
 
-	// Job 30: too few crystals: nothing is sent and the code asks to levy instead.
+	// Too few crystals: nothing is sent and the code asks to levy instead.
 	[Fact]
 	public void UpgradeWithoutCrystalsAsksToLevy()
 	{
@@ -125,7 +125,7 @@ public class CityTests
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
 	}
 
-	// Job 30: a building may not pass the lord's level (the castle's).
+	// A building may not pass the lord's level (the castle's).
 	[Fact]
 	public void UpgradeAboveTheLordsLevelIsRefused()
 	{
@@ -137,7 +137,7 @@ public class CityTests
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("levelup"));
 	}
 
-	// Job 30: the price and time of the next level grow with the level (CityBuilding.txt's base and rate).
+	// The price and time of the next level grow with the level (CityBuilding.txt's base and rate).
 	[Fact]
 	public void UpgradeCostAndTimeFollowTheLevel()
 	{
@@ -150,7 +150,7 @@ public class CityTests
 
 	static string RowTime(cFormDoList f, int row) { return ((cGUILabel)GameSession.Find(GameSession.Find(f, "item", row), "cdtime")).GetCaption(); }
 
-	// Job 31: from the top bar's queue button; an upgrade fills a queue, which counts down, and paying
+	// From the top bar's queue button; an upgrade fills a queue, which counts down, and paying
 	// finishes it.
 	[Fact]
 	public void BuildQueueCountsDownAndPayingFinishesIt()
@@ -181,7 +181,7 @@ public class CityTests
 		Assert.Equal(Msg("dolist_0201"), RowTime(list, 0));
 	}
 
-	// Job 31: with every build queue busy an upgrade is not sent; the code offers the queue list instead.
+	// With every build queue busy an upgrade is not sent; the code offers the queue list instead.
 	[Fact]
 	public void UpgradeWithNoFreeQueueOffersTheQueueList()
 	{
@@ -197,7 +197,7 @@ public class CityTests
 		foreach (int q in free) s.Reply("CT_CoolDown w:" + q + " l:0 w:0 w:0 w:0");
 	}
 
-	// Job 31: a locked queue is for sale at 50 gold more for each queue beyond the first two.
+	// A locked queue is for sale at 50 gold more for each queue beyond the first two.
 	[Fact]
 	public void LockedBuildQueueIsBought()
 	{
@@ -214,7 +214,7 @@ public class CityTests
 		Assert.Equal(Msg("dolist_0201"), RowTime(list, 2));
 	}
 
-	// Job 31: paying to finish a busy queue with less gold than its price: the code's own prompt, nothing sent.
+	// Paying to finish a busy queue with less gold than its price: the code's own prompt, nothing sent.
 	[Fact]
 	public void FinishingAQueueNeedsGold()
 	{
@@ -232,7 +232,7 @@ public class CityTests
 		}
 	}
 
-	// Job 31: with "don't ask again" on, finishing the second queue is priced by that queue, not the first (free) one.
+	// With "don't ask again" on, finishing the second queue is priced by that queue, not the first (free) one.
 	[Fact]
 	public void FinishingTheSecondQueueWithoutAskingNeedsGold()
 	{
@@ -253,7 +253,7 @@ public class CityTests
 
 	static T Tab<T>(GameSession s, eFormCommonTab tab) where T : cFormCommonTab { return (T)s.Form<cFormCommon>().GetTab(tab); }
 
-	// Job 32: the city hall's first button asks for the levy tab (CT_LevyUI fills it); collecting sends
+	// The city hall's first button asks for the levy tab (CT_LevyUI fills it); collecting sends
 	// the levy and the crystals and the levy's wait come back.
 	[Fact]
 	public void LevyFromTheCityHall()
@@ -305,7 +305,7 @@ public class CityTests
 		}
 	}
 
-	// Job 32: the fountain draws mana once per wait; a second try while it waits shows the code's message.
+	// The fountain draws mana once per wait; a second try while it waits shows the code's message.
 	[Fact]
 	public void ManaFromTheFountain()
 	{
@@ -325,7 +325,7 @@ public class CityTests
 		Assert.Empty(s.Sent);
 	}
 
-	// Job 32: crystals that would pass the vault's cap are not collected.
+	// Crystals that would pass the vault's cap are not collected.
 	[Fact]
 	public void LevyPastTheCrystalCapIsRefused()
 	{
@@ -352,7 +352,7 @@ public class CityTests
 		return Tab<cFormCommonTabMarketing>(s, eFormCommonTab.eTabMarketing);
 	}
 
-	// Job 33: the market building opens the market with the server's price (CT_DealUI); buying and
+	// The market building opens the market with the server's price (CT_DealUI); buying and
 	// selling send the amounts chosen, and the answer shows.
 	[Fact]
 	public void MarketBuysAndSellsMana()
@@ -382,7 +382,7 @@ public class CityTests
 		Assert.Equal("5500/6000", market.m_LblPrice[2].GetCaption());
 	}
 
-	// Job 33: the day's quota is MarketMax for each market level, the black market costs twice as much,
+	// The day's quota is MarketMax for each market level, the black market costs twice as much,
 	// and a deal of nothing is not sent.
 	[Fact]
 	public void MarketQuotaAndEmptyDeal()
@@ -397,7 +397,7 @@ public class CityTests
 		Assert.DoesNotContain(s.Sent, c => c.StartsWith("deal CB08 4"));
 	}
 
-	// Job 33: a drag on the slider sets an amount between its ends, and the deal sends that amount.
+	// A drag on the slider sets an amount between its ends, and the deal sends that amount.
 	[Fact]
 	public void MarketSellsTheSlidersAmount()
 	{
@@ -413,7 +413,7 @@ public class CityTests
 		Assert.True(s.WaitSent("deal CB08 2 " + sell));
 	}
 
-	// Job 34: the city hall's third button asks for the official rank (CT_Officer); the salary, raised a
+	// The city hall's third button asks for the official rank (CT_Officer); the salary, raised a
 	// fifth for each retainer, is taken once a day.
 	[Fact]
 	public void OfficialRankFromTheCityHall()
@@ -446,7 +446,7 @@ public class CityTests
 		Assert.Equal("七品", list.m_pLbRankName.GetCaption());
 	}
 
-	// Job 34: the city hall's fourth button shows the retainers; the first one's details come with the
+	// The city hall's fourth button shows the retainers; the first one's details come with the
 	// list, and one can be let go.
 	[Fact]
 	public void RetainersFromTheCityHall()
@@ -472,7 +472,7 @@ public class CityTests
 		Assert.Single(ret.m_PlayerList);
 	}
 
-	// Job 34: no rank, no salary to take.
+	// No rank, no salary to take.
 	[Fact]
 	public void NoRankHasNoSalary()
 	{

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Army and equipment jobs (issue 7): each starts in the city as a player would and goes through the game's own forms.
+// Army and equipment jobs: each starts in the city as a player would and goes through the game's own forms.
 // City at login (server.txt [enter]): player level 30, altar CB04 level 4 (troops 200 of (4 + 1) x 500), magic 1000.
 public class EquipTests
 {
@@ -31,7 +31,7 @@ public class EquipTests
 
 	const int Altar = 3;
 
-	// Job 20: the altar's first button opens the enlist tab; the free enlist adds 450 a level of the altar, then Max
+	// The altar's first button opens the enlist tab; the free enlist adds 450 a level of the altar, then Max
 	// fills the troop room that is left and enlist buys it with magic.
 	[Fact]
 	public void EnlistBuysTroopsWithMagic()
@@ -62,7 +62,7 @@ public class EquipTests
 
 	const int Alchemy = 12;
 
-	// Job 27: at level 35 the house of alchemy's first button opens alchemy, filled from the server; craft an item.
+	// At level 35 the house of alchemy's first button opens alchemy, filled from the server; craft an item.
 	[Fact]
 	public void AlchemyCraftsAnItem()
 	{
@@ -98,7 +98,7 @@ public class EquipTests
 
 	const int Book = 5;
 
-	// Job 21: the book building opens technology, listed from the login's CT_TechInit; research the first one.
+	// The book building opens technology, listed from the login's CT_TechInit; research the first one.
 	[Fact]
 	public void TechnologyResearchesATech()
 	{
@@ -121,7 +121,7 @@ public class EquipTests
 		s.Reply("CT_TechProp w:1 w:0");
 	}
 
-	// Job 22: the bottom bar's equipment button shows the heroes' gear from the login's CT_InvAdd; put a
+	// The bottom bar's equipment button shows the heroes' gear from the login's CT_InvAdd; put a
 	// helmet from the bag on a hero through the change-equipment form.
 	[Fact]
 	public void HeroEquipPutsOnAHelmet()
@@ -177,7 +177,7 @@ public class EquipTests
 		s.Tap(ask.button[0]);
 	}
 
-	// Job 23: the vault's first button opens the bag with the login's items; look at one, then buy more room.
+	// The vault's first button opens the bag with the login's items; look at one, then buy more room.
 	[Fact]
 	public void BagShowsItemsAndExpands()
 	{
@@ -242,7 +242,7 @@ public class EquipTests
 
 	const int Smithy = 4;
 
-	// Job 24: the smithy's second button opens enhance with the server's chance; enhance the sword a level.
+	// The smithy's second button opens enhance with the server's chance; enhance the sword a level.
 	[Fact]
 	public void EnhanceRaisesASwordALevel()
 	{
@@ -276,7 +276,7 @@ public class EquipTests
 		Assert.True(s.WaitFor(() => !tab.m_labelTime.IsVisible()));
 	}
 
-	// Job 25: the smithy's third button opens exploration with the server's open places; dig in the mine
+	// The smithy's third button opens exploration with the server's open places; dig in the mine
 	// and see the find.
 	[Fact]
 	public void ExploreDigsUpASword()
@@ -337,7 +337,7 @@ public class EquipTests
 
 	const int House = 1;
 
-	// Job 28: at level 60 the house's first button opens the banquet filled from the server; start one and
+	// At level 60 the house's first button opens the banquet filled from the server; start one and
 	// see the spin's reward. Re-rolling a wheel needs 5000 crystals: the code asks to levy instead.
 	[Fact]
 	public void BanquetSpinsAReward()
@@ -364,7 +364,7 @@ public class EquipTests
 		}
 	}
 
-	// Job 28: the house's second button opens the hero weapons with the bag's two pieces; merging with
+	// The house's second button opens the hero weapons with the bag's two pieces; merging with
 	// empty slots gives the code's own message, the quick merge sends hero_weapon 4 and the merged weapon comes back.
 	[Fact]
 	public void HeroWeaponQuickMerge()
@@ -391,7 +391,7 @@ public class EquipTests
 		}
 	}
 
-	// Job 28: a quick tap on another weapon only selects it; it goes into a merge slot on a second tap.
+	// A quick tap on another weapon only selects it; it goes into a merge slot on a second tap.
 	[Fact]
 	public void HeroWeaponQuickTapOnAnotherWeaponSelectsIt()
 	{
@@ -413,7 +413,7 @@ public class EquipTests
 		}
 	}
 
-	// Job 27: the house of alchemy's second button opens the material recipes with the login's material
+	// The house of alchemy's second button opens the material recipes with the login's material
 	// counts; a recipe with every material makes its gear, one short of materials can't be made.
 	[Fact]
 	public void CollectMakesARecipe()
@@ -443,7 +443,7 @@ public class EquipTests
 		}
 	}
 
-	// Job 24: at level 80 the enhance tab adds reforging; only gear of quality 5 goes in (the code's own
+	// At level 80 the enhance tab adds reforging; only gear of quality 5 goes in (the code's own
 	// message for a plain helmet); the sword is reforged and the better result is kept.
 	[Fact]
 	public void ReforgeASword()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Hero jobs (issue 6): each starts in the city as a player would and goes through the game's own forms.
+// Hero jobs: each starts in the city as a player would and goes through the game's own forms.
 // Heroes at login (server.txt [enter]): 10101001 英雄甲 level 65 (main hero), 10101002 英雄乙 level 20.
 public class HeroTests
 {
@@ -37,7 +37,7 @@ public class HeroTests
 
 	const int HeroHall = 2, Altar = 3, Merchant = 13;
 
-	// Job 9: the bottom bar's hero button opens the roster; choose a hero, make it the main hero, see its details.
+	// The bottom bar's hero button opens the roster; choose a hero, make it the main hero, see its details.
 	[Fact]
 	public void RosterShowsHeroesAndSetsMainHero()
 	{
@@ -110,7 +110,7 @@ public class HeroTests
 		Assert.True(tab.m_BtnReborn.m_bEnabled);
 	}
 
-	// Job 10: the recruit tab asks for the idle heroes, shows one, and hires it.
+	// The recruit tab asks for the idle heroes, shows one, and hires it.
 	[Fact]
 	public void RecruitHiresAnIdleHero()
 	{
@@ -141,7 +141,7 @@ public class HeroTests
 		Assert.DoesNotContain("hero 1 10101004", s.Sent);
 	}
 
-	// Job 14: the troop tab shows the hero's two troop types; a reroll shows two new ones and replacing takes them.
+	// The troop tab shows the hero's two troop types; a reroll shows two new ones and replacing takes them.
 	[Fact]
 	public void TroopTypesRerollAndReplace()
 	{
@@ -167,7 +167,7 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => tab.m_LblArmyTitle[0].GetCaption() == "重槍兵"));
 	}
 
-	// Job 14: a tap on a troop slot selects that troop; 設為預設 makes it the hero's default, as the reply says.
+	// A tap on a troop slot selects that troop; 設為預設 makes it the hero's default, as the reply says.
 	[Fact]
 	public void TroopSlotTappedBecomesTheDefault()
 	{
@@ -183,7 +183,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 13: the hero hall's first button opens training; a hero above the lord's level can't train,
+	// The hero hall's first button opens training; a hero above the lord's level can't train,
 	// a lower one trains for an hour and the training can be ended early.
 	[Fact]
 	public void TrainingStartsAndEnds()
@@ -227,7 +227,7 @@ public class HeroTests
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.GetHero(10101001).m_iLevel == 65));
 	}
 
-	// Job 12: the hero hall's second button opens the wheel; a paid spin asks first, turns to the server's
+	// The hero hall's second button opens the wheel; a paid spin asks first, turns to the server's
 	// prize and then claims it.
 	[Fact]
 	public void LotterySpinsToThePrize()
@@ -284,7 +284,7 @@ public class HeroTests
 		return tab;
 	}
 
-	// Job 17: the altar's third button opens the war spirit; food costs more magic than there is, so that
+	// The altar's third button opens the war spirit; food costs more magic than there is, so that
 	// training is off; the gold training asks first and levels the spirit.
 	[Fact]
 	public void WarSpiritTrainsWithGold()
@@ -353,7 +353,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 11: the top bar's draw button; the free draw goes straight out and reveals the card, a paid one asks first.
+	// The top bar's draw button; the free draw goes straight out and reveals the card, a paid one asks first.
 	[Fact]
 	public void CardDrawRevealsTheHero()
 	{
@@ -376,7 +376,7 @@ public class HeroTests
 		Assert.DoesNotContain("draw_card 2 2", s.Sent);
 	}
 
-	// Job 15: the merchant's buttons show from lord level 40; the expedition sends a hero, a trip dearer than
+	// The merchant's buttons show from lord level 40; the expedition sends a hero, a trip dearer than
 	// the crystal in store offers the levy instead.
 	[Fact]
 	public void ExpeditionSendsAHero()
@@ -410,7 +410,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 16: the merchant's second button; pick the hero to raise and the one giving its skill (a hero without
+	// The merchant's second button; pick the hero to raise and the one giving its skill (a hero without
 	// one can't be picked: the code's own caption), then intensify.
 	[Fact]
 	public void SpecialSkillIntensify()
@@ -449,7 +449,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 18: the formation tab shows the formations researched (technology), their grid with the heroes
+	// The formation tab shows the formations researched (technology), their grid with the heroes
 	// placed (CT_FormInit); the one in use can't be chosen again, another one can.
 	[Fact]
 	public void FormationChoosesTheOneInUse()
@@ -474,7 +474,7 @@ public class HeroTests
 		s.Reply("CT_TechProp w:2 w:0");
 	}
 
-	// Job 18: a long press on a hero in the list, dragged onto an empty grid slot, puts the hero there.
+	// A long press on a hero in the list, dragged onto an empty grid slot, puts the hero there.
 	[Fact]
 	public void FormationDragPutsAHeroIntoTheGrid()
 	{
@@ -494,7 +494,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 18: a hero dragged off its grid slot onto the list empties that slot; the next slot keeps its hero.
+	// A hero dragged off its grid slot onto the list empties that slot; the next slot keeps its hero.
 	[Fact]
 	public void FormationDragOffEmptiesOnlyItsSlot()
 	{
@@ -515,7 +515,7 @@ public class HeroTests
 		}
 	}
 
-	// Job 19: the illustrations (achievement group): a set whose heroes are all owned can be claimed, one
+	// The illustrations (achievement group): a set whose heroes are all owned can be claimed, one
 	// missing a hero can't.
 	[Fact]
 	public void IllustrationClaimsACompleteSet()
@@ -662,7 +662,7 @@ public class HeroTests
 		Assert.Equal(200 + 10 * 10 + tech, h.CalcTotalTroop(false));
 	}
 
-	// The catalogue (job 9's last tab): every hero of a category, owned or not; an icon shows that hero's
+	// The catalogue (the roster's last tab): every hero of a category, owned or not; an icon shows that hero's
 	// details at level 1 with its class's troop types.
 	[Fact]
 	public void CatalogueShowsAHeroNotOwned()

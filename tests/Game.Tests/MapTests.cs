@@ -1,4 +1,4 @@
-// World map jobs (issue 9): the 2D world, region and resource maps (MainBottom's map button, cFormBtnSet),
+// World map jobs: the 2D world, region and resource maps (MainBottom's map button, cFormBtnSet),
 // castle info and development, regions (messages, trade), resource areas and the kingdom choice. The maps
 // come from the server's CT_NewMap and CT_CastleShow (stubs/GameServer/data/server.txt answers ST_Recall and
 // ST_Look as "recall ..." and "look GUID") and KOGD/GameData Map2D, MapSlot, MapIcon, WorldCastle, ResArea.
@@ -66,7 +66,7 @@ public class MapTests
 
 	static void TapPopup(GameSession s, int button) { s.Tap(GameSession.Find(s.Form<cFormMultiUse>(), "Button", button)); }
 
-	// Job 35: the map button offers the maps the city allows; each map draws the server's icons and labels,
+	// The map button offers the maps the city allows; each map draws the server's icons and labels,
 	// and the region map pages.
 	[Fact]
 	public void MapButtonOpensTheWorldAndPagedRegionMaps()
@@ -105,7 +105,7 @@ public class MapTests
 		}
 	}
 
-	// Job 35: a finger sliding along a region's page bar turns the page: to the left the next one, to the
+	// A finger sliding along a region's page bar turns the page: to the left the next one, to the
 	// right the one before.
 	[Fact]
 	public void SlideOnThePageBarTurnsThePage()
@@ -126,7 +126,7 @@ public class MapTests
 		}
 	}
 
-	// Job 35: two fingers pinching on the world map zoom it by 0.0005 a pixel of their distance's change,
+	// Two fingers pinching on the world map zoom it by 0.0005 a pixel of their distance's change,
 	// within the desktop's zoom limits (0.24 to 0.53).
 	[Fact]
 	public void PinchZoomsTheWorldMap()
@@ -148,7 +148,7 @@ public class MapTests
 		}
 	}
 
-	// Job 35: a finger dragged on the world map (Map2D: 2x2 pages of 2048, larger than the screen at every
+	// A finger dragged on the world map (Map2D: 2x2 pages of 2048, larger than the screen at every
 	// zoom) moves it with the finger: 300 px at the control's speed of 100 a second, 1/60 s a frame, twice the
 	// zoom of 0.53, is 531 px.
 	[Fact]
@@ -168,7 +168,7 @@ public class MapTests
 		}
 	}
 
-	// Job 35: a typed page number must be a number (the code's own message), and is kept within the pages.
+	// A typed page number must be a number (the code's own message), and is kept within the pages.
 	[Fact]
 	public void PageInputRefusesTextAndKeepsWithinThePages()
 	{
@@ -197,7 +197,7 @@ public class MapTests
 		Assert.True(value.m_Rect.x >= title.m_Rect.xMax, title.m_strCaption + " / " + value.m_strCaption);
 	}
 
-	// Job 36: a castle's icon shows its info from the server; the player's own castle can be developed.
+	// A castle's icon shows its info from the server; the player's own castle can be developed.
 	[Fact]
 	public void CastleIconShowsInfoAndDevelopsTheCastle()
 	{
@@ -225,7 +225,7 @@ public class MapTests
 		}
 	}
 
-	// Job 36: a castle's info left open goes when the player leaves the world map through the map chooser.
+	// A castle's info left open goes when the player leaves the world map through the map chooser.
 	[Fact]
 	public void LeavingTheWorldMapClosesTheCastleInfo()
 	{
@@ -240,7 +240,7 @@ public class MapTests
 		}
 	}
 
-	// Job 36: a trait whose value at the power has under five digits (here 0) costs 0 crystals.
+	// A trait whose value at the power has under five digits (here 0) costs 0 crystals.
 	[Fact]
 	public void DevelopingATraitOfZeroCostsNothing()
 	{
@@ -260,7 +260,7 @@ public class MapTests
 		}
 	}
 
-	// Job 36: developing needs the crystals (the code offers a levy), and migrating to a castle of a lower
+	// Developing needs the crystals (the code offers a levy), and migrating to a castle of a lower
 	// level is refused with the code's own message.
 	[Fact]
 	public void DevelopWithoutCrystalsAndMigratingDownAreRefused()
@@ -288,7 +288,7 @@ public class MapTests
 		}
 	}
 
-	// Job 37: the own region shows its lord's message, a new message is sent and shows; the trading post
+	// The own region shows its lord's message, a new message is sent and shows; the trading post
 	// trades.
 	[Fact]
 	public void RegionTakesAMessageAndTrades()
@@ -339,7 +339,7 @@ public class MapTests
 		}
 	}
 
-	// Job 37: a foreign region can be attacked only with heroes in the formation (the code's own message).
+	// A foreign region can be attacked only with heroes in the formation (the code's own message).
 	[Fact]
 	public void AttackingARegionNeedsAHeroInTheFormation()
 	{
@@ -359,7 +359,7 @@ public class MapTests
 		}
 	}
 
-	// Job 38: an unowned resource area is occupied (after the code's own refusal without heroes) and given up.
+	// An unowned resource area is occupied (after the code's own refusal without heroes) and given up.
 	[Fact]
 	public void ResourceAreaIsOccupiedAndGivenUp()
 	{
@@ -397,7 +397,7 @@ public class MapTests
 		}
 	}
 
-	// Job 39: migrating to a city open to every kingdom brings the server's kingdom prompt; OK needs a
+	// Migrating to a city open to every kingdom brings the server's kingdom prompt; OK needs a
 	// choice (the code's own message), then the choice is sent and the player serves that kingdom there.
 	[Fact]
 	public void MigratingAsksForAKingdom()

@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Quest and reward jobs (issue 12), each from the city as a player reaches it.
+// Quest and reward jobs, each from the city as a player reaches it.
 // Quests at login (server.txt [enter]): 14001001 初出茅廬 done, 14001002 招兵買馬 open.
 public class QuestTests
 {
-	// Job 52: the HUD tracker lists done quests first; its row opens the quest tab; turning in sends ST_QuestLog.
+	// The HUD tracker lists done quests first; its row opens the quest tab; turning in sends ST_QuestLog.
 	[Fact]
 	public void QuestTrackerOpensQuestAndTurnsItIn()
 	{
@@ -54,7 +54,7 @@ public class QuestTests
 		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");   // the server's answer to a recall: back in the city
 	}
 
-	// Job 53: the campaign's achievement icon opens the achievement list, filled from "achieve 1".
+	// The campaign's achievement icon opens the achievement list, filled from "achieve 1".
 	[Fact]
 	public void CampaignAchievementIconListsAchievements()
 	{
@@ -69,7 +69,7 @@ public class QuestTests
 		BackToCity(s);
 	}
 
-	// Job 56: the top bar's gift button opens the reward window; the ready offline reward is claimed.
+	// The top bar's gift button opens the reward window; the ready offline reward is claimed.
 	[Fact]
 	public void GiftButtonClaimsOfflineReward()
 	{
@@ -93,7 +93,7 @@ public class QuestTests
 		s.Reply("CT_CSpecialReward b:0 l:1 l:0");
 	}
 
-	// Job 57: the city hall's daily-reward button shows the login calendar from "animate 10".
+	// The city hall's daily-reward button shows the login calendar from "animate 10".
 	[Fact]
 	public void CityHallShowsLoginCalendar()
 	{
@@ -115,7 +115,7 @@ public class QuestTests
 		Assert.False(cal.IsVisible());
 	}
 
-	// Job 57: the notices come from the file server's XML: the daily one at start, the board from the top bar.
+	// The notices come from the file server's XML: the daily one at start, the board from the top bar.
 	[Fact]
 	public void NoticesComeFromTheAnnouncementXml()
 	{
@@ -137,7 +137,7 @@ public class QuestTests
 		s.Tap(m.button[2]);
 	}
 
-	// Job 58: the shop menu's gift-code button: a wrong code is refused, a good one puts a gift in the
+	// The shop menu's gift-code button: a wrong code is refused, a good one puts a gift in the
 	// gift list, which the reward window opens; claiming it sends "emporium 3".
 	[Fact]
 	public void GiftCodeFillsGiftListAndGiftIsClaimed()
@@ -174,7 +174,7 @@ public class QuestTests
 		s.Tap(list.m_Exit);                                   // gives the city camera back
 	}
 
-	// Job 53: the function menu's sign-in entry shows the daily points from "animate 1": done rows add
+	// The function menu's sign-in entry shows the daily points from "animate 1": done rows add
 	// their score, a milestone reached is claimed, one not reached shows what it gives; signing in
 	// ("animate 4") makes the day's reward claimable ("animate 5 1").
 	[Fact]
@@ -209,7 +209,7 @@ public class QuestTests
 		Assert.True(s.WaitFor(() => tab.IsSignUp[0] == 1));
 	}
 
-	// Job 55: the rank tab of the achievement group lists the server's ranking, the player's own row
+	// The rank tab of the achievement group lists the server's ranking, the player's own row
 	// marked; another category asks for its own list, whose top three open a player's profile.
 	[Fact]
 	public void RankingsListTheServersRanks()
@@ -254,7 +254,7 @@ public class QuestTests
 		s.Tap(d.Rect.center.x, d.Rect.center.y);
 	}
 
-	// Job 54: a medal won pops up (CT_CMedalChange 3); its button opens the medal tab, where an earned
+	// A medal won pops up (CT_CMedalChange 3); its button opens the medal tab, where an earned
 	// medal is worn ("medal 1 ID SLOT") and a worn one taken off ("medal 2 ID SLOT"); a medal not yet
 	// earned shows its progress and cannot be worn.
 	[Fact]
@@ -294,7 +294,7 @@ public class QuestTests
 		Assert.True(s.WaitFor(() => main.g_PlayerProp.NUM_WearMedal[0] == 0L));
 	}
 
-	// Job 54: a medal dragged from the list and let go away from the wear slots is not worn by a later tap
+	// A medal dragged from the list and let go away from the wear slots is not worn by a later tap
 	// on an empty slot; dropped on the slot, it is.
 	[Fact]
 	public void MedalDroppedOffTheSlotsIsNotWornByALaterTap()
@@ -320,7 +320,7 @@ public class QuestTests
 		Assert.True(s.WaitSent("medal 1 13801002 4"));
 	}
 
-	// Job 52: the daily quest tab (from level 25) asks for the day's quest (ST_QuestLog 8); the server's
+	// The daily quest tab (from level 25) asks for the day's quest (ST_QuestLog 8); the server's
 	// CT_QuestShow 2 fills it and the HUD tracker's daily line.
 	[Fact]
 	public void DailyQuestShowsTheServersQuest()
@@ -345,7 +345,7 @@ public class QuestTests
 
 	static string Icon(object panel) { Texture2D t = ((cGUIPanel)panel).m_GUIStyle.normal.background; return t == null ? null : t.name; }
 
-	// Job 53: the row of 黃巾之亂 (server: record 3, one win, score 30, reward 0 received) shows the table's
+	// The row of 黃巾之亂 (server: record 3, one win, score 30, reward 0 received) shows the table's
 	// conditions, win count and rewards; tapping the second reward claims it ("achieve 2 ID ROW") and the
 	// server's update (CT_Achieve b:2) checks it off. The exit button goes back to the achievement tab.
 	[Fact]
@@ -392,7 +392,7 @@ public class QuestTests
 		s.Step(3);
 	}
 
-	// Job 55: a name in the rank list asks for that player's profile ("playerinfo NAME", ST_PlayerInfo);
+	// A name in the rank list asks for that player's profile ("playerinfo NAME", ST_PlayerInfo);
 	// CT_CPlayerInfo fills the profile window, whose mail button writes to the player.
 	[Fact]
 	public void RankNameOpensPlayersProfile()
@@ -439,7 +439,7 @@ public class QuestTests
 		s.Reply("CT_NewMap l:11805001 l:11805001 w:0 w:0");
 	}
 
-	// Job 55: the war mail tab lists a battle report ("mailbox 1 3"); its attacker is a player link that asks
+	// The war mail tab lists a battle report ("mailbox 1 3"); its attacker is a player link that asks
 	// for the profile.
 	[Fact]
 	public void MailPlayerLinkOpensProfile()
@@ -464,7 +464,7 @@ public class QuestTests
 		Assert.Equal("Knights", info.m_ClanInfo.GetCaption());
 	}
 
-	// Job 52: a quest the server offers (type 2) is accepted from the quest tab ("questlog 1 ID"); the answer
+	// A quest the server offers (type 2) is accepted from the quest tab ("questlog 1 ID"); the answer
 	// makes it an open quest, listed after the done and offered ones.
 	[Fact]
 	public void OfferedQuestIsAccepted()
@@ -496,7 +496,7 @@ public class QuestTests
 		return (cFormQuestCommDaily)s.Common().GetTab(eFormCommonTab.eTabQuestDaily);
 	}
 
-	// Job 52: the daily quest's refresh button ("questlog 4 ID", a free refresh) brings another quest.
+	// The daily quest's refresh button ("questlog 4 ID", a free refresh) brings another quest.
 	[Fact]
 	public void DailyQuestIsRefreshed()
 	{
@@ -511,7 +511,7 @@ public class QuestTests
 		s.Reply("CT_QuestShow b:2 [0 3 0 14002001 2]");
 	}
 
-	// Job 52: completing the daily quest for gold ("questlog 5 ID", after the cost is confirmed) makes its
+	// Completing the daily quest for gold ("questlog 5 ID", after the cost is confirmed) makes its
 	// reward ready; completing again only asks to claim it first; the reward icon claims it ("questlog 6 ID").
 	[Fact]
 	public void DailyQuestIsCompletedAndClaimed()

@@ -4,13 +4,13 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Shop, purchase and settings jobs (issue 13), each from the city as a player reaches it.
+// Shop, purchase and settings jobs, each from the city as a player reaches it.
 // The player has 5000 gold and 3000 crystal (server.txt [enter]).
 public class ShopTests
 {
 	const int Smithy = 4;
 
-	// Job 59: the smithy's first button opens the limited shop with the server's stock; buying sends
+	// The smithy's first button opens the limited shop with the server's stock; buying sends
 	// "shop 2 ITEM"; an item dearer than the gold is refused with the code's message.
 	[Fact]
 	public void SmithyShopBuysAndRefusesWithoutGold()
@@ -57,7 +57,7 @@ public class ShopTests
 		Assert.Equal("300", shop.m_pLblMoney.GetCaption());
 	}
 
-	// Job 61: the top bar's VIP button shows the player's VIP level, the experience to the next one and
+	// The top bar's VIP button shows the player's VIP level, the experience to the next one and
 	// the benefits page by page.
 	[Fact]
 	public void VipShowsLevelAndBenefits()
@@ -79,7 +79,7 @@ public class ShopTests
 		Assert.False(vip.IsVisible());
 	}
 
-	// Job 62: the top bar's token count buys a token for gold; the spend is asked first, and once
+	// The top bar's token count buys a token for gold; the spend is asked first, and once
 	// "don't ask again" is ticked it goes straight through, after a new start too. Without 5 gold the code
 	// offers the store.
 	[Fact]
@@ -143,7 +143,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 63: the shop menu's promotion entry (switched on by PromotionCodeOn) opens the web view on
+	// The shop menu's promotion entry (switched on by PromotionCodeOn) opens the web view on
 	// the promotion page for this account, server and character; closing it hides the view.
 	[Fact]
 	public void PromotionOpensWebViewForThePlayer()
@@ -164,7 +164,7 @@ public class ShopTests
 		return System.IO.File.ReadAllLines(System.IO.Path.Combine(Application.persistentDataPath, "GameSetting.txt")).Take(7).ToArray();
 	}
 
-	// Job 67: the top bar's settings button: switching off the building labels hides them in the city
+	// The top bar's settings button: switching off the building labels hides them in the city
 	// and is saved to GameSetting.txt, which a new start (or a language change) loads back; the spend
 	// page sets the "don't ask again" flags.
 	[Fact]
@@ -202,7 +202,7 @@ public class ShopTests
 		Assert.Equal("1", SavedSettings()[2]);
 	}
 
-	// Job 67: a spend choice is saved when the settings close and read back where a new start loads them.
+	// A spend choice is saved when the settings close and read back where a new start loads them.
 	[Fact]
 	public void SpendChoicesAreReadBack()
 	{
@@ -221,7 +221,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 59: the shop menu's store entry opens the mall with the server's stock ("shop 1 2"); an item
+	// The shop menu's store entry opens the mall with the server's stock ("shop 1 2"); an item
 	// in stock is bought, one sold out is refused with the code's message; in the crystal shop beside
 	// it an item dearer than the crystal is refused.
 	[Fact]
@@ -262,7 +262,7 @@ public class ShopTests
 		Assert.DoesNotContain("shop 2 10204101", s.Sent);           // refused (the levy question it asks is hidden again by the closing confirmation)
 	}
 
-	// Job 60, store side: gem purchase in a store build (main.__define_IAP__, set by the tests). The billing
+	// Store side: gem purchase in a store build (main.__define_IAP__, set by the tests). The billing
 	// stand-in pays nothing; only a test's own TestSetBilling lists products (or hands a receipt).
 	// The top bar of a store build asks the server for billing ("siap 4 2"): the key starts billing, which
 	// reports it is up ("siap 6"), and the server's products are looked up in billing; the top bar's store
@@ -346,7 +346,7 @@ public class ShopTests
 		finally { RestoreStore(s); }
 	}
 
-	// Job 60, platform side: the pay SDKs are Java bridges that do nothing here; these probes only record
+	// Platform side: the pay SDKs are Java bridges that do nothing here; these probes only record
 	// what the game hands them.
 	class PayProbe : Brirovo
 	{

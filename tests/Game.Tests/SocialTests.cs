@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat, mail, events and the parts that run by themselves (issue 14), from the city as a player reaches them.
+// Chat, mail, events and the parts that run by themselves, from the city as a player reaches them.
 public class SocialTests
 {
-	// Job 64: the bottom bar's chat button opens the channel window; a line goes out as ST_Channel and the
+	// The bottom bar's chat button opens the channel window; a line goes out as ST_Channel and the
 	// server's echo shows in the window.
 	[Fact]
 	public void ChatButtonSendsLineAndShowsEcho()
@@ -74,7 +74,7 @@ public class SocialTests
 		return (cFormCommonTabMailBox)common.GetTab(eFormCommonTab.eTabSysMail);
 	}
 
-	// Job 65: the function menu's mail button lists system mail from "mailbox 1 1"; a row reads it
+	// The function menu's mail button lists system mail from "mailbox 1 1"; a row reads it
 	// ("mailbox 2 1 M1") and the read page's delete button sends "mailbox 4 1 M1".
 	[Fact]
 	public void MailButtonListsReadsAndDeletesMail()
@@ -114,7 +114,7 @@ public class SocialTests
 		Assert.False(s.Common().IsVisible());
 	}
 
-	// Job 65: 回覆 on a player mail opens the write page with "Re:" and its title, to its sender.
+	// 回覆 on a player mail opens the write page with "Re:" and its title, to its sender.
 	[Fact]
 	public void MailReplyTakesTitleAndSender()
 	{
@@ -131,7 +131,7 @@ public class SocialTests
 		Assert.Equal(new[] { "Re:結盟", "曹操" }, mail.wtEdit.Select(e => e.GetText()));
 	}
 
-	// Job 66: the bottom bar's activity button opens the time-limited activities sent at login
+	// The bottom bar's activity button opens the time-limited activities sent at login
 	// (CT_CActiveData, CT_CActiveReward); a reward's claim button sends "active ID STEP" and the answer
 	// leaves nothing to claim.
 	[Fact]
@@ -194,7 +194,7 @@ public class SocialTests
 		return (cFormCommonTabHoliday)common.GetTab(eFormCommonTab.eTabHoliday);
 	}
 
-	// Job 66, holiday raid: the holiday that "holiday 1" brings has a raid chapter; the tab's second button
+	// Holiday raid: the holiday that "holiday 1" brings has a raid chapter; the tab's second button
 	// ("recall 11804 0 0") shows its sections, the one the server's progress reached opens its stages, and
 	// a stage asks "holiday 6 STAGE"; the server's mob data shows the stage's foe. (Sections and stages past the
 	// progress are ignored without a message: no mistake to show here.)
@@ -241,7 +241,7 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => !holiday.m_Btn[0].IsEnabled()));
 	}
 
-	// Job 68, tutorial: with no tutorial flag set (CT_PropLong 38), the game's start signal (CT_Signal 1)
+	// Tutorial: with no tutorial flag set (CT_PropLong 38), the game's start signal (CT_Signal 1)
 	// runs the first type-6 script of KOGD/noob; a tap ends it and the flags go to the server.
 	[Fact]
 	public void TutorialRunsFromStartSignal()
@@ -260,7 +260,7 @@ public class SocialTests
 		main.g_ShowFormControlA.MainShow = shown;
 	}
 
-	// Job 68, main screen: the top bar shows the player from CT_CharScore and follows CT_PropLong (gold).
+	// Main screen: the top bar shows the player from CT_CharScore and follows CT_PropLong (gold).
 	[Fact]
 	public void TopBarFollowsPlayerProperties()
 	{
@@ -278,7 +278,7 @@ public class SocialTests
 		s.Reply("CT_PropShort w:23 w:" + rep);
 	}
 
-	// Job 68: with the equipment upgrade free (CT_CoolDown 16) the bubble bar shows the enhance bubble, and
+	// With the equipment upgrade free (CT_CoolDown 16) the bubble bar shows the enhance bubble, and
 	// CT_EnforceRate puts its success rate (90 and over) on it.
 	[Fact]
 	public void EnhanceBubbleShowsTheServersRate()
@@ -296,7 +296,7 @@ public class SocialTests
 		if (bubbles.b_ShowBubble) s.Tap(bubbles.m_BubbleOrientPanel);
 	}
 
-	// Job 68: each area plays its own music (its area_bgm row): back in the city, the city's track loops.
+	// Each area plays its own music (its area_bgm row): back in the city, the city's track loops.
 	[Fact]
 	public void CityPlaysItsAreaMusic()
 	{
@@ -346,7 +346,7 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("城池已升級")));
 	}
 
-	// Issue 16: the top bar's test button (qa build) opens the test area; its info button toggles the console.
+	// The top bar's test button (qa build) opens the test area; its info button toggles the console.
 	[Fact]
 	public void TestButtonOpensTestArea()
 	{
