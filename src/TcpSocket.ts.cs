@@ -12,7 +12,7 @@ public class TcpSocket : MonoBehaviour
     [NonSerialized]
     public static MudServerManager MudServerMgr;
     [NonSerialized]
-    private static CompilerGenerated.ah m_OnNetCallback;
+    private static IntCallBack m_OnNetCallback;
     private bool m_IsConnected;
     public string m_Host;
     public int m_Port;
@@ -57,7 +57,7 @@ public class TcpSocket : MonoBehaviour
     [NonSerialized]
     public static int BUFFSIZE = 16384;
 
-    public static void SetNetCallback(CompilerGenerated.ah func)
+    public static void SetNetCallback(IntCallBack func)
     {
         m_OnNetCallback = func;
     }

@@ -55,7 +55,7 @@ public class cBattleEventRotate : cBattleAnimationEvent
 		m_fYawAngle = fStartYAngle;
 		m_fRollAngle = fStartZAngle;
 		// The prefab hides itself on load so it stays invisible until the first Do attaches it.
-		m_pEffect = new cBattlePrefab(m_szEffectName, new CompilerGenerated.aa(this.OnLoadEnd));
+		m_pEffect = new cBattlePrefab(m_szEffectName, new cBattlePrefabLoadCallBack(this.OnLoadEnd));
 	}
 
 	public cBattleEventRotate(
@@ -68,7 +68,7 @@ public class cBattleEventRotate : cBattleAnimationEvent
 		m_szEffectName = szEffect;
 		m_pTarget = pTarget;
 		m_fLiveTime = fLiveTime;
-		m_pEffect = new cBattlePrefab(m_szEffectName, new CompilerGenerated.aa(this.OnLoadEnd));
+		m_pEffect = new cBattlePrefab(m_szEffectName, new cBattlePrefabLoadCallBack(this.OnLoadEnd));
 	}
 
 	public virtual void OnLoadEnd(cBattlePrefab obj)

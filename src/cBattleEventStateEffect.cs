@@ -22,7 +22,7 @@ public class cBattleEventStateEffect : cBattleAnimationEvent
 		m_pTarget = pTarget;
 		m_szEffectName = szEffect;
 		// Loaded hidden; shown only when Do attaches it.
-		m_pEffect = new cBattlePrefab(m_szEffectName, new CompilerGenerated.aa(this.OnLoadEnd));
+		m_pEffect = new cBattlePrefab(m_szEffectName, new cBattlePrefabLoadCallBack(this.OnLoadEnd));
 	}
 
 	public virtual void OnLoadEnd(cBattlePrefab obj)

@@ -51,11 +51,11 @@ public class cFormAleBattleReward : cGUIForm
 		{
 			case "exit":
 				this.m_pBtnExit = (obj as cGUIButton);
-				this.m_pBtnExit.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnExit);
+				this.m_pBtnExit.m_OnMouseClick = new cGUIEventHandler(this.OnBtnExit);
 				break;
 			case "repeat":
 				this.m_pBtnRepeat = (obj as cGUIButton);
-				this.m_pBtnRepeat.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnRepeat);
+				this.m_pBtnRepeat.m_OnMouseClick = new cGUIEventHandler(this.OnBtnRepeat);
 				break;
 			case "item":
 				this.m_pLayoutItem = (obj as cGUILayout);

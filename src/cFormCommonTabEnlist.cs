@@ -71,7 +71,7 @@ public class cFormCommonTabEnlist : cFormCommonTab
 			break;
 		case "count":
 			this.m_EditCount = (obj as cGUIEdit);
-			this.m_EditCount.m_OnEnter = new CompilerGenerated.ad(this.OnEditEnter);
+			this.m_EditCount.m_OnEnter = new cGUIEventHandler(this.OnEditEnter);
 			break;
 		case "magic":
 			this.m_LblNeedMagic = (obj as cGUILabel);
@@ -83,7 +83,7 @@ public class cFormCommonTabEnlist : cFormCommonTab
 			break;
 		case "enlist":
 			this.m_BtnEnlist[obj.m_iTag] = (obj as cGUIButton);
-			this.m_BtnEnlist[obj.m_iTag].m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(this.OnBtnEnlish));
+			this.m_BtnEnlist[obj.m_iTag].m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(this.OnBtnEnlish));
 			break;
 		case "enlistcount":
 			this.m_LblEnlishCount = (obj as cGUILabel);
@@ -98,7 +98,7 @@ public class cFormCommonTabEnlist : cFormCommonTab
 			break;
 		case "btnmax":
 			this.m_BtnMax = (obj as cGUIButton);
-			this.m_BtnMax.m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(this.OnBtnMax));
+			this.m_BtnMax.m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(this.OnBtnMax));
 			break;
 		}
 	}

@@ -274,7 +274,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
             Sample.m_Panel = obj as cGUIPanel;
             // The sample's click handler is copied into every row by NodeIllustration.CopyFrom,
             // and OnIllustration reads the row index from m_iTag.
-            Sample.m_Panel.m_OnMouseClick = new CompilerGenerated.ad(this.OnIllustration);
+            Sample.m_Panel.m_OnMouseClick = new cGUIEventHandler(this.OnIllustration);
         }
         else if (a == "have")
         {
@@ -291,7 +291,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
             // m_iTag is used as the slot index 0..8; a tag outside that range overflows the 9-slot
             // arrays.
             m_PanelIcon[obj.m_iTag] = obj as cGUIPanel;
-            m_PanelIcon[obj.m_iTag].m_OnMouseClick = new CompilerGenerated.ad(this.OnSelect);
+            m_PanelIcon[obj.m_iTag].m_OnMouseClick = new cGUIEventHandler(this.OnSelect);
         }
         else if (a == "Focus")
         {
@@ -317,7 +317,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
         else if (a == "getbtn")
         {
             m_BtnGet = obj as cGUIButton;
-            m_BtnGet.m_OnMouseClick = new CompilerGenerated.ad(this.OnGetBtn);
+            m_BtnGet.m_OnMouseClick = new cGUIEventHandler(this.OnGetBtn);
         }
         else if (a == "hero")
         {
@@ -330,7 +330,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
         else if (a == "GetIcon")
         {
             m_PanelGetIcon = obj as cGUIPanel;
-            m_PanelGetIcon.m_OnMouseClick = new CompilerGenerated.ad(this.OnReward);
+            m_PanelGetIcon.m_OnMouseClick = new cGUIEventHandler(this.OnReward);
         }
     }
 

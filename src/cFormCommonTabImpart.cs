@@ -130,7 +130,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 			else if (str == "ImpartHeroCard")
 			{
 				this.m_ImpartHeroCard[obj.m_iTag] = obj as cGUIHeroCard;
-				this.m_ImpartHeroCard[obj.m_iTag].m_OnMouseClick = new CompilerGenerated.ad(this.OnHeroCardClick);
+				this.m_ImpartHeroCard[obj.m_iTag].m_OnMouseClick = new cGUIEventHandler(this.OnHeroCardClick);
 				return;
 			}
 			else if (str == "ImpartSPTitle")
@@ -191,7 +191,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 			else if (str == "Btn")
 			{
 				this.m_Btn = obj as cGUIButton;
-				this.m_Btn.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnClick);
+				this.m_Btn.m_OnMouseClick = new cGUIEventHandler(this.OnBtnClick);
 				return;
 			}
 			else if (str == "CrystalIcon")
@@ -224,7 +224,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 			else if (str == "Direction")
 			{
 				this.m_Direction[obj.m_iTag] = obj as cGUIButton;
-				this.m_Direction[obj.m_iTag].m_OnMouseClick = new CompilerGenerated.ad(this.OnDirectionClick);
+				this.m_Direction[obj.m_iTag].m_OnMouseClick = new cGUIEventHandler(this.OnDirectionClick);
 				return;
 			}
 			else if (str == "AnimateRange")
@@ -575,7 +575,7 @@ public class cFormCommonTabImpart : cFormCommonTab
 				{
 					message = message.Replace("<SP>", RuntimeServices.op_Addition("<color:90701012>", main.g_StringTable.GetString(this.m_Hero[1].m_iStunt.ToString(), "hero_sp_name")));
 				}
-				(cGUIForm as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.EnsureImpart);
+				(cGUIForm as cFormMultiUse).m_OnSelected = new IntCallBack(this.EnsureImpart);
 				(cGUIForm as cFormMultiUse).SetContent(main.g_StringTable.GetMessage("UIImpart_015"), message);
 				(cGUIForm as cFormMultiUse).Popup();
 			}

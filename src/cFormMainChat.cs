@@ -38,13 +38,13 @@ public class cFormMainChat : cGUIForm
 		if (text == "layout")
 		{
 			m_layoutChat = (obj as cGUILayout);
-			m_layoutChat.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
+			m_layoutChat.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
 			m_layoutChat.m_ScrollToBottom = false;
 		}
 		else if (text == "chatBase")
 		{
 			m_panelBase = (obj as cGUIPanel);
-			m_panelBase.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
+			m_panelBase.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
 		}
 	}
 
@@ -164,8 +164,8 @@ public class cFormMainChat : cGUIForm
 		{
 			((cGUIBase)m_layoutChat).SetIgnoreMouse(false);
 			((cGUIBase)m_panelBase).SetIgnoreMouse(false);
-			m_layoutChat.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
-			m_panelBase.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
+			m_layoutChat.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
+			m_panelBase.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
 			return;
 		}
 		((cGUIBase)m_layoutChat).SetIgnoreMouse(2);
@@ -180,8 +180,8 @@ public class cFormMainChat : cGUIForm
 		{
 			((cGUIBase)m_layoutChat).SetIgnoreMouse(false);
 			((cGUIBase)m_panelBase).SetIgnoreMouse(false);
-			m_layoutChat.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
-			m_panelBase.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
+			m_layoutChat.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
+			m_panelBase.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
 			return;
 		}
 		((cGUIBase)m_layoutChat).SetIgnoreMouse(2);

@@ -187,7 +187,7 @@ public class cFormMainLB : cGUIForm
 			return;
 		}
 		m_CompMain.ppList[iTag] = (obj as cGUIButton);
-		m_CompMain.ppList[iTag].m_OnMouseClick = CompilerGenerated.bm.Adapt(new CompilerGenerated.bl(OnBtnClick));
+		m_CompMain.ppList[iTag].m_OnMouseClick = IntFuncCallBackAdapter.Adapt(new IntFuncCallBack(OnBtnClick));
 	}
 
 	public override void OnShow()

@@ -93,17 +93,17 @@ public class cFormRaidBoss : cGUIForm
         else if (mID == "BtnAtk")
         {
             m_btnAtk = (obj as cGUIButton);
-            m_btnAtk.m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(OnBtnAtkClick));
+            m_btnAtk.m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(OnBtnAtkClick));
         }
         else if (mID == "btnExit")
         {
             m_btnExit = (obj as cGUIButton);
-            m_btnExit.m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(OnBtnClick));
+            m_btnExit.m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(OnBtnClick));
         }
         else if (mID == "ChatBtn")
         {
             m_ChatBtn = (obj as cGUIButton);
-            m_ChatBtn.m_OnMouseClick = new CompilerGenerated.ad(OnChatClick);
+            m_ChatBtn.m_OnMouseClick = new cGUIEventHandler(OnChatClick);
         }
     }
 
@@ -316,7 +316,7 @@ public class cFormRaidBoss : cGUIForm
                 cGUIForm form = main.g_DesktopGame.GetForm(typeof(cFormMultiUse));
                 if (form != null)
                 {
-                    (form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(StoreCallBack);
+                    (form as cFormMultiUse).m_OnSelected = new IntCallBack(StoreCallBack);
                     (form as cFormMultiUse).SetContent(string.Empty, main.g_StringTable.GetMessage("multiuse", 3));
                     (form as cFormMultiUse).Popup();
                 }

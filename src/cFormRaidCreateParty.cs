@@ -49,17 +49,17 @@ public class cFormRaidCreateParty : cGUIForm
         else if (mID == "BtnFunc")
         {
             m_BynFunc[obj.m_iTag] = (obj as cGUIButton);
-            m_BynFunc[obj.m_iTag].m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(OnBtnFuncClick));
+            m_BynFunc[obj.m_iTag].m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(OnBtnFuncClick));
         }
         else if (mID == "btnCond1")
         {
             m_BynCond1[obj.m_iTag] = (obj as cGUIButton);
-            m_BynCond1[obj.m_iTag].m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(OnBtnCond1Click));
+            m_BynCond1[obj.m_iTag].m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(OnBtnCond1Click));
         }
         else if (mID == "btnCond2")
         {
             m_BynCond2[obj.m_iTag] = (obj as cGUIButton);
-            m_BynCond2[obj.m_iTag].m_OnMouseClick = CompilerGenerated.bc.Adapt(new CompilerGenerated.bb(OnBtnCond2Click));
+            m_BynCond2[obj.m_iTag].m_OnMouseClick = ButtonCallBackAdapter.Adapt(new ButtonCallBack(OnBtnCond2Click));
         }
     }
 
@@ -134,7 +134,7 @@ public class cFormRaidCreateParty : cGUIForm
                 cGUIForm form = main.g_DesktopGame.GetForm(typeof(cFormMultiUse));
                 if (form != null)
                 {
-                    (form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(StoreCallBack);
+                    (form as cFormMultiUse).m_OnSelected = new IntCallBack(StoreCallBack);
                     (form as cFormMultiUse).SetContent(string.Empty, main.g_StringTable.GetMessage("multiuse", 3));
                     (form as cFormMultiUse).Popup();
                 }

@@ -113,19 +113,19 @@ public class cFormRegionAreaInfo : cGUIForm
 									else
 									{
 										this.m_btnLR[num] = (obj as cGUIButton);
-										this.m_btnLR[num].m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnLRClick);
+										this.m_btnLR[num].m_OnMouseClick = new cGUIEventHandler(this.OnBtnLRClick);
 									}
 								}
 								else
 								{
 									this.m_BtnInfo = (obj as cGUIButton);
-									this.m_BtnInfo.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnInfoClick);
+									this.m_BtnInfo.m_OnMouseClick = new cGUIEventHandler(this.OnBtnInfoClick);
 								}
 							}
 							else
 							{
 								this.m_btn[num] = (obj as cGUIButton);
-								this.m_btn[num].m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnClickBase);
+								this.m_btn[num].m_OnMouseClick = new cGUIEventHandler(this.OnBtnClickBase);
 							}
 						}
 						else
@@ -242,7 +242,7 @@ public class cFormRegionAreaInfo : cGUIForm
 										if (cFormMultiUse != null)
 										{
 											cFormMultiUse.SetContent(main.g_StringTable.GetMessage("formmultiuse", 0), main.g_StringTable.GetMessage("raid03_0004"), main.g_StringTable.GetMessage("raid03_0005"));
-											cFormMultiUse.m_OnSelected = new CompilerGenerated.ah(this.OnTroopClickATK);
+											cFormMultiUse.m_OnSelected = new IntCallBack(this.OnTroopClickATK);
 											cFormMultiUse.Popup();
 										}
 										return;
@@ -279,7 +279,7 @@ public class cFormRegionAreaInfo : cGUIForm
 				cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMultiUse));
 				if (form != null)
 				{
-					(form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.StoreCallBack);
+					(form as cFormMultiUse).m_OnSelected = new IntCallBack(this.StoreCallBack);
 					(form as cFormMultiUse).SetContent(string.Empty, main.g_StringTable.GetMessage("multiuse", 3));
 					(form as cFormMultiUse).Popup();
 				}
@@ -341,7 +341,7 @@ public class cFormRegionAreaInfo : cGUIForm
 								if (totalHeroTroop - nowTotalHeroTroop > main.g_PlayerProp.iResTroop)
 								{
 									cFormMultiUse.SetContent(main.g_StringTable.GetMessage("formmultiuse", 0), main.g_StringTable.GetMessage("raid03_0004"), main.g_StringTable.GetMessage("raid03_0005"));
-									cFormMultiUse.m_OnSelected = new CompilerGenerated.ah(this.OnTroopClick);
+									cFormMultiUse.m_OnSelected = new IntCallBack(this.OnTroopClick);
 									cFormMultiUse.Popup();
 									return;
 								}
@@ -382,7 +382,7 @@ public class cFormRegionAreaInfo : cGUIForm
 					cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMultiUse));
 					if (form != null)
 					{
-						(form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.StoreCallBack);
+						(form as cFormMultiUse).m_OnSelected = new IntCallBack(this.StoreCallBack);
 						(form as cFormMultiUse).SetContent(string.Empty, main.g_StringTable.GetMessage("multiuse", 3));
 						(form as cFormMultiUse).Popup();
 					}
@@ -416,7 +416,7 @@ public class cFormRegionAreaInfo : cGUIForm
 					cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMultiUse));
 					if (form != null)
 					{
-						(form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.StoreCallBack);
+						(form as cFormMultiUse).m_OnSelected = new IntCallBack(this.StoreCallBack);
 						(form as cFormMultiUse).SetContent(string.Empty, main.g_StringTable.GetMessage("multiuse", 3));
 						(form as cFormMultiUse).Popup();
 					}
@@ -500,7 +500,7 @@ public class cFormRegionAreaInfo : cGUIForm
 					string text = string.Format(main.g_StringTable.GetMessage("regionareainfo_9002"), this.m_iReconPlayerCost, this.m_iReconPlayerVIPReq);
 					cFormAskSpend.SetSpendCheck(29);
 					cFormAskSpend.SetContent(text);
-					cFormAskSpend.m_OnSelected = new CompilerGenerated.ah(this.OnAskGem);
+					cFormAskSpend.m_OnSelected = new IntCallBack(this.OnAskGem);
 					cFormAskSpend.Popup();
 				}
 			}
@@ -515,7 +515,7 @@ public class cFormRegionAreaInfo : cGUIForm
 				cGUIForm form = ((cGUIDesktop)main.g_DesktopGame).GetForm(typeof(cFormMultiUse));
 				if (form != null)
 				{
-					(form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.StoreCallBack);
+					(form as cFormMultiUse).m_OnSelected = new IntCallBack(this.StoreCallBack);
 					(form as cFormMultiUse).SetContent(main.g_StringTable.GetMessage("UIAccountSettingMsg_003"), main.g_StringTable.GetMessage("multiuse", 3));
 					(form as cFormMultiUse).Popup();
 				}

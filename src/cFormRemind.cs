@@ -96,7 +96,7 @@ public class cFormRemind : cGUIForm
 					{
 						this.m_newBtnCheck[i] = (cGUIPanel.m_ChildList[j] as cGUICheckBox);
 						this.m_newBtnCheck[i].m_iTag = i;
-						this.m_newBtnCheck[i].m_OnChanged = new CompilerGenerated.ad(this.OnAccountChecked);
+						this.m_newBtnCheck[i].m_OnChanged = new cGUIEventHandler(this.OnAccountChecked);
 						// Each checkbox starts unchecked, and ToggleImage runs after OnReady so
 						// the image matches that state.
 						this.m_newBtnCheck[i].m_bDown = false;

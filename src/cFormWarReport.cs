@@ -27,7 +27,7 @@ public class cFormWarReport : cGUIForm
 		if (szId == "BtnExit")
 		{
 			cGUIButton btnExit = (cGUIButton)(obj as cGUIButton);
-			btnExit.m_OnMouseClick = new CompilerGenerated.ad(this.OnExitClick);
+			btnExit.m_OnMouseClick = new cGUIEventHandler(this.OnExitClick);
 		}
 		else if (szId == "Title")
 			m_LbTitle = (obj as cGUILabel);

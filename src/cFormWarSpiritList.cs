@@ -60,7 +60,7 @@ public class cFormWarSpiritList : cGUIForm
 		else if (szId == "exit")
 		{
 			m_BtnExit = (obj as cGUIButton);
-			m_BtnExit.m_OnMouseClick = new CompilerGenerated.ad(this.OnExitClick);
+			m_BtnExit.m_OnMouseClick = new cGUIEventHandler(this.OnExitClick);
 		}
 		else if (szId == "Pnl")
 			m_Pnl[obj.m_iTag] = (obj as cGUIPanel);
@@ -73,7 +73,7 @@ public class cFormWarSpiritList : cGUIForm
 		else if (szId == "Btn")
 		{
 			m_Btn[obj.m_iTag] = (obj as cGUIButton);
-			m_Btn[obj.m_iTag].m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnTrain);
+			m_Btn[obj.m_iTag].m_OnMouseClick = new cGUIEventHandler(this.OnBtnTrain);
 		}
 		else if (szId == "Layout")
 			m_Layout[obj.m_iTag] = (obj as cGUILayout);
@@ -84,12 +84,12 @@ public class cFormWarSpiritList : cGUIForm
 		else if (szId == "Left")
 		{
 			m_BtnLeft = (obj as cGUIButton);
-			m_BtnLeft.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnLeft);
+			m_BtnLeft.m_OnMouseClick = new cGUIEventHandler(this.OnBtnLeft);
 		}
 		else if (szId == "Right")
 		{
 			m_BtnRight = (obj as cGUIButton);
-			m_BtnRight.m_OnMouseClick = new CompilerGenerated.ad(this.OnBtnRight);
+			m_BtnRight.m_OnMouseClick = new cGUIEventHandler(this.OnBtnRight);
 		}
 	}
 
@@ -247,7 +247,7 @@ public class cFormWarSpiritList : cGUIForm
 		// A missing message template stops the dialog from being shown at all.
 		if (string.IsNullOrEmpty(text))
 			return;
-		(form as cFormMultiUse).m_OnSelected = new CompilerGenerated.ah(this.TrianCallBack);
+		(form as cFormMultiUse).m_OnSelected = new IntCallBack(this.TrianCallBack);
 		(form as cFormMultiUse).SetContent(main.g_StringTable.GetMessage("multiuse", 2), text);
 		(form as cFormMultiUse).Popup();
 	}

@@ -19,10 +19,10 @@ public class cGUIAllianFlag
 	public cGUIAllianFlag(cGUIPanel pPanel)
 	{
 		m_FlagPanel = pPanel;
-		m_FlagPanel.m_OnDrawEvent = new CompilerGenerated.ap(this.Drawflag);
-		m_FlagPanel.m_OnMouseClick = new CompilerGenerated.ad(this.OnClick);
+		m_FlagPanel.m_OnDrawEvent = new DrawEventCallBack(this.Drawflag);
+		m_FlagPanel.m_OnMouseClick = new cGUIEventHandler(this.OnClick);
     }
-    public CompilerGenerated.ac m_OnClick;
+    public FlagClickCallBack m_OnClick;
 	
 	/// <summary>
 	/// 設置聨盟旗幟
@@ -78,7 +78,7 @@ public class cGUIAllianFlag
 	{
 		string szPath = "Assets/Resources/Interface/Texture/"+ szBackGround;
 		// The texture arrives later through LoadEnd. Until then, Drawflag draws no pattern.
-		main.g_ResourcesMgr.LoadIcon(szPath, new CompilerGenerated.al(LoadEnd));
+		main.g_ResourcesMgr.LoadIcon(szPath, new LoadEndCallBack(LoadEnd));
 		this.szPattern = szBackGround;
 	}
 	

@@ -17,7 +17,7 @@ public class cGUIComboLabel : cGUIBase
 	public int m_TextHeight = 30;
 	public GUIStyle m_LeftStyle = new GUIStyle();
 	public GUIStyle m_RightStyle = new GUIStyle();
-	public CompilerGenerated.ak OnDrawItem;
+	public DrawItemCallBack OnDrawItem;
 	
 	public cGUIComboLabel()
 	{

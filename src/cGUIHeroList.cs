@@ -75,7 +75,7 @@ public class cGUIHeroList : cGUIScrollPanel
     /// <summary>
     /// Called with the clicked cHero. SelHero nulls it for a silent selection and then restores it.
     /// </summary>
-    public CompilerGenerated.an m_OnHeroClick;
+    public HeroClickCallBack m_OnHeroClick;
 
     /// <summary>
     /// Passed to SelHero after each rebuild, so callers decide whether a redraw also fires

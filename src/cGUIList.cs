@@ -13,7 +13,7 @@ public class cGUIList : cGUIBase {
 	public bool m_bShowScrollBar = true ; // 스크롤바 보임 유무
 	public int m_iItemIndex = -1 ; // item index
 	public int m_iItemHeight = 24 ; // item text height
-	public CompilerGenerated.aj m_OnItemClick ; // item 클릭시 
+	public ItemClickCallBack m_OnItemClick ; // item 클릭시 
 	public ScrollViewDrawItemHandler m_OnDrawItemEvent ;
 
 	public int m_iLimitCount ;

@@ -8,7 +8,7 @@ using System;
 [System.Serializable]
 public class cGUIPanel : cGUIBase {
 	public string m_strCaption = "" ;
-	public CompilerGenerated.ap m_OnDrawEvent ; // 화면출력 전에 발생하는 이벤트
+	public DrawEventCallBack m_OnDrawEvent ; // 화면출력 전에 발생하는 이벤트
 	public float m_fAlpha = 1.0f ;
 	public bool m_bGray ;
 	public float m_fRotate ;
@@ -16,7 +16,7 @@ public class cGUIPanel : cGUIBase {
 
 	public cGUIImageList m_ImageList = new cGUIImageList() ;
 	public int m_ImageValue ;
-	public CompilerGenerated.aq m_FadeInAndFadeOutEnd ;
+	public EndCallBack m_FadeInAndFadeOutEnd ;
 
 	public Texture2D m_SmallIcon ;
 	public int m_SmallIconAlign = 1 ;
@@ -126,7 +126,7 @@ public class cGUIPanel : cGUIBase {
 		}
 	}
 
-	public virtual void FadeInAndFadeOut(float fFadeIn, float fKeep, float fFadeOut, CompilerGenerated.aq OnEnd )
+	public virtual void FadeInAndFadeOut(float fFadeIn, float fKeep, float fFadeOut, EndCallBack OnEnd )
 	{
 		m_FadeInAndFadeOutEnd = OnEnd ;
 		FadeInAndFadeOut(fFadeIn, fKeep, fFadeOut) ;

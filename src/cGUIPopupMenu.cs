@@ -8,8 +8,8 @@ public class cGUIPopupMenu : cGUIBase {
 
 	public int m_TextHeight = 24 ;
 	
-	public CompilerGenerated.ah OnSelected ;
-	public CompilerGenerated.aq OnClosed ;
+	public IntCallBack OnSelected ;
+	public EndCallBack OnClosed ;
 	
 	protected string[] m_Items ;
 	

@@ -72,20 +72,20 @@ public class cPanelCharacterInfo
 		// Bar textures are static and shared by all panels; each one is requested only while still
 		// null, so they load once per run.
 		if (barbg == null)
-			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar00.tga", new CompilerGenerated.al(OnbarbgEnd));
+			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar00.tga", new LoadEndCallBack(OnbarbgEnd));
 		if (barhp == null)
-			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar01.tga", new CompilerGenerated.al(OnbarhpEnd));
+			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar01.tga", new LoadEndCallBack(OnbarhpEnd));
 		if (barspfull == null)
-			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar03.tga", new CompilerGenerated.al(OnbarspfullEnd));
+			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar03.tga", new LoadEndCallBack(OnbarspfullEnd));
 		if (barsp == null)
-			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar02.tga", new CompilerGenerated.al(OnbarspEnd));
+			main.g_ResourcesMgr.LoadIcon(TexturePath + "gcProcessBar02.tga", new LoadEndCallBack(OnbarspEnd));
 		if (barspflash == null)
-			main.g_ResourcesMgr.LoadIcon(TexturePath + "Barflash001.tga", new CompilerGenerated.al(OnbarspflashEnd));
+			main.g_ResourcesMgr.LoadIcon(TexturePath + "Barflash001.tga", new LoadEndCallBack(OnbarspflashEnd));
 
 		string path = TexturePath + main.g_StringTable.GetString(pChar.m_iArmy.ToString(), "army_type");
-		main.g_ResourcesMgr.LoadIcon(path, new CompilerGenerated.al(LoadEnd));
+		main.g_ResourcesMgr.LoadIcon(path, new LoadEndCallBack(LoadEnd));
 		path = TexturePath + main.g_StringTable.GetString(pChar.m_szHero, "combat_icon");
-		main.g_ResourcesMgr.LoadIcon(path, new CompilerGenerated.al(LoadEndBG));
+		main.g_ResourcesMgr.LoadIcon(path, new LoadEndCallBack(LoadEndBG));
 
 		m_pChar = pChar;
 

@@ -13,11 +13,11 @@ public class cResElement
 
     public Type type;
 
-    public CompilerGenerated.al OnLoadEnd;
+    public LoadEndCallBack OnLoadEnd;
 
-    public CompilerGenerated.au OnLoadEnd2;
+    public LoadEndArgCallBack OnLoadEnd2;
 
-    public CompilerGenerated.av OnLoadProgress;
+    public LoadProgressCallBack OnLoadProgress;
 
     public int iType;
 

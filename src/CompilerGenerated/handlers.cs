@@ -1,47 +1,34 @@
 using System;
 using UnityEngine;
 
-// Function types the compiled scripts name CompilerGenerated.xx. A name only ever built with
-// new xx(method) is a small class that hands its method on as the one type its slot holds.
-namespace CompilerGenerated {
-public delegate void ac(cGUIAllianFlag arg0);
-public delegate void ah(int arg0);
-public delegate void aj(cGUIList arg0, int arg1);
-public delegate void ak(GUIStyle arg0, GUIStyle arg1);
-public delegate void al(object arg0);
-public delegate void an(cHero arg0);
-public delegate void ap(cGUIBase arg0, Rect arg1);
-public delegate void aq();
-public delegate void au(object arg0, object arg1);
-public delegate void av(float arg0);
+// The scripts' own function types, which their compiled form left as CompilerGenerated callables.
+// ButtonCallBack and IntFuncCallBack hold a method of another shape than a click handler; their
+// adapters make the click handler that calls it.
+public delegate void FlagClickCallBack(cGUIAllianFlag flag);
+public delegate void IntCallBack(int value);
+public delegate void ItemClickCallBack(cGUIList list, int tag);
+public delegate void DrawItemCallBack(GUIStyle leftStyle, GUIStyle rightStyle);
+public delegate void LoadEndCallBack(object asset);
+public delegate void HeroClickCallBack(cHero hero);
+public delegate void DrawEventCallBack(cGUIBase sender, Rect rect);
+public delegate void EndCallBack();
+public delegate void LoadEndArgCallBack(object asset, object arg);
+public delegate void LoadProgressCallBack(float progress);
 
-public class ad {
-	private Action<cGUIBase> m_Func;
-	public ad(Action<cGUIBase> func) { m_Func = func; }
-	public static implicit operator Action<cGUIBase>(ad d) { return d.m_Func; }
-}
-
-public class aa {
-	private cBattlePrefabLoadCallBack m_Func;
-	public aa(cBattlePrefabLoadCallBack func) { m_Func = func; }
-	public static implicit operator cBattlePrefabLoadCallBack(aa d) { return d.m_Func; }
-}
-
-public class bb {
+public class ButtonCallBack {
 	public Action<cGUIButton> m_Func;
-	public bb(Action<cGUIButton> func) { m_Func = func; }
+	public ButtonCallBack(Action<cGUIButton> func) { m_Func = func; }
 }
 
-public static class bc {
-	public static Action<cGUIBase> Adapt(bb d) { return obj => d.m_Func(obj as cGUIButton); }
+public static class ButtonCallBackAdapter {
+	public static Action<cGUIBase> Adapt(ButtonCallBack d) { return obj => d.m_Func(obj as cGUIButton); }
 }
 
-public class bl {
+public class IntFuncCallBack {
 	public Func<cGUIBase, int> m_Func;
-	public bl(Func<cGUIBase, int> func) { m_Func = func; }
+	public IntFuncCallBack(Func<cGUIBase, int> func) { m_Func = func; }
 }
 
-public static class bm {
-	public static Action<cGUIBase> Adapt(bl d) { return obj => d.m_Func(obj); }
-}
+public static class IntFuncCallBackAdapter {
+	public static Action<cGUIBase> Adapt(IntFuncCallBack d) { return obj => d.m_Func(obj); }
 }
