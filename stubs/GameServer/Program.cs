@@ -234,15 +234,15 @@ class Conn
 // Writes fields as the client's NetPacketClient reads them.
 class Pack
 {
-	List<byte> m_B = new List<byte>();
+	List<byte> m_Bytes = new List<byte>();
 	static Encoding Big5 = Encoding.GetEncoding("big5");
 
-	public Pack Bytes(byte[] b) { m_B.AddRange(b); return this; }
-	public Pack B(int v) { m_B.Add((byte)v); return this; }
-	public Pack W(int v) { m_B.Add((byte)(v >> 8)); m_B.Add((byte)v); return this; }
+	public Pack Bytes(byte[] b) { m_Bytes.AddRange(b); return this; }
+	public Pack B(int v) { m_Bytes.Add((byte)v); return this; }
+	public Pack W(int v) { m_Bytes.Add((byte)(v >> 8)); m_Bytes.Add((byte)v); return this; }
 	public Pack L(int v) { W(v >> 16); return W(v); }
-	public Pack S(string s) { m_B.AddRange(Big5.GetBytes(s)); m_B.Add(0); return this; }
-	public byte[] ToArray() { return m_B.ToArray(); }
+	public Pack S(string s) { m_Bytes.AddRange(Big5.GetBytes(s)); m_Bytes.Add(0); return this; }
+	public byte[] ToArray() { return m_Bytes.ToArray(); }
 
 	// A frame as MudClient.ResolvePacket reads it: int16 length (with the 6 header bytes), type 1, fid.
 	public static byte[] Frame(int fid, byte[] payload)
@@ -267,18 +267,18 @@ class Pack
 // Reads fields of the client's packets (NetPacketServer's encodings).
 class Unpack
 {
-	byte[] m_B;
+	byte[] m_Bytes;
 	int m_Pos;
 	static Encoding Big5 = Encoding.GetEncoding("big5");
 
-	public Unpack(byte[] b) { m_B = b; }
-	public int B() { return m_B[m_Pos++]; }
-	public int W() { int v = (short)((m_B[m_Pos] << 8) | m_B[m_Pos + 1]); m_Pos += 2; return v; }
+	public Unpack(byte[] b) { m_Bytes = b; }
+	public int B() { return m_Bytes[m_Pos++]; }
+	public int W() { int v = (short)((m_Bytes[m_Pos] << 8) | m_Bytes[m_Pos + 1]); m_Pos += 2; return v; }
 	public int L() { int v = (W() << 16) | (W() & 0xffff); return v; }
 	public string S()
 	{
-		int end = Array.IndexOf(m_B, (byte)0, m_Pos);
-		string s = Big5.GetString(m_B, m_Pos, end - m_Pos);
+		int end = Array.IndexOf(m_Bytes, (byte)0, m_Pos);
+		string s = Big5.GetString(m_Bytes, m_Pos, end - m_Pos);
 		m_Pos = end + 1;
 		return s;
 	}
@@ -290,12 +290,12 @@ class Unpack
 //   mapping; inside mixed data an item is an integer, "text", [ ... ] or { ... }.
 class MsgParser
 {
-	string m_S;
-	int m_P;
+	string m_Line;
+	int m_Pos;
 
 	public static byte[] Parse(string line, Data data)
 	{
-		MsgParser m = new MsgParser { m_S = line };
+		MsgParser m = new MsgParser { m_Line = line };
 		string name = m.Word();
 		int fid;
 		if (!data.Ids.TryGetValue(name, out fid) && !int.TryParse(name, out fid))
@@ -308,31 +308,31 @@ class MsgParser
 
 	bool Skip()
 	{
-		while (m_P < m_S.Length && char.IsWhiteSpace(m_S[m_P]))
-			m_P++;
-		return m_P < m_S.Length;
+		while (m_Pos < m_Line.Length && char.IsWhiteSpace(m_Line[m_Pos]))
+			m_Pos++;
+		return m_Pos < m_Line.Length;
 	}
 
 	string Word()
 	{
 		Skip();
-		int st = m_P;
-		while (m_P < m_S.Length && !char.IsWhiteSpace(m_S[m_P]) && "[]{}\"".IndexOf(m_S[m_P]) < 0)
-			m_P++;
-		return m_S.Substring(st, m_P - st);
+		int st = m_Pos;
+		while (m_Pos < m_Line.Length && !char.IsWhiteSpace(m_Line[m_Pos]) && "[]{}\"".IndexOf(m_Line[m_Pos]) < 0)
+			m_Pos++;
+		return m_Line.Substring(st, m_Pos - st);
 	}
 
 	string Quoted()
 	{
-		int end = m_S.IndexOf('"', m_P + 1);
-		string s = m_S.Substring(m_P + 1, end - m_P - 1);
-		m_P = end + 1;
+		int end = m_Line.IndexOf('"', m_Pos + 1);
+		string s = m_Line.Substring(m_Pos + 1, end - m_Pos - 1);
+		m_Pos = end + 1;
 		return s;
 	}
 
 	void Field(Pack p)
 	{
-		char c = m_S[m_P];
+		char c = m_Line[m_Pos];
 		if (c == '"') { p.S(Quoted()); return; }
 		if (c == '[' || c == '{') { Mixed(p); return; }
 		string w = Word();
@@ -354,22 +354,22 @@ class MsgParser
 	// (1 int, 2 string, 3 array, 4 mapping) and a value; a mapping has count key/value pairs.
 	void Mixed(Pack p)
 	{
-		bool map = m_S[m_P] == '{';
+		bool map = m_Line[m_Pos] == '{';
 		char close = map ? '}' : ']';
-		m_P++;
+		m_Pos++;
 		Pack body = new Pack();
 		int n = 0;
-		while (Skip() && m_S[m_P] != close) {
+		while (Skip() && m_Line[m_Pos] != close) {
 			Item(body);
 			n++;
 		}
-		m_P++;
+		m_Pos++;
 		p.W(map ? n / 2 : n).Bytes(body.ToArray());
 	}
 
 	void Item(Pack p)
 	{
-		char c = m_S[m_P];
+		char c = m_Line[m_Pos];
 		if (c == '"') p.B(2).S(Quoted());
 		else if (c == '[') { p.B(3); Mixed(p); }
 		else if (c == '{') { p.B(4); Mixed(p); }
@@ -380,25 +380,25 @@ class MsgParser
 // The login server: version, login, world and character lists, check name, create, delete, play.
 class LoginSession
 {
-	Conn m_C;
-	Data m_D;
+	Conn m_Conn;
+	Data m_Data;
 	string m_Account;
 
-	public LoginSession(TcpClient c, Data d) { m_C = new Conn(c, "login"); m_D = d; }
+	public LoginSession(TcpClient c, Data d) { m_Conn = new Conn(c, "login"); m_Data = d; }
 
 	void Send(params string[] lines)
 	{
 		List<byte[]> f = new List<byte[]>();
 		foreach (string l in lines)
-			f.Add(MsgParser.Parse(l, m_D));
-		m_C.Send(f);
+			f.Add(MsgParser.Parse(l, m_Data));
+		m_Conn.Send(f);
 	}
 
-	int Code(string key) { return m_D.Codes.TryGetValue(key, out int v) ? v : 1; }
+	int Code(string key) { return m_Data.Codes.TryGetValue(key, out int v) ? v : 1; }
 
 	string CharList()
 	{
-		List<string[]> cs = m_D.CharsOf(m_Account);
+		List<string[]> cs = m_Data.CharsOf(m_Account);
 		StringBuilder sb = new StringBuilder();
 		for (int i = 0; i < cs.Count; i++)
 			sb.Append((i > 0 ? "\n" : "") + (i + 1) + "#" + i + "#" + cs[i][2] + "#" + cs[i][3] + "#" + cs[i][1] + "#0");
@@ -407,11 +407,11 @@ class LoginSession
 
 	public void Run()
 	{
-		Send("MT_CVersion w:" + m_D.Env);
+		Send("MT_CVersion w:" + m_Data.Env);
 		Tuple<int, byte[]> f;
-		while ((f = m_C.Read()) != null) {
+		while ((f = m_Conn.Read()) != null) {
 			Unpack u = new Unpack(f.Item2);
-			lock (m_D) {
+			lock (m_Data) {
 				switch (f.Item1) {
 				case 4096: // MT_LVersion
 					Send("MT_CLogin l:1");
@@ -425,46 +425,46 @@ class LoginSession
 					// taken as it comes (the stand-in can't ask the platform about the ticket).
 					if (type != 0)
 						acc = acc.Split('#')[0];
-					else if (!m_D.Accounts.ContainsKey(acc))
-						m_D.Accounts[acc] = pw; // a new account is made on first login
-					if (type == 0 && m_D.Accounts[acc] != pw && m_D.Accounts[acc] != PasswordSharp.CryptUtils.Crypt(pw, m_D.Accounts[acc])) {
+					else if (!m_Data.Accounts.ContainsKey(acc))
+						m_Data.Accounts[acc] = pw; // a new account is made on first login
+					if (type == 0 && m_Data.Accounts[acc] != pw && m_Data.Accounts[acc] != PasswordSharp.CryptUtils.Crypt(pw, m_Data.Accounts[acc])) {
 						Send("MT_CConnect w:" + Code("wrong_password"));
 						break;
 					}
 					m_Account = acc;
-					string servers = string.Join("\n", m_D.Servers.ConvertAll(s => s.Replace('|', '\n')));
-					Send("MT_CRealAcc \"" + acc + "\"", "MT_CWorldList w:" + m_D.Servers.Count + " \"" + servers + "\" \"\"", CharList());
+					string servers = string.Join("\n", m_Data.Servers.ConvertAll(s => s.Replace('|', '\n')));
+					Send("MT_CRealAcc \"" + acc + "\"", "MT_CWorldList w:" + m_Data.Servers.Count + " \"" + servers + "\" \"\"", CharList());
 					break;
 				}
 				case 4101: { // MT_LCheckName: server, name
 					u.S();
 					string name = u.S().Trim();
 					int ret = name.Length == 0 ? Code("name_empty")
-						: m_D.Chars.Exists(c => c[2] == name) ? Code("name_taken")
-						: m_D.Banned.Exists(b => name.Contains(b)) ? Code("name_banned") : 0;
+						: m_Data.Chars.Exists(c => c[2] == name) ? Code("name_taken")
+						: m_Data.Banned.Exists(b => name.Contains(b)) ? Code("name_banned") : 0;
 					Send("MT_CRoleRet \"" + name + "\" w:0 w:" + ret);
 					break;
 				}
 				case 4102: { // MT_LNewChar: server, name, pos, hero
 					string server = u.S(), name = u.S().Trim();
-					bool ok = name.Length > 0 && !m_D.Chars.Exists(c => c[2] == name);
+					bool ok = name.Length > 0 && !m_Data.Chars.Exists(c => c[2] == name);
 					if (ok)
-						m_D.Chars.Add(new[] { m_Account, server, name, "1" });
+						m_Data.Chars.Add(new[] { m_Account, server, name, "1" });
 					Send("MT_CRoleRet \"" + name + "\" w:1 w:" + (ok ? 0 : Code("name_taken")));
 					break;
 				}
 				case 4103: { // MT_LDelChar: server, name
 					u.S();
 					string name = u.S();
-					int n = m_D.Chars.RemoveAll(c => c[0] == m_Account && c[2] == name);
+					int n = m_Data.Chars.RemoveAll(c => c[0] == m_Account && c[2] == name);
 					Send("MT_CRoleRet \"" + name + "\" w:2 w:" + (n > 0 ? 0 : 2), CharList());
 					break;
 				}
 				case 4104: { // MT_LMud: server, name
 					string server = u.S(), name = u.S();
 					string ticket = Guid.NewGuid().ToString("N");
-					m_D.Tickets[ticket] = new[] { m_Account, server, name };
-					Send("MT_CTicket \"" + ticket + "\" \"127.0.0.1#" + m_D.GamePort + "\"");
+					m_Data.Tickets[ticket] = new[] { m_Account, server, name };
+					Send("MT_CTicket \"" + ticket + "\" \"127.0.0.1#" + m_Data.GamePort + "\"");
 					break;
 				}
 				default:
@@ -479,18 +479,18 @@ class LoginSession
 // The game server: ticket login, then the [enter] messages; ST_Input commands get their [cmd PREFIX] replies.
 class GameSession
 {
-	Conn m_C;
-	Data m_D;
+	Conn m_Conn;
+	Data m_Data;
 	string[] m_Who;
 	HashSet<string> m_Flags = new HashSet<string>();   // the player's states that sections set (+NAME) and clear (-NAME)
 
 	public static GameSession Last;
 
-	public GameSession(TcpClient c, Data d) { m_C = new Conn(c, "game"); m_D = d; Last = this; }
+	public GameSession(TcpClient c, Data d) { m_Conn = new Conn(c, "game"); m_Data = d; Last = this; }
 
 	public void SendLine(string line)
 	{
-		lock (m_D) { Track(line); m_C.Send(new List<byte[]> { MsgParser.Parse(Items(line), m_D) }); }
+		lock (m_Data) { Track(line); m_Conn.Send(new List<byte[]> { MsgParser.Parse(Items(line), m_Data) }); }
 	}
 
 	// The gold (CT_CharScore item 6, CT_PropLong 13) and the waits' ends (CT_CoolDown) the client was last sent,
@@ -517,7 +517,7 @@ class GameSession
 	{
 		int.TryParse(type, out int t);
 		double left = m_CDEnd.TryGetValue(t, out DateTime end) ? Math.Max(0, (end - DateTime.Now).TotalSeconds) : 0;
-		int rate = m_D.CDRates.TryGetValue(t, out int r) ? r : m_D.CDRates.GetValueOrDefault(0);
+		int rate = m_Data.CDRates.TryGetValue(t, out int r) ? r : m_Data.CDRates.GetValueOrDefault(0);
 		return rate > 0 ? m_Gold - (int)Math.Ceiling(left / rate) : m_Gold;
 	}
 
@@ -543,12 +543,12 @@ class GameSession
 	void SendSection(string key, string args)
 	{
 		List<byte[]> f = new List<byte[]>();
-		string level = m_D.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
+		string level = m_Data.Chars.Find(c => c[0] == m_Who[0] && c[2] == m_Who[2])?[3] ?? "1";
 		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		string[] cmd = (key + " " + args).Split(' ', StringSplitOptions.RemoveEmptyEntries);   // "cmd" PREFIX ARGS
 		string cdgold = CDGold(cmd.Length > 2 ? cmd[2] : "").ToString();
 		bool skip = false;
-		foreach (string l in m_D.Sections[key]) {
+		foreach (string l in m_Data.Sections[key]) {
 			if (l[0] == '?' || l[0] == '!')
 				skip = m_Flags.Contains(l.Substring(1)) == (l[0] == '!');
 			if (skip)
@@ -563,13 +563,13 @@ class GameSession
 				line = line.Replace("$" + i, i <= words.Length ? words[i - 1] : "");
 			if (line == "CT_BuildingShow *")
 				foreach (string b in m_Buildings.Values)
-					f.Add(MsgParser.Parse(b, m_D));
+					f.Add(MsgParser.Parse(b, m_Data));
 			else {
 				Track(line);
-				f.Add(MsgParser.Parse(Items(line), m_D));
+				f.Add(MsgParser.Parse(Items(line), m_Data));
 			}
 		}
-		m_C.Send(Pack.Together(f));
+		m_Conn.Send(Pack.Together(f));
 	}
 
 	// The client messages that the stand-in answers, as the command strings that [cmd PREFIX] sections match.
@@ -590,19 +590,19 @@ class GameSession
 	public void Run()
 	{
 		Tuple<int, byte[]> f;
-		while ((f = m_C.Read()) != null) {
+		while ((f = m_Conn.Read()) != null) {
 			Unpack u = new Unpack(f.Item2);
-			lock (m_D) {
+			lock (m_Data) {
 				if (f.Item1 == 4352) { // MT_SLLOGIN: account, ticket
 					u.S();
-					if (!m_D.Tickets.TryGetValue(u.S(), out m_Who))
+					if (!m_Data.Tickets.TryGetValue(u.S(), out m_Who))
 						return;
 					Console.WriteLine("game: " + m_Who[2] + " enters");
 					SendSection("enter", "");
 				}
 				else if (m_Who != null && Command(f.Item1, u) is string cmd) {
 					string best = null;
-					foreach (string k in m_D.Sections.Keys)
+					foreach (string k in m_Data.Sections.Keys)
 						if (k.StartsWith("cmd ") && (cmd == k.Substring(4) || cmd.StartsWith(k.Substring(4) + " ")) && (best == null || k.Length > best.Length))
 							best = k;
 					Console.WriteLine("game: " + cmd + (best == null ? " (no reply)" : ""));
