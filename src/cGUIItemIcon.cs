@@ -146,9 +146,9 @@ public class cGUIItemIcon: cGUIPanel
 		GUI.enabled = true;
 	}
 	
-	public virtual void test(object tttt)
+	public virtual void OnIconEnd(object asset)
 	{
-		m_ItemIcon.m_GUIStyle.normal.background =tttt as Texture2D;
+		m_ItemIcon.m_GUIStyle.normal.background =asset as Texture2D;
 	}
 	
 	public virtual void SetEquipItem( cEquipItem pEI )
