@@ -80,7 +80,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 
 	public int Y_offset;
 
-	public int flag;
+	public int earnedCount;
 
 	public int wearBtn;
 
@@ -202,10 +202,10 @@ public class cFormCommonTabMedal : cFormCommonTab
 		iconName = "Assets/Resources/Interface/Texture/Btn002.tga";
 		(this.m_ListPanel[obj.m_iTag] as cGUIPanel).SetIcon(iconName);
 		this.last_getchoose = obj.m_iTag;
-		// Below this.flag the entry is an earned medal: the wear button is enabled, and the remove
-		// button is enabled only if the same medal is in a worn slot. At or above this.flag the
+		// Below this.earnedCount the entry is an earned medal: the wear button is enabled, and the remove
+		// button is enabled only if the same medal is in a worn slot. At or above this.earnedCount the
 		// entry is unearned: progress is shown and both buttons are disabled.
-		bool flag4 = obj.m_iTag < this.flag;
+		bool flag4 = obj.m_iTag < this.earnedCount;
 		if (flag4)
 		{
 			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_GetMedal[obj.m_iTag]), 0, 1);
@@ -232,7 +232,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 		}
 		else
 		{
-			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_NotGetMedal[obj.m_iTag - this.flag]), RuntimeServices.UnboxInt32(main.g_PlayerProp.VALUE_NotGetMedal[obj.m_iTag - this.flag]), 0);
+			this.showInfo(RuntimeServices.UnboxInt32(main.g_PlayerProp.NUM_NotGetMedal[obj.m_iTag - this.earnedCount]), RuntimeServices.UnboxInt32(main.g_PlayerProp.VALUE_NotGetMedal[obj.m_iTag - this.earnedCount]), 0);
 			this.m_Btn[0].m_bEnabled = false;
 			this.m_Btn[1].m_bEnabled = false;
 		}
@@ -743,18 +743,18 @@ public class cFormCommonTabMedal : cFormCommonTab
 			(this.m_ListIcon[i] as cGUIPanel).SetIcon(iconName);
 			((cGUILabel)this.m_ListName[i]).SetCaption(main.g_StringTable.GetString(main.g_PlayerProp.NUM_GetMedal[i].ToString(), "medal_name"));
 		}
-		// this.flag holds the number of earned medals. List indexes below it are earned medals;
-		// indexes from it upward are unearned medals at offset index - flag. OnListMedalClick
+		// List indexes below earnedCount are earned medals;
+		// indexes from it upward are unearned medals at offset index - earnedCount. OnListMedalClick
 		// relies on this split.
-		this.flag = main.g_PlayerProp.C_GetMedal;
+		this.earnedCount = main.g_PlayerProp.C_GetMedal;
 		for (int j = main.g_PlayerProp.C_NotGetMedal - 1; j >= 0; j--)
 		{
 			string text2 = main.g_StringTable.GetString(main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_icon");
 			// Unearned medals use a separate texture whose name is the numeric medal_icon plus
 			// 300. int.Parse throws if medal_icon is not a plain number.
 			string iconName = "Assets/Resources/Interface/Texture/" + (int.Parse(text2) + 300);
-			(this.m_ListIcon[j + this.flag] as cGUIPanel).SetIcon(iconName);
-			((cGUILabel)this.m_ListName[j + this.flag]).SetCaption(main.g_StringTable.GetString(main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_name"));
+			(this.m_ListIcon[j + this.earnedCount] as cGUIPanel).SetIcon(iconName);
+			((cGUILabel)this.m_ListName[j + this.earnedCount]).SetCaption(main.g_StringTable.GetString(main.g_PlayerProp.NUM_NotGetMedal[j].ToString(), "medal_name"));
 		}
 	}
 
