@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace CompilerGenerated {
-public delegate void __System_Int32_on_tab_change(int arg0);
-}
+public delegate void TabChangeCallBack(int index);
 
 
 /// <summary>
@@ -21,7 +19,7 @@ public class cGUITabControl : cGUIBase {
 	private Color[] m_TabTextColor = new Color[]{Color.gray, Color.white};
 	public int m_TabIndex = 0;
 	
-    public CompilerGenerated.__System_Int32_on_tab_change m_OnTabChange;
+    public TabChangeCallBack m_OnTabChange;
 
     public cGUITabControl()
     {
