@@ -186,7 +186,7 @@ public class CT_QuestShow : NetPacketClient
             // counts show nothing.
             if (resultCount == 2)
             {
-                getInfo = (MudDataMixedArray)questInfo.GetItem_MIXEDARRAY(0);
+                getInfo = questInfo.GetItem_MIXEDARRAY(0);
                 string guid = getInfo.GetItem_STRING(0);
 
                 if (main.g_PlayerProp != null)
@@ -207,7 +207,7 @@ public class CT_QuestShow : NetPacketClient
                     }
                 }
 
-                getInfo = (MudDataMixedArray)questInfo.GetItem_MIXEDARRAY(1);
+                getInfo = questInfo.GetItem_MIXEDARRAY(1);
                 rewardType = getInfo.GetItem_INT(0);
                 rewardValue = getInfo.GetItem_INT(1);
                 switch (rewardType)
@@ -244,7 +244,7 @@ public class CT_QuestShow : NetPacketClient
             }
             else if (resultCount == 1)
             {
-                getInfo = (MudDataMixedArray)questInfo.GetItem_MIXEDARRAY(0);
+                getInfo = questInfo.GetItem_MIXEDARRAY(0);
                 rewardType = getInfo.GetItem_INT(0);
                 rewardValue = getInfo.GetItem_INT(1);
                 switch (rewardType)

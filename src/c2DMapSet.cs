@@ -902,7 +902,7 @@ public class c2DMapSet
 		// Hover images come from Resources.Load and are set at once, unlike icons, which arrive
 		// later through cMapTexture's callback. A missing hover returns false even though the icon
 		// request has already been made.
-		Texture2D _hover = (Texture2D)(Texture2D)Resources.Load(inhover, typeof(Texture2D)) as Texture2D;
+		Texture2D _hover = (Texture2D)Resources.Load(inhover, typeof(Texture2D)) as Texture2D;
 		if( null == _hover)
 			return false;
 		

@@ -483,7 +483,7 @@ public class cAllianceSystem //要給Serialize..不然按CRTL+S無法存
         //1開始才是科技資料
         for (int i = 1; i < iGetCount; ++i)
         {
-            MudDataMixedArray pDataInfo = (MudDataMixedArray)pData.GetItem_MIXEDARRAY(i);
+            MudDataMixedArray pDataInfo = pData.GetItem_MIXEDARRAY(i);
             cAllianceTech pTech = new cAllianceTech();
             // IDs are consecutive from the base ID in array order. Index 1 gets iBaseTechID, and
             // index 3 gets iBaseTechID + 2.

@@ -268,9 +268,9 @@ public class cFormCommonTabAllianceJoin : cFormCommonTab
     {
         if (m_SelMemID.Length > 0)
         {
-            cFormCommon pForm = (cFormCommon)(main.g_DesktopGame.GetForm(typeof(cFormCommon)) as cFormCommon);
+            cFormCommon pForm = main.g_DesktopGame.GetForm(typeof(cFormCommon)) as cFormCommon;
             pForm.ShowTab(eFormCommonTab.eTabUserMail);
-            cFormCommonTabMailBox pTabMail = (cFormCommonTabMailBox)(pForm.GetTab(eFormCommonTab.eTabUserMail) as cFormCommonTabMailBox);
+            cFormCommonTabMailBox pTabMail = pForm.GetTab(eFormCommonTab.eTabUserMail) as cFormCommonTabMailBox;
             pTabMail.SendMail(m_SelMemID);
         }
     }

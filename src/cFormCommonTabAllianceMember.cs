@@ -491,7 +491,7 @@ public class cFormCommonTabAllianceMember : cFormCommonTab
 		{
 			cFormCommon form = ( (cGUIDesktop)( main.g_DesktopGame ) ).GetForm( typeof( cFormCommon)) as cFormCommon;
 			form.ShowTab( eFormCommonTab.eTabUserMail );
-			cFormCommonTabMailBox tab = ((cFormCommonTabMailBox)( form.GetTab( eFormCommonTab.eTabUserMail ) as cFormCommonTabMailBox ));
+			cFormCommonTabMailBox tab = form.GetTab( eFormCommonTab.eTabUserMail ) as cFormCommonTabMailBox;
 			tab.SendMail( m_SelMemID );
 		}		
 	}

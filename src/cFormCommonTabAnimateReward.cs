@@ -249,7 +249,7 @@ public class cFormCommonTabAnimateReward : cFormCommonTab
 			
  			PanelItemBG.CopyTo(itempenal);		    
  		    itempenal.SetVisible(true);    
- 		    int width = (int)0;
+ 		    int width = 0;
 	    	int height = (int)(i * itempenal.m_Rect.height);
 			itempenal.m_Rect.x = (float)width;
 			itempenal.m_Rect.y = (float)height;

@@ -176,7 +176,7 @@ public class cFormCommonTabEnlist : cFormCommonTab
 			{
 				// Cost is rounded down, matching UpdateUI, so 3 troops at 0.25 cost 0 magic and
 				// 102 cost 25.
-				int iNeedMagic = Mathf.FloorToInt((float)((float)this.m_fUnitPrice * (float)iCount));
+				int iNeedMagic = Mathf.FloorToInt(this.m_fUnitPrice * iCount);
 				if (iNeedMagic > main.g_PlayerProp.iResMagic)
 				{
 					strError = main.g_StringTable.GetString("12701036", "string_content");
@@ -340,7 +340,7 @@ public class cFormCommonTabEnlist : cFormCommonTab
 		// pass always runs.
 		if (iCount != this.m_iEnlishCount)
 		{
-			int iNeedMagic = Mathf.FloorToInt((float)((float)this.m_fUnitPrice * fCount));
+			int iNeedMagic = Mathf.FloorToInt(this.m_fUnitPrice * fCount);
 			this.m_LblNeedMagic.SetCaption(iNeedMagic.ToString());
 			this.m_EditCount.SetText(iCount.ToString());
 			this.m_LblMaxCount.SetCaption(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)iCount, "/"), this.m_iRemainArmy.ToString()));

@@ -380,7 +380,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
 
     public virtual void SetMax(MudDataMixedArray mixArray)
     {
-        m_iMax = (int)mixArray.GetItem_INT((int)0);
+        m_iMax = mixArray.GetItem_INT(0);
         // The data list is built before the server request, so the reply from "hero 15" can mark
         // its entries as claimed.
         Initailize(main.g_PlayerProp.PlayerKD);
@@ -394,7 +394,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
         m_DataList = new UnityScript.Lang.Array();
 
         //表中的序列id是从14101001开始，所以起始id写死
-        for (int i = (int)14101001; i <= m_iMax; i++)
+        for (int i = 14101001; i <= m_iMax; i++)
         {
             string szName = main.g_StringTable.GetString((i.ToString()), "handbook_name");
             // The string table returns the text "Null" for a missing cell, so gaps in the id range
@@ -955,7 +955,7 @@ public class cFormCommonTabHeroIllustration : cFormCommonTab
     {
         // A symbol id is stored as a string because the ownership checks compare it with the entry
         // item id's ToString().
-        int ID = mixArray.GetItem_INT((int)0);
+        int ID = mixArray.GetItem_INT(0);
         cSymbol tempNode = new cSymbol();
         tempNode.m_szID = ID.ToString();
 

@@ -436,50 +436,50 @@ public class cFormCommonTabMedal : cFormCommonTab
 		bool flag = a == "ScrollPanel";
 		if (flag)
 		{
-			this.m_ScrollPanel = (cGUIScrollPanel)(obj as cGUIScrollPanel);
+			this.m_ScrollPanel = obj as cGUIScrollPanel;
 		}
 		else
 		{
 			bool flag2 = a == "Templete";
 			if (flag2)
 			{
-				this.m_Templete = (cGUIPanel)(obj as cGUIPanel);
+				this.m_Templete = obj as cGUIPanel;
 			}
 			else
 			{
 				bool flag3 = a == "Icon";
 				if (flag3)
 				{
-					this.m_Icon = (cGUIPanel)(obj as cGUIPanel);
+					this.m_Icon = obj as cGUIPanel;
 				}
 				else
 				{
 					bool flag4 = a == "Name";
 					if (flag4)
 					{
-						this.m_Name = (cGUILabel)(obj as cGUILabel);
+						this.m_Name = obj as cGUILabel;
 					}
 					else
 					{
 						bool flag5 = a == "Hook";
 						if (flag5)
 						{
-							this.m_Hook = (cGUIPanel)(obj as cGUIPanel);
+							this.m_Hook = obj as cGUIPanel;
 						}
 						else
 						{
 							bool flag6 = a == "WearBox";
 							if (flag6)
 							{
-								this.m_WearBox[obj.m_iTag] = (cGUIPanel)(obj as cGUIPanel);
-								((cGUIPanel)this.m_WearBox[obj.m_iTag]).SetIgnoreMouse(true);
+								this.m_WearBox[obj.m_iTag] = obj as cGUIPanel;
+								this.m_WearBox[obj.m_iTag].SetIgnoreMouse(true);
 							}
 							else
 							{
 								bool flag7 = a == "WearMedal";
 								if (flag7)
 								{
-									this.m_WearMedal[obj.m_iTag] = (cGUIPanel)(obj as cGUIPanel);
+									this.m_WearMedal[obj.m_iTag] = obj as cGUIPanel;
 									this.m_WearMedal[obj.m_iTag].m_OnMouseClick = this.OnWearClick;
 									this.m_WearMedal[obj.m_iTag].m_OnMouseUp = this.OnWearMouseUp;
 									this.m_WearMedal[obj.m_iTag].m_OnMouseLongDown = this.OnWearMouseLongDown;
@@ -490,49 +490,49 @@ public class cFormCommonTabMedal : cFormCommonTab
 									bool flag8 = a == "InfoName";
 									if (flag8)
 									{
-										this.m_InfoName = (cGUILabel)(obj as cGUILabel);
+										this.m_InfoName = obj as cGUILabel;
 									}
 									else
 									{
 										bool flag9 = a == "InfoInfo";
 										if (flag9)
 										{
-											this.m_InfoInfo = (cGUILayout)(obj as cGUILayout);
+											this.m_InfoInfo = obj as cGUILayout;
 										}
 										else
 										{
 											bool flag10 = a == "InfoAchieveTitle";
 											if (flag10)
 											{
-												this.m_InfoAchieveTitle = (cGUILabel)(obj as cGUILabel);
+												this.m_InfoAchieveTitle = obj as cGUILabel;
 											}
 											else
 											{
 												bool flag11 = a == "InfoAchieveLabel";
 												if (flag11)
 												{
-													this.m_InfoAchieveLabel = (cGUILabel)(obj as cGUILabel);
+													this.m_InfoAchieveLabel = obj as cGUILabel;
 												}
 												else
 												{
 													bool flag12 = a == "InfoObtainTitle";
 													if (flag12)
 													{
-														this.m_InfoObtainTitle = (cGUILabel)(obj as cGUILabel);
+														this.m_InfoObtainTitle = obj as cGUILabel;
 													}
 													else
 													{
 														bool flag13 = a == "InfoObtainLayout";
 														if (flag13)
 														{
-															this.m_InfoObtainLayout = (cGUILayout)(obj as cGUILayout);
+															this.m_InfoObtainLayout = obj as cGUILayout;
 														}
 														else
 														{
 															bool flag14 = a == "Btn";
 															if (flag14)
 															{
-																this.m_Btn[obj.m_iTag] = (cGUIButton)(obj as cGUIButton);
+																this.m_Btn[obj.m_iTag] = obj as cGUIButton;
 																this.m_Btn[obj.m_iTag].m_OnMouseClick = this.OnBtnClick;
 															}
 															else
@@ -540,63 +540,63 @@ public class cFormCommonTabMedal : cFormCommonTab
 																bool flag15 = a == "SumLabel";
 																if (flag15)
 																{
-																	this.m_SumLayout = (cGUILayout)(obj as cGUILayout);
+																	this.m_SumLayout = obj as cGUILayout;
 																}
 																else
 																{
 																	bool flag16 = a == "DragPanel";
 																	if (flag16)
 																	{
-																		this.m_DragPanel = (cGUIPanel)(obj as cGUIPanel);
+																		this.m_DragPanel = obj as cGUIPanel;
 																	}
 																	else
 																	{
 																		bool flag17 = a == "InfoImage";
 																		if (flag17)
 																		{
-																			this.m_InfoImage = (cGUIPanel)(obj as cGUIPanel);
+																			this.m_InfoImage = obj as cGUIPanel;
 																		}
 																		else
 																		{
 																			bool flag18 = a == "base";
 																			if (flag18)
 																			{
-																				this.m_base = (cGUIPanel)(obj as cGUIPanel);
+																				this.m_base = obj as cGUIPanel;
 																			}
 																			else
 																			{
 																				bool flag19 = a == "GrowBasePanel";
 																				if (flag19)
 																				{
-																					this.m_GrowBasePanel = (cGUIPanel)(obj as cGUIPanel);
+																					this.m_GrowBasePanel = obj as cGUIPanel;
 																				}
 																				else
 																				{
 																					bool flag20 = a == "GrowLayout";
 																					if (flag20)
 																					{
-																						this.m_GrowLayout = (cGUILayout)(obj as cGUILayout);
+																						this.m_GrowLayout = obj as cGUILayout;
 																					}
 																					else
 																					{
 																						bool flag21 = a == "GrowTitle";
 																						if (flag21)
 																						{
-																							this.m_GrowTitle = (cGUILabel)(obj as cGUILabel);
+																							this.m_GrowTitle = obj as cGUILabel;
 																						}
 																						else
 																						{
 																							bool flag22 = a == "GrowBar";
 																							if (flag22)
 																							{
-																								this.m_GrowBar = (cGUIProgressBar)(obj as cGUIProgressBar);
+																								this.m_GrowBar = obj as cGUIProgressBar;
 																							}
 																							else
 																							{
 																								bool flag23 = a == "GrowValue";
 																								if (flag23)
 																								{
-																									this.m_GrowValue = (cGUILabel)(obj as cGUILabel);
+																									this.m_GrowValue = obj as cGUILabel;
 																								}
 																							}
 																						}

@@ -262,10 +262,10 @@ public class cFormSelectHero : cGUIForm{
 			{
 				CharData newData = new CharData();
 				string[] info = param[i].Split('#');
-				newData.m_iSNO = (int)int.Parse(info[0]);
-				newData.m_iIndex = (int)int.Parse(info[1]);
+				newData.m_iSNO = int.Parse(info[0]);
+				newData.m_iIndex = int.Parse(info[1]);
 				newData.m_Name = info[2];
-				newData.m_iLV = (int)int.Parse(info[3]);
+				newData.m_iLV = int.Parse(info[3]);
 				newData.m_ServerName = info[4];
 				newData.m_fLastLoginTime = (float)Double.Parse(info[5]);
 				if (info.Length >= 7 && info[6].Length > 0) newData.m_fBenTime = (float)Double.Parse(info[6]);

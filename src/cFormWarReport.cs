@@ -26,7 +26,7 @@ public class cFormWarReport : cGUIForm
 		string szId = obj.m_ID;
 		if (szId == "BtnExit")
 		{
-			cGUIButton btnExit = (cGUIButton)(obj as cGUIButton);
+			cGUIButton btnExit = obj as cGUIButton;
 			btnExit.m_OnMouseClick = new cGUIEventHandler(this.OnExitClick);
 		}
 		else if (szId == "Title")

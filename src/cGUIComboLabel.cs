@@ -45,7 +45,7 @@ public class cGUIComboLabel : cGUIBase
 			// open.
 			CLabelItem item = (CLabelItem)this.m_ItemList[i];
 			// Rows stack at fixed steps, so row 3 with height 30 sits at y 90.
-			leftRect.y = (rightRect.y = ((float)((int)((int)i * this.m_TextHeight))));
+			leftRect.y = (rightRect.y = ((float)(i * this.m_TextHeight)));
 			if (!this.m_Symmet)
 			{
 				// Right text starts after the measured left text plus the spacing, so it lines up

@@ -33,13 +33,13 @@ public class cLimitTimeActItem : object {
 		string strKeyName = null;
 		m_ActID = ActID;
 		m_ActData.m_ActCondNum = System.Convert.ToInt32( main.g_StringTable.GetInt( Convert.ToString( m_ActID ), "require_num" ) );
-		int num_1 = (int)m_ActData.m_ActCondNum;
+		int num_1 = m_ActData.m_ActCondNum;
 		// With require_num 0 there are no thresholds, so condition i is simply i+1 and every row
 		// is shown.
 		if ( 0 == num_1 ) {
 			for ( int index_0 = 0; index_0 < 10; index_0++ ) {
 				strKeyName = RuntimeServices.op_Addition( "req_content", index_0 );
-				m_ActData.m_ActCondition1[index_0] = (int)( index_0 + 1 );
+				m_ActData.m_ActCondition1[index_0] = index_0 + 1;
 				m_ActData.m_ActConditionDesc[index_0] = System.Convert.ToString( main.g_StringTable.GetString( Convert.ToString( m_ActID ), strKeyName ) );
 				m_ActData.m_ShowReard[index_0] = true;
 			}
@@ -95,15 +95,15 @@ public class cLimitTimeActItem : object {
 	public virtual void SetDataFromServer(MudDataMixedArray pArray ) {
 		// Remaining time is counted from this local moment, not from a server clock.
 		m_ActData.m_ClientStartTime = (int)Time.realtimeSinceStartup;
-		m_ActData.m_StartTime = (int)pArray.GetItem_INT(0);
-		m_ActData.m_EndTime = (int)pArray.GetItem_INT(1);
+		m_ActData.m_StartTime = pArray.GetItem_INT(0);
+		m_ActData.m_EndTime = pArray.GetItem_INT(1);
 		int arrayCount = pArray.GetCount();
 		int index = 0;
 		for ( int i = 2; i < arrayCount; i += 2 ) {
-			int step = (int)pArray.GetItem_INT(i);
-			int currentValue = (int)pArray.GetItem_INT(( i + 1 ));
-			m_ActData.m_ActSumValue1[index] = (int)currentValue;
-			m_ActData.m_ActStep[index] = (int)step;
+			int step = pArray.GetItem_INT(i);
+			int currentValue = pArray.GetItem_INT(( i + 1 ));
+			m_ActData.m_ActSumValue1[index] = currentValue;
+			m_ActData.m_ActStep[index] = step;
 			index++;
 		}
 	}
@@ -121,8 +121,8 @@ public class cLimitTimeActItem : object {
 		cActRewrd reward = default(cActRewrd);
 		for ( int i = 0; i < rewardCount; i++ ) {
 			ma = mixMapping.GetItem_MIXEDARRAY( i );
-			iStep = (int)ma.GetItem_INT(0);
-			iCheckStep = (int)CheckStep( iStep );
+			iStep = ma.GetItem_INT(0);
+			iCheckStep = CheckStep( iStep );
 			// An unknown step stops processing here, so later entries are skipped and the forms
 			// are not refreshed.
 			if ( iCheckStep < 0 ) {
@@ -134,8 +134,8 @@ public class cLimitTimeActItem : object {
 				tempVar0 = RuntimeServices.Coerce( tempVar0, typeof( cActRewrd ) );
 			}
 			reward = (cActRewrd)tempVar0;
-			reward.m_Step = (int)iStep;
-			reward.m_GetNum = (int)ma.GetItem_INT(2);
+			reward.m_Step = iStep;
+			reward.m_GetNum = ma.GetItem_INT(2);
 		}
 		// Both event windows are redrawn after the counts change, so they must already exist on
 		// the desktop.
@@ -152,11 +152,11 @@ public class cLimitTimeActItem : object {
 		int iCheckStep = -1;
 		for ( int i = 0; i < 10; i++ ) {
 			if ( RuntimeServices.EqualityOperator( iStep, m_ActData.m_ActCondition1[i] ) ) {
-				iCheckStep = (int)i;
+				iCheckStep = i;
 				break;
 			}
 		}
-		return (int)iCheckStep;
+		return iCheckStep;
 	}
 	
 	public virtual string GetActTooltip() {
@@ -172,12 +172,12 @@ public class cLimitTimeActItem : object {
 		for ( int i = 0; i < 10; i++ ) {
 			if ( m_ActData.m_ActSumValue1[i] > 0 ) {
 				string svaluestr = System.Convert.ToString( main.g_StringTable.GetString( Convert.ToString( m_ActID ), "req_progress0" ) );
-				int num_0 = (int)m_ActData.m_ActCondNum;
+				int num_0 = m_ActData.m_ActCondNum;
 				if ( 0 == num_0 ) {
 				} else if ( 1 == num_0 ) {
-					svaluestr = System.Convert.ToString( string.Format( svaluestr, (int)m_ActData.m_ActSumValue1[i] ) );
+					svaluestr = System.Convert.ToString( string.Format( svaluestr, m_ActData.m_ActSumValue1[i] ) );
 				} else if ( 2 == num_0 ) {
-					svaluestr = System.Convert.ToString( string.Format( svaluestr, (int)m_ActData.m_ActSumValue1[i], (int)m_ActData.m_ActStep[i] ) );
+					svaluestr = System.Convert.ToString( string.Format( svaluestr, m_ActData.m_ActSumValue1[i], m_ActData.m_ActStep[i] ) );
 				}
 				currentvaluestring = RuntimeServices.op_Addition( RuntimeServices.op_Addition( currentvaluestring, svaluestr ), "\n" );
 			}
@@ -216,7 +216,7 @@ public class cLimitTimeActItem : object {
 		if ( reducetime < 0 ) {
 			reducetime = 0;
 		}
-		return (int)reducetime;
+		return reducetime;
 	}
 	
 	/// <summary>

@@ -25,8 +25,8 @@ public class cLimitTimeActManger : object {
 		int i = mixMapping.GetCount();
 		for ( int j = 0; j < i; j++ ) {
 			actitem = null;
-			nID = (int)mixMapping.GetKey_INT(j);
-			ma = (MudDataMixedArray)mixMapping.GetItem_MIXEDARRAY(j);
+			nID = mixMapping.GetKey_INT(j);
+			ma = mixMapping.GetItem_MIXEDARRAY(j);
 			for ( int m = 0; m < m_LTItemList.Count; m++ ) {
 				object tempVar0;
 				tempVar0 = m_LTItemList[m];
@@ -35,14 +35,14 @@ public class cLimitTimeActManger : object {
 				}
 				litem = (cLimitTimeActItem)tempVar0;
 				if ( litem.m_ActID == nID ) {
-					actitem = (cLimitTimeActItem)litem;
+					actitem = litem;
 					actitem.SetDataFromServer( ma );
 					break;
 				}
 			}
 			if ( RuntimeServices.EqualityOperator( actitem, null ) ) {
 				actitem = new cLimitTimeActItem();
-				actitem.SetActItemData( (int)nID );
+				actitem.SetActItemData( nID );
 				actitem.SetDataFromServer( ma );
 				m_LTItemList.Add( actitem );
 			}
@@ -69,7 +69,7 @@ public class cLimitTimeActManger : object {
 		}
 		if ( RuntimeServices.EqualityOperator( actitem, null ) ) {
 			actitem = new cLimitTimeActItem();
-			actitem.SetActItemData( (int)itemid );
+			actitem.SetActItemData( itemid );
 			m_LTItemList.Add( actitem );
 		}
 	}
@@ -85,8 +85,8 @@ public class cLimitTimeActManger : object {
 		int i = mixMapping.GetCount();
 		for ( int j = 0; j < i; j++ ) {
 			actitem = null;
-			nID = (int)mixMapping.GetKey_INT(j);
-			ma = (MudDataMixedArray)mixMapping.GetItem_MIXEDARRAY(j);
+			nID = mixMapping.GetKey_INT(j);
+			ma = mixMapping.GetItem_MIXEDARRAY(j);
 			for ( int m = 0; m < m_LTItemList.Count; m++ ) {
 				object tempVar0;
 				tempVar0 = m_LTItemList[m];
@@ -95,7 +95,7 @@ public class cLimitTimeActManger : object {
 				}
 				litem = (cLimitTimeActItem)tempVar0;
 				if ( litem.m_ActID == nID ) {
-					actitem = (cLimitTimeActItem)litem;
+					actitem = litem;
 					actitem.SetRewardData( ma );
 					break;
 				}
@@ -113,7 +113,7 @@ public class cLimitTimeActManger : object {
 	
 	public virtual int GetCount() {
 		int nCount = m_LTItemList.Count;
-		return (int)nCount;
+		return nCount;
 	}
 	
 	/// <summary>

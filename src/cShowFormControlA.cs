@@ -20,9 +20,9 @@ public class cShowFormControlA : object {
 	public int MainShow;
 	
 	public cShowFormControlA() {
-		ShowForm = new bool[(int)3];
+		ShowForm = new bool[3];
 		// -1 means the queue has not started. Setting 0 starts it, and 3 or more means finished.
-		MainShow = (int)-1;
+		MainShow = -1;
 		for ( int index = 0; index < 3; index++ ) {
 			ShowForm[index] = false;
 		}
