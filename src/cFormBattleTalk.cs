@@ -32,32 +32,27 @@ public class cFormBattleTalk : cGUIForm
 		{
 			case "talk":
 				{
-					cGUIPanel obj2 = obj as cGUIPanel;
-					this.m_PnlTalk[obj.m_iTag]=obj2;
+					this.m_PnlTalk[obj.m_iTag]=obj as cGUIPanel;
 					return;
 				}
 			case "Text":
 				{
-					cGUILayout obj3 = obj as cGUILayout;
-					this.m_pText[obj.m_iTag]=obj3;
+					this.m_pText[obj.m_iTag]=obj as cGUILayout;
 					return;
 				}
 			case "Ani":
 				{
-					cGUIPanel obj4 = obj as cGUIPanel;
-					this.m_PnlAni[obj.m_iTag]=obj4;
+					this.m_PnlAni[obj.m_iTag]=obj as cGUIPanel;
 					return;
 				}
 			case "Icon":
 				{
-					cGUIPanel obj5 = obj as cGUIPanel;
-					this.m_PnlIcon[obj.m_iTag]=obj5;
+					this.m_PnlIcon[obj.m_iTag]=obj as cGUIPanel;
 					return;
 				}
 			case "mask":
 				{
-					cGUIPanel obj6 = obj as cGUIPanel;
-					this.m_PnlMask[obj.m_iTag]=obj6;
+					this.m_PnlMask[obj.m_iTag]=obj as cGUIPanel;
 					return;
 				}
 		}

@@ -217,8 +217,7 @@ public class cFormCommonTabBanquet : cFormCommonTab
         }
         if (whichBtn != -1)
         {
-            int num = whichBtn;
-            string dataD = RuntimeServices.op_Addition("banquet 2 ", num.ToString());
+            string dataD = RuntimeServices.op_Addition("banquet 2 ", whichBtn.ToString());
             MudServerMgr.SInput.SendData(dataD);
         }
     }

@@ -179,9 +179,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 				{
 					// The loop does not break, so every slot holding Click_PutOff gets its own
 					// remove request.
-					bool condition = main.g_PlayerProp.NUM_WearMedal[j] == this.Click_PutOff;
-					bool flag5 = condition;
-					if (flag5)
+					if (main.g_PlayerProp.NUM_WearMedal[j] == this.Click_PutOff)
 					{
 						TcpSocket.MudServerMgr.SInput.SendData("medal 2 " + this.Click_PutOff + " " + (j + 1));
 					}
@@ -398,8 +396,7 @@ public class cFormCommonTabMedal : cFormCommonTab
 			// m_ListIcon[i] and the others fall out of step with m_ListPanel.
 			for (int j = 0; j < count; j++)
 			{
-				string text = (panel.m_ChildList[j] as cGUIBase).m_ID;
-				string a = text;
+				string a = (panel.m_ChildList[j] as cGUIBase).m_ID;
 				bool flag2 = a == "Icon";
 				if (flag2)
 				{

@@ -235,8 +235,7 @@ public class cFormGiftList : cGUIForm
             int count = cGUIPanel.m_ChildList.Count;
             for (int j = 0; j < count; j++)
             {
-                string iD = ((cGUIBase)cGUIPanel.m_ChildList[j]).m_ID;
-                string text = iD;
+                string text = ((cGUIBase)cGUIPanel.m_ChildList[j]).m_ID;
                 if (text == "t_Icon")
                 {
                     this.m_Icon.Add(cGUIPanel.m_ChildList[j]);

@@ -379,8 +379,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
-		object obj = pIE;
-		cEquipItem cEquipItem = obj as cEquipItem;
+		cEquipItem cEquipItem = pIE as cEquipItem;
 		if (cEquipItem != null)
 		{
 			Debug.Log("from list without wearing it");
@@ -398,8 +397,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
-		object obj = pIE;
-		cEquipItem cEquipItem = obj as cEquipItem;
+		cEquipItem cEquipItem = pIE as cEquipItem;
 		if (cEquipItem != null)
 		{
 			int iTag;
@@ -974,8 +972,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
-		object obj = pIE;
-		cEquipItem cEquipItem = obj as cEquipItem;
+		cEquipItem cEquipItem = pIE as cEquipItem;
 		if (cEquipItem != null)
 		{
 			int iTag;

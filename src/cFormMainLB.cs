@@ -441,8 +441,7 @@ public class cFormMainLB : cGUIForm
 		// background forms. Area 7 also covers button 3 and Raid03.
 		if (main.g_PlayerProp.iAreaType == 4 || main.g_PlayerProp.iAreaType == 5 || main.g_PlayerProp.iAreaType == 10 || main.g_PlayerProp.iAreaType == 11)
 		{
-			int num = iTag;
-			switch (num)
+			switch (iTag)
 			{
 			case 1:
 			case 2:
@@ -468,8 +467,7 @@ public class cFormMainLB : cGUIForm
 		}
 		if (main.g_PlayerProp.iAreaType == 7)
 		{
-			int num = iTag;
-			switch (num)
+			switch (iTag)
 			{
 			case 1:
 			case 2:
@@ -495,8 +493,7 @@ public class cFormMainLB : cGUIForm
 			}
 			}
 		}
-		int num2 = iTag;
-		switch (num2)
+		switch (iTag)
 		{
 		case 0:
 			// While m_ForceOn is set, the bar cannot be folded.

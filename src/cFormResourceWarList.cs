@@ -20,8 +20,7 @@ public class cFormResourceWarList : cGUIForm
 	public override void OnNewComponent(cGUIBase obj)
 	{
 		var component = obj as cGUIBase;
-		var _WritableTemp1 = component;
-		var _switchTmp1 = _WritableTemp1.m_ID;
+		var _switchTmp1 = component.m_ID;
 		if ( _switchTmp1 == "title" )
 		{
 			m_PanelTitle = obj as cGUIPanel;

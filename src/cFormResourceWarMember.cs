@@ -24,9 +24,7 @@ public class cFormResourceWarMember : cGUIForm
 
 	public override void OnNewComponent(cGUIBase obj)
 	{
-		var component = obj as cGUIBase;
-		var _WritableTemp1 = component;
-		var _switchTmp1 = _WritableTemp1.m_ID;
+		var _switchTmp1 = obj.m_ID;
 		if ( _switchTmp1 == "title" )
 		{
 			m_LblTitle = obj as cGUILabel;

@@ -191,8 +191,7 @@ public class cFormStore : cGUIForm
             m_newBtnPanel[i] = cGUIPanel as cGUIPanel;
             for (int j = 0; j < num5; j++)
             {
-                string m_ID = (cGUIPanel.m_ChildList[j] as cGUIBase).m_ID;
-                string a = m_ID;
+                string a = (cGUIPanel.m_ChildList[j] as cGUIBase).m_ID;
                 if (a == "StoreBtn")
                 {
                     m_newBtnStore[i] = cGUIPanel.m_ChildList[j] as cGUIButton;

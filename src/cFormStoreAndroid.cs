@@ -202,8 +202,7 @@ public class cFormStoreAndroid : cGUIForm
             (m_RStorePanel[i] as cGUIPanel).m_iTag = i;
             for (int j = 0; j < count; j++)
             {
-                string m_ID = (cGUIPanel.m_ChildList[j] as cGUIBase).m_ID;
-                string a = m_ID;
+                string a = (cGUIPanel.m_ChildList[j] as cGUIBase).m_ID;
                 if (a == "StoreBtn")
                 {
                     m_RStoreBtn.Add(cGUIPanel.m_ChildList[j] as cGUIButton);
