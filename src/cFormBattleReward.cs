@@ -753,7 +753,7 @@ public class cFormBattleReward : cGUIForm
                 }
                 else
                 {
-                    int num3 = 15;
+                    int num3 = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
                     string text = "clean_cd " + num3;
                     TcpSocket.MudServerMgr.SInput.SendData(text);
                 }

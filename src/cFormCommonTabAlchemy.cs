@@ -486,7 +486,7 @@ public class cFormCommonTabAlchemy : cFormCommonTab
 				{
 					// The cooldown is read with id 24, but the clean request is sent with type 21.
 					// These are separate numbering schemes.
-					int cdType = 21;
+					int cdType = (int)CT_CoolDown.e.CD_ALCHEMY;
 					string str = "clean_cd " + cdType.ToString();
 					TcpSocket.MudServerMgr.SInput.SendData(str);
 				}
@@ -548,7 +548,7 @@ public class cFormCommonTabAlchemy : cFormCommonTab
 			// the same click.
 			if (main.g_PlayerProp.GetCD(24, cCDown) && cCDown.iFlag == cPlayerProp.cCDown.FLAG_EXPIRED && main.g_PlayerProp.m_bSpendFlag[14] == flag)
 			{
-				int cdType = 21;
+				int cdType = (int)CT_CoolDown.e.CD_ALCHEMY;
 				string str = "clean_cd " + cdType.ToString();
 				TcpSocket.MudServerMgr.SInput.SendData(str);
 			}

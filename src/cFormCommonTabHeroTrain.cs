@@ -1038,7 +1038,7 @@ public class cFormCommonTabHeroTrain : cFormCommonTab
 				{
 					// The request sends cooldown type 14 (10 + 0x04), while the lookup above uses
 					// cooldown 12.
-					int iCDType = 10 + 0x04;
+					int iCDType = (int)CT_CoolDown.e.CD_EXP_FLY;
 					System.String toServer = "clean_cd " + iCDType;
 					TcpSocket.MudServerMgr.SInput.SendData(toServer);
 				}

@@ -1131,7 +1131,7 @@ public class cFormCommonTabHeroTrainNew : cFormCommonTab
 				}
 				else
 				{
-					int iTag = 14;
+					int iTag = (int)CT_CoolDown.e.CD_EXP_FLY;
 					TcpSocket.MudServerMgr.SInput.SendData(RuntimeServices.op_Addition("clean_cd ", iTag.ToString()));
 				}
 			}

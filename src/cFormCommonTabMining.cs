@@ -351,7 +351,7 @@ public	class cFormCommonTabMining : cFormCommonTab
 				else
 				{
 					// Cooldown ID 10 matches the ID read by GetCD here and in UpdateUI.
-					int num2 = 10;
+					int num2 = (int)CT_CoolDown.e.CD_LEVY;
 					string cmd = "clean_cd " + num2;
 					TcpSocket.MudServerMgr.SInput.SendData(cmd);
 				}

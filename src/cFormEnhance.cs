@@ -928,7 +928,7 @@ public class cFormEnhance : cFormCommonTab
 					{
 						if (main.g_PlayerProp.m_bSpendFlag[1] == spendFlag)
 						{
-							int cdType = 16;
+							int cdType = (int)CT_CoolDown.e.CD_EQ_LVUP_CD_TYPE;
 							string sTxt = "clean_cd " + cdType;
 							TcpSocket.MudServerMgr.SInput.SendData(sTxt);
 						}
@@ -1137,7 +1137,7 @@ public class cFormEnhance : cFormCommonTab
 				}
 				else
 				{
-					int cdType = 16;
+					int cdType = (int)CT_CoolDown.e.CD_EQ_LVUP_CD_TYPE;
 					string sTxt = "clean_cd " + cdType;
 					TcpSocket.MudServerMgr.SInput.SendData(sTxt);
 				}

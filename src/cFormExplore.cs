@@ -551,7 +551,7 @@ using System.Xml.Serialization;
                     int iGroup;
                     string szCommand;
 
-                    iGroup = 19;
+                    iGroup = (int)CT_CoolDown.e.CD_EXPLORE_CD_TYPE;
                     szCommand = "clean_cd " + iGroup;
                     TcpSocket.MudServerMgr.SInput.SendData(szCommand);
                 }
@@ -663,7 +663,7 @@ using System.Xml.Serialization;
                     int iGroup;
                     string szCommand;
 
-                    iGroup = 19;
+                    iGroup = (int)CT_CoolDown.e.CD_EXPLORE_CD_TYPE;
                     szCommand = "clean_cd " + iGroup;
                     TcpSocket.MudServerMgr.SInput.SendData(szCommand);
                 }
@@ -762,7 +762,7 @@ using System.Xml.Serialization;
                     else
                     {
                         // Group 19 is what clean_cd takes for cooldown 22 across this form.
-                        int iGroup = 19;
+                        int iGroup = (int)CT_CoolDown.e.CD_EXPLORE_CD_TYPE;
                         string szCommand = "clean_cd " + iGroup;
                         TcpSocket.MudServerMgr.SInput.SendData(szCommand);
                     }

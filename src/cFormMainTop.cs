@@ -1074,7 +1074,7 @@ public class cFormMainTop : cGUIForm
 				} else {
 					// The clear request is sent as cooldown type 15, even though the cost is taken
 					// from cooldown 9.
-					int iCDType = 15;
+					int iCDType = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
 					string cmd = "clean_cd " + iCDType.ToString();
 					TcpSocket.MudServerMgr.SInput.SendData(cmd);
 				}

@@ -612,7 +612,7 @@ public class cFormRaid03 : cGUIForm
 						(form as cFormMultiUse).Popup();
 					}
 				}else{
-					int type=15;
+					int type=(int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
 					
 					string req="clean_cd "+type;
 					TcpSocket.MudServerMgr.SInput.SendData(req);

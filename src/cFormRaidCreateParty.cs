@@ -141,7 +141,7 @@ public class cFormRaidCreateParty : cGUIForm
             }
             else
             {
-                int num2 = 15;
+                int num2 = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
                 string command = RuntimeServices.op_Addition("clean_cd ", num2.ToString());
                 TcpSocket.MudServerMgr.SInput.SendData(command);
             }

@@ -402,7 +402,7 @@ public class cFormRaidPartyList : cGUIForm
 				}
 				else
 				{
-	            	int	iID			= 15;						
+	            	int	iID			= (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;						
 					string	szQuestCMD	= "clean_cd "+iID;
 					TcpSocket.MudServerMgr.SInput.SendData(szQuestCMD);
 				}

@@ -389,7 +389,7 @@ public class cFormRegionAreaInfo : cGUIForm
 				}
 				else
 				{
-					int num2 = 15;
+					int num2 = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
 					// The clean_cd request is sent before the region_area request, so the cooldown
 					// is cleared before the action it was blocking.
 					string str = "clean_cd " + num2;
@@ -423,7 +423,7 @@ public class cFormRegionAreaInfo : cGUIForm
 				}
 				else
 				{
-					int num2 = 15;
+					int num2 = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
 					string str = "clean_cd " + num2;
 					TcpSocket.MudServerMgr.SInput.SendData(str);
 					TcpSocket.MudServerMgr.SInput.SendData("region_area 6 " + this.m_KingdomGUID);

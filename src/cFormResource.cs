@@ -304,7 +304,7 @@ public class cFormResource : cGUIForm
 				}
 				else
 				{
-					int iCmd = 15;
+					int iCmd = (int)CT_CoolDown.e.CD_COMBAT_CD_TYPE;
 					string sCmd = "clean_cd " + iCmd.ToString();
 					TcpSocket.MudServerMgr.SInput.SendData(sCmd);
 				}
