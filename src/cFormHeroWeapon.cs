@@ -216,11 +216,7 @@ public class cFormHeroWeapon : cFormCommonTab
 		{
 			return;
 		}
-		for (int i = 0; i < m_SP.m_ChildList.length; i++)
-		{
-			cGUIItemIcon cGUIItemIcon = (cGUIItemIcon)m_SP.m_ChildList[i];
-			cGUIItemIcon.ReleaseFontTexture();
-		}
+		ReleaseListIconTextures();
 		m_FormHeroWeaponList = new ArrayList();
 		m_SP.m_ChildList = new UnityScript.Lang.Array();
 		int iconCount = 0;
