@@ -198,13 +198,13 @@ public class cFormArena : cGUIForm
 	}
 	public virtual void OnBtnRank(cGUIBase obj)
 	{
-		// Cleared before Hide so OnHide leaves the city display switched off while the rank tab
-		// takes over; OnShow sets it back to true.
-		this.m_bCloseCity = false;
 	    cFormCommon cFormCommon = main.g_DesktopGame.GetForm(typeof(cFormCommon)) as cFormCommon;
-        // Below level 22 the arena still closes but no rank tab opens.
+        // Below level 22 the arena still closes but no rank tab opens, and OnHide shows the city again.
         if (main.g_PlayerProp.iLevel >= 22)
         {
+            // Cleared before Hide so OnHide leaves the city display switched off while the rank
+            // tab takes over; OnShow sets it back to true.
+            this.m_bCloseCity = false;
             cFormCommon.ShowTab(eFormCommonTab.eTabNewRank);
         }
 		this.Hide();

@@ -488,4 +488,23 @@ public class CityTests
 		s.Reply("CT_Officer b:1 [3 1200 1]");
 		Assert.True(rank.m_BtnPay.IsVisible());
 	}
+
+	// Below the rank list's level the arena's rank button only closes the arena: the city shows again.
+	[Fact]
+	public void ArenaRankBelowItsLevelShowsTheCityAgain()
+	{
+		GameSession s = GameSession.InCity();
+		s.CastleLevel(20);
+		try {
+			Assert.True(s.WaitFor(() => main.g_PlayerProp.iLevel == 20));
+			s.Reply("CT_Arena b:1 [12 5200 4 5 0 [0 1 0] []]");
+			cFormArena arena = s.Form<cFormArena>();
+			Assert.True(arena.IsVisible() && !main.g_CityManager.m_bCamEnabled);
+			s.Tap(arena.m_BtnRank);
+			Assert.False(arena.IsVisible() || s.Common().IsVisible());
+			Assert.True(main.g_CityManager.m_bCamEnabled);
+		} finally {
+			s.CastleLevel(30);
+		}
+	}
 }
