@@ -356,6 +356,7 @@ public class cFormCommonTabAllianceMember : cFormCommonTab
 		if ( !RuntimeServices.EqualityOperator ( AllMember, null ) )
 		{
 			int num = 0;
+			m_AllMem = AllMember;
 			IEnumerator enumerator = AllMember.GetEnumerator();
 			while ( enumerator.MoveNext() )
 			{
@@ -378,15 +379,13 @@ public class cFormCommonTabAllianceMember : cFormCommonTab
 				obj.m_iTag = num;
 				obj.m_OnMouseClick = this.OnMemClick;
 				m_SPanList.m_ChildList.Add( obj );
-				// ResetAll cleared the selection, so the first button auto-selects. OnMemClick
-				// runs before m_AllMem is reassigned, so it indexes the previous list.
+				// ResetAll cleared the selection, so the first button auto-selects.
 				if ( RuntimeServices.EqualityOperator ( m_SelButton, null ) )
 				{
 					this.OnMemClick( ((cGUIBase)( obj )) );
 				}				
 				num++;
 			}			
-			m_AllMem = AllMember;
 		}		
 		m_SPanList.OnReady();
 		m_LblMem.SetCaption( m_AllMem.Count.ToString() + "/" + main.g_PlayerProp.m_AllianceSystem.GetMyAllianceMaxMember().ToString() );

@@ -177,6 +177,27 @@ public class AllianceTests
 		}
 	}
 
+	// The server's member list (as after accepting an applicant) comes while the window shows
+	// another tab: it fills the member tab's first list and selects its first member.
+	[Fact]
+	public void MemberListBeforeTheMemberTabShowsSelectsTheFirst()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			s.Reply("CT_PropString w:15 \"Lions\"");
+			s.Reply("CT_PropShort w:16 w:8");
+			OpenAlliance(s);
+			var mem = Tab<cFormCommonTabAllianceMember>(s, eFormCommonTab.eTabAllianceMember);
+			mem.m_AllMem = new System.Collections.Generic.List<cAllianceMember>();	// as before its first list
+			s.Reply("CT_AleMemList [[\"Arthur\" 8] [\"Dave\" 1]] l:1");
+			Assert.Equal(2, mem.m_SPanList.m_ChildList.Count);
+			Assert.Equal("Arthur", mem.m_SelMemID);
+			Assert.True(s.WaitSent("alliance 6 Arthur"));
+		} finally {
+			NoAlliance(s);
+		}
+	}
+
 	/// <summary>Taps the button of the n-th row the war list built from its sample.</summary>
 	static void TapWarRow(GameSession s, cFormWarList list, int n)
 	{
