@@ -178,8 +178,8 @@ public class cRegionFlagTable
 	}
 
 	/// <summary>
-	/// Reverse lookups match on the value alone, whatever the type, so equal values in different
-	/// types return the first row found.
+	/// Reverse lookups return the index of the first row with the value. The colour lookups take
+	/// only rows of their own type; the pattern lookup needs none, as the pattern rows come first.
 	/// </summary>
 	public static  string GetIndexOfFlagPattern(string szStr)
 	{
@@ -202,7 +202,7 @@ public class cRegionFlagTable
 		int limit = s_Singlet.lFlagList.Count - 1;
 		for (int i=0; i<=limit; i++)
 		{
-			if (s_Singlet.lFlagList[i][0] == szStr)
+			if (s_Singlet.lFlagList[i][0] == szStr && s_Singlet.lFlagList[i][1] == "2")
 			{
 				return s_Singlet.lFlagList[i][2];
 			}
@@ -217,7 +217,7 @@ public class cRegionFlagTable
 		int limit = s_Singlet.lFlagList.Count - 1;
 		for (int i=0; i<=limit; i++)
 		{
-			if (s_Singlet.lFlagList[i][0] == szStr)
+			if (s_Singlet.lFlagList[i][0] == szStr && s_Singlet.lFlagList[i][1] == "3")
 			{
 				return s_Singlet.lFlagList[i][2];
 			}
