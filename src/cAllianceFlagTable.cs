@@ -136,7 +136,7 @@ public class cAllianceFlagTable
 		Read ();
 		for (int i=0;i<cAllianceFlagTable.s_Singlet.lFlagList.Count;i++)
 		{
-			if(cAllianceFlagTable.s_Singlet.lFlagList[i][0] == szStr)
+			if(cAllianceFlagTable.s_Singlet.lFlagList[i][0] == szStr && cAllianceFlagTable.s_Singlet.lFlagList[i][1] == "2")
 				return cAllianceFlagTable.s_Singlet.lFlagList[i][2];
 		}
 		return string.Empty;
@@ -146,7 +146,7 @@ public class cAllianceFlagTable
 		Read ();
 		for (int i=0;i<cAllianceFlagTable.s_Singlet.lFlagList.Count;i++)
 		{
-			if(cAllianceFlagTable.s_Singlet.lFlagList[i][0] == szStr)
+			if(cAllianceFlagTable.s_Singlet.lFlagList[i][0] == szStr && cAllianceFlagTable.s_Singlet.lFlagList[i][1] == "3")
 				return cAllianceFlagTable.s_Singlet.lFlagList[i][2];
 		}
 		return string.Empty;
