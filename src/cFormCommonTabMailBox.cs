@@ -454,6 +454,7 @@ public class cFormCommonTabMailBox : cFormCommonTab
 		{
 			MudServerMgr.SInput.SendData("mailbox 5 " + (m_iType+1));
 			main.g_PlayerProp.ClearMailList(m_iType);
+			m_iSelectNode = -1;
 			RebuildInterface();
 		}
 	}

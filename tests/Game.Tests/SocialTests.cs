@@ -92,6 +92,26 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => s.ScreenText().Contains("沒有郵件")));
 	}
 
+	// 清空 drops the selected row too: a row of the fewer mails that come later still reads its mail.
+	[Fact]
+	public void MailClearedThenNewRowReads()
+	{
+		GameSession s = GameSession.InCity();
+		cFormCommonTabMailBox mail = OpenMail(s);
+		s.Step(10);
+		s.Reply("CT_MailBox b:3 [1 [[\"C1\" 1800000200 \"GM\" \"One\"] [\"C2\" 1800000100 \"GM\" \"Two\"]]] {}");
+		Assert.True(s.WaitFor(() => mail.NodeList.length >= 2));
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[1]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 1 C2"));
+		s.Tap(mail.m_btn[1]);                              // 清空
+		s.Confirm(0);
+		Assert.True(s.WaitSent("mailbox 5 1"));
+		s.Reply("CT_MailBox b:3 [1 [[\"C3\" 1800000300 \"GM\" \"Three\"]]] {}");
+		Assert.True(s.WaitFor(() => mail.NodeList.length == 1));
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[0]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 1 C3"));
+	}
+
 	// The write page: with no addressee the code's own hint and nothing sent; filled in, "mailbox 3 TO TITLE BODY";
 	// then the tab window's close button.
 	[Fact]
