@@ -205,9 +205,9 @@ public class cFormNoobScript:cGUIForm
                 tmp=tmpskip_args.Split(" "[0]);
                 Parse_setflag(tmp);
             }
+            string sendstr=string.Format("newbie_skip {0} {1}", current_step, index);
             Parse_end(null);
             
-            string sendstr=string.Format("newbie_skip {0} {1}", current_step, index);
             TcpSocket.MudServerMgr.SInput.SendData(sendstr);
             main.SendUmengMessage("skipnoob");
             RunScript(6);
