@@ -222,8 +222,8 @@ public class cGUIBattlePlayerIcon : cGUIPanel {
 
 
 	/// <summary>
-	/// Adds 0.5 to the panel's alpha on each call until it reaches 3, after which it is no longer
-	/// raised.
+	/// Adds 0.5 to the panel's alpha on each call; on reaching 3 it drops back to 0, so the panel
+	/// flashes.
 	/// </summary>
 	public virtual void SetAlpha(cGUIPanel obj)
 	{
@@ -231,7 +231,7 @@ public class cGUIBattlePlayerIcon : cGUIPanel {
 		{
 			obj.m_fAlpha = obj.m_fAlpha + 0.5f;
 			if(obj.m_fAlpha >= 3)
-				m_fAlpha = 0;
+				obj.m_fAlpha = 0;
 		}
 			
 	}

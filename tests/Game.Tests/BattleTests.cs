@@ -662,4 +662,25 @@ public class BattleTests
 		Assert.True(Sent(s, "hunt 5"));
 		s.Tap(hunt.m_Btn[0]);
 	}
+
+	// The tournament's next bracket names fewer players: each loser's card flashes its break mark for three
+	// seconds before the grid is rebuilt, and keeps its name meanwhile.
+	[Fact]
+	public void TournamentLosersCardsKeepTheirNamesWhileTheBreakFlashes()
+	{
+		GameSession s = GameSession.InCity();
+		try {
+			s.Reply("CT_ChallengeUI w:3 [600 \"曹操\" 3 [[\"曹操\" 1] [\"Arthur\" 1] [\"孫權\" 3] [\"貂蟬\" 0]]]");
+			cFormWarChallenge32To8 eight = s.Form<cFormWarChallenge32To8>();
+			Assert.True(Shown(s, eight));
+			Assert.Contains("貂蟬", s.ScreenText());
+			s.Reply("CT_ChallengeUI w:4 [600 \"曹操\" 3 [[\"曹操\" 1] [\"Arthur\" 1]]]");
+			Assert.True(s.WaitFor(() => eight.m_iStage == 1));
+			s.Step(30);
+			Assert.Contains("貂蟬", s.ScreenText());
+			Assert.Equal(1, eight.m_iStage);
+		} finally {
+			GameSession.InCity();
+		}
+	}
 }
