@@ -186,7 +186,7 @@ public class cFormAccount : cGUIForm
 					button.m_bEnabled = false;
 					close.m_bEnabled = false;
 					
-					string prepos = PasswordSharp.CryptUtils.Crypt(edit[1].GetText(), "$1$12345678$");
+					string prepos = PasswordSharp.CryptUtils.Crypt(edit[1].GetText(), "$1$" + System.Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(6)).Replace('+', '.') + "$");
 					string url = null;
 					if (main.__define_qa__)
 					{
