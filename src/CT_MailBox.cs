@@ -198,7 +198,10 @@ public class CT_MailBox : NetPacketClient {
 				currentTab = formCommon.GetCurrentTab();
 				form = currentTab as cFormCommonTabMailBox;
 				if(form.m_iNowPage == 0)
+				{
+					form.m_iSelectNode = -1;
 					form.RebuildInterface();
+				}
 			}
 			#endregion
 			break;

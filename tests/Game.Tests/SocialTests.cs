@@ -110,6 +110,15 @@ public class SocialTests
 		Assert.True(s.WaitFor(() => mail.NodeList.length == 1));
 		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[0]).m_base);
 		Assert.True(s.WaitSent("mailbox 2 1 C3"));
+		// The server's cancel of mails drops the selected row the same way.
+		s.Reply("CT_MailBox b:3 [1 [[\"C4\" 1800000200 \"GM\" \"Four\"] [\"C5\" 1800000100 \"GM\" \"Five\"]]] {}");
+		Assert.True(s.WaitFor(() => mail.NodeList.length == 3));
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[2]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 1 C5"));
+		s.Reply("CT_MailBox b:4 [1 [\"C3\" \"C5\"]] {}");
+		Assert.True(s.WaitFor(() => mail.NodeList.length == 1));
+		s.Tap(((cFormCommonTabMailBox.ListNode)mail.NodeList[0]).m_base);
+		Assert.True(s.WaitSent("mailbox 2 1 C4"));
 	}
 
 	// The write page: with no addressee the code's own hint and nothing sent; filled in, "mailbox 3 TO TITLE BODY";
