@@ -601,22 +601,4 @@ public class QuestTests
 		Assert.DoesNotContain(1, s.Form<cFormAllReward>().RewardType);
 		if (!open) s.Tap(bubbles.m_BubbleOrientPanel);
 	}
-
-	// Skipping the tutorial (its 略過, confirmed) tells the server the step and the line it was on.
-	[Fact]
-	public void TutorialSkipSendsItsLine()
-	{
-		GameSession s = GameSession.InCity();
-		int shown = main.g_ShowFormControlA.MainShow;	// the signal also counts the start-up pop-ups
-		s.Reply("CT_PropLong w:38 l:0");
-		s.Reply("CT_Signal w:1");
-		cFormNoobScript noob = s.Form<cFormNoobScript>();
-		Assert.True(s.WaitFor(() => noob.IsVisible()));
-		s.Tap(noob.btnMini);
-		s.Confirm(0);
-		Assert.True(s.WaitSent("newbie_skip 1 0"));
-		Assert.False(noob.IsVisible());
-		s.Reply("CT_PropLong w:38 l:99");
-		main.g_ShowFormControlA.MainShow = shown;
-	}
 }

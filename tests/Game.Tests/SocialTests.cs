@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -275,16 +276,36 @@ public class SocialTests
 	[Fact]
 	public void TutorialRunsFromStartSignal()
 	{
+		InTutorial((s, noob) => {
+			Assert.Contains("主公，歡迎來到您的城池！", s.ScreenText());
+			s.Tap(noob.layTalk);
+			Assert.True(s.WaitSent("newbie_teach 1 99 99"));
+			Assert.False(noob.IsVisible());
+		});
+	}
+
+	// Skipping the tutorial (its 略過, confirmed) tells the server the step and the line it was on.
+	[Fact]
+	public void TutorialSkipSendsItsLine()
+	{
+		InTutorial((s, noob) => {
+			s.Tap(noob.btnMini);
+			s.Confirm(0);
+			Assert.True(s.WaitSent("newbie_skip 1 0"));
+			Assert.False(noob.IsVisible());
+		});
+	}
+
+	/// <summary>Starts the tutorial from the start signal, plays it, then sets the tutorial flag as done.</summary>
+	static void InTutorial(Action<GameSession, cFormNoobScript> play)
+	{
 		GameSession s = GameSession.InCity();
 		int shown = main.g_ShowFormControlA.MainShow;	// the signal also counts the start-up pop-ups
 		s.Reply("CT_PropLong w:38 l:0");
 		s.Reply("CT_Signal w:1");
 		cFormNoobScript noob = s.Form<cFormNoobScript>();
 		Assert.True(s.WaitFor(() => noob.IsVisible()));
-		Assert.Contains("主公，歡迎來到您的城池！", s.ScreenText());
-		s.Tap(noob.layTalk);
-		Assert.True(s.WaitSent("newbie_teach 1 99 99"));
-		Assert.False(noob.IsVisible());
+		play(s, noob);
 		s.Reply("CT_PropLong w:38 l:99");
 		main.g_ShowFormControlA.MainShow = shown;
 	}
